@@ -1,0 +1,154 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using CoreUtil;
+using CoreUtil.ShardEngineMath;
+using ShardsXML;
+using ShardsXML.SeedObject;
+public partial class ClientObjectManager : MonoBehaviour
+{
+	private sealed partial class DelegateCache
+	{
+		/// <summary>
+		/// Several filters below repeat the same test so each can serve as a distinct delegate.
+		/// </summary>
+		internal bool IsStaticObject(object obj)
+		{
+			return obj is WorldTemplateObjectsStaticObject;
+		}
+		internal uint GetStaticObjectId(object staticObject)
+		{
+			// ObjectCreationParams must hold at least two fields split on this separator char, and
+			// the second must parse as a uint; otherwise this throws an index, format or overflow
+			// exception.
+			return uint.Parse(((WorldTemplateObjectsStaticObject)staticObject).ObjectCreationParams.Split(new char[] { unchecked((char)(-128)) })[1]);
+		}
+		internal bool IsSceneRecord(SceneRecord record)
+		{
+			return record.Source == SceneRecord.RecordSource.Scene;
+		}
+		internal bool IsMobileState(NetMessage message)
+		{
+			return message is MobileStateMessage;
+		}
+		internal bool LacksWalkableSurface(DynamicObject dynamicObject)
+		{
+			return !dynamicObject.HasWalkableSurface();
+		}
+		internal bool IsFlagged(DynamicObject dynamicObject)
+		{
+			return dynamicObject.__BB_OBFUSCATOR_29();
+		}
+		internal bool IsMobileState2(NetMessage message)
+		{
+			return message is MobileStateMessage;
+		}
+		internal bool IsStateSet(DynamicObject dynamicObject)
+		{
+			return dynamicObject.__BB_OBFUSCATOR_0();
+		}
+		internal bool IsMobileState3(NetMessage message)
+		{
+			return message is MobileStateMessage;
+		}
+		internal bool IsMobileState4(NetMessage message)
+		{
+			return message is MobileStateMessage;
+		}
+		internal bool IsStaticObject2(object obj)
+		{
+			return obj is WorldTemplateObjectsStaticObject;
+		}
+		internal bool IsFlagged2(DynamicObject dynamicObject)
+		{
+			return dynamicObject.__BB_OBFUSCATOR_29();
+		}
+		internal bool IsMobileState5(NetMessage message)
+		{
+			return message is MobileStateMessage;
+		}
+		/// <summary>
+		/// The false flag is passed through unchanged; its meaning lies in PositionConverter.
+		/// </summary>
+		internal Vector3 ToClientPosition(Vec3 position)
+		{
+			return PositionConverter.ConvertToClientPos(position, false);
+		}
+		/// <summary>
+		/// Unity's overloaded null check on GetComponent, so a destroyed component also counts as
+		/// absent.
+		/// </summary>
+		internal bool HasObjectLibrary(GameObject gameObject)
+		{
+			return gameObject.GetComponent<ClientObjectLibrary>() != null;
+		}
+		internal bool IsStateSetExplicit(DynamicObject dynamicObject)
+		{
+			return dynamicObject.__BB_OBFUSCATOR_0() == true;
+		}
+		internal bool IsStaticObject3(object obj)
+		{
+			return obj is WorldTemplateObjectsStaticObject;
+		}
+		internal bool HasObjectLibrary2(GameObject gameObject)
+		{
+			return gameObject.GetComponent<ClientObjectLibrary>() != null;
+		}
+		internal bool IsSceneRecord2(SceneRecord record)
+		{
+			return record.Source == SceneRecord.RecordSource.Scene;
+		}
+		internal bool IsFlagged3(DynamicObject dynamicObject)
+		{
+			return dynamicObject.__BB_OBFUSCATOR_29();
+		}
+		internal bool IsFlaggedExplicit(DynamicObject dynamicObject)
+		{
+			return dynamicObject.__BB_OBFUSCATOR_29() == true;
+		}
+		internal bool HasWalkableSurface(DynamicObject dynamicObject)
+		{
+			return dynamicObject.HasWalkableSurface();
+		}
+		internal bool IsStaticObject4(object obj)
+		{
+			return obj is WorldTemplateObjectsStaticObject;
+		}
+		internal bool IsNotFlagged(DynamicObject dynamicObject)
+		{
+			return !dynamicObject.__BB_OBFUSCATOR_29();
+		}
+		internal bool HasWalkableSurface2(DynamicObject dynamicObject)
+		{
+			return dynamicObject.HasWalkableSurface();
+		}
+		internal bool IsSettingsUpdate(NetMessage message)
+		{
+			return message is SettingsUpdateMessage;
+		}
+	}
+	private sealed partial class ClientObjectLoader2 : global::System.Collections.Generic.IEnumerator<object>, global::System.Collections.IEnumerator, global::System.IDisposable
+	{
+		/// <summary>
+		/// Enumerator position for the load coroutine; MoveNext advances it, so Current and the
+		/// request fields are only meaningful for the state that set them.
+		/// </summary>
+		private int state;
+		private object current;
+		/// <summary>
+		/// Library key the prefab is fetched by, paired with Index to select one entry.
+		/// </summary>
+		public string AssetKey;
+		public ClientObjectManager Owner;
+		public int Index;
+		/// <summary>
+		/// Invoked with the loaded prefab once the request completes; Owner and Index identify
+		/// where the result belongs.
+		/// </summary>
+		public Action<GameObject> OnLoaded;
+		/// <summary>
+		/// Pending Resources.LoadAsync request; its asset is only valid once isDone is true.
+		/// </summary>
+		private ResourceRequest request;
+	}
+}

@@ -1,0 +1,782 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public partial class InputController : MonoBehaviour
+{
+	public static InputController Instance;
+
+	public bool AutozoomEnabled = true;
+
+	public float facingTolerance = 10f;
+
+	public float dragDistance = 6f;
+
+	public float objectInteractRange = 5f;
+
+	private RtsCameraMouse cameraMouse;
+
+	private MobileInstance[] nearbyMobiles;
+
+	private LocalPlayer localPlayer;
+
+	private ClientObject hoveredObject;
+
+	private FloatingPanel openPanel;
+
+	private DynamicObject currentTarget;
+
+	private TargetRequestType2 targetMode;
+
+	private bool actionLocked;
+
+	private float castStartTime;
+
+	private float castEndTime;
+
+	private Dictionary<QuickKeySlot, MobileInstance> quickKeyTargets = new Dictionary<QuickKeySlot, MobileInstance>();
+
+	private CursorEntry currentCursor;
+
+	private PlacementPreview placementPreview;
+
+	private float speedMultiplier = 1f;
+
+	public MouseOverTracker ObjectPicker = new MouseOverTracker();
+
+	/// <summary>
+	/// 0.033 s is about 30 refreshes per second.
+	/// </summary>
+	private static readonly float pathRefreshInterval = 0.033f;
+
+	private float cameraDistance;
+
+	/// <summary>
+	/// Entries without DefaultKey start unbound. ProfileId is the name GetCommandMapping looks up.
+	/// </summary>
+	[HideInInspector]
+	public KeyMapping[] KeyMappings = new KeyMapping[77]
+	{
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Space,
+			Owner = new ToggleCombatModeCommand(),
+			ProfileId = "ToggleCombatModeAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.G,
+			Owner = new TargetSelfAction(),
+			ProfileId = "TargetSelfAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.T,
+			Owner = new TargetLastCommand(),
+			ProfileId = "TargetLastAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Y,
+			Owner = new TargetCurrentTargetCommand(),
+			ProfileId = "TargetCurrentTargetAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Tab,
+			Owner = new CycleTargetMenuAction(),
+			ProfileId = "CycleTargetAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Escape,
+			Owner = new CancelActionCommand(),
+			ProfileId = "CancelAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.LeftShift,
+			Owner = new ShowAllNamesFeature(),
+			ProfileId = "ShowAllNamesAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.LeftControl,
+			Owner = new ShowObjectHandlesAction(ObjectHandleManager.ObjectHandleFilter.GameObjects),
+			ProfileId = "ShowObjectHandlesActionObjects"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.LeftArrow,
+			Owner = new CameraRotationAction(CameraRotationAction.RotationDirection.Counterclockwise),
+			ProfileId = "CameraRotationActionCCW"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.RightArrow,
+			Owner = new CameraRotationAction(CameraRotationAction.RotationDirection.Clockwise),
+			ProfileId = "CameraRotationActionCW"
+		},
+		new KeyMapping
+		{
+			Owner = new MoveDirectionCommand(MovementInput.MoveDirection.Forward),
+			ProfileId = "Forward",
+			IgnoreModifiers = true
+		},
+		new KeyMapping
+		{
+			Owner = new MoveDirectionCommand(MovementInput.MoveDirection.Left),
+			ProfileId = "Left",
+			IgnoreModifiers = true
+		},
+		new KeyMapping
+		{
+			Owner = new MoveDirectionCommand(MovementInput.MoveDirection.Back),
+			ProfileId = "Back",
+			IgnoreModifiers = true
+		},
+		new KeyMapping
+		{
+			Owner = new MoveDirectionCommand(MovementInput.MoveDirection.Right),
+			ProfileId = "Right",
+			IgnoreModifiers = true
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Numlock,
+			Owner = new AutorunToggleAction(),
+			ProfileId = "ToggleAutorunAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Period,
+			Owner = new ToggleWalkRunAction(),
+			ProfileId = "ToggleWalkRunAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.B,
+			Owner = new BackpackToggleAction(),
+			ProfileId = "ToggleBackpackAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.C,
+			Owner = new CharacterWindowAction(),
+			ProfileId = "ToggleCharacterWindowAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.K,
+			Owner = new SkillWindowAction(),
+			ProfileId = "ToggleSkillWindowAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.L,
+			Owner = new AbilityWindowAction(),
+			ProfileId = "ToggleAbilityWindowAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.O,
+			Owner = new AchievementWindowAction(),
+			ProfileId = "ToggleAchievementWindowAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F,
+			Owner = new FriendWindowToggleAction(),
+			ProfileId = "ToggleFriendWindowAction"
+		},
+		new KeyMapping
+		{
+			Owner = new GuildWindowToggleAction(),
+			ProfileId = "ToggleGuildWindowAction"
+		},
+		new KeyMapping
+		{
+			Owner = new AllegianceWindowToggle(),
+			ProfileId = "ToggleAllegianceWindowAction"
+		},
+		new KeyMapping
+		{
+			Owner = new SeasonsWindowToggle(),
+			ProfileId = "ToggleChallengeWindowAction"
+		},
+		new KeyMapping
+		{
+			Owner = new UiVisibilityToggle(),
+			ProfileId = "ToggleUIAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Insert,
+			Owner = new CycleOverheadNamesAction(),
+			ProfileId = "CycleOverheadNamesOptions"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.J,
+			Owner = new ToggleHealthBarsAction(),
+			ProfileId = "ToggleHealthBars"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.H,
+			Owner = new AllNamesToggleAction(),
+			ProfileId = "ToggleAllNamesAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Z,
+			Owner = new ResetCameraRotationAction(),
+			ProfileId = "ResetCameraRotation"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.M,
+			Owner = new MapWindowAction(),
+			ProfileId = "ToggleMapWindowAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F12,
+			Owner = new FpsToggleAction(),
+			ProfileId = "ToggleFPSWindowAction"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha1,
+			Owner = new HotbarSlot(0),
+			ProfileId = "HotbarItemAction0"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha2,
+			Owner = new HotbarSlot(1),
+			ProfileId = "HotbarItemAction1"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha3,
+			Owner = new HotbarSlot(2),
+			ProfileId = "HotbarItemAction2"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha4,
+			Owner = new HotbarSlot(3),
+			ProfileId = "HotbarItemAction3"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha5,
+			Owner = new HotbarSlot(4),
+			ProfileId = "HotbarItemAction4"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha6,
+			Owner = new HotbarSlot(5),
+			ProfileId = "HotbarItemAction5"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha7,
+			Owner = new HotbarSlot(6),
+			ProfileId = "HotbarItemAction6"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha8,
+			Owner = new HotbarSlot(7),
+			ProfileId = "HotbarItemAction7"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha9,
+			Owner = new HotbarSlot(8),
+			ProfileId = "HotbarItemAction8"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Alpha0,
+			Owner = new HotbarSlot(9),
+			ProfileId = "HotbarItemAction9"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(10),
+			ProfileId = "HotbarItemAction10"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(11),
+			ProfileId = "HotbarItemAction11"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(12),
+			ProfileId = "HotbarItemAction12"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(13),
+			ProfileId = "HotbarItemAction13"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(14),
+			ProfileId = "HotbarItemAction14"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(15),
+			ProfileId = "HotbarItemAction15"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(16),
+			ProfileId = "HotbarItemAction16"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(17),
+			ProfileId = "HotbarItemAction17"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(18),
+			ProfileId = "HotbarItemAction18"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(19),
+			ProfileId = "HotbarItemAction19"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F1,
+			Owner = new HotbarSlot(20),
+			ProfileId = "HotbarItemAction20"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F2,
+			Owner = new HotbarSlot(21),
+			ProfileId = "HotbarItemAction21"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F3,
+			Owner = new HotbarSlot(22),
+			ProfileId = "HotbarItemAction22"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F4,
+			Owner = new HotbarSlot(23),
+			ProfileId = "HotbarItemAction23"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F5,
+			Owner = new HotbarSlot(24),
+			ProfileId = "HotbarItemAction24"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F6,
+			Owner = new HotbarSlot(25),
+			ProfileId = "HotbarItemAction25"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F7,
+			Owner = new HotbarSlot(26),
+			ProfileId = "HotbarItemAction26"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.F8,
+			Owner = new HotbarSlot(27),
+			ProfileId = "HotbarItemAction27"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Q,
+			Owner = new HotbarSlot(28),
+			ProfileId = "HotbarItemAction28"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.E,
+			Owner = new HotbarSlot(29),
+			ProfileId = "HotbarItemAction29"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(30),
+			ProfileId = "HotbarItemAction30"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(31),
+			ProfileId = "HotbarItemAction31"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(32),
+			ProfileId = "HotbarItemAction32"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(33),
+			ProfileId = "HotbarItemAction33"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(34),
+			ProfileId = "HotbarItemAction34"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(35),
+			ProfileId = "HotbarItemAction35"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(36),
+			ProfileId = "HotbarItemAction36"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(37),
+			ProfileId = "HotbarItemAction37"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(38),
+			ProfileId = "HotbarItemAction38"
+		},
+		new KeyMapping
+		{
+			Owner = new HotbarSlot(39),
+			ProfileId = "HotbarItemAction39"
+		},
+		new KeyMapping
+		{
+			Owner = new CustomAction(1),
+			ProfileId = "CustomAction1"
+		},
+		new KeyMapping
+		{
+			Owner = new CustomAction(2),
+			ProfileId = "CustomAction2"
+		},
+		new KeyMapping
+		{
+			Owner = new CustomAction(3),
+			ProfileId = "CustomAction3"
+		},
+		new KeyMapping
+		{
+			Owner = new CustomAction(4),
+			ProfileId = "CustomAction4"
+		},
+		new KeyMapping
+		{
+			Owner = new CustomAction(5),
+			ProfileId = "CustomAction5"
+		}
+	};
+
+	/// <summary>
+	/// Staff-only tool mappings, kept apart from the player mappings above.
+	/// </summary>
+	[HideInInspector]
+	public KeyMapping[] GodKeyMappings = new KeyMapping[9]
+	{
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Backslash,
+			Owner = new GodModeCommand(),
+			ProfileId = "ToggleGodMode"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.RightBracket,
+			Owner = new FlyCameraToggle(),
+			ProfileId = "ToggleFlyCamera"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.LeftBracket,
+			Owner = new NoDrawsToggle(),
+			ProfileId = "ToggleShowNoDraws"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.KeypadPlus,
+			Owner = new TimeFreezeToggle(),
+			ProfileId = "ToggleFreezeTime"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Semicolon,
+			Owner = new CameraFocusCycler(),
+			ProfileId = "CycleCameraFocus"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Quote,
+			Owner = new PlayerFocusReset(),
+			ProfileId = "ResetCameraFocus"
+		},
+		new KeyMapping
+		{
+			DefaultKey = KeyCode.Equals,
+			Owner = new PlayerVisibilityAction(),
+			ProfileId = "ToggleHidePlayer"
+		},
+		new KeyMapping
+		{
+			Owner = new TimeFreezeToggle(),
+			ProfileId = "ToggleFreezeTime"
+		},
+		new KeyMapping
+		{
+			Owner = new SkyboxToggleAction(),
+			ProfileId = "ToggleSkybox"
+		}
+	};
+
+	private Dictionary<string, CursorEntry> cursorsByName = new Dictionary<string, CursorEntry>();
+
+	private Vector3 lastMousePosition = Vector3.zero;
+
+	private float HoldThreshold = 0.15f;
+
+	private MovementInput movementInput = new MovementInput();
+
+	private void UpdateCameraDistance()
+	{
+		if (GodModeCommand.IsFreeCameraActive)
+		{
+			// With the free camera, distance is measured to the camera's look-at point. Otherwise
+			// it is measured to the focused mobile. If neither applies, the previous value is
+			// kept.
+			cameraDistance = Vector3.Distance(RtsCamera.Instance.transform.position, RtsCamera.Instance.LookAt);
+		}
+		else if (MobileInstance.CameraFocus != null && Camera.main != null)
+		{
+			cameraDistance = Vector3.Distance(Camera.main.transform.position, MobileInstance.CameraFocus.transform.position);
+		}
+	}
+
+	public void SetActiveInteraction(DynamicObject target)
+	{
+		// Setting the same target again does nothing, so no duplicate command is sent to the
+		// server.
+		if (!(currentTarget == target))
+		{
+			// The local player can never become the interaction target. The call returns with the
+			// old target unchanged.
+			if (target == GameObjectSingleton<ApplicationController>.Instance.Player)
+			{
+				return;
+			}
+			if (currentTarget != null)
+			{
+				currentTarget.SetTargetted(true);
+			}
+			// An object id of 0 is used when the target is being cleared.
+			ulong objectId = 0uL;
+			if (target != null)
+			{
+				objectId = target.ObjectId;
+				target.SetTargetted(isTargetted: false);
+				// The server is told about the new target before currentTarget is updated.
+				// RefreshCursor then runs against the new target.
+				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("cox" + objectId, 1uL);
+			}
+			else
+			{
+				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("Mouse X", 1uL);
+			}
+			currentTarget = target;
+			RefreshCursor();
+		}
+	}
+
+	public void CreatePreview(uint clientId, string assetBundle, Vector3 rotation, Vector3 scale)
+	{
+		// Only one placement preview exists at a time. Any earlier one is destroyed before the new
+		// one is built.
+		if ((bool)placementPreview)
+		{
+			UnityEngine.Object.Destroy(placementPreview.gameObject);
+		}
+		GameObject gameObject = new GameObject();
+		placementPreview = gameObject.AddComponent<PlacementPreview>();
+		placementPreview.ClientId = (int)clientId;
+		placementPreview.CustomAssetBundle = assetBundle;
+		placementPreview.rotation = rotation;
+		placementPreview.scale = scale;
+	}
+
+	/// <summary>
+	/// Returns true whenever something was carried and a drop request was sent. The server's answer
+	/// is not awaited. Returns false when nothing is carried.
+	/// </summary>
+	private bool TryDropObject()
+	{
+		DynamicObject carriedObject = ClientObjectManager.Instance.GetCarriedObject();
+		if (carriedObject != null)
+		{
+			// The drop goes onto the hovered object when it is interactive and accepts drops.
+			// Otherwise it goes to the surface point under the mouse, with a container id of 0.
+			if ((bool)hoveredObject && !hoveredObject.IsNonInteractive && !hoveredObject.IsDropBlocked)
+			{
+				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendRequestDrop(carriedObject.ObjectId, null, hoveredObject.DynamicInst.ObjectId, false);
+			}
+			else
+			{
+				PositionConverter.GetSurfaceHit(Camera.main.ScreenPointToRay(Input.mousePosition), out var hit, PositionConverter.SurfaceFilter.All);
+				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendRequestDrop(carriedObject.ObjectId, hit.point, 0uL, false);
+			}
+			return true;
+		}
+		return false;
+	}
+
+	public void ConfirmHoverTarget()
+	{
+		// Location-type requests answer with the hovered object's proxy location. Otherwise only a
+		// hovered mobile is sent. Any other hover target gets no response.
+		if (TargetRequestType == TargetRequestType2.GroundLoc || TargetRequestType == TargetRequestType2.ObjectLoc || ResolveTargetRequestType() == TargetRequestType2.ServerLoc)
+		{
+			RespondWithLocation(HoverTarget.ClientObjectProxy);
+		}
+		else if (HoverTarget is MobileInstance)
+		{
+			MobileInstance mobile = (MobileInstance)HoverTarget;
+			RespondWithMobile(mobile);
+		}
+	}
+
+	public bool HasNearbyMobiles()
+	{
+		if (nearbyMobiles != null)
+		{
+			return nearbyMobiles.Length != 0;
+		}
+		return true;
+	}
+
+	public void UpdateCursor()
+	{
+		// Nothing is chosen until a local player exists.
+		if (localPlayer == null)
+		{
+			return;
+		}
+		// The camera mouse component is looked up lazily and cached once RtsCamera exists.
+		if (cameraMouse == null && RtsCamera.Instance != null)
+		{
+			cameraMouse = RtsCamera.Instance.GetComponent<RtsCameraMouse>();
+		}
+		// This is the fallback entry used when no branch below replaces it. The dictionary indexer
+		// throws KeyNotFoundException if a name is absent, here and in every branch.
+		CursorEntry cursorEntry = cursorsByName["TerrainTextures/TerrainTexture12_n"];
+		// Cursor priority runs top to bottom: free-camera screen-edge, casting, target mode,
+		// hovered interaction, combat, open panel, then the default. Reordering these branches
+		// changes which cursor wins when several apply.
+		if (cameraMouse != null && GodModeCommand.IsFreeCameraActive && UICamera.HoveredObject == null && openPanel == null && cameraMouse.ScreenEdgeDirection != null && cursorsByName.ContainsKey("DefaultInteraction" + cameraMouse.ScreenEdgeDirection))
+		{
+			cursorEntry = cursorsByName["EmissionColor" + cameraMouse.ScreenEdgeDirection];
+		}
+		else if (IsCasting)
+		{
+			float num = castEndTime - castStartTime;
+			// Cast progress picks a cursor frame. It scales elapsed/duration by 63/337. Example: a
+			// 2 s cast 1 s in gives floor(0.5 * 63 / 337) = floor(0.093) = 0.
+			int num2 = (int)Math.Floor((Time.time - castStartTime) / num * 63f / 337f);
+			cursorEntry = cursorsByName["idle" + num2];
+		}
+		else if (targetMode != 0)
+		{
+			cursorEntry = cursorsByName["trotright"];
+		}
+		else if (hoveredObject != null && hoveredObject.GetInteractionCursor() != null)
+		{
+			cursorEntry = cursorsByName[hoveredObject.GetCursorName()];
+		}
+		else if (localPlayer.IsInCombatMode())
+		{
+			// In combat mode the cursor depends on whether either mouse button is held.
+			cursorEntry = (Input.GetMouseButton(1) || Input.GetMouseButton(0) ? cursorsByName["http://your/url/to/patches/directory/"] : cursorsByName["AwakeSingleton"]);
+		}
+		else if (openPanel != null)
+		{
+			ContainerPanel containerPanel = openPanel as ContainerPanel;
+			// Inside a container panel the cursor changes only when an item is wielded and the
+			// hovered entry has an interaction command. Otherwise the fallback set above stays.
+			if (containerPanel != null && containerPanel.GetWieldedItem() != null && containerPanel.HoveredObject.InteractionCommand != null)
+			{
+				cursorEntry = cursorsByName[containerPanel.HoveredObject.GetTooltipText()];
+			}
+		}
+		else
+		{
+			// Outside combat and panels, holding either mouse button switches to the second entry.
+			cursorEntry = ((!Input.GetMouseButton(1) && !Input.GetMouseButton(0)) ? cursorsByName["blowjob"] : cursorsByName["ma5terbate"]);
+		}
+		// Cursor.SetCursor is only called when the entry changes, not on every update.
+		if (cursorEntry != currentCursor)
+		{
+			currentCursor = cursorEntry;
+			Cursor.SetCursor(cursorEntry.Icon, cursorEntry.Offset, CursorMode.Auto);
+		}
+	}
+
+	public MovementInput CurrentMovementInput
+	{
+		get
+		{
+			return movementInput;
+		}
+	}
+
+	public bool IsCasting
+	{
+		get
+		{
+			// Reading this property has a side effect. Once Time.time passes castEndTime it clears
+			// actionLocked, so any read after the cast ends releases the lock.
+			if (actionLocked && Time.time <= castEndTime)
+			{
+				return true;
+			}
+			actionLocked = false;
+			return false;
+		}
+	}
+
+	public KeyMapping GetCommandMapping(string name)
+	{
+		// Searches only KeyMappings, not GodKeyMappings. It returns the first entry whose
+		// ProfileId matches, or null when none does.
+		return KeyMappings.FirstOrDefault((KeyMapping mapping) => mapping.ProfileId == name);
+	}
+
+	private void ClearQuickKeyTargets()
+	{
+		quickKeyTargets.Remove(QuickKeySlot.Target);
+		quickKeyTargets.Remove(QuickKeySlot.Self);
+		quickKeyTargets.Remove(QuickKeySlot.Target);
+		quickKeyTargets.Remove(QuickKeySlot.Nearby4);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This type has no members. Instances only mark objects in the scene.
+/// </summary>
+public class LocationRegion : MonoBehaviour {
+}

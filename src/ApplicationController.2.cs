@@ -54,10 +54,7 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 
 	public IEnumerator DelayedStartMultiplayer(string connectTarget)
 	{
-		ApplicationController.DelayedMultiplayerStart routine = new ApplicationController.DelayedMultiplayerStart(0);
-		routine.Controller = this;
-		routine.ConnectTarget = connectTarget;
-		return routine;
+		return this.DelayedMultiplayerStart(connectTarget);
 	}
 
 	public void StartGame(string sceneName, IEnumerable<SceneRecord> bundles, string displayName, string loadingImage)
@@ -373,8 +370,8 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 		if (hasControlScheme)
 		{
 			string controlScheme = PlayerPrefs.GetString("mouseControlScheme");
-			// Any stored value other than "Default" selects the Modern scheme.
-			InputController.Instance.CurControlScheme = ((!(controlScheme == "Default")) ? InputController.ControlScheme.Modern : InputController.ControlScheme.Default);
+			// Any stored value other than "Default" selects the WASD scheme.
+			InputController.Instance.CurControlScheme = ((!(controlScheme == "Default")) ? InputController.ControlScheme.WASD : InputController.ControlScheme.Default);
 		}
 		else
 		{
@@ -480,10 +477,7 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 
 	private IEnumerator LoadMap(string displayName)
 	{
-		ApplicationController.SceneLoadRoutine routine = new ApplicationController.SceneLoadRoutine(0);
-		routine.Owner = this;
-		routine.DisplayName = displayName;
-		return routine;
+		return this.LoadGame(displayName);
 	}
 
 	/// <summary>

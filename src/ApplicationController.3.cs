@@ -137,13 +137,4 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
         }
     }
 
-    /// <summary>
-    /// Starts multiplayer against the given target after a delay.
-    /// </summary>
-    private sealed partial class DelayedMultiplayerStart : IEnumerator<object>, IEnumerator, IDisposable {
-        private int state;
-        private object current;
-        public ApplicationController Controller;
-        public string ConnectTarget;
-    }
 }

@@ -23,17 +23,17 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 		if (CustomBundles != null)
 		{
 			StartCoroutine(CustomBundles.LoadCustomBundles());
-			while (!CustomBundles.AreBundlesDone)
+			while (!CustomBundles.IsReady)
 			{
-				LoadingUI.LoadingProgress = CustomBundles.BundleProgress;
-				LoadingUI.BottomText = "Loading Custom Assets (" + CustomBundles.BundleStatus + ")";
+				LoadingUI.LoadingProgress = CustomBundles.Phase;
+				LoadingUI.BottomText = "Loading Custom Assets (" + CustomBundles.BundleSuffix + ")";
 				yield return new WaitForSeconds(0.1f);
 			}
 			LoadingUI.HideLoadingBar();
 			yield return new WaitForSeconds(0.1f);
 			// Any bundle record with a non-null Label is treated as a load failure, and the whole
 			// load stops on the first one found.
-			SceneRecord bundleInfo = CustomBundles.CustomAssetBundles.Values.FirstOrDefault((SceneRecord record) => record.Label != null);
+			SceneRecord bundleInfo = CustomBundles.Entries.Values.FirstOrDefault((SceneRecord record) => record.Label != null);
 			if (bundleInfo != null)
 			{
 				LoadingUI.Instance.ShowDialog("Error", "There was an error loading custom assets required for this server. (" + bundleInfo.Path + " , " + bundleInfo.Label + ")", "CustomAssets", "OnErrorConfirm");
@@ -45,9 +45,9 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 		string scenePathToLoad = currentRegion;
 		if (isPrefabLevel)
 		{
-			if (bundleLoader.CustomAssetBundles.ContainsKey(currentRegion))
+			if (bundleLoader.Entries.ContainsKey(currentRegion))
 			{
-				string[] scenePaths = bundleLoader.CustomAssetBundles[currentRegion].Bundle.GetAllScenePaths();
+				string[] scenePaths = bundleLoader.Entries[currentRegion].Bundle.GetAllScenePaths();
 				if (scenePaths.Length == 0)
 				{
 					LoadingUI.Instance.ShowDialog("Error", "Custom asset bundle containing the world specified by the server does not contain any scenes. (" + currentRegion + ")", "CustomAsset2", "OnErrorConfirm");

@@ -379,7 +379,7 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 
     public IEnumerator FreezeScreen()
     {
-        return new CaptureRoutine(0) { Controller = this };
+        return CaptureRoutine();
     }
 
     public IEnumerator StartEditMode()

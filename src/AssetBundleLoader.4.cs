@@ -103,13 +103,5 @@ public partial class AssetBundleLoader
 
         private WWW request;
 
-        object IEnumerator.Current
-        {
-            [DebuggerHidden]
-            get
-            {
-                return current;
-            }
-        }
     }
 }

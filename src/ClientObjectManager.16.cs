@@ -9,14 +9,6 @@ using UnityEngine;
 
 public partial class ClientObjectManager : MonoBehaviour
 {
-	private sealed partial class CollisionBoundsClosure
-	{
-		internal CoreUtil.CollisionEntry GetCollisionEntry(CoreUtil.ShardEngineMath.Rect3 bounds)
-		{
-			return Manager.GetCollisionEntryFromRect(Client, bounds);
-		}
-	}
-
 	private sealed class LoadContext
 	{
 		public UnityEngine.GameObject Target;

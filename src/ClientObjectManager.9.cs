@@ -10,9 +10,9 @@ using C = CoreUtil.ShardEngineMath;
 public partial class ClientObjectManager : MonoBehaviour
 {
 	/// <summary>
-	/// Unity runs an IEnumerator Start as a coroutine.
+	/// Started as a coroutine by Start (ClientObjectManager.6.cs).
 	/// </summary>
-	private IEnumerator Start()
+	private IEnumerator InitializeLocalStaticCollisionDataCoroutine()
     {
         Debug.Log("[ClientObjectManager::Start] Loading Static Collision.");
         LoadStaticCollisionData(GameObjectSingleton<ApplicationController>.Instance.CurrentRegion);

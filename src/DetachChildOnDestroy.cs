@@ -18,7 +18,7 @@ public class DetachChildOnDestroy : MonoBehaviour
 			if (destroyDelay != 0f)
 			{
 				targetObject.SendMessage("OnDestroyDetach", SendMessageOptions.DontRequireReceiver);
-				targetObject.AddComponent<DestroyDelay>().DestroyDelaySecs = destroyDelay;
+				targetObject.AddComponent<DestroyAfterTime>().lifetime = destroyDelay;
 			}
 		}
 	}

@@ -8,5 +8,4 @@ public partial class LevelLoader : MonoBehaviour
 	/// Public so Unity serializes it; Inspector values override this default.
 	/// </summary>
 	public float MinLoadTime = 3f;
-	public float MinimumLoadTime = 3f;
 }

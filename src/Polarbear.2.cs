@@ -3,8 +3,6 @@ using UnityEngine;
 
 public partial class Polarbear : MonoBehaviour
 {
-	public Animator polarbear;
-
 	/// <summary>
 	/// Each call builds a fresh iterator object bound to this component.
 	/// </summary>

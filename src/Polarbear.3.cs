@@ -2,12 +2,6 @@ using UnityEngine;
 
 public partial class Polarbear : MonoBehaviour
 {
-  /// <summary>
-  /// Must be assigned in the Inspector; every key handler calls SetBool on it, so a missing
-  /// reference throws on the first key pressed.
-  /// </summary>
-  public Animator polarbear;
-
   private void Update()
   {
     // Input.GetKey is true on every frame the key is held, so each block re-sets its parameters

@@ -16,9 +16,9 @@ public class SignatureFileReader : ISignatureReader
 	public ChunkContainer ReadSignature()
 	{
 		Progress();
-		byte[] header = reader.ReadBytes(RecordTags.SignatureHeader.Length);
+		byte[] header = reader.ReadBytes(RecordTags.SignatureBytes.Length);
 
-		if (!ByteArrayComparer.CompareArray(RecordTags.SignatureHeader, header)) throw new ValidationException("The signature file appears to be corrupt.");
+		if (!ByteArrayComparer.CompareArray(RecordTags.SignatureBytes, header)) throw new ValidationException("The signature file appears to be corrupt.");
 
 		// Only format version 1 is accepted.
 		if (reader.ReadByte() != 1) throw new ValidationException("The signature file uses a newer file format than this program can handle.");
@@ -26,9 +26,9 @@ public class SignatureFileReader : ISignatureReader
 		string hashAlgorithmName = reader.ReadString();
 		string rollingChecksumAlgorithmName = reader.ReadString();
 
-		byte[] endOfMeta = reader.ReadBytes(RecordTags.EndOfMetadata.Length);
+		byte[] endOfMeta = reader.ReadBytes(RecordTags.TerminatorBytes.Length);
 
-		if (!ByteArrayComparer.CompareArray(RecordTags.EndOfMetadata, endOfMeta)) throw new ValidationException("The signature file appears to be corrupt.");
+		if (!ByteArrayComparer.CompareArray(RecordTags.TerminatorBytes, endOfMeta)) throw new ValidationException("The signature file appears to be corrupt.");
 
 		Progress();
 		IHashAlgorithm hashAlgorithm = FormatFactory.HashAlgorithms.Create(hashAlgorithmName);
@@ -60,10 +60,10 @@ public class SignatureFileReader : ISignatureReader
 			signature.Chunks.Add(new ChunkEntry
 			{
 
-				StartOffset = start,
+				Offset = start,
 				Length = length,
-				RollingChecksum = checksum,
-				Hash = hash,
+				Checksum = checksum,
+				Payload = hash,
 			});
 
 			start += length;

@@ -6,7 +6,7 @@ using System.Collections;
 /// source order each frame, so when two blocks set the same parameter in one frame, the later one
 /// wins.
 /// </summary>
-public class Snowleopard : MonoBehaviour
+public partial class Snowleopard : MonoBehaviour
 {
     private Animator animator;
     /// <summary>

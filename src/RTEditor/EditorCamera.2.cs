@@ -11,7 +11,7 @@ namespace RTEditor
 
         [SerializeField] private float _rotationSpeedInDegrees = 8.8f;
 
-        private CameraInput cameraInput = new CameraInput();
+        private MouseInputTracker cameraInput = new MouseInputTracker();
 
         /// <summary>
         /// Focuses on the currently selected objects.
@@ -25,7 +25,7 @@ namespace RTEditor
             // Take the appropriate action, based on the current "Focus" mode
             if(_focusSettings.FocusMode == FocusMode.Instant)
             {
-                FocusOperationInfo focusInfo = FocusCalculator.GetFocusOperationInfo(mainCamera, _focusSettings);
+                FocusInfo focusInfo = CameraFocusUtility.GetFocusOperationInfo(mainCamera, _focusSettings);
 
                 mainCamera.orthographicSize = focusInfo.OrthographicSize;
                 transform.position = focusInfo.FocusPosition;
@@ -68,7 +68,7 @@ namespace RTEditor
         /// </summary>
         private IEnumerator StartSmoothFocusOnSelection()
         {
-            FocusOperationInfo focusInfo = FocusCalculator.GetFocusOperationInfo(mainCamera, _focusSettings);
+            FocusInfo focusInfo = CameraFocusUtility.GetFocusOperationInfo(mainCamera, _focusSettings);
             // The same fraction is applied every frame, so the step shrinks as the target gets
             // closer. For example, 0.1 of a remaining 10 units moves 1 unit, then 0.9, and so on.
             // Because the step depends on frames, a higher frame rate gives a faster focus.
@@ -166,7 +166,7 @@ namespace RTEditor
                     default:
                         {
                             // Start the required coroutine
-                            StartCoroutine(StartSmoothPan());
+                            StartCoroutine(PanRoutine());
 
                             break;
                         }

@@ -14,7 +14,7 @@ namespace RTEditor
         /// </summary>
         private IEnumerator UpdateOrthographicCamera()
         {
-            FocusOperationInfo focusInfo = FocusCalculator.GetFocusOperationInfo(this.mainCamera, this._focusSettings);
+            FocusInfo focusInfo = CameraFocusUtility.GetFocusOperationInfo(this.mainCamera, this._focusSettings);
             Vector3 targetPosition = focusInfo.FocusPosition;
             float focusSpeed = this._focusSettings.ConstantFocusSpeed;
                     
@@ -68,7 +68,7 @@ namespace RTEditor
         /// </summary>
         private IEnumerator UpdateOrthographicCameraExponentially()
         {
-            FocusOperationInfo focusInfo = FocusCalculator.GetFocusOperationInfo(this.mainCamera, this._focusSettings);
+            FocusInfo focusInfo = CameraFocusUtility.GetFocusOperationInfo(this.mainCamera, this._focusSettings);
             Vector3 targetPosition = focusInfo.FocusPosition;
             Transform cameraTransform = this.mainCamera.transform;
             if ((targetPosition - cameraTransform.position).magnitude < Constants.EPSILON)

@@ -124,7 +124,7 @@ namespace RTEditor
         /// Stores the distance between the camera and the look at point of the specified focus operation.
         /// </summary>
         /// 
-        void CalculateOrbitOffsetAlongLook(FocusOperationInfo focusInfo)
+        void CalculateOrbitOffsetAlongLook(FocusInfo focusInfo)
         {
             // This stores the distance to the look-at point, which later serves as the orbit
             // radius.

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start: does what the boot scene would (the first objects and the prefabs the code loads by Resources path),
+/// then runs the engine's frame loop with the host's commands read one a line from standard input.
+/// </summary>
+public static class GameStart
+{
+    const float FrameTime = 1f / 60f;
+
+    public static int Main(string[] args)
+    {
+        string login = null;
+        string data = null;
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--login") login = args[++i];
+            else if (args[i] == "--data") data = args[++i];
+        }
+        if (login == null || login.IndexOf(':') < 0)
+        {
+            Console.Error.WriteLine("usage: --login HOST:PORT [--data DIR]");
+            return 2;
+        }
+        EngineHost.DataFolder = Path.GetFullPath(data ?? "data");
+        Directory.CreateDirectory(EngineHost.DataFolder);
+        Boot(login);
+        return RunHost(Console.In, Console.Out);
+    }
+
+    /// <summary>
+    /// The boot scene: what the game finds at start.
+    /// </summary>
+    public static void Boot(string login)
+    {
+        EngineHost.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+    }
+
+    /// <summary>
+    /// Runs frames in real time, carrying out each command between two frames, until quit, end of input or the game
+    /// quits itself.
+    /// </summary>
+    public static int RunHost(TextReader input, TextWriter output)
+    {
+        var commands = new Queue<string>();
+        var reader = new Thread(() =>
+        {
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                lock (commands) commands.Enqueue(line);
+            }
+            lock (commands) commands.Enqueue("quit");
+        });
+        reader.IsBackground = true;
+        reader.Start();
+        while (!EngineHost.QuitRequested)
+        {
+            string command = null;
+            lock (commands)
+            {
+                if (commands.Count > 0) command = commands.Dequeue();
+            }
+            if (command == null)
+            {
+                RunFrames(FrameTime);
+            }
+            else if (!Execute(command, output))
+            {
+                break;
+            }
+        }
+        return EngineHost.ExitCode;
+    }
+
+    /// <summary>
+    /// One host command: click PATH, type PATH TEXT, key KEYCODE, wait SECONDS, screen, quit.
+    /// </summary>
+    public static bool Execute(string command, TextWriter output)
+    {
+        string[] parts = command.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return true;
+        switch (parts[0])
+        {
+            case "click":
+                if (Target(parts, output) is GameObject clicked) UICamera.HostClick(clicked);
+                break;
+            case "type":
+                if (Target(parts, output) is GameObject typed) UICamera.HostType(typed, parts.Length > 2 ? parts[2] : "");
+                break;
+            case "key":
+                if (parts.Length > 1 && Enum.TryParse(parts[1], true, out KeyCode key))
+                {
+                    EngineHost.PressKey(key);
+                    UICamera.HostKey(key);
+                }
+                else output.WriteLine("no such key: " + command);
+                break;
+            case "wait":
+                RunFrames(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+                return true;
+            case "screen":
+                PrintScreen(output);
+                return true;
+            case "quit":
+                Application.Quit();
+                return false;
+            default:
+                output.WriteLine("unknown command: " + command);
+                return true;
+        }
+        RunFrames(FrameTime);
+        return true;
+    }
+
+    static GameObject Target(string[] parts, TextWriter output)
+    {
+        GameObject go = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+        if (go == null) output.WriteLine("no active object at " + (parts.Length > 1 ? parts[1] : "?"));
+        return go;
+    }
+
+    /// <summary>
+    /// Steps frames until the given time has passed on the wall clock, as the game's network needs real time.
+    /// </summary>
+    public static void RunFrames(float seconds)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        double last = 0;
+        do
+        {
+            Thread.Sleep(Math.Max(0, (int)((last + FrameTime - clock.Elapsed.TotalSeconds) * 1000)));
+            double now = clock.Elapsed.TotalSeconds;
+            EngineHost.Step((float)Math.Min(now - last, 0.1));
+            last = now;
+        }
+        while (last < seconds && !EngineHost.QuitRequested);
+    }
+
+    /// <summary>
+    /// Prints the text of every active label with its hierarchy path.
+    /// </summary>
+    static void PrintScreen(TextWriter output)
+    {
+        var lines = new List<string>();
+        foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+        {
+            if (!label.enabled || string.IsNullOrEmpty(label.text)) continue;
+            string path = "";
+            for (Transform t = label.transform; t != null; t = t.parent) path = "/" + t.name + path;
+            lines.Add(path + ": " + label.processedText.Replace("\n", "\\n"));
+        }
+        lines.Sort(StringComparer.Ordinal);
+        foreach (string line in lines) output.WriteLine(line);
+        output.WriteLine("--");
+    }
+}

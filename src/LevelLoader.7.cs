@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class LevelLoader : MonoBehaviour
+{	
+	public float MinimumLoadTime = 3f;
+}

@@ -1,0 +1,7 @@
+using System.Collections;
+using UnityEngine;
+
+public partial class Polarbear : MonoBehaviour
+{
+	public Animator polarbear;
+}

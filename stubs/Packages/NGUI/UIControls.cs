@@ -1,0 +1,420 @@
+// Stand-in for NGUI's interactive scripts (buttons, button message, event listener/trigger, toggle, popup list, colour picker, input, progress bar/slider/scroll bar, key navigation, drag bases): they hold their values and answer UICamera's messages by firing their EventDelegate lists and delegates.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+    public GameObject tweenTarget;
+    public Color defaultColor = Color.white;
+    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
+    public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
+    public Color disabledColor = Color.grey;
+    public float duration = 0.2f;
+    public bool mEnabled = true;
+
+    public Color enabledColor { get { return defaultColor; } set { defaultColor = value; } }
+
+    public bool isEnabled
+    {
+        get { return enabled && mEnabled; }
+        set
+        {
+            mEnabled = value;
+            Collider col = GetComponent<Collider>();
+            if (col != null) col.enabled = value;
+        }
+    }
+    public bool PEJNPNDKKDG { get { return isEnabled; } set { isEnabled = value; } }
+}
+
+public class UIButton : UIButtonColor
+{
+    public static UIButton current;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    protected virtual void OnClick()
+    {
+        if (current != null || !isEnabled) return;
+        current = this;
+        try { EventDelegate.Execute(onClick); }
+        finally { current = null; }
+    }
+}
+
+public class UIButtonScale : MonoBehaviour
+{
+    public Transform tweenTarget;
+    public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
+    public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
+    public float duration = 0.2f;
+    public bool Highlight;
+}
+
+public class UIImageButton : MonoBehaviour
+{
+    public UISprite target;
+    public string normalSprite;
+    public string hoverSprite;
+    public string pressedSprite;
+    public string disabledSprite;
+    public bool useDisabledSprite = true;
+    public bool mEnabled = true;
+    public bool isPressed, IsActive, IsSelected, Highlight, Toggled, value;
+    protected bool mHovered;
+
+    public bool isEnabled
+    {
+        get { return enabled && mEnabled; }
+        set
+        {
+            mEnabled = value;
+            Collider col = GetComponent<Collider>();
+            if (col != null) col.enabled = value;
+            UpdateImage();
+        }
+    }
+    public bool PEJNPNDKKDG { get { return isEnabled; } set { isEnabled = value; } }
+
+    public void UpdateImage()
+    {
+        if (target == null) target = GetComponentInChildren<UISprite>();
+        if (target == null) return;
+        string name = !isEnabled ? (useDisabledSprite && !string.IsNullOrEmpty(disabledSprite) ? disabledSprite : normalSprite)
+            : (isPressed || IsActive || IsSelected || Highlight || Toggled || value) ? pressedSprite
+            : mHovered ? hoverSprite : normalSprite;
+        if (!string.IsNullOrEmpty(name)) target.spriteName = name;
+    }
+
+    protected virtual void OnEnable() { UpdateImage(); }
+    protected virtual void OnHover(bool isOver) { mHovered = isOver; UpdateImage(); }
+    protected virtual void OnPress(bool pressed) { isPressed = pressed; UpdateImage(); }
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease }
+    public static class DNADCGOOLMJ
+    {
+        public const Trigger OnClick = Trigger.OnClick;
+        public const Trigger OnMouseOver = Trigger.OnMouseOver;
+        public const Trigger OnMouseOut = Trigger.OnMouseOut;
+        public const Trigger OnPress = Trigger.OnPress;
+        public const Trigger OnRelease = Trigger.OnRelease;
+    }
+
+    public GameObject target;
+    public string functionName;
+    public Trigger trigger = Trigger.OnClick;
+
+    protected virtual void OnHover(bool isOver)
+    {
+        if (enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut))) Send();
+    }
+
+    protected virtual void OnPress(bool isPressed)
+    {
+        if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
+    }
+
+    protected virtual void OnClick() { if (enabled && trigger == Trigger.OnClick) Send(); }
+
+    void Send()
+    {
+        if (string.IsNullOrEmpty(functionName)) return;
+        (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+    }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void BDBFFMCPDCA(GameObject go, float delta);
+    public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+    public VoidDelegate onSubmit, onClick, onDragStart, onDragEnd;
+    public BoolDelegate onHover, onPress, onSelect;
+    public BDBFFMCPDCA onScroll;
+    public VectorDelegate onDrag;
+
+    protected virtual void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
+    protected virtual void OnClick() { if (onClick != null) onClick(gameObject); }
+    protected virtual void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
+    protected virtual void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+    protected virtual void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
+    protected virtual void OnScroll(float delta) { if (onScroll != null) onScroll(gameObject, delta); }
+    protected virtual void OnDragStart() { if (onDragStart != null) onDragStart(gameObject); }
+    protected virtual void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+    protected virtual void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        return listener != null ? listener : go.AddComponent<UIEventListener>();
+    }
+}
+
+public class UIEventTrigger : MonoBehaviour
+{
+    public static UIEventTrigger current;
+    public List<EventDelegate> onHoverOver = new List<EventDelegate>();
+    public List<EventDelegate> onHoverOut = new List<EventDelegate>();
+    public List<EventDelegate> onPress = new List<EventDelegate>();
+    public List<EventDelegate> onRelease = new List<EventDelegate>();
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+    void Fire(List<EventDelegate> list)
+    {
+        if (current != null || !enabled) return;
+        current = this;
+        try { EventDelegate.Execute(list); }
+        finally { current = null; }
+    }
+
+    protected virtual void OnHover(bool isOver) { Fire(isOver ? onHoverOver : onHoverOut); }
+    protected virtual void OnPress(bool pressed) { Fire(pressed ? onPress : onRelease); }
+    protected virtual void OnClick() { Fire(onClick); }
+    protected virtual void OnSubmit() { Fire(onSubmit); }
+}
+
+public class UIToggle : MonoBehaviour
+{
+    public static List<UIToggle> list = new List<UIToggle>();
+    public static UIToggle current;
+    public int group;
+    public bool startsActive;
+    public bool optionCanBeNone;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public bool mIsActive;
+    bool mStarted;
+
+    public bool value
+    {
+        get { return mStarted ? mIsActive : startsActive; }
+        set
+        {
+            if (!mStarted) startsActive = value;
+            if (group == 0 || value || optionCanBeNone || !mStarted) Set(value);
+        }
+    }
+
+    void Awake() { list.Add(this); }
+    void OnDestroy() { list.Remove(this); }
+    void Start()
+    {
+        if (mStarted) return;
+        mStarted = true;
+        mIsActive = !startsActive;
+        Set(startsActive);
+    }
+
+    void Set(bool state)
+    {
+        if (!mStarted) { mIsActive = state; return; }
+        if (mIsActive == state) return;
+        if (state && group != 0)
+            foreach (UIToggle t in list.ToArray()) if (t != this && t.group == group) t.Set(false);
+        mIsActive = state;
+        UIToggle before = current;
+        current = this;
+        try { EventDelegate.Execute(onChange); }
+        finally { current = before; }
+    }
+
+    protected virtual void OnClick() { if (enabled) value = !value; }
+}
+
+public class UIPopupList : MonoBehaviour
+{
+    public static UIPopupList current;
+    public List<string> items = new List<string>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public string mSelectedItem;
+
+    public string value
+    {
+        get { return mSelectedItem; }
+        set
+        {
+            if (mSelectedItem == value) return;
+            mSelectedItem = value;
+            UIPopupList before = current;
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = before; }
+        }
+    }
+
+    public void Clear() { items.Clear(); }
+    public void AddItem(string text) { items.Add(text); }
+}
+
+public class UIColorPicker : MonoBehaviour
+{
+    public static UIColorPicker current;
+    public Color mValue = Color.white;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    public Color value
+    {
+        get { return mValue; }
+        set
+        {
+            mValue = value;
+            UIColorPicker before = current;
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = before; }
+        }
+    }
+}
+
+public class UIInput : MonoBehaviour
+{
+    public static UIInput current;
+    public static UIInput selection;
+    public UILabel label;
+    public bool selectAllTextOnFocus = true;
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public string mValue = "";
+
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            value = value ?? "";
+            if (mValue == value) return;
+            mValue = value;
+            if (label != null) label.text = value;
+            UIInput before = current;
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = before; }
+        }
+    }
+    public string KEJLIDGLCDP { get { return value; } set { this.value = value; } }
+
+    public bool isSelected
+    {
+        get { return selection == this; }
+        set
+        {
+            if (value)
+            {
+                selection = this;
+                UICamera.selectedObject = gameObject;
+            }
+            else if (selection == this)
+            {
+                selection = null;
+                if (UICamera.selectedObject == gameObject) UICamera.selectedObject = null;
+            }
+        }
+    }
+    public bool AAEPEIGPBFP { get { return isSelected; } set { isSelected = value; } }
+
+    public void Submit()
+    {
+        if (!CameraLookup.GetActive(gameObject)) return;
+        UIInput before = current;
+        current = this;
+        try { EventDelegate.Execute(onSubmit); }
+        finally { current = before; }
+        gameObject.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver);
+    }
+
+    protected virtual void OnSelect(bool selected)
+    {
+        if (selected) selection = this;
+        else if (selection == this) selection = null;
+    }
+
+    void OnDisable() { if (selection == this) isSelected = false; }
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+    public static UIProgressBar current;
+    public UIWidget backgroundWidget;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public float mValue = 1f;
+    public bool isDragging;
+
+    public float value
+    {
+        get { return mValue; }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (mValue == v) return;
+            mValue = v;
+            UIProgressBar before = current;
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = before; }
+        }
+    }
+}
+
+public class UISlider : UIProgressBar
+{
+    public float sliderValue { get { return value; } set { this.value = value; } }
+}
+
+public class UIScrollBar : UISlider
+{
+    public float mSize = 1f;
+
+    public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
+    public float NEGNMDFLNOM { get { return barSize; } set { barSize = value; } }
+    public float Size { get { return barSize; } set { barSize = value; } }
+    public float KEJLIDGLCDP { get { return value; } set { this.value = value; } }
+    public float Value { get { return value; } set { this.value = value; } }
+}
+
+public class UIKeyNavigation : MonoBehaviour
+{
+    public GameObject onUp, onDown, onLeft, onRight, onClick;
+
+    protected virtual void OnEnable() { }
+
+    protected virtual void OnKey(KeyCode key)
+    {
+        GameObject go = key == KeyCode.UpArrow ? onUp : key == KeyCode.DownArrow ? onDown : key == KeyCode.LeftArrow ? onLeft : key == KeyCode.RightArrow ? onRight : null;
+        if (go != null && enabled) UICamera.selectedObject = go;
+    }
+
+    protected virtual void OnClick() { if (onClick != null && enabled) UICamera.selectedObject = onClick; }
+}
+
+public class UIDraggableCamera : MonoBehaviour
+{
+    public Vector2 scale = Vector2.one;
+    public float scrollWheelFactor;
+    public bool isPressed;
+
+    public void Press(bool isPressed) { this.isPressed = isPressed; }
+
+    public void Drag(Vector2 delta)
+    {
+        Vector3 p = transform.localPosition;
+        transform.localPosition = new Vector3(p.x - delta.x * scale.x, p.y - delta.y * scale.y, p.z);
+    }
+
+    public void Scroll(float delta) { Drag(new Vector2(0f, delta * scrollWheelFactor)); }
+}
+
+public class UIDragDropItem : MonoBehaviour
+{
+    protected virtual void OnDragStart() { }
+    protected virtual void OnDragEnd() { OnDragDropRelease(UICamera.hoveredObject); }
+    protected virtual void OnDragDropRelease(GameObject surface) { }
+}
+
+public class ExampleDragDropSurface : MonoBehaviour
+{
+    public bool rotatePlacedObject;
+}

@@ -1,0 +1,128 @@
+// Stand-in for ZenFulcrum's embedded browser: no page is rendered or run; the browser holds its URL, HTML, size, registered JS functions and handlers, and script calls answer with an empty result.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ZenFulcrum.EmbeddedBrowser
+{
+    public interface IBrowserUI
+    {
+    }
+
+    public interface INewWindowHandler
+    {
+        Browser CreateBrowser(Browser parent);
+    }
+
+    // A script call's pending result; there is no page, so it settles with an undefined value.
+    public class Promise<T>
+    {
+        public void Done()
+        {
+        }
+    }
+
+    public class PointerUIGUI : MonoBehaviour, IBrowserUI
+    {
+        public bool enableInput = true;
+    }
+
+    public class Browser : MonoBehaviour
+    {
+        public delegate void JSCallback(JSONNode args);
+
+        public enum NewWindowAction
+        {
+            NewBrowser
+        }
+
+        private readonly Dictionary<string, JSCallback> functions = new Dictionary<string, JSCallback>();
+        private string url = "";
+
+        public event Action<JSONNode> onLoad;
+        public event Action<JSONNode> onFetchError;
+
+        private string html;
+        private int width = 512;
+        private int height = 512;
+        private NewWindowAction newWindowAction;
+        private INewWindowHandler newWindowHandler;
+
+        public IBrowserUI UIHandler { get; set; }
+
+        public string Url
+        {
+            get { return url; }
+            set { LoadURL(value, false); }
+        }
+
+        public void LoadURL(string url, bool force)
+        {
+            this.url = url ?? "";
+            html = null;
+        }
+
+        public void LoadHTML(string html)
+        {
+            this.html = html;
+        }
+
+        public void Resize(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public void RegisterFunction(string name, JSCallback callback)
+        {
+            functions[name] = callback;
+        }
+
+        public Promise<JSONNode> CallFunction(string name, params JSONNode[] arguments)
+        {
+            return new Promise<JSONNode>();
+        }
+
+        public Promise<JSONNode> EvalJS(string script, string scriptURL = "scripted command")
+        {
+            return new Promise<JSONNode>();
+        }
+
+        public void QueuePageReplacer(Action replacePage, float priority)
+        {
+        }
+
+        public void SetNewWindowHandler(NewWindowAction action, INewWindowHandler handler)
+        {
+            newWindowAction = action;
+            newWindowHandler = handler;
+        }
+    }
+
+    // The demo's HUD controller, as the demo scripts call it.
+    public class HUDManager : MonoBehaviour
+    {
+        private static HUDManager instance;
+
+        public static HUDManager Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = FindObjectOfType<HUDManager>();
+                }
+                return instance;
+            }
+        }
+
+        public void Pause()
+        {
+            Time.timeScale = 0f;
+        }
+
+        public void LoadBrowseLevel(bool force)
+        {
+        }
+    }
+}

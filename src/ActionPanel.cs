@@ -7,12 +7,12 @@ public class ActionPanel : MonoBehaviour
 {
 	public void OnPageUp(GameObject button)
 	{
-		new HotbarPageDownCommand().Execute();
+		new PageUpAction().Execute();
 	}
 
 	public void OnPageDown(GameObject button)
 	{
-		new PageUpAction().Execute();
+		new HotbarPageDownCommand().Execute();
 	}
 
 	private void Update()

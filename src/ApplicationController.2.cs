@@ -453,6 +453,7 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 			PlayerPrefs.GetInt("MinimapLock");
 		}
 		InputController.Instance.LoadCustomKeymappings();
+		AutotargetToggle.LoadSetting();
 		// Depth of field is disabled only in the Windows and macOS standalone players.
 		bool isStandalonePlayer = Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer;
 		if (isStandalonePlayer)

@@ -285,9 +285,8 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 
         #region FMOD init
 
-        // A volume is applied only when its enabled key exists at all; the saved value of that key
-        // is never read, and without it FMOD keeps its own default level.
-        if (PlayerPrefs.HasKey("masterEnabled"))
+        // A volume is applied only when one was saved; without it FMOD keeps its own default level.
+        if (PlayerPrefs.HasKey("masterVolume"))
         {
             var masterVolume = 1f;
             if (PlayerPrefs.HasKey("masterVolume"))
@@ -296,7 +295,7 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
             }
             FMODUnity.RuntimeManager.GetVCA("vca:/MASTER").setVolume(masterVolume);
         }
-        if (PlayerPrefs.HasKey("musicEnabled"))
+        if (PlayerPrefs.HasKey("musicVolume2"))
         {
             // Music falls back to half volume when no saved level exists, while master and
             // ambience fall back to full volume.
@@ -308,7 +307,7 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
             }
             FMODUnity.RuntimeManager.GetVCA("vca:/MUSIC").setVolume(MusicVol);
         }
-        if (PlayerPrefs.HasKey("ambienceEnabled"))
+        if (PlayerPrefs.HasKey("ambienceVolume"))
         {
             var ambienceVol = 1f;
             if (PlayerPrefs.HasKey("ambienceVolume"))

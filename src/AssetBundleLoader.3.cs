@@ -50,5 +50,14 @@ public partial class AssetBundleLoader
                 }
             }
         }
+
+        private void ia()
+        {
+            state = -1;
+            if (download != null)
+            {
+                ((IDisposable)download).Dispose();
+            }
+        }
     }
 }

@@ -20,9 +20,7 @@ public partial class AssetBundleLoader
 	{
 		// The queue and the lookup both enumerate records, so the sequence must be re-enumerable.
 		pendingBundles = new Queue<SceneRecord>(records);
-		// Keyed by Path, so two records with the same Path make ToDictionary throw here. The
-		// lookup is built once, so records added later through AddBundleToLoad are queued but
-		// never unloaded by UnloadCustomBundles.
+		// Keyed by Path, so two records with the same Path make ToDictionary throw here.
 		bundlesByName = records.ToDictionary((SceneRecord record) => record.Path, (SceneRecord record) => record);
 	}
 
@@ -47,6 +45,7 @@ public partial class AssetBundleLoader
 	public void AddBundleToLoad(SceneRecord record)
 	{
 		pendingBundles.Enqueue(record);
+		bundlesByName[record.Path] = record;
 	}
 
 	public IEnumerator LoadCustomBundles()

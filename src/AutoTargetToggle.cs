@@ -41,7 +41,7 @@ public class AutoTargetToggle : MonoBehaviour {
 	
 	public bool AutoTargetOn {
 		get {
-			return ToggleAutoTarget.IsWindowOpen;
+			return AutotargetToggle.IsAutotargetOn;
 		}
 	}
 }

@@ -38,7 +38,7 @@ public class BackpackTargetItem : ItemDefinition
 
 	private DynamicObject GetTargetObjectRecursive(DynamicObject container)
 	{
-		DynamicObject[] objectsInContainer = ClientObjectManager.Instance.GetObjectsInContainer(container.ObjectId);
+		var objectsInContainer = ClientObjectManager.Instance.GetObjectsInContainer(container.ObjectId);
 		foreach (DynamicObject dynamicObject in objectsInContainer)
 		{
 			// Matching is a substring test on the display name, so the first object whose name
@@ -73,7 +73,7 @@ public class BackpackTargetItem : ItemDefinition
 		{
 			return null;
 		}
-		DynamicObject[] objectsInContainer = ClientObjectManager.Instance.GetObjectsInContainer(equippedObject.ContainerId);
+		var objectsInContainer = ClientObjectManager.Instance.GetObjectsInContainer(equippedObject.ObjectId);
 		foreach (DynamicObject dynamicObject in objectsInContainer)
 		{
 			if (dynamicObject.DisplayName.Contains(Caption))

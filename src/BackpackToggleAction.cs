@@ -64,7 +64,7 @@ public class BackpackToggleAction : ToggleAction
 			{
 				// Opening asks the server to use the backpack instead of opening it locally, so
 				// the open state comes back from the server; closing is done only on the client.
-				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("use " + GameObjectSingleton<ApplicationController>.Instance.Player.GetEquippedObject("Backpack").OwnerObjectId, 0uL);
+				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("use " + GameObjectSingleton<ApplicationController>.Instance.Player.GetEquippedObject("Backpack").ObjectId, 0uL);
 			}
 		}
 	}

@@ -7,6 +7,16 @@ public partial class AssetBundleLoader
 {
 	private sealed partial class BundleLoadEnumerator2 : IEnumerator, IEnumerator<object>, IDisposable
 	{
+		private int state;
+
+		private object current;
+
+		public AssetBundleLoader Owner;
+
+		private SceneRecord currentEntry;
+
+		private int counter;
+
 		[System.Diagnostics.DebuggerHidden]
 		public BundleLoadEnumerator2(int state)
 		{
@@ -138,6 +148,35 @@ public partial class AssetBundleLoader
 			this.current = new WaitForSeconds(0.5f);
 			this.state = 4;
 			return true;
+		}
+
+		object IEnumerator<object>.Current
+		{
+			[System.Diagnostics.DebuggerHidden]
+			get
+			{
+				return this.current;
+			}
+		}
+
+		object IEnumerator.Current
+		{
+			[System.Diagnostics.DebuggerHidden]
+			get
+			{
+				return this.current;
+			}
+		}
+
+		[System.Diagnostics.DebuggerHidden]
+		void IEnumerator.Reset()
+		{
+			throw new NotSupportedException();
+		}
+
+		[System.Diagnostics.DebuggerHidden]
+		void IDisposable.Dispose()
+		{
 		}
 	}
 }

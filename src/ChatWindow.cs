@@ -291,7 +291,7 @@ public class ChatWindow : MonoBehaviour
 				{
 					if (num5 < ChatWindow.FadeDelay)
 					{
-						this.lineTweens[num].delay = ChatWindow.FadeDelay - num5 / ChatWindow.FadeDelay;
+						this.lineTweens[num].delay = ChatWindow.FadeDelay - num5;
 						this.lineTweens[num].enabled = true;
 						this.lineTweens[num].Reset();
 					}
@@ -350,7 +350,7 @@ public class ChatWindow : MonoBehaviour
 			int num2;
 			if (int.TryParse(tweenAlpha.gameObject.name, out num2) && num2 < this.CurrentMessages.Count && num - this.CurrentMessages[num2].Time < ChatWindow.FadeDelay)
 			{
-				tweenAlpha.delay = ChatWindow.FadeDelay - (num - this.CurrentMessages[num2].Time) / ChatWindow.FadeDelay;
+				tweenAlpha.delay = ChatWindow.FadeDelay - (num - this.CurrentMessages[num2].Time);
 				tweenAlpha.enabled = true;
 				tweenAlpha.Reset();
 			}
@@ -372,13 +372,13 @@ public class ChatWindow : MonoBehaviour
 	public void OnScrollUpClicked(GameObject _)
 	{
 		int num = Math.Max(0, this.TotalLineCount - this.ChatLines.Length);
-		this.ScrollBar.KEJLIDGLCDP = Math.Min((float)num, this.ScrollBar.KEJLIDGLCDP - 1f / (float)num);
+		this.ScrollBar.KEJLIDGLCDP = Math.Max(0f, this.ScrollBar.KEJLIDGLCDP - 1f / (float)num);
 	}
 
 	public void OnScrollDownClicked(GameObject _)
 	{
 		int num = Math.Max(0, this.TotalLineCount - this.ChatLines.Length);
-		this.ScrollBar.KEJLIDGLCDP = Math.Max(0f, this.ScrollBar.KEJLIDGLCDP + 1f / (float)num);
+		this.ScrollBar.KEJLIDGLCDP = Math.Min(1f, this.ScrollBar.KEJLIDGLCDP + 1f / (float)num);
 	}
 
 	public void OnLockClicked(GameObject _)

@@ -3,7 +3,7 @@ using UnityEngine.PostProcessing;
 
 public sealed class ChromaticAberrationRenderer : EffectRendererBase<ChromaticAberrationModel>
 {
-	public override bool ShouldRender
+	public override bool IsSupported
 	{
 		get
 		{

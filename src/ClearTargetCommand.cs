@@ -1,6 +1,3 @@
-using TX;
-using TX.Input;
-
 /// <summary>
 /// 清空面对（选定）的目标。
 /// </summary>

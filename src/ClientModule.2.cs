@@ -6,6 +6,15 @@ using UnityEngine;
 
 public partial class ClientModule : ModuleBase
 {
+	/// <summary>
+	/// The store commands the replies below answer, numbered as the StoreCommand the store callback takes.
+	/// </summary>
+	private enum KIAACFNNFCO
+	{
+		GET_GEM_COSTS = (int)StoreCommand.GET_GEM_COSTS,
+		PURCHASE_ITEM = (int)StoreCommand.PURCHASE_ITEM,
+		GET_SUBSCRIPTION_COSTS = (int)StoreCommand.GET_SUBSCRIPTION_COSTS
+	}
 
 	private void HandleInGameStoreGetSubscriptionCostsResponseMessage (NetworkMessage incomingMessage)
 	{
@@ -13,7 +22,7 @@ public partial class ClientModule : ModuleBase
 		
 		Debug.Log ("[ClientModule::HandleInGameStoreGetSubscriptionCostsResponseMessage] uuid:" + getSubscriptionCostsResponseMessage.ItemName);
 		
-		GameObjectSingleton<ApplicationController>.Instance.StoreRequestFallback (KIAACFNNFCO.GET_SUBSCRIPTION_COSTS, getSubscriptionCostsResponseMessage.ItemName, getSubscriptionCostsResponseMessage.ItemDetail);
+		GameObjectSingleton<ApplicationController>.Instance.StoreRequestFallback ((StoreCommand)KIAACFNNFCO.GET_SUBSCRIPTION_COSTS, getSubscriptionCostsResponseMessage.ItemName, getSubscriptionCostsResponseMessage.ItemDetail);
 	}
 
 
@@ -23,7 +32,7 @@ public partial class ClientModule : ModuleBase
 		
 		Debug.Log ("[ClientModule::HandleInGameStoreGetGemCostsResponseMessage] uuid:" + message.Code);
 		
-		GameObjectSingleton<ApplicationController>.Instance.StoreRequestFallback (KIAACFNNFCO.GET_GEM_COSTS, message.Code, message.Message);
+		GameObjectSingleton<ApplicationController>.Instance.StoreRequestFallback ((StoreCommand)KIAACFNNFCO.GET_GEM_COSTS, message.Code, message.Message);
 	}
 
 
@@ -45,7 +54,7 @@ public partial class ClientModule : ModuleBase
 	{
 		// Same payload as the module UI request, but sent reliably to the named message route
 		// instead of the default route.
-		MessageSerializer.SerializeAndSendMessage(KeyBindingEntry.MessageName, new KeyBindingEntry {
+		MessageSerializer.SerializeAndSendMessage(KeyBindingEntry.ActionPath, new KeyBindingEntry {
 			EntityId = objectId,
 			IsEnabled = false
 		}, 0, DeliveryMode.Reliable);
@@ -138,7 +147,7 @@ public partial class ClientModule : ModuleBase
 	private void HandleLoginSuccessMessage (NetworkMessage incomingMessage)
 	{
 		// at a login queue
-		if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.LoginState.SendingLogin) {
+		if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.AppState.Login) {
 			Debug.Log ("[ClientModule::HandleLoginSuccessMessage]");
 
 			MessageStrings2 loginSuccessMessage = MessageSerializer.DeserializeData<MessageStrings2> (incomingMessage.Payload.Data);
@@ -225,7 +234,7 @@ public partial class ClientModule : ModuleBase
 		
 		Debug.Log ("[ClientModule::HandleInGameStorePurchaseItemResponseMessage] uuid:" + purchaseItemResponseMessage.Code);
 		
-		GameObjectSingleton<ApplicationController>.Instance.StoreRequestFallback (KIAACFNNFCO.PURCHASE_ITEM, purchaseItemResponseMessage.Code, purchaseItemResponseMessage.Message);
+		GameObjectSingleton<ApplicationController>.Instance.StoreRequestFallback ((StoreCommand)KIAACFNNFCO.PURCHASE_ITEM, purchaseItemResponseMessage.Code, purchaseItemResponseMessage.Message);
 	}
 
 

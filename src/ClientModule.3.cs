@@ -56,9 +56,9 @@ public partial class ClientModule : ModuleBase
             return;
         }
         RequestClientTargetMessage InRequestClientTargetMessage = MessageSerializer.DeserializeData<RequestClientTargetMessage>(message.Payload.Data);
-        // Kinds other than Attack, DynObject and Loc leave TargetRequestType unchanged, but the
+        // Kinds other than AnyObject, DynObject and Loc leave TargetRequestType unchanged, but the
         // quick keys below are still refreshed.
-        if (InRequestClientTargetMessage.Kind == RequestClientTargetMessage.TargetKind.Attack)
+        if (InRequestClientTargetMessage.Kind == RequestClientTargetMessage.TargetKind.AnyObject)
         {
             InputController.Instance.TargetRequestType = InputController.TargetRequestType2.ServerAnyObj;
         }
@@ -87,7 +87,7 @@ public partial class ClientModule : ModuleBase
         // The login wait, link/create and queue messages are accepted only while in the Login
         // state. Arriving in any other state exits the game with the same arguments used for a
         // gameplay disconnect.
-        if (ApplicationController.Instance.LoginEventHandler == ApplicationController.State.Login)
+        if (ApplicationController.Instance.LoginEventHandler == ApplicationController.AppState.Login)
         {
             Debug.Log(System.DateTime.UtcNow.ToString ("MM/dd HH:mm:ss tt") + " [ClientModule::HandleLoginWaitMessage]");
             LoginWaitMessage LoginWaitMessage = MessageSerializer.DeserializeData<LoginWaitMessage>(message.Payload.Data);
@@ -107,7 +107,7 @@ public partial class ClientModule : ModuleBase
 
     private void HandleLoginLinkOrCreateAccountMessage(NetworkMessage message)
     {
-        if (ApplicationController.Instance.LoginEventHandler == ApplicationController.State.Login)
+        if (ApplicationController.Instance.LoginEventHandler == ApplicationController.AppState.Login)
         {
             Debug.Log("[ClientModule::HandleLoginLinkOrCreateAccountMessage]");
             ApplicationController.Instance.OnLoginCreateOrLinkAccount ();
@@ -146,7 +146,7 @@ public partial class ClientModule : ModuleBase
 
     private void HandleLoginQueueUpdateMessage(NetworkMessage message)
     {
-        if (ApplicationController.Instance.LoginEventHandler == ApplicationController.State.Login)
+        if (ApplicationController.Instance.LoginEventHandler == ApplicationController.AppState.Login)
         {
             Debug.Log("[ClientModule::HandleRegionLoginFailedMessage]");
             // The two queue values reach OnLoginQueueUpdate in FirstIndex, SecondIndex order.

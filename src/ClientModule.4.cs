@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Shared;
 using UnityEngine;
 using CoreUtil;
 using CoreUtil.ShardEngineMath;
@@ -12,7 +11,7 @@ public partial class ClientModule : ModuleBase
     {
         // Server-select replies are only acted on during login. In any other state the game is
         // exited.
-        if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.ConnectionState.Login)
+        if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.AppState.Login)
         {
             var data = MessageSerializer.DeserializeData<ClientStrings2>(message.Body.Data);
             Debug.Log("[ClientModule::ServerSelectResponseMessage] Success: " + data.IsActive + ", Reason: " +
@@ -29,7 +28,7 @@ public partial class ClientModule : ModuleBase
 
     private void HandleLoginFailedMessage(NetworkMessage message)
     {
-        if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.ConnectionState.Login)
+        if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.AppState.Login)
         {
             Debug.Log("[ClientModule::HandleLoginFailedMessage]");
             var data = MessageSerializer.DeserializeData<LoginFailureStrings>(message.Body.Data);
@@ -172,15 +171,15 @@ public partial class ClientModule : ModuleBase
                     new GemPurchaseStrings {Text = requestId});
                 break;
             case StoreCommand.GET_SECTIONS:
-                MessageSerializer.SerializeAndSendMessage(GetSectionsRequest.RemoteCallName,
-                    new GetSectionsRequest {RequestId = requestId});
+                MessageSerializer.SerializeAndSendMessage(GetSectionsRequest.MessageRoute,
+                    new GetSectionsRequest {StoreKey = requestId});
                 break;
             case StoreCommand.GET_ITEMS_FOR_SECTION:
                 // The store always asks for the first page of a section, so only page 1 is ever
                 // requested from here.
                 var page = (byte) 1;
-                MessageSerializer.SerializeAndSendMessage(GetItemsForSectionRequest.RemoteCallName, new GetItemsForSectionRequest()
-                    {RequestId = requestId, SectionId = (byte) args[0], Page = page});
+                MessageSerializer.SerializeAndSendMessage(GetItemsForSectionRequest.MessageRoute, new GetItemsForSectionRequest()
+                    {StoreKey = requestId, SectionIndex = (byte) args[0], Page = page});
                 break;
             case StoreCommand.PURCHASE_GEMS:
                 // Currency is always null on this path. The server receives only the gem amount

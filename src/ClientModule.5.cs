@@ -229,7 +229,7 @@ public partial class ClientModule : ModuleBase
 		{
 			MessageSerializer.SerializeAndSendMessage(HandshakeRequest.LoginHandshakeName, new HandshakeRequest
 			{
-				Token = GameObjectSingleton<ApplicationController>.Instance.SessionName.ToString(),
+				Token = GameObjectSingleton<ApplicationController>.Instance.SteamAuthToken.ToString(),
 				Host = GameObjectSingleton<ApplicationController>.Instance.ServerRegion.ToString(),
 				Platform = GameObjectSingleton<ApplicationController>.Instance.SelectedServerName.ToString()
 			});
@@ -257,7 +257,7 @@ public partial class ClientModule : ModuleBase
 			List<ApplicationController.ItemInfo> list2 = null;
 			if (characterList.Settings != null)
 			{
-				list2 = ListExtensions.ToList(Enumerable.Select(characterList.Settings, AttributeDataFromRecord));
+				list2 = ListExtensions.ToList(Enumerable.Select(characterList.Settings, (NamedValue setting) => new ApplicationController.ItemInfo{UserName = setting.Key, Password = setting.Value}));
 			}
 			Debug.Log(string.Concat(DateTime.UtcNow.ToString("MM/dd HH:mm:ss tt"), " [ClientModule::HandleCharacterListMessage] Character Count: ", list.Count));
 			GameObjectSingleton<ApplicationController>.Instance.ConnectCallback.Invoke(list, list2, characterList.DefaultWorld, characterList.Flags);

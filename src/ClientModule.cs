@@ -15,6 +15,11 @@ public partial class ClientModule : ModuleBase
 	public static List<string> ChatHistory = new List<string>();
     public bool HandlersRegistered;
 
+    /// <summary>
+    /// The screen freeze (ApplicationController.CaptureRoutine) waits while this is set; nothing sets it.
+    /// </summary>
+    public bool FLJCEDLLPDM;
+
     private void HandleOpenCustomContextMenuMessage(NetworkMessage message)
 	{
 		// The state object carries the deserialized menu into the callback, so the chosen item is
@@ -96,7 +101,7 @@ public partial class ClientModule : ModuleBase
 
 	private void HandleChangeAttachedObjectMessage(NetworkMessage message)
 	{
-		if (!base.InGameState())
+		if (!InGameState())
 		{
 			// This warning names the context menu message even though this handler processes
 			// attached-object changes.
@@ -128,7 +133,7 @@ public partial class ClientModule : ModuleBase
 
 	private void HandleObjectUpdateMessage(NetworkMessage message)
 	{
-		if (!base.InGameState())
+		if (!InGameState())
 		{
 			Debug.LogWarning("ObjectUpdateMessage receieved before we have entered the game state");
 		}
@@ -148,7 +153,7 @@ public partial class ClientModule : ModuleBase
 
 	public void SendCloseContainerMessage(ulong containerId)
 	{
-		MessageSerializer.SerializeAndSendMessage(ObjectIdMessage.MessageName, new ObjectIdMessage
+		MessageSerializer.SerializeAndSendMessage(ObjectIdMessage.MessageRoute, new ObjectIdMessage
 		{
 			Id = containerId
 		}, 0, DeliveryMode.DEFAULT);
@@ -158,7 +163,7 @@ public partial class ClientModule : ModuleBase
 	{
         // A login failure is shown to the user only while connecting to login; in any other state
         // the client exits the game.
-        if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.STATE_CONNECTING_TO_LOGIN)
+        if (GameObjectSingleton<ApplicationController>.Instance.LoginEventHandler == ApplicationController.AppState.Login)
         {
             Debug.Log(DateTime.UtcNow.ToString("MM/dd HH:mm:ss tt") + " [ClientModule::HandleRegionLoginFailedMessage]");
             RegionLoginError loginError = MessageSerializer.DeserializeData<RegionLoginError>(message.Payload.Data);

@@ -9,6 +9,13 @@ public partial class ClientObjectManager : MonoBehaviour
 {
 	private sealed partial class DelegateCache
 	{
+		public static readonly DelegateCache Instance = new DelegateCache();
+		public static Func<NetMessage, bool> ShapeFilterC;
+		public static Func<NetMessage, bool> ShapeFilterD;
+		internal byte ZeroByteConstant(object staticObject)
+		{
+			return 0;
+		}
 		/// <summary>
 		/// Several filters below repeat the same test so each can serve as a distinct delegate.
 		/// </summary>
@@ -35,17 +42,9 @@ public partial class ClientObjectManager : MonoBehaviour
 		{
 			return !dynamicObject.HasWalkableSurface();
 		}
-		internal bool IsFlagged(DynamicObject dynamicObject)
-		{
-			return dynamicObject.__BB_OBFUSCATOR_29();
-		}
 		internal bool IsMobileState2(NetMessage message)
 		{
 			return message is MobileStateMessage;
-		}
-		internal bool IsStateSet(DynamicObject dynamicObject)
-		{
-			return dynamicObject.__BB_OBFUSCATOR_0();
 		}
 		internal bool IsMobileState3(NetMessage message)
 		{
@@ -58,10 +57,6 @@ public partial class ClientObjectManager : MonoBehaviour
 		internal bool IsStaticObject2(object obj)
 		{
 			return obj is WorldTemplateObjectsStaticObject;
-		}
-		internal bool IsFlagged2(DynamicObject dynamicObject)
-		{
-			return dynamicObject.__BB_OBFUSCATOR_29();
 		}
 		internal bool IsMobileState5(NetMessage message)
 		{
@@ -82,10 +77,6 @@ public partial class ClientObjectManager : MonoBehaviour
 		{
 			return gameObject.GetComponent<ClientObjectLibrary>() != null;
 		}
-		internal bool IsStateSetExplicit(DynamicObject dynamicObject)
-		{
-			return dynamicObject.__BB_OBFUSCATOR_0() == true;
-		}
 		internal bool IsStaticObject3(object obj)
 		{
 			return obj is WorldTemplateObjectsStaticObject;
@@ -98,14 +89,6 @@ public partial class ClientObjectManager : MonoBehaviour
 		{
 			return record.Source == SceneRecord.RecordSource.Scene;
 		}
-		internal bool IsFlagged3(DynamicObject dynamicObject)
-		{
-			return dynamicObject.__BB_OBFUSCATOR_29();
-		}
-		internal bool IsFlaggedExplicit(DynamicObject dynamicObject)
-		{
-			return dynamicObject.__BB_OBFUSCATOR_29() == true;
-		}
 		internal bool HasWalkableSurface(DynamicObject dynamicObject)
 		{
 			return dynamicObject.HasWalkableSurface();
@@ -113,10 +96,6 @@ public partial class ClientObjectManager : MonoBehaviour
 		internal bool IsStaticObject4(object obj)
 		{
 			return obj is WorldTemplateObjectsStaticObject;
-		}
-		internal bool IsNotFlagged(DynamicObject dynamicObject)
-		{
-			return !dynamicObject.__BB_OBFUSCATOR_29();
 		}
 		internal bool HasWalkableSurface2(DynamicObject dynamicObject)
 		{

@@ -28,6 +28,11 @@ public partial class ClientObjectManager : MonoBehaviour
 
 		private int state;
 		private object current;
+
+		public ClientObjectLoader(int state)
+		{
+			this.state = state;
+		}
 		private ClientObjectManager.LoadContext captured;
 		private SpawnObjectMessage baseEntity;
 		private SettingsUpdateMessage definition;
@@ -70,7 +75,7 @@ public partial class ClientObjectManager : MonoBehaviour
 					}
 					captured = new ClientObjectManager.LoadContext();
 					baseEntity = ClientObjectManager.FindEntity<SpawnObjectMessage>(Definitions);
-					definition = Definitions.FirstOrDefault(ClientObjectManager.DelegateCache.ShapeFilterD ?? (ClientObjectManager.DelegateCache.ShapeFilterD = new Func<NetMessage, bool>(ClientObjectManager.DelegateCache.Instance.IsShapeVariantA))) as SettingsUpdateMessage;
+					definition = Definitions.FirstOrDefault(ClientObjectManager.DelegateCache.ShapeFilterD ?? (ClientObjectManager.DelegateCache.ShapeFilterD = new Func<NetMessage, bool>(ClientObjectManager.DelegateCache.Instance.IsSettingsUpdate))) as SettingsUpdateMessage;
 					if (baseEntity == null)
 					{
 						throw new Exception("[ClientObjectManager::CreateObject] Create object request missing base entity ObjectId: " + ObjectId);
@@ -92,7 +97,7 @@ public partial class ClientObjectManager : MonoBehaviour
 					}
 					// The callback stores the loaded prefab in captured.Target, which is read
 					// after resuming in state 1.
-					current = manager.LoadClientObjectAsync((int)baseEntity.ObjectId, baseEntity.Prefab, new Action<GameObject>(captured.OnObjectLoaded));
+					current = manager.LoadClientObjectAsync(baseEntity.Prefab, (int)baseEntity.ObjectId, new Action<GameObject>(captured.OnObjectLoaded));
 					state = 1;
 					return true;
 				case 1:
@@ -180,6 +185,10 @@ public partial class ClientObjectManager : MonoBehaviour
 						dynamicObject = instance.AddComponent<DestructibleInstance>();
 					}
 					else if (!isWorldContainer)
+					{
+						dynamicObject = instance.AddComponent<DynamicObject>();
+					}
+					else
 					{
 						dynamicObject = instance.AddComponent<DynamicObject>();
 					}

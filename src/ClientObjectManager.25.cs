@@ -296,19 +296,6 @@ public partial class ClientObjectManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// With at least one preview the first slot is always chosen; otherwise a character is created
-    /// at once.
-    /// </summary>
-    public void OnCharSelect(List<ApplicationController.PreviewEntry> previews, List<ApplicationController.ItemInfo> items, string message, int slot) {
-        if (previews.Count > 0) {
-            GameObjectSingleton<ApplicationController>.Instance.GameClient.SendCharacterSelected(0);
-        }
-        else {
-            GameObjectSingleton<ApplicationController>.Instance.GameClient.SendCreateCharacter("Bob", true, null);
-        }
-    }
-
-    /// <summary>
     /// Moves local control to another mobile. The old player object gets a MobileInstance and the
     /// target gets a LocalPlayer, each initialized from the component it replaces before those
     /// components are destroyed.

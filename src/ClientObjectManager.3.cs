@@ -194,7 +194,7 @@ public partial class ClientObjectManager : MonoBehaviour {
     }
 
     public void OpenContainer(ulong contID) {
-        StartCoroutine(WaitForContainer(contID));
+        StartCoroutine(TheShotInTheDarkness(contID));
     }
 
     public void ResetPemanentObjectStates() {
@@ -253,7 +253,7 @@ public partial class ClientObjectManager : MonoBehaviour {
                 // ToDictionary throws if two items map to the same id.
                 permanentObjectStates = ((object[])templates.Items)
                     .Where(DelegateCache.Instance.IsStaticObject)
-                    .ToDictionary(DelegateCache.Instance.ParseSecondUint, DelegateCache.Instance.ZeroByteConstant);
+                    .ToDictionary(DelegateCache.Instance.GetStaticObjectId, DelegateCache.Instance.ZeroByteConstant);
             }
 
             if(states != null) {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using MessageCore;
-using MathLib;
 using UnityEngine;
 using CoreUtil;
 using CoreUtil.ShardEngineMath;
@@ -121,6 +120,7 @@ public partial class ClientObjectManager : MonoBehaviour
                     mainSetting.startLifetime = new ParticleSystem.MinMaxCurve(desiredLifetime);
                 }
             }
+            inst.SendMessage("InitEffect", effectArg, SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -185,7 +185,7 @@ public partial class ClientObjectManager : MonoBehaviour {
     /// lazy and is re-evaluated on each of the three passes.
     /// </summary>
     public void OnTerrainLoaded(MapDataTerrain terrain) {
-        System.Collections.Generic.IEnumerable<DynamicObject> terrainObjects = this.DynamicObjects.Where(obj => obj != null && obj.HasWalkableSurface);
+        System.Collections.Generic.IEnumerable<DynamicObject> terrainObjects = this.DynamicObjects.Where(obj => obj != null && obj.HasWalkableSurface());
         foreach (DynamicObject dynamicObject in terrainObjects) {
             dynamicObject.gameObject.SetActive(false);
         }
@@ -209,7 +209,7 @@ public partial class ClientObjectManager : MonoBehaviour {
             switch (change.Kind) {
                 case ObjectChange.ChangeKind.Created: {
                         // Make sure the initial object prototype is already loaded before attempting to create objects that depend on that data
-                        if (change.Tag != null && change.Tag.IsPrototypeLoaded) {
+                        if (change.Tag != null && change.Tag.IsEnabled) {
                             if (LoadObjectsSynchronously) {
                                 CreateObject(change.ObjectId, change.Tag, change.Messages);
                             }
@@ -225,7 +225,7 @@ public partial class ClientObjectManager : MonoBehaviour {
                 case ObjectChange.ChangeKind.Destroyed: {
                         // An object whose prototype never loaded was never built, so it goes
                         // through the delayed destroy path rather than being torn down at once.
-                        bool immediate = change.Tag != null && change.Tag.IsPrototypeLoaded;
+                        bool immediate = change.Tag != null && change.Tag.IsEnabled;
                         DestroyObject(change.ObjectId, immediate);
                         break;
                     }
@@ -275,7 +275,7 @@ public partial class ClientObjectManager : MonoBehaviour {
     /// </summary>
     public void InitializeCustomLibraries() {
         if (GameObjectSingleton<ApplicationController>.Instance.CustomBundles != null) {
-            IEnumerable<SceneRecord> records = GameObjectSingleton<ApplicationController>.Instance.CustomBundles.Records.Values.Where(record => record.Source == SceneRecord.RecordSource.ClientObjects);
+            IEnumerable<SceneRecord> records = GameObjectSingleton<ApplicationController>.Instance.CustomBundles.Entries.Values.Where(record => record.Source == SceneRecord.RecordSource.ClientObjects);
             foreach (SceneRecord record in records) {
                 if (LibrariesByName.ContainsKey(record.Path) || record.Bundle == null) {
                     continue;
@@ -292,4 +292,16 @@ public partial class ClientObjectManager : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// With at least one preview the first slot is always chosen; otherwise a character is created
+    /// at once.
+    /// </summary>
+    public void OnCharSelect(List<ApplicationController.PreviewEntry> previews, List<ApplicationController.ItemInfo> items, string message, int slot) {
+        if (previews.Count > 0) {
+            GameObjectSingleton<ApplicationController>.Instance.GameClient.SendCharacterSelected(0);
+        }
+        else {
+            GameObjectSingleton<ApplicationController>.Instance.GameClient.SendCreateCharacter("Bob", true, null);
+        }
+    }
 }

@@ -84,4 +84,27 @@ public partial class ClientObjectManager : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// The live objects whose ContainerId is ContainerId, looked up afresh on each enumeration.
+    /// </summary>
+    private sealed class ContainedObjectEnumerator : IEnumerable<DynamicObject>
+    {
+        public ClientObjectManager Owner;
+        public ulong ContainerId;
+
+        public ContainedObjectEnumerator(int state)
+        {
+        }
+
+        public IEnumerator<DynamicObject> GetEnumerator()
+        {
+            return Owner.DynamicObjects2.Where(item => item.ContainerId == ContainerId).GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
 }

@@ -31,7 +31,7 @@ public class CombatStanceCommand : ToggleAction
 	{
 		get
 		{
-			return "[0099FF]Toggle Combat Stance" + CheckShortcut() + "[-]\nThis cycles your character through the different combat stances. (Passive, Aggressive, Defensive";
+			return "[0099FF]Toggle Combat Stance" + CheckShortcut() + "[-]\nThis cycles your character through the different combat stances. (Passive, Aggressive, Defensive)";
 		}
 	}
 	public override string Category

@@ -73,7 +73,7 @@ public class CommerceProxy : MonoBehaviour {
 			case "finalizepurchase":
 				int gemOrderId = (int)args[1][1];
 
-				parameters = new object[] { gemOrderId };
+				parameters = new object[] { (ulong)gemOrderId };
 
 				GameObjectSingleton<ApplicationController>.Instance.DispatchStoreRequest(StoreCommand.FINALIZE_GEM_PURCHASE, guid, parameters);
 
@@ -93,7 +93,7 @@ public class CommerceProxy : MonoBehaviour {
 			case "finalizesubscriptionpurchase":
 				int subscriptionOrderId = (int)args[1][1];
 
-				parameters = new object[] { subscriptionOrderId };
+				parameters = new object[] { (ulong)subscriptionOrderId };
 
 				GameObjectSingleton<ApplicationController>.Instance.DispatchStoreRequest(StoreCommand.FINALIZE_SUBSCRIPTION_PURCHASE, guid, parameters);
 

@@ -118,7 +118,7 @@ public class ContainerListViewElement : MonoBehaviour
         return;
       }
       // Alt-click applies only with the keyboard and mouse scheme and the left Alt key held.
-      if (InputController.Instance.CurControlScheme == ControlSchemeID.KeyboardAndMouse && UnityEngine.Input.GetKey(KeyCode.LeftAlt))
+      if (InputController.Instance.CurControlScheme == InputController.ControlScheme.Default && UnityEngine.Input.GetKey(KeyCode.LeftAlt))
       {
         this.currentObject.HandleMouseAltClick();
         return;

@@ -229,7 +229,7 @@ public class ContainerPanel : FloatingPanel {
         }
         else if (CurMouseOverContainerObject != null && !CurMouseOverContainerObject.IsDisabled && CurMouseOverContainerObject.DynamicInst.ContainerId == inventoryContainer.OwnerObjectId)
         {
-            if (InputController.Instance.CurControlScheme == ControlScheme.KeyboardAndMouse && Input.GetKey(KeyCode.LeftAlt))
+            if (InputController.Instance.CurControlScheme == InputController.ControlScheme.Default && Input.GetKey(KeyCode.LeftAlt))
             {
                 CurMouseOverContainerObject.DynamicInst.HandleMouseAltClick();
             }
@@ -293,8 +293,8 @@ public class ContainerPanel : FloatingPanel {
 
     public Vector3 WorldToScreenPoint(Vector3 worldPos)
     {
-        // UIScale is clamped to 0.001 so a zero scale cannot divide by zero.
-        float uiScale = 1f / Mathf.Max(0.001f, GameObjectSingleton<ApplicationController>.Instance.GameUI.UIScale);
+        // The UI scale is clamped to 0.001 so a zero scale cannot divide by zero.
+        float uiScale = 1f / Mathf.Max(0.001f, GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO);
         Vector3 sceneScreenPos = containerScene.WorldToScreenPoint(worldPos);
         float xOffset = 140f - containerTextureSizeMeters.x / 2f;
         // Mirrors GetPosInContainerTexture in reverse: shift by the 140 content offset less half

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Client;
 
 public class ContextMenuPanel : MonoBehaviour
 {
@@ -65,7 +64,7 @@ public class ContextMenuPanel : MonoBehaviour
     {
         if (!gameObject.activeSelf)
             return false;
-        float screenRatio = GameObjectSingleton<ApplicationController>.Instance.GameUI.UIScreenRatio;
+        float screenRatio = GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO;
         // Local position is in UI units and the mouse in screen pixels, so dividing by the UI
         // screen ratio brings both into pixels; y is flipped to grow downward from the panel's top
         // edge.
@@ -85,7 +84,7 @@ public class ContextMenuPanel : MonoBehaviour
         if (needPositionOnMouseClick)
         {
             this.needPositionOnMouseClick = true;
-            float screenRatio = GameObjectSingleton<ApplicationController>.Instance.GameUI.UIScreenRatio;
+            float screenRatio = GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO;
             // The reverse of the conversion in MouseIsInside: it places the panel 10 pixels right
             // of and below the cursor, in UI units.
             transform.localPosition = new Vector3((Input.mousePosition.x + 10) * screenRatio, (-(Screen.height - Input.mousePosition.y) - 10) * screenRatio, 0);

@@ -20,7 +20,7 @@ public class CustomAction : ToggleAction {
 		}
 	}
 	public override bool Equals(object obj) {
-		return obj is MapWindowAction;
+		return obj is CustomAction && ((CustomAction)obj).Index == Index;
 	}
 	public override string Caption {
 		get {

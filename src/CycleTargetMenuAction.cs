@@ -100,6 +100,6 @@ public class CycleTargetMenuAction : ToggleAction
 
     public override bool Equals(object other)
     {
-        return other is ClearTargetCommand;
+        return other is CycleTargetMenuAction;
     }
 }

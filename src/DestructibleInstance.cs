@@ -236,6 +236,7 @@ public class DestructibleInstance : DynamicObject
 
 	protected override void Start()
 	{
+		base.Start();
 		// DontRequireReceiver lets objects without a destroyed-state handler skip this call
 		// without error.
 		base.gameObject.SendMessage("ChooseDestroyedStateMesh", GetObjectProperty("IsDestroyed"), SendMessageOptions.DontRequireReceiver);

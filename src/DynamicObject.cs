@@ -1165,6 +1165,10 @@ public class DynamicObject : MonoBehaviour
 		{
 			ulong containerId = ContainerId;
 			ulong curPlayerId = ApplicationController.Instance.Player.ObjectId;
+			if (containerId == curPlayerId)
+			{
+				new BackpackToggleAction().Execute();
+			}
 		}
 	}
 

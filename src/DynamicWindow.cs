@@ -655,8 +655,8 @@ public class DynamicWindow : FloatingPanel
         }
         else
         {
-            sprite_root.height = (int)(imageScale / 48.0f);
-            sprite_root.width = (int)(imageScale / 48.0f);
+            sprite_root.height = (int)imageScale;
+            sprite_root.width = (int)imageScale;
         }
 
         // The problem child...
@@ -1013,7 +1013,7 @@ public class DynamicWindow : FloatingPanel
         float x = (float)label.OffsetX;
         float y = (float)label.OffsetY;
         bool autoWidth = label.ScaleX == 0 && label.ScaleY == 0;
-        bool autoHeight = label.ScaleX == 0 && label.ScaleY != 0;
+        bool autoHeight = label.ScaleX != 0 && label.ScaleY == 0;
 
         int initialWidth = 1000;
         if (label.ScaleX != 0)
@@ -1512,8 +1512,8 @@ public class DynamicWindow : FloatingPanel
         }
         else
         {
-            thatWidget.height = (int)(imageScale / maxScale);
-            thatWidget.width = (int)(imageScale / maxScale);
+            thatWidget.height = (int)imageScale;
+            thatWidget.width = (int)imageScale;
         }
         
         Transform componentChild; 

@@ -1,4 +1,3 @@
-using ClientCommon;
 using UnityEngine;
 
 public class DynamicWindowBackpackButton : DynamicWindowDefaultButton

@@ -33,10 +33,10 @@ public class DynamicWindowCharacterWindowFrame : DynamicWindowDefaultWindowFrame
         if (this.FrameWidget != null && mousePosition.x >= this.FrameWidget.transform.localPosition.x - this.FrameWidget.width / 2 && mousePosition.x < this.FrameWidget.transform.localPosition.x + this.FrameWidget.width / 2 && mousePosition.y >= -this.FrameWidget.transform.localPosition.y && mousePosition.y < -this.FrameWidget.transform.localPosition.y + this.FrameWidget.height) {
             return true;
         }
-        if (this.leftFrameWidget != null && mousePosition.x >= this.LeftFrame.transform.localPosition.x - this.FrameWidget.width / 2 && mousePosition.x < this.LeftFrame.transform.localPosition.x + this.leftFrameWidget.width / 2 && mousePosition.y >= -this.LeftFrame.transform.localPosition.y && mousePosition.y < -this.LeftFrame.transform.localPosition.y + this.leftFrameWidget.height) {
+        if (this.leftFrameWidget != null && mousePosition.x >= this.LeftFrame.transform.localPosition.x - this.leftFrameWidget.width / 2 && mousePosition.x < this.LeftFrame.transform.localPosition.x + this.leftFrameWidget.width / 2 && mousePosition.y >= -this.LeftFrame.transform.localPosition.y && mousePosition.y < -this.LeftFrame.transform.localPosition.y + this.leftFrameWidget.height) {
             return true;
         }
-        return this.rightFrameWidget != null && mousePosition.x >= this.RightFrame.transform.localPosition.x - this.FrameWidget.width / 2 && mousePosition.x < this.RightFrame.transform.localPosition.x + this.rightFrameWidget.width / 2 && mousePosition.y >= -this.RightFrame.transform.localPosition.y && mousePosition.y < -this.RightFrame.transform.localPosition.y + this.rightFrameWidget.height;
+        return this.rightFrameWidget != null && mousePosition.x >= this.RightFrame.transform.localPosition.x - this.rightFrameWidget.width / 2 && mousePosition.x < this.RightFrame.transform.localPosition.x + this.rightFrameWidget.width / 2 && mousePosition.y >= -this.RightFrame.transform.localPosition.y && mousePosition.y < -this.RightFrame.transform.localPosition.y + this.rightFrameWidget.height;
     }
 
     public override void OnClose() {

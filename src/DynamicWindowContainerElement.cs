@@ -249,7 +249,7 @@ public class DynamicWindowContainerElement : MonoBehaviour
         {
             if (myHoverObject != null && myHoverObject.DynamicInst.ContainerId == myContainerObject.OwnerObjectId)
             {
-                if (InputController.Instance.CurControlScheme == ControlScheme.Desktop && Input.GetKey(KeyCode.LeftAlt))
+                if (InputController.Instance.CurControlScheme == InputController.ControlScheme.Default && Input.GetKey(KeyCode.LeftAlt))
                 {
                     myHoverObject.DynamicInst.HandleMouseAltClick();
                 }

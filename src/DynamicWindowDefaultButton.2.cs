@@ -46,7 +46,7 @@ public partial class DynamicWindowDefaultButton : MonoBehaviour
         // sprites stay.
         if (theme != "Default")
         {
-            var selectedTheme = windowController.DefaultButtonSprites.FirstOrDefault(x => x.ButtonTheme == theme);
+            var selectedTheme = windowController.DefaultButtonSprites.FirstOrDefault(x => x.ButtonName == theme);
             if (selectedTheme != null)
             {
                 var lsprites = new System.Collections.Generic.List<string>();
@@ -266,6 +266,7 @@ public partial class DynamicWindowDefaultButton : MonoBehaviour
             }
             else if (inactiveWhen == "disabled")
             {
+                button.isEnabled = false;
                 button.useDisabledSprite = false;
             }
         }

@@ -93,7 +93,7 @@ public class DynamicWindowPortraitElement : MonoBehaviour
             // drop and equip.
             if (Input.GetMouseButtonDown(0) && hoveredObject != null && ClientObjectManager.Instance.GetCarriedObject() == null && hoveredObject != mobile)
             {
-                if (InputController.Instance.CurControlScheme == ControlScheme.Mouse && Input.GetKey(KeyCode.LeftAlt))
+                if (InputController.Instance.CurControlScheme == InputController.ControlScheme.Default && Input.GetKey(KeyCode.LeftAlt))
                 {
                     hoveredObject.HandleMouseAltClick();
                 }

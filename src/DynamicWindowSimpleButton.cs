@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class DynamicWindowSimpleButton : DynamicWindowDefaultButton
 {
+	private const string LABEL_DEFAULT_TEXT = "";
+
 	/// <summary>
 	/// Zero for nWidth or nHeight keeps the prefab size on that axis. Depth order is window at
 	/// nDepth, background one above, caption two above.

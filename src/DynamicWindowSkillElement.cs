@@ -40,7 +40,7 @@ public class DynamicWindowSkillElement : MonoBehaviour
         m_skillNameLabel = transform.Find("SkillName").GetComponent<UILabel>();
         if (m_skillNameLabel != null)
         {
-            string name = DestructibleInstance.StaticSkillInfo[m_skillName].DisplayName;
+            string name = DestructibleInstance.StaticSkillInfo[m_skillName].SkillName;
             m_skillNameLabel.text = name;
             m_skillNameLabel.depth = depth + 1;
         }
@@ -125,11 +125,11 @@ public class DynamicWindowSkillElement : MonoBehaviour
         {
             return;
         }
-        string type = DestructibleInstance.StaticSkillInfo[m_skillName].Description;
+        string type = DestructibleInstance.StaticSkillInfo[m_skillName].SkillDescription;
         // Skills with no description show no tooltip at all.
         if (type != null && type != "")
         {
-            string name = DestructibleInstance.StaticSkillInfo[m_skillName].DisplayName;
+            string name = DestructibleInstance.StaticSkillInfo[m_skillName].SkillName;
             string text = "";
             // A skill counts as unknown while the "Disabled" child object is active, and the
             // tooltip says so.

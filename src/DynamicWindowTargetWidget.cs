@@ -76,8 +76,8 @@ public class DynamicWindowTargetWidget : MonoBehaviour
 			float num2 = 0f;
 			if (this.mobileRef.StatValues.ContainsKey("Health"))
 			{
-				num = (float)this.mobileRef.StatValues["Health"].current_value;
-				num2 = (float)this.mobileRef.StatValues["Health"].current_max;
+				num = (float)this.mobileRef.StatValues["Health"].CurrentValue;
+				num2 = (float)this.mobileRef.StatValues["Health"].MaxValue;
 			}
 			float value = 0f;
 			// A zero max gives an empty bar instead of dividing by zero, e.g. 0/0 shows 0 rather
@@ -89,8 +89,8 @@ public class DynamicWindowTargetWidget : MonoBehaviour
 			this.healthBar.value = value;
 			if (this.mobileRef.StatValues.ContainsKey("Mana"))
 			{
-				num = (float)this.mobileRef.StatValues["Mana"].current_value;
-				num2 = (float)this.mobileRef.StatValues["Mana"].current_max;
+				num = (float)this.mobileRef.StatValues["Mana"].CurrentValue;
+				num2 = (float)this.mobileRef.StatValues["Mana"].MaxValue;
 			}
 			value = 0f;
 			if (num2 != 0f)
@@ -100,8 +100,8 @@ public class DynamicWindowTargetWidget : MonoBehaviour
 			this.manaBar.value = value;
 			if (this.mobileRef.StatValues.ContainsKey("Stamina"))
 			{
-				num = (float)this.mobileRef.StatValues["Stamina"].current_value;
-				num2 = (float)this.mobileRef.StatValues["Stamina"].current_max;
+				num = (float)this.mobileRef.StatValues["Stamina"].CurrentValue;
+				num2 = (float)this.mobileRef.StatValues["Stamina"].MaxValue;
 			}
 			value = 0f;
 			if (num2 != 0f)

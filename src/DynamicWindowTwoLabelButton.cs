@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class DynamicWindowTwoLabelButton : DynamicWindowDefaultButton
 {
-    public override void Initialize(float maxWidth, float maxHeight, int fontSize, string text, string layout, string style, string[] options, DynamicWindow window)
+    public override void Initialize(float maxWidth, float maxHeight, int baseDepth, string text, string layout, string style, string[] options, DynamicWindow window)
     {
         // Empty text goes to the base so it doesn't write the whole bar-joined string anywhere;
         // the two labels below get the split parts instead.
-        base.Initialize(maxWidth, maxHeight, fontSize, "", layout, style, options, window);
+        base.Initialize(maxWidth, maxHeight, baseDepth, "", layout, style, options, window);
         // Split always yields at least one element, so parts.Length > 0 always holds; "A|B|C"
         // fills the labels with "A" and "B" and drops "C".
         string[] parts = text.Split(new char[] { '|' });
@@ -20,7 +20,7 @@ public class DynamicWindowTwoLabelButton : DynamicWindowDefaultButton
                 if (firstLabel != null)
                 {
                     firstLabel.text = parts[0];
-                    firstLabel.fontSize = (fontSize + 2);
+                    firstLabel.depth = (baseDepth + 2);
                 }
             }
         }
@@ -34,7 +34,7 @@ public class DynamicWindowTwoLabelButton : DynamicWindowDefaultButton
                 if (secondLabel != null)
                 {
                     secondLabel.text = parts[1];
-                    secondLabel.fontSize = (fontSize + 2);
+                    secondLabel.depth = (baseDepth + 2);
                     secondLabel.maxLineWidth = (int)maxWidth;
                     // Height limit is reduced by how far the label sits below the origin; with
                     // maxHeight 100 and y -30 the limit is 70.

@@ -8,6 +8,8 @@ public abstract class EffectRendererBase<T> where T : PostProcessingModel
 {
 	public T EffectSettingsSource;
 
+	public PostProcessingContext HudLayout;
+
 	public abstract bool IsSupported { get; }
 
 	public virtual void Prepare(Material material)

@@ -60,5 +60,13 @@ public partial class EquipmentController : MonoBehaviour
 	partial class RendererFilter
 	{
 		public MeshReplacement Replacement;
+
+		/// <summary>
+		/// A renderer other than the replacement's own whose mesh the replacement hides.
+		/// </summary>
+		public bool DiffersAndHides(SkinnedMeshRenderer renderer)
+		{
+			return renderer.transform != Replacement.transform && Replacement.Hides(renderer.transform);
+		}
 	}
 }

@@ -163,7 +163,7 @@ public class EquipmentScene : MonoBehaviour {
                             }
 
                             // CHANGE WEAPON ANIM
-                            if (eq.WeaponGrip != WeaponGrip.Invalid)
+                            if (eq.WeaponGrip != EquipmentObject.WeaponGripType.Invalid)
                             {
                                 // The grip is applied whether or not the item was added; when
                                 // several items have a grip, the last one in EquippedItems wins.

@@ -3,7 +3,7 @@ using UnityEngine.PostProcessing;
 using m = UnityEngine.PostProcessing.AntialiasingModel;
 
 /// <summary>
-/// Renders FXAA for the antialiasing model; runs only while IsActive holds, so Render assumes the
+/// Renders FXAA for the antialiasing model; runs only while IsSupported holds, so Render assumes the
 /// model's settings select FXAA.
 /// </summary>
 public sealed class FxaaRenderer : EffectRendererBase<m>
@@ -14,7 +14,7 @@ public sealed class FxaaRenderer : EffectRendererBase<m>
         internal static readonly int ConsoleSettingsId = Shader.PropertyToID("_ConsoleSettings");
     }
 
-    public override bool IsActive
+    public override bool IsSupported
     {
         get
         {

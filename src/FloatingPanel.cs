@@ -38,10 +38,10 @@ public class FloatingPanel : MonoBehaviour
             {
                 if ( Input.mousePosition != lastMousePosition )
                 {
-                    // Mouse movement is in screen pixels; multiplying by PixelAdjustRatio converts
+                    // Mouse movement is in screen pixels; multiplying by the UI scale converts
                     // it to UI units, so a 10 pixel move at ratio 1.5 shifts the panel by 15
                     // units.
-                    Vector3 delta = ( Input.mousePosition - lastMousePosition ) * GameObjectSingleton<ApplicationController>.Instance.GameUI.PixelAdjustRatio;
+                    Vector3 delta = ( Input.mousePosition - lastMousePosition ) * GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO;
                     // The reference point advances each frame so only the new movement is added;
                     // without it the offset would accumulate and the panel would run away from the
                     // cursor.
@@ -78,7 +78,7 @@ public class FloatingPanel : MonoBehaviour
 
     public virtual Vector3 GetScreenPos( Vector3 localPos )
     {
-        float scale = GameObjectSingleton<ApplicationController>.Instance.GameUI.PixelAdjustRatio;
+        float scale = GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO;
         float x = 0f, y = 0f;
 
         switch ( anchorPoint )
@@ -135,7 +135,7 @@ public class FloatingPanel : MonoBehaviour
     /// </summary>
     public virtual Vector3 GetRelativePos( Vector3 absolutePos )
     {
-        float scale = GameObjectSingleton<ApplicationController>.Instance.GameUI.PixelAdjustRatio;
+        float scale = GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO;
         float x = 0f, y = 0f;
 
         switch ( anchorPoint )

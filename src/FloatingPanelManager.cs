@@ -138,8 +138,8 @@ public class FloatingPanelManager : MonoBehaviour
 						// whose first part does not parse as a ulong are skipped, though their
 						// placement is still restored above.
 						UnitFramePanel unitFrame = (UnitFramePanel)AddPanel(Instance.UnitFramePrefab, "UnitFrame" + unitId);
-						unitFrame.Initialize(unitId);
-						unitFrame.NameLabel.Text = parts[1];
+						unitFrame.Initialize(unitId, false);
+						unitFrame.NameLabel.text = parts[1];
 					}
 				}
 			}
@@ -412,7 +412,7 @@ public class FloatingPanelManager : MonoBehaviour
 		EquipmentObject backpack = GameObjectSingleton<ApplicationController>.Instance.Player.GetEquippedObject("Backpack");
 		if (backpack != null)
 		{
-			return "Container" + backpack.ContainerId;
+			return "Container" + backpack.ObjectId;
 		}
 		return "";
 	}

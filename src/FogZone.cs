@@ -113,7 +113,7 @@ public class FogZone : EffectZone
         {
             if (maxWeight1 == null || weight.Zone.Priority > maxWeight1.Zone.Priority)
             {
-                if (maxWeight1 != null && maxWeight2 == null)
+                if (maxWeight1 != null)
                     maxWeight2 = maxWeight1;
 
                 maxWeight1 = weight;

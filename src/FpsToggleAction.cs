@@ -1,4 +1,3 @@
-using Client;
 using UnityEngine;
 
 public class FpsToggleAction : ToggleAction

@@ -99,6 +99,17 @@ public class GameUI : MonoBehaviour
     }
 
     /// <summary>
+    /// UI units per screen pixel, from the root height that SetUIScale sets.
+    /// </summary>
+    public float ELJOJNKBAGO
+    {
+        get
+        {
+            return (float)RootPanel.activeHeight / Screen.height;
+        }
+    }
+
+    /// <summary>
     /// The match is case-sensitive. An unknown stance returns null.
     /// </summary>
     public StanceElement GetStanceElement(String stance)
@@ -257,15 +268,14 @@ public class GameUI : MonoBehaviour
         }
 
         // Downloaded bundles are checked before built-in resources. The first bundle in dictionary
-        // order that holds the texture wins. Records with no source or no loaded bundle are
-        // skipped.
+        // order that holds the texture wins. Records with no loaded bundle are skipped.
         if (ApplicationController.Instance.CustomBundles != null)
         {
-            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Records)
+            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Entries)
             {
-                if (entry.Value.Source != SceneRecord.SourceType.None && entry.Value.Bundle != null)
+                if (entry.Value.Bundle != null)
                 {
-                    Texture2D texture = entry.Value.Bundle.LoadAsset<Texture2D>("/UI/Items/" + spriteName + ".png");
+                    Texture2D texture = entry.Value.Bundle.LoadAsset<Texture2D>("Assets/UI/Items/" + spriteName + ".png");
                     if (texture != null)
                     {
                         return texture;
@@ -281,9 +291,9 @@ public class GameUI : MonoBehaviour
     {
         if (ApplicationController.Instance.CustomBundles != null)
         {
-            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Records)
+            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Entries)
             {
-                if (entry.Value.Source != SceneRecord.SourceType.None && entry.Value.Bundle != null)
+                if (entry.Value.Bundle != null)
                 {
                     Texture2D texture = entry.Value.Bundle.LoadAsset<Texture2D>("Assets/UI/Maps/" + mapName + ".png");
                     if (texture != null)
@@ -300,9 +310,9 @@ public class GameUI : MonoBehaviour
     {
         if (ApplicationController.Instance.CustomBundles != null)
         {
-            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Records)
+            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Entries)
             {
-                if (entry.Value.Source != SceneRecord.SourceType.None && entry.Value.Bundle != null)
+                if (entry.Value.Bundle != null)
                 {
                     Texture2D texture = entry.Value.Bundle.LoadAsset<Texture2D>("Assets/UI/Textures/" + textureName + ".png");
                     if (texture != null)
@@ -321,9 +331,9 @@ public class GameUI : MonoBehaviour
 
         if (ApplicationController.Instance.CustomBundles != null)
         {
-            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Records)
+            foreach (KeyValuePair<string, SceneRecord> entry in ApplicationController.Instance.CustomBundles.Entries)
             {
-                if (entry.Value.Source != SceneRecord.SourceType.None && entry.Value.Bundle != null)
+                if (entry.Value.Bundle != null)
                 {
                     Texture2D texture = entry.Value.Bundle.LoadAsset<Texture2D>("Assets/UI/Loading/" + textureName + ".png");
                     if (texture != null)
@@ -377,9 +387,11 @@ public class GameUI : MonoBehaviour
                             // The text after the token resumes at i + key length + 3, just past
                             // the ']'.
                             text = (text.Substring(0, i) + a) + text.Substring((i + s.Length) + 3);
-                            // Moves the index by the change in length so scanning continues after
-                            // the inserted text. "[$ab]" replaced by "xyz" adds 3 - 2 + 3 = 4.
-                            l += (a.Length - s.Length) + 3;
+                            // Moves the index to the last inserted character so scanning continues
+                            // after the inserted text: "[$ab]" at 0 replaced by "xyz" leaves l at 2.
+                            l += (a.Length - s.Length) - 3;
+                            j = text.Length;
+                            i = -1;
                         }
                     }
                 }

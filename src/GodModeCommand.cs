@@ -120,7 +120,7 @@ public class GodModeCommand : ToggleAction
 
 	private float GetTerrainHeightFunction(float nx, float ny)
 	{
-		return PositionConverter.GetDynamicSurfaceY(new Vector3(nx, ny));
+		return PositionConverter.GetDynamicSurfaceY(new Vector3(nx, 0f, ny));
 	}
 
 	public static void Update()

@@ -6,6 +6,11 @@ using UnityEngine;
 
 public partial class Hare : MonoBehaviour
 {
+    private IEnumerator run()
+    {
+        return new AnimationSequence(0) { Owner = this };
+    }
+
     /// <summary>
     /// Hand-written coroutine for Unity's StartCoroutine: the first MoveNext yields a 0.7 second
     /// wait, the second switches the animator from jump to run and ends.

@@ -18,10 +18,10 @@ public class HotbarPageDownCommand : ToggleAction {
     }
 
     /// <summary>
-    /// Equality depends only on the type of other, so any PageUpAction instance compares equal.
+    /// Equality depends only on the type of other, so any HotbarPageDownCommand instance compares equal.
     /// </summary>
     public override bool Equals (object other) {
-        return other is PageUpAction;
+        return other is HotbarPageDownCommand;
     }
 
     public override string Caption {

@@ -69,15 +69,18 @@ public class HtmlWindow : FloatingPanel
 		this.browser = base.GetComponent<Browser>();
 		this.browser.Resize((int)width, (int)height);
 		// Page callbacks are registered and WindowInit is called only after the page loads, and
-		// again on every later load.
-		this.browser.onLoad += delegate(JSONNode loadData)
+		// again on every later load; a window that already exists (reserved) keeps its one handler.
+		if (!reserved)
 		{
-			this.RegisterJavaScriptFunctions();
-			this.browser.CallFunction("WindowInit", new JSONNode[]
+			this.browser.onLoad += delegate(JSONNode loadData)
 			{
-				windowId
-			});
-		};
+				this.RegisterJavaScriptFunctions();
+				this.browser.CallFunction("WindowInit", new JSONNode[]
+				{
+					windowId
+				});
+			};
+		}
 		// Scale matches the pixel size so one browser pixel maps to one local unit.
 		base.transform.localScale = new Vector3((float)width, (float)height, 1f);
 		this.browser.Url = url;

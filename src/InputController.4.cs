@@ -21,7 +21,7 @@ public partial class InputController : MonoBehaviour
 
     public float CastProgress
     {
-        get { return cameraDistance; }
+        get { return (Time.time - castStartTime) / (castEndTime - castStartTime); }
     }
 
     public MovementInput Movement
@@ -144,7 +144,7 @@ public partial class InputController : MonoBehaviour
 
         DoWorldInputUpdate();
 
-        if (!ApplicationController.Instance.GameUI.ChatWindow.IsInputChatFocused && !DynamicWindowTextField.AnyWindowOpen &&
+        if (!ApplicationController.Instance.GameUI.ChatWindow.IsInputActive && !DynamicWindowTextField.AnyWindowOpen &&
             !(openPanel is HtmlWindow))
                 {
             // While the store panel takes input, the frame ends before movement starts, and

@@ -62,7 +62,7 @@ public partial class InputController : MonoBehaviour
         }
 
         var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        if (PositionConverter.GetSurfaceHit(ray, out var hit, PositionConverter.SurfaceFilter.StaticAndDynamic))
+        if (PositionConverter.GetSurfaceHit(ray, out var hit, PositionConverter.SurfaceFilter.StaticAndDynamic) != 0)
         {
             var isSafePath = GameObjectSingleton<ApplicationController>.Instance.Player.ServerSafePath;
             player.SetPathLocation(hit.point, isSafePath);
@@ -79,7 +79,7 @@ public partial class InputController : MonoBehaviour
 
     public KeyMapping GetKeyMappingById(string id)
 	{
-		return KeyMappings.FirstOrDefault(x => x.Id == id);
+		return KeyMappings.FirstOrDefault(x => x.ProfileId == id);
 	}
 
     public FloatingPanel HoveredPanel

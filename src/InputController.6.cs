@@ -45,7 +45,7 @@ public partial class InputController : MonoBehaviour
             int frame = (int)Math.Floor((Time.time - castStartTime) / t * 100f / 25f);
             targetCursor = cursorsByName["Target" + frame];
         }
-        else if (targetMode != TargetRequestType2.NoState)
+        else if (targetMode != TargetRequestType2.None)
         {
             targetCursor = cursorsByName["Target4"];
         }
@@ -126,11 +126,11 @@ public partial class InputController : MonoBehaviour
 
     private void HandleObjectInputEvents(ClientObject newObject)
     {
-        if (newObject != null && !newObject.IsStaticObject && hoveredObject != newObject)
+        if (newObject != null && !newObject.IsStatic && hoveredObject != newObject)
         {
             newObject.DynamicInst.HandleMouseExit();
         }
-        if (hoveredObject != null && !hoveredObject.IsStaticObject && hoveredObject != newObject)
+        if (hoveredObject != null && !hoveredObject.IsStatic && hoveredObject != newObject)
         {
             hoveredObject.DynamicInst.HandleMouseEnter();
         }
@@ -245,7 +245,7 @@ public partial class InputController : MonoBehaviour
         }
         // Object requests need a pressed object, and server object requests reject static objects;
         // otherwise false tells the caller nothing was answered.
-        if (targetMode != TargetRequestType2.NoState && pressedObject != null && (targetMode != TargetRequestType2.ServerDynObj || !pressedObject.IsStaticObject))
+        if (targetMode != TargetRequestType2.None && pressedObject != null && (targetMode != TargetRequestType2.ServerDynObj || !pressedObject.IsStatic))
         {
             HandleTargetResponse(pressedObject);
             return true;

@@ -84,7 +84,7 @@ public partial class InputController : MonoBehaviour {
                     if (ApplicationController.Instance.Player.IsGod && difference > dragDistance && pressedObject.DynamicInst is DestructibleInstance) {
                         ulong clientObjectId = pressedObject.DynamicInst.ObjectId;
                         UnitFramePanel p = (UnitFramePanel)FloatingPanelManager.Instance.AddPanel(FloatingPanelManager.Instance.UnitFramePrefab, "UnitFrame" + clientObjectId);
-                        p.Initialize(clientObjectId);
+                        p.Initialize(clientObjectId, true);
                         DragHandled = true;
                     }
                     //If the dragged distance is significant to the point of not being a click
@@ -170,7 +170,7 @@ public partial class InputController : MonoBehaviour {
         if (Input.GetMouseButton(2)) {
             // Rotation uses only the horizontal mouse delta since lastMousePosition.
             float mouseXOffset = Input.mousePosition.x - lastMousePosition.x;
-            CameraRotator.AddInput(mouseXOffset);
+            CameraRotator2.AddInput(mouseXOffset);
         }
 
         if (Input.GetMouseButton(3)) {

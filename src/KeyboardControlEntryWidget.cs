@@ -39,9 +39,9 @@ public class KeyboardControlEntryWidget : MonoBehaviour {
 		if (s_activeRemap != this) {
 			ApplicationController.Instance.PlayOnButtonMouseOver();
 			if (null != InputMapping.Owner) {
-				if (null != InputMapping.Owner.ControlDescription) {
-					if ("" != InputMapping.Owner.ControlDescription) {
-						Tooltip.ShowText(InputMapping.Owner.ControlDescription);
+				if (null != InputMapping.Owner.Label) {
+					if ("" != InputMapping.Owner.Label) {
+						Tooltip.ShowText(InputMapping.Owner.Label);
 					}
 				}
 			}
@@ -77,8 +77,8 @@ public class KeyboardControlEntryWidget : MonoBehaviour {
 		// Enabled acts as a one-shot request to refresh both labels, and is reset after the
 		// refresh.
 		if (true == InputMapping.Enabled) {
-			if (InputMapping.Owner.Name != this.ControlName.text) {
-				ControlName.text = InputMapping.Owner.Name;
+			if (InputMapping.Owner.Caption != this.ControlName.text) {
+				ControlName.text = InputMapping.Owner.Caption;
 			}
 			if (InputMapping.DisplayName != this.ControlMapping.text) {
 				ControlMapping.text = InputMapping.DisplayName;

@@ -109,7 +109,7 @@ public class LoadingUI : CommonUI {
 
 	private void OnErrorConfirm(GameObject g) {
 		CloseErrorDialog();
-		// Confirming a connection error exits the game instead of returning to login.
+		// Confirming a connection error returns to the login screen.
 		GameObjectSingleton<ApplicationController>.Instance.ExitGame(false, true);
 	}
 

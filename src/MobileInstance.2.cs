@@ -152,7 +152,7 @@ public partial class MobileInstance : DestructibleInstance
     // UnequipObject removes matching entries from equippedObjects, so taking index 0 repeatedly
     // empties the list.
     while (this.equippedObjects.Count > 0)
-      this.UnequipObject(this.equippedObjects[0].EquipmentId);
+      this.UnequipObject(this.equippedObjects[0].ObjectId);
     if ((UnityEngine.Object) oldModel != (UnityEngine.Object) null)
       UnityEngine.Object.Destroy((UnityEngine.Object) oldModel.gameObject);
     Mobile component = gameObject2.GetComponent<Mobile>();

@@ -39,7 +39,7 @@ public partial class MobileInstance : DestructibleInstance
     {
         // An ID of -1 is the left mouse button and -2 is the right. In WASD mode, Alt with a left
         // click or any right click uses the alt action. Otherwise a click interacts with this
-        // mobile, except during text targeting, where it only sets the target.
+        // mobile, except while an attack target is asked for, where it only sets the target.
         if (UICamera.currentTouchID == -1)
         {
             if (InputController.Instance.CurControlScheme == InputController.ControlScheme.WASD && Input.GetKey(KeyCode.LeftAlt))
@@ -47,7 +47,7 @@ public partial class MobileInstance : DestructibleInstance
                 HandleMouseAltClick();
                 return;
             }
-            if (InputController.Instance.TargetRequestType != InputController.ControlInputMode.Text)
+            if (InputController.Instance.TargetRequestType != InputController.TargetRequestType2.Attack)
             {
                 HandleClick();
                 return;
@@ -294,7 +294,7 @@ public partial class MobileInstance : DestructibleInstance
         if (!IsMountable && transform.position != LastGroundCheckPosition)
         {
             RaycastHit theHit;
-            bool IsInAirNow = PositionConverter.RaycastDown(transform.position, PositionConverter.GroundMask, out theHit);
+            bool IsInAirNow = PositionConverter.RaycastDown(transform.position, PositionConverter.GroundRaycastMask, out theHit);
             if (IsInAirNow && HasGroundBelow == false)
             {
                 SetRendererLayerRecursively(PositionConverter.NonLandingRendererLayer);
@@ -655,10 +655,10 @@ public partial class MobileInstance : DestructibleInstance
             if (InputController.Instance.CurControlScheme != InputController.ControlScheme.WASD && Vector3.Distance(newLoc, InputController.Instance.transform.position) < 3.0f)
             {
                 // jumpTimer serves as the follow speed. It rises or falls by MoveStepLength on
-                // each call, depending on the rotate button, and is clamped between 4 and
+                // each call, depending on whether the camera is being turned, and is clamped between 4 and
                 // MaxFollowDistance. For example, a speed of 10 at 0.016 s gives a lerp factor of
                 // 0.16.
-                var speed = Mathf.Clamp(InputController.Instance.CameraRotator2.LeftDown ? jumpTimer - MoveStepLength : jumpTimer + MoveStepLength, 4f, MaxFollowDistance);
+                var speed = Mathf.Clamp(!InputController.Instance.CameraRotator2.IsIdle ? jumpTimer - MoveStepLength : jumpTimer + MoveStepLength, 4f, MaxFollowDistance);
                 jumpTimer = speed;
                 var moveFactor = speed * Time.deltaTime;
 
@@ -798,7 +798,7 @@ public partial class MobileInstance : DestructibleInstance
     /// <returns></returns>
     public EquipmentObject GetEquippedObject(string EquipSlot)
     {
-        return equippedObjects.FirstOrDefault(p => p.EquipSlot == EquipSlot);
+        return equippedObjects.FirstOrDefault(p => p.EquipmentSlot == EquipSlot);
     }
 
     public float MoveSpeedScale

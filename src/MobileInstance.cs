@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CoreUtil;
 using CoreUtil.ShardEngineMath;
-using EnumeratorTask;
 
 /// <summary>
 /// This is a complicated mother-scratcher, but is used for NPC, players, etc. Anything that moves.
@@ -516,7 +515,7 @@ public partial class MobileInstance : DestructibleInstance
     {
         // The effect is only spawned when the item is currently equipped and has a mesh transform.
         // Unknown ids do nothing.
-        EquipmentObject obj = equippedObjects.FirstOrDefault(equipped => equipped.InstanceId == equipObjId);
+        EquipmentObject obj = equippedObjects.FirstOrDefault(equipped => equipped.ObjectId == equipObjId);
         if (obj != null && obj.EquipmentMeshTrans != null)
         {
             GameObject gObj = ClientObjectManager.Instance.InstantiateEffect(effectName);

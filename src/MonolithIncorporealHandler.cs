@@ -34,7 +34,7 @@ public class MonolithIncorporealHandler : MonoBehaviour
 		{
 			if (mobileInstance.StatValues.ContainsKey("Ratio"))
 			{
-				CapRatio((float)mobileInstance.StatValues["Ratio"].FloatValue);
+				CapRatio((float)mobileInstance.StatValues["Ratio"].CurrentValue);
 			}
 		}
 	}
@@ -47,7 +47,7 @@ public class MonolithIncorporealHandler : MonoBehaviour
 		incorporealRatioId = Shader.PropertyToID("_IncorporealRatio");
 		if (mobileInstance != null && mobileInstance.StatValues.ContainsKey("Ratio"))
 		{
-			CapRatio((float)mobileInstance.StatValues["Ratio"].FloatValue);
+			CapRatio((float)mobileInstance.StatValues["Ratio"].CurrentValue);
 		}
 	}
 
@@ -55,7 +55,7 @@ public class MonolithIncorporealHandler : MonoBehaviour
 	{
 		if (!(mobileInstance == null) && mobileInstance.StatValues.ContainsKey("Ratio"))
 		{
-			desiredRatio = (float)mobileInstance.StatValues["Ratio"].FloatValue;
+			desiredRatio = (float)mobileInstance.StatValues["Ratio"].CurrentValue;
 			// A gap above 0.01 from the last blended value keeps blending; once within it, the new
 			// value is snapped and becomes the next blend's start.
 			if (desiredRatio - lerpedRatio > 0.01f || desiredRatio - lerpedRatio < -0.01f)

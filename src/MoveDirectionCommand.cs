@@ -64,7 +64,7 @@ public class MoveDirectionCommand : ToggleAction
 
 	public override bool Equals(object Obj)
 	{
-		return Obj is MoveDirectionCommand;
+		return Obj is MoveDirectionCommand && ((MoveDirectionCommand)Obj).direction == direction;
 	}
 
 	/// <summary>

@@ -162,7 +162,7 @@ public class ObjectHandleManager : MonoBehaviour
 	{
 		// The lower bound keeps a zero or negative UI scale from collapsing every handle onto the
 		// origin.
-		float resolution = Mathf.Max (.001f, GameObjectSingleton<ApplicationController>.Instance.GameUI.Scale);
+		float resolution = Mathf.Max (.001f, GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO);
 		float x = Mathf.Floor (screenPosition.x * resolution);
 		// The screen origin is bottom-left, but the UI's is top-left with y growing upward, so y
 		// comes out zero or negative. For example, height 1080, y 1000 and scale 1 give -80.

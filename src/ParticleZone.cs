@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Zone whose particle effect is parented under the local player's "ground" hit point and toggled
+/// Zone whose particle effect is parented under the local player's "Ground" hit point and toggled
 /// on or off through its emission modules.
 /// </summary>
 public class ParticleZone : EffectZone
@@ -114,7 +114,7 @@ public class ParticleZone : EffectZone
 		}
 		if (effectParent == null)
 		{
-			effectParent = localPlayer.GetEffectHitPoint(null, "ground");
+			effectParent = localPlayer.GetEffectHitPoint(null, "Ground");
 		}
 		// Reuses a child named after the prefab if one exists, so several zones sharing a prefab
 		// share one effect instance instead of stacking copies.

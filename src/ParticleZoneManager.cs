@@ -29,9 +29,11 @@ public class ParticleZoneManager : MonoBehaviour
 		for (int i = 0; i < ParticleZones.Count; i++)
 		{
 			ParticleZone particleZone2 = ParticleZones[i];
-			if (particleZone2.GetZoneWeight(GameObjectSingleton<ApplicationController>.Instance.Player.transform.position) > num)
+			float weight = particleZone2.GetZoneWeight(GameObjectSingleton<ApplicationController>.Instance.Player.transform.position);
+			if (weight > num)
 			{
 				particleZone = particleZone2;
+				num = weight;
 			}
 		}
 		// Every other zone is switched off before the chosen one is switched on; when no zone is

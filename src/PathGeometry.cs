@@ -28,7 +28,7 @@ public partial class PathGeometry
 
         for (var i = indexFarthest + 1; i < lastIndex; i++)
         {
-            var distance = PointLineDistance(list[i], list[startIndex], list[lastIndex]);
+            var distance = PerpendicularDistance(list[startIndex], list[lastIndex], list[i]);
             if (distance > largestDistance)
             {
                 indexFarthest = i;

@@ -51,7 +51,7 @@ public class PetsWindowAction : ToggleAction
 
 	public override System.Boolean Equals(System.Object other)
 	{
-		return other is ReplyCommand;
+		return other is PetsWindowAction;
 	}
 
 	public override System.Boolean IsEnabled

@@ -34,14 +34,14 @@ public class PlayerStatusBars : MonoBehaviour
 				// done in double before narrowing to float.
 				if (player.StatValues["Health"].MaxValue != 0.0)
 				{
-					// Example: Value 75, MaxValue 200 gives 0.375, so the slider shows 37.5% full.
-					value = (float)(player.StatValues["Health"].Value / player.StatValues["Health"].MaxValue);
+					// Example: CurrentValue 75, MaxValue 200 gives 0.375, so the slider shows 37.5% full.
+					value = (float)(player.StatValues["Health"].CurrentValue / player.StatValues["Health"].MaxValue);
 				}
 				this.healthBar.value = value;
 				if (this.healthLabel != null)
 				{
 					// Floor rounds down, so 99.9 health displays as 99.
-					this.healthLabel.text = Mathf.Floor((float)player.StatValues["Health"].Value).ToString();
+					this.healthLabel.text = Mathf.Floor((float)player.StatValues["Health"].CurrentValue).ToString();
 				}
 			}
 			if (this.manaBar != null && player.StatValues.ContainsKey("Mana"))
@@ -49,12 +49,12 @@ public class PlayerStatusBars : MonoBehaviour
 				float value2 = 0f;
 				if (player.StatValues["Mana"].MaxValue != 0.0)
 				{
-					value2 = (float)(player.StatValues["Mana"].Value / player.StatValues["Mana"].MaxValue);
+					value2 = (float)(player.StatValues["Mana"].CurrentValue / player.StatValues["Mana"].MaxValue);
 				}
 				this.manaBar.value = value2;
 				if (this.manaLabel != null)
 				{
-					this.manaLabel.text = Mathf.Floor((float)player.StatValues["Mana"].Value).ToString();
+					this.manaLabel.text = Mathf.Floor((float)player.StatValues["Mana"].CurrentValue).ToString();
 				}
 			}
 			if (this.staminaBar != null && player.StatValues.ContainsKey("Stamina"))
@@ -62,12 +62,12 @@ public class PlayerStatusBars : MonoBehaviour
 				float value3 = 0f;
 				if (player.StatValues["Stamina"].MaxValue != 0.0)
 				{
-					value3 = (float)(player.StatValues["Stamina"].Value / player.StatValues["Stamina"].MaxValue);
+					value3 = (float)(player.StatValues["Stamina"].CurrentValue / player.StatValues["Stamina"].MaxValue);
 				}
 				this.staminaBar.value = value3;
 				if (this.staminaLabel != null)
 				{
-					this.staminaLabel.text = Mathf.Floor((float)player.StatValues["Stamina"].Value).ToString();
+					this.staminaLabel.text = Mathf.Floor((float)player.StatValues["Stamina"].CurrentValue).ToString();
 				}
 			}
 		}

@@ -54,6 +54,14 @@ public class PlayerVisibilityAction : ToggleAction
 
     public static bool toggleState;
 
+    /// <summary>
+    /// The category (icon name) for the given string id; this action has none, like the other key-bound toggles.
+    /// </summary>
+    private static string EQBECHFPKAI(int id)
+    {
+        return "";
+    }
+
     public override void Execute()
     {
         if (this.IsHoldable)

@@ -10,6 +10,10 @@ public partial class Polarbear : MonoBehaviour
 		return new ActionCoroutine(0) { Owner = this };
 	}
 
+	private IEnumerator walkright() {
+		return new SequenceStateA(0) { Owner = this };
+	}
+
 	/// <summary>
 	/// Starts in state 0, so iteration begins from the first step.
 	/// </summary>

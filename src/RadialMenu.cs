@@ -27,7 +27,7 @@ public class RadialMenu : MonoBehaviour
 		// Converts the menu's UI-space position back to screen pixels by dividing by the scaling
 		// factor; y is shifted by Screen.height because the menu is placed with a negative y
 		// measured down from the top.
-		float scalingFactor = ApplicationController.Instance.GameUI.ActiveScalingFactor;
+		float scalingFactor = ApplicationController.Instance.GameUI.ELJOJNKBAGO;
 		float px = Input.mousePosition.x - (transform.localPosition.x / scalingFactor);
 
 		float py = Input.mousePosition.y - ((transform.localPosition.y / scalingFactor) + Screen.height);
@@ -53,7 +53,7 @@ public class RadialMenu : MonoBehaviour
 	{
 		Vector3 screenPos = Camera.main.WorldToScreenPoint (target.transform.position);
 
-		float scalingFactor = ApplicationController.Instance.GameUI.ActiveScalingFactor;
+		float scalingFactor = ApplicationController.Instance.GameUI.ELJOJNKBAGO;
 		// Screen y grows upward, UI y here grows downward from the top: a point 100 px below the
 		// top on a 1080 px screen at factor 1 gives -100.
 		transform.localPosition = new Vector3 (screenPos.x * scalingFactor, -(Screen.height - screenPos.y) * scalingFactor, transform.localPosition.z);
@@ -66,7 +66,7 @@ public class RadialMenu : MonoBehaviour
 
 	public void ShowAtMouseLoc (DynamicObject menuTarget)
 	{
-		float scalingFactor = ApplicationController.Instance.GameUI.ActiveScalingFactor;
+		float scalingFactor = ApplicationController.Instance.GameUI.ELJOJNKBAGO;
 		transform.localPosition = new Vector3 (Input.mousePosition.x * scalingFactor, -(Screen.height - Input.mousePosition.y) * scalingFactor, transform.localPosition.z);
 
         m_ShowingCustomMenu = false;
@@ -77,7 +77,7 @@ public class RadialMenu : MonoBehaviour
 
     public void ShowAtMouseLocCustom(ulong contextMenuID, string requester, string contextMenuID2)
     {
-        float scalingFactor = ApplicationController.Instance.GameUI.ActiveScalingFactor;
+        float scalingFactor = ApplicationController.Instance.GameUI.ELJOJNKBAGO;
         transform.localPosition = new Vector3(Input.mousePosition.x * scalingFactor, -(Screen.height - Input.mousePosition.y) * scalingFactor, transform.localPosition.z);
 
         m_ShowingCustomMenu = true;
@@ -132,7 +132,7 @@ public class RadialMenu : MonoBehaviour
 			Hide ();
 		}
 
-		float scalingFactor = ApplicationController.Instance.GameUI.ActiveScalingFactor;
+		float scalingFactor = ApplicationController.Instance.GameUI.ELJOJNKBAGO;
 
 		float px = Input.mousePosition.x - (transform.localPosition.x / scalingFactor);
 

@@ -291,6 +291,7 @@ public class SettingsPanel : MonoBehaviour
         {
             _qualityAtStartup = PlayerPrefs.GetInt("qualityLevel2");
         }
+        _tempQualityLevel = _qualityAtStartup;
 
         // FirstOrDefault on a dictionary yields a default pair whose Key is null, so a level
         // missing from _qualityKeys leaves the popup unchanged.
@@ -852,7 +853,7 @@ public class SettingsPanel : MonoBehaviour
 
     public void OnAutozoomEnabledClicked()
     {
-        GameObjectSingleton<ApplicationController>.Instance.Player.AutozoomEnabled = AutozoomEnabled.value;
+        InputController.Instance.AutozoomEnabled = AutozoomEnabled.value;
 
         PlayerPrefs.SetInt( "autozoomEnabled", AutozoomEnabled.value ? 1 : 0 );
     }

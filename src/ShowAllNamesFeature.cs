@@ -1,5 +1,4 @@
 using UnityEngine;
-using PSS;
 
 /// <summary>
 /// Sets a shared static flag while its key is held, so every instance acts on the same state.

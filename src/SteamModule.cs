@@ -85,7 +85,16 @@ public class SteamModule: MonoBehaviour
 
     void Start()
     {
+        if (!IsSteamworksValid())
+            return;
 
+        _initialized = SteamAPI.Init();
+        if (!_initialized)
+        {
+            Debug.LogError("SteamModule: SteamAPI.Init() failed!");
+            return;
+        }
+        m_StatusStore = new SteamIapTransactionHandler();
     }
 
     public string GetSteamAuthTicket()
@@ -156,8 +165,7 @@ public class SteamModule: MonoBehaviour
 
         //If SteamAPI initializes successfully then shut it down.
         m_Instance = null;
-        // Nothing here sets _initialized to true, so Shutdown, RunCallbacks and every Steam call
-        // below are skipped unless it is set elsewhere.
+        // Without a successful Start, Shutdown, RunCallbacks and every Steam call below are skipped.
         if (!_initialized)
             return;
 

@@ -1,5 +1,3 @@
-using AIStates;
-using Evsalin;
 using UnityEngine;
 
 public class TargetLastCommand : ToggleAction

@@ -63,8 +63,8 @@ public class TargetPanel : MonoBehaviour
 			float num2 = 0f;
 			if (_target.StatValues.ContainsKey("Health"))
 			{
-				num = _target.StatValues["Health"].CurrentAmount;
-				num2 = _target.StatValues["Health"].Max;
+				num = (float)_target.StatValues["Health"].CurrentValue;
+				num2 = (float)_target.StatValues["Health"].MaxValue;
 			}
 			float num3 = 0f;
 			if (num2 != 0f)

@@ -1,7 +1,4 @@
-using CoreUtilities;
-using TreeViewLib;
 using UnityEngine;
-using utilities;
 
 public class ToggleProfessionWindowCommand : ToggleAction
 {

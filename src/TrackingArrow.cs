@@ -24,7 +24,7 @@ public class TrackingArrow : MonoBehaviour
             MobileInstance mobileObject = MobileObject;
             if (mobileObject != null)
             {
-                Tooltip.ShowText(mobileObject.DisplayName, null, null);
+                Tooltip.ShowText(mobileObject.DisplayName, "", null);
             }
         }
 

@@ -728,7 +728,7 @@ public class UserActionElement : MonoBehaviour
 		{
 			if (Vector3.Distance(Input.mousePosition, m_mouseDownPos) > c_pickupDragDist)
 			{
-				if (m_mouseOver)
+				if (m_mouseOver && HasValidAction)
 				{
 					OnMouseHold();
 				}

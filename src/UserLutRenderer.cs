@@ -16,7 +16,7 @@ public sealed class UserLutRenderer : EffectRendererBase<UserLutModel> {
         // strip) and the blend strength.
         material.SetVector(ShaderIds.LutParamsId, new Vector4(1f / settings.lut.width, 1f / settings.lut.height, settings.lut.height - 1f, settings.contribution));
     }
-    public override Boolean IsLutActive {
+    public override Boolean IsSupported {
         get {
             var settings = EffectSettingsSource.settings;
             // Active only when the strip's width equals height squared, e.g. a 256x16 table; the

@@ -80,7 +80,7 @@ public class UnitFramePanel : FloatingPanel
         DestructibleInstance obj = ClientObjectManager.Instance.GetDestructibleObjectById(objectId);
         if ((obj != null))
         {
-            if ((InputController.Instance.CurControlScheme == ControlScheme.Default) && Input.GetKey(KeyCode.LeftAlt))
+            if ((InputController.Instance.CurControlScheme == InputController.ControlScheme.Default) && Input.GetKey(KeyCode.LeftAlt))
             {
                 obj.HandleMouseAltClick();
             } else
@@ -124,7 +124,7 @@ public class UnitFramePanel : FloatingPanel
     }
     public void Initialize(ulong targetObjectId, bool positionAtMouse, string extraData = null)
     {
-        float scale = ApplicationController.Instance.GameUI.PixelSizeAdjustment;
+        float scale = ApplicationController.Instance.GameUI.ELJOJNKBAGO;
         if (positionAtMouse)
         {
             // Places the frame 20 pixels left of and above the cursor, converting screen pixels to

@@ -57,17 +57,23 @@ namespace UnityEngine
 
         public static Plane[] CalculateFrustumPlanes(Matrix4x4 worldToProjectionMatrix)
         {
+            Plane[] planes = new Plane[6];
+            Internal_ExtractPlanes(planes, worldToProjectionMatrix);
+            return planes;
+        }
+
+        // Unity's internal fill-in-place form, which game code binds by reflection.
+        static void Internal_ExtractPlanes(Plane[] planes, Matrix4x4 worldToProjectionMatrix)
+        {
             Matrix4x4 m = worldToProjectionMatrix;
             Vector4 r0 = m.GetRow(0), r1 = m.GetRow(1), r2 = m.GetRow(2), r3 = m.GetRow(3);
             Vector4[] rows = { r3 + r0, r3 - r0, r3 + r1, r3 - r1, r3 + r2, r3 - r2 };
-            Plane[] planes = new Plane[6];
             for (int i = 0; i < 6; i++)
             {
                 Vector3 n = new Vector3(rows[i].x, rows[i].y, rows[i].z);
                 float len = n.magnitude;
                 planes[i] = new Plane(n / len, rows[i].w / len);
             }
-            return planes;
         }
 
         public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)

@@ -25,6 +25,8 @@ namespace UnityEngine
         public TerrainLayer[] terrainLayers { get; set; } = new TerrainLayer[0];
         const int alphamapResolution = 512;
         int alphamapLayers => terrainLayers.Length;
+        public int alphamapWidth => alphamapResolution;
+        public int alphamapHeight => alphamapResolution;
 
         // Flat ground: every slope is 0 degrees.
         public float GetSteepness(float x, float y) { return 0f; }

@@ -34,11 +34,13 @@ public static class GameStart
     }
 
     /// <summary>
-    /// The boot scene: what the game finds at start.
+    /// The boot scene: what the game finds at start, pointed at the login server HOST:PORT.
     /// </summary>
     public static void Boot(string login)
     {
         EngineHost.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        int colon = login.LastIndexOf(':');
+        BootScene.Build(login.Substring(0, colon), int.Parse(login.Substring(colon + 1), CultureInfo.InvariantCulture));
     }
 
     /// <summary>
@@ -83,18 +85,23 @@ public static class GameStart
     /// </summary>
     public static bool Execute(string command, TextWriter output)
     {
-        string[] parts = command.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        command = command.Trim();
+        string[] parts = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0) return true;
+        string rest = parts.Length > 1 ? parts[1] : "";
         switch (parts[0])
         {
             case "click":
-                if (Target(parts, output) is GameObject clicked) UICamera.HostClick(clicked);
+                if (Target(rest, output) is GameObject clicked) UICamera.HostClick(clicked);
                 break;
             case "type":
-                if (Target(parts, output) is GameObject typed) UICamera.HostType(typed, parts.Length > 2 ? parts[2] : "");
+                // Paths may hold spaces: the longest leading part that names an active object is the path.
+                int split = rest.Length;
+                while (split > 0 && GameObject.Find(rest.Substring(0, split)) == null) split = rest.LastIndexOf(' ', split - 1);
+                if (Target(split > 0 ? rest.Substring(0, split) : rest, output) is GameObject typed) UICamera.HostType(typed, split > 0 && split < rest.Length ? rest.Substring(split + 1) : "");
                 break;
             case "key":
-                if (parts.Length > 1 && Enum.TryParse(parts[1], true, out KeyCode key))
+                if (Enum.TryParse(rest, true, out KeyCode key))
                 {
                     EngineHost.PressKey(key);
                     UICamera.HostKey(key);
@@ -102,7 +109,7 @@ public static class GameStart
                 else output.WriteLine("no such key: " + command);
                 break;
             case "wait":
-                RunFrames(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+                RunFrames(rest.Length > 0 ? float.Parse(rest, CultureInfo.InvariantCulture) : 1f);
                 return true;
             case "screen":
                 PrintScreen(output);
@@ -118,10 +125,10 @@ public static class GameStart
         return true;
     }
 
-    static GameObject Target(string[] parts, TextWriter output)
+    static GameObject Target(string path, TextWriter output)
     {
-        GameObject go = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
-        if (go == null) output.WriteLine("no active object at " + (parts.Length > 1 ? parts[1] : "?"));
+        GameObject go = path.Length > 0 ? GameObject.Find(path) : null;
+        if (go == null) output.WriteLine("no active object at " + path);
         return go;
     }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +16,10 @@ public class LoginUI : MonoBehaviour
     public ServerListWidget ServerList;
     public LoginQueueDialog QueueDialog;
     public LoginWaitDialog WaitDialog;
+    /// <summary>
+    /// The character list comes while no object manager exists yet; the prefab's holds the pick.
+    /// </summary>
+    public ClientObjectManager ClientObjectManagerPrefab;
 
     private void Start()
     {
@@ -29,7 +32,7 @@ public class LoginUI : MonoBehaviour
         app.ServerListUpdateCallback = ServerList.OnServerListUpdate;
         app.LoginQueueCallback = QueueDialog.OnLoginQueueUpdate;
         app.LoginWaitCallback = WaitDialog.OnLoginWaitUpdate;
-        app.ConnectCallback = OnCharacterList;
+        app.ConnectCallback = ClientObjectManagerPrefab.OnCharSelect;
         ShowPanel(LoginPanel);
     }
 
@@ -79,11 +82,6 @@ public class LoginUI : MonoBehaviour
     {
         StatusLabel.text = message;
         ShowPanel(LoginPanel);
-    }
-
-    private void OnCharacterList(List<ApplicationController.PreviewEntry> previews, List<ApplicationController.ItemInfo> settings, string defaultWorld, int flags)
-    {
-        ClientObjectManager.Instance.OnCharSelect(previews, settings, defaultWorld, flags);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
-// Stand-in for Steamworks.NET as a sign-in and billing stand-in: no Steam client runs; tickets are local random bytes, callbacks are queued and delivered by RunCallbacks, and ownership, DLC and microtransactions answer "not owned / unpaid".
+// Stand-in for Steamworks.NET as a sign-in and billing stand-in: no Steam client runs; a ticket is the caller's SteamID (8 bytes, little-endian) then random bytes, callbacks are queued and delivered by RunCallbacks, and ownership, DLC and microtransactions answer "not owned / unpaid".
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
@@ -174,6 +175,7 @@ namespace Steamworks
         {
             int size = Math.Min(Math.Min(cbMaxTicket, pTicket.Length), 240);
             RandomNumberGenerator.Fill(new Span<byte>(pTicket, 0, size));
+            BinaryPrimitives.TryWriteUInt64LittleEndian(new Span<byte>(pTicket, 0, size), steamId.m_SteamID);
             pcbTicket = (uint)size;
             HAuthTicket ticket = new HAuthTicket { m_HAuthTicket = ++lastTicket };
             SteamAPI.Post(new GetAuthSessionTicketResponse_t { m_hAuthTicket = ticket, m_eResult = EResult.k_EResultOK });

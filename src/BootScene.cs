@@ -1,0 +1,285 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// What the game's scenes and prefabs would hold, built in code: the boot objects, the Login and Loading scenes'
+/// screens, and the prefabs the code loads by Resources path, each in its plainest working form.
+/// </summary>
+public static class BootScene
+{
+    public static void Build(string loginHost, int loginPort)
+    {
+        ApplicationController.LoginServerHost = loginHost;
+        ApplicationController.LoginServerPort = loginPort;
+        GameObject app = new GameObject("ApplicationController");
+        app.AddComponent<ApplicationController>();
+        // On the controller's object, which it keeps across scene loads.
+        app.AddComponent<SteamModule>();
+        RegisterPrefabs();
+        SceneManager.sceneLoaded += OnSceneLoaded;
+        SceneManager.LoadScene("Login");
+    }
+
+    private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name == "Login")
+        {
+            BuildLogin();
+        }
+        else if (scene.name == "Loading")
+        {
+            BuildLoading();
+        }
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent.transform, false);
+            go.layer = parent.layer;
+        }
+        return go;
+    }
+
+    private static T Add<T>(GameObject parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
+    private static UILabel Label(GameObject parent, string name, string text = "")
+    {
+        UILabel label = Add<UILabel>(parent, name);
+        label.text = text;
+        return label;
+    }
+
+    private static GameObject Button(GameObject parent, string name, string caption, GameObject target, string function)
+    {
+        GameObject button = Child(parent, name);
+        button.AddComponent<BoxCollider>();
+        button.AddComponent<UIImageButton>();
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = function;
+        Label(button, "Label", caption);
+        return button;
+    }
+
+    private static UIInput Input(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<BoxCollider>();
+        UIInput input = go.AddComponent<UIInput>();
+        input.label = Label(go, "Label");
+        return input;
+    }
+
+    private static GameObject UIRootWithCamera(string name)
+    {
+        GameObject root = new GameObject(name);
+        root.layer = LayerMask.NameToLayer("UI");
+        root.AddComponent<UIRoot>();
+        root.AddComponent<UIPanel>();
+        GameObject camera = Child(root, "Camera");
+        camera.AddComponent<Camera>().orthographic = true;
+        camera.AddComponent<UICamera>();
+        return root;
+    }
+
+    /// <summary>
+    /// The Login scene: the UI root, its camera and the login screen with the server list and the queue dialogs.
+    /// </summary>
+    private static void BuildLogin()
+    {
+        GameObject root = UIRootWithCamera("UI Root");
+        GameObject screen = Child(root, "LoginUI");
+        screen.SetActive(false);
+        LoginUI login = screen.AddComponent<LoginUI>();
+        login.ClientObjectManagerPrefab = ((GameObject)Resources.Load("Prefabs/ClientObjectManager")).GetComponent<ClientObjectManager>();
+        login.CharacterServerNameLabel = Label(screen, "CharacterServerName");
+
+        login.LoginPanel = Child(screen, "Login");
+        Button(login.LoginPanel, "LoginButton", "Log in", screen, "OnLoginClicked");
+        login.StatusLabel = Label(login.LoginPanel, "Status");
+
+        login.AccountPanel = Child(screen, "Account");
+        login.AccountMessageLabel = Label(login.AccountPanel, "Message");
+        login.AccountNameInput = Input(login.AccountPanel, "AccountName");
+        login.LinkTokenInput = Input(login.AccountPanel, "LinkToken");
+        Button(login.AccountPanel, "CreateButton", "Create account", screen, "OnCreateAccountClicked");
+        Button(login.AccountPanel, "LinkButton", "Link account", screen, "OnLinkAccountClicked");
+
+        login.ServerList = BuildServerList(screen);
+
+        GameObject queue = Child(screen, "QueueDialog");
+        login.QueueDialog = queue.AddComponent<LoginQueueDialog>();
+        login.QueueDialog.PositionLabel = Label(queue, "Position");
+        Button(queue, "LeaveButton", "Leave queue", queue, "OnLeaveQueueClicked");
+
+        GameObject wait = Child(screen, "WaitDialog");
+        login.WaitDialog = wait.AddComponent<LoginWaitDialog>();
+        login.WaitDialog.WaitLabel = Label(wait, "Message");
+        Button(wait, "LeaveButton", "Leave", wait, "OnLeaveQueueClicked");
+        screen.SetActive(true);
+    }
+
+    /// <summary>
+    /// The server list: rows with the children ServerListWidget fills, a typed address, tabs and the launch button.
+    /// </summary>
+    private static ServerListWidget BuildServerList(GameObject parent)
+    {
+        GameObject panel = Child(parent, "ServerList");
+        ServerListWidget list = panel.AddComponent<ServerListWidget>();
+        GameObject rows = Child(panel, "Rows");
+        list.ServerEntries = new ServerEntryWidget[4];
+        for (int i = 0; i < list.ServerEntries.Length; i++)
+        {
+            GameObject row = Child(rows, "Row" + i);
+            row.AddComponent<BoxCollider>();
+            list.ServerEntries[i] = row.AddComponent<ServerEntryWidget>();
+            UIButtonMessage click = row.AddComponent<UIButtonMessage>();
+            click.target = panel;
+            click.functionName = "OnServerListEntryClicked";
+            foreach (string column in new[] { "ServerName", "Players", "Ping" })
+            {
+                Label(row, column);
+            }
+            Child(row, "Lock");
+            Child(row, "Hover");
+            row.SetActive(false);
+        }
+        list.RetrievingEntry = Label(panel, "Retrieving", "Retrieving servers...").gameObject;
+        list.CustomServerAddress = Input(panel, "Address");
+        list.CustomConnectButton = Button(panel, "ConnectButton", "Connect", panel, "OnMultiplayerConnectClicked").GetComponent<UIImageButton>();
+        list.LaunchButton = Button(panel, "LaunchButton", "Enter World", panel, "OnLaunchButtonClicked").GetComponent<UIImageButton>();
+        Button(panel, "OfficialTab", "Official", panel, "OnTabClicked");
+        Button(panel, "CommunityTab", "Community", panel, "OnTabClicked");
+        list.NewsParent = Child(panel, "News");
+        list.NewsLabel = Label(list.NewsParent, "Label");
+        list.ServerDetailsLabel = Label(panel, "Details");
+        list.StatusLabel = Label(panel, "StatusLabel");
+        list.ScrollBar = Add<UIScrollBar>(panel, "ScrollBar");
+        list.OfficialSelectedSprite = Add<UISprite>(panel, "OfficialSelected");
+        list.CommunitySelectedSprite = Add<UISprite>(panel, "CommunitySelected");
+        return list;
+    }
+
+    /// <summary>
+    /// The Loading scene: a UI root with the loading screen and its error dialog.
+    /// </summary>
+    private static void BuildLoading()
+    {
+        GameObject root = UIRootWithCamera("UI Root");
+        GameObject screen = Child(root, "LoadingUI");
+        screen.SetActive(false);
+        LoadingUI loading = screen.AddComponent<LoadingUI>();
+        loading.tipLabel = Label(screen, "Tip");
+        loading.bottomLabel = Label(screen, "Bottom");
+        loading.loadingBar = Add<UISlider>(screen, "LoadingBar");
+        loading.loadingTexture = Add<UITexture>(screen, "LoadingImage");
+        loading.ErrorDialog = Dialog(screen, "ErrorDialog");
+        screen.SetActive(true);
+    }
+
+    private static UIPanel Dialog(GameObject parent, string name)
+    {
+        UIPanel dialog = Add<UIPanel>(parent, name);
+        Label(Child(dialog.gameObject, "Title"), "TitleLabel");
+        Label(dialog.gameObject, "BodyLabel");
+        Button(dialog.gameObject, "Button", "OK", parent, null);
+        dialog.gameObject.SetActive(false);
+        return dialog;
+    }
+
+    /// <summary>
+    /// The prefabs the code instantiates by Resources path.
+    /// </summary>
+    private static void RegisterPrefabs()
+    {
+        GameObject manager = Prefab("Prefabs/ClientObjectManager");
+        ClientObjectManager objects = manager.AddComponent<ClientObjectManager>();
+        objects.ClientObjectLibrary = new[] { null, "Prefabs/WorldObjects/Player", "Prefabs/WorldObjects/Signpost", "Prefabs/WorldObjects/Chest", "Prefabs/WorldObjects/Villager" };
+        objects.ClientObjectLibraryCache = new GameObject[objects.ClientObjectLibrary.Length];
+        objects.EffectsLibrary = new GameObject[0];
+        objects.DecalsLibrary = new GameObject[0];
+        Prefab(objects.ClientObjectLibrary[1]).AddComponent<Mobile>();
+        Prefab(objects.ClientObjectLibrary[2]).AddComponent<ClientObject>();
+        Prefab(objects.ClientObjectLibrary[3]).AddComponent<ClientObject>();
+        Prefab(objects.ClientObjectLibrary[4]).AddComponent<Mobile>();
+
+        GameObject rig = Prefab("Prefabs/CameraPrefab");
+        rig.AddComponent<InputController>();
+        GameObject eye = Child(Child(rig, "CameraPosition"), "Main Camera");
+        eye.tag = "MainCamera";
+        eye.AddComponent<Camera>();
+        Add<FMODUnity.StudioListener>(eye, "FMODListener");
+
+        BuildGameUI(Prefab("Prefabs/UI/GameUI"));
+    }
+
+    private static GameObject Prefab(string path)
+    {
+        GameObject prefab = EngineHost.CreatePrefab(path.Substring(path.LastIndexOf('/') + 1));
+        EngineHost.RegisterResource(path, prefab);
+        return prefab;
+    }
+
+    /// <summary>
+    /// The game's UI root: the panel manager with its anchors, the default tooltip, the HUD with the chat window.
+    /// </summary>
+    private static void BuildGameUI(GameObject root)
+    {
+        root.layer = LayerMask.NameToLayer("UI");
+        root.AddComponent<UIRoot>();
+        GameUI ui = root.AddComponent<GameUI>();
+        root.AddComponent<FloatingPanelManager>();
+        GameObject camera = Child(root, "Camera");
+        camera.AddComponent<Camera>().orthographic = true;
+        camera.AddComponent<UICamera>();
+        foreach (UIAnchor.AnchorPosition side in System.Enum.GetValues(typeof(UIAnchor.AnchorPosition)))
+        {
+            Add<UIAnchor>(root, side + "Anchor").side = side;
+        }
+        ui.TopLeftAnchor = root.transform.Find("TopLeftAnchor").GetComponent<UIAnchor>();
+        Tooltip tooltip = Add<Tooltip>(root, "TooltipDefault");
+        tooltip.text = Label(tooltip.gameObject, "Text");
+        tooltip.titleText = Label(tooltip.gameObject, "Title");
+        tooltip.background = Add<UISprite>(tooltip.gameObject, "Background");
+        ui.HUDParent = Child(root, "HUD");
+        ui.CommonUIParent = Child(root, "CommonUI");
+        ui.EditModeHUDParent = Child(root, "EditModeHUD");
+        ui.EditModeHUDParent.SetActive(false);
+        ui.OverheadPanelParent = Child(root, "OverheadPanels");
+        ui.VersionLabel = Label(ui.CommonUIParent, "Version");
+        ui.ChatWindow = BuildChatWindow(ui.HUDParent);
+    }
+
+    private static ChatWindow BuildChatWindow(GameObject parent)
+    {
+        GameObject go = Child(parent, "ChatWindow");
+        ChatWindow chat = go.AddComponent<ChatWindow>();
+        chat.MainAlphaComp = go.AddComponent<TweenAlpha>();
+        Add<UISprite>(Child(go, "MainElements"), "ChatBG");
+        GameObject lines = Child(go, "Lines");
+        chat.ChatLines = new GameObject[8];
+        for (int i = 0; i < chat.ChatLines.Length; i++)
+        {
+            chat.ChatLines[i] = Child(lines, "Line" + i);
+            chat.ChatLines[i].AddComponent<TweenAlpha>();
+            UILabel label = Label(chat.ChatLines[i], "Label");
+            label.overflowMethod = UILabel.Overflow.ResizeHeight;
+            label.fontSize = ChatWindow.ChatFontSize;
+            label.spacingY = 6;
+        }
+        chat.ScrollBar = Add<UIScrollBar>(go, "ScrollBar");
+        chat.LockSprite = Add<UISprite>(go, "Lock");
+        chat.ChatEntryInput = Input(go, "Input");
+        chat.ChatButton = Button(go, "ChatButton", "Chat", go, "OnChatClicked").AddComponent<UIButtonColor>();
+        chat.ChatButton.gameObject.AddComponent<UIWidget>();
+        chat.SystemButton = Button(go, "SystemButton", "System", go, "OnSystemClicked").AddComponent<UIButtonColor>();
+        chat.SystemButton.gameObject.AddComponent<UIWidget>();
+        return chat;
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The client run from its start (GameStart.Boot, the host's commands) against the stand-in server on a free
+/// loopback port.
+/// </summary>
+sealed class ClientSession : IDisposable
+{
+    public const string Login = "/UI Root/LoginUI/";
+    public readonly GameServer.Server Server;
+    public readonly StringWriter Output = new StringWriter();
+
+    public ClientSession(GameServer.ServerOptions options = null)
+    {
+        EngineHost.Reset();
+        Server = GameServer.Server.Start(0, options);
+        EngineHost.DataFolder = Directory.CreateTempSubdirectory("client").FullName;
+        GameStart.Boot("127.0.0.1:" + Server.Port);
+        GameStart.RunFrames(0.1f);
+    }
+
+    public void Do(params string[] commands)
+    {
+        foreach (string command in commands) GameStart.Execute(command, Output);
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, for at most the given time.
+    /// </summary>
+    public bool Until(Func<bool> condition, float seconds = 5f)
+    {
+        for (float waited = 0f; !condition(); waited += 0.05f)
+        {
+            if (waited > seconds) return false;
+            GameStart.RunFrames(0.05f);
+        }
+        return true;
+    }
+
+    public string Screen()
+    {
+        var screen = new StringWriter();
+        GameStart.Execute("screen", screen);
+        return screen.ToString();
+    }
+
+    public bool Shows(string line) => Until(() => Screen().Contains(line));
+
+    public bool Received(string route) => Until(() => Server.Received.Contains(route));
+
+    /// <summary>
+    /// Logs in with a new account and waits for the server list.
+    /// </summary>
+    public void LogIn(string account = "Alice")
+    {
+        Do("click " + Login + "Login/LoginButton");
+        Until(() => GameObject.Find(Login + "Account") != null);
+        Do("type " + Login + "Account/AccountName " + account, "click " + Login + "Account/CreateButton");
+        Until(() => GameObject.Find(Login + "ServerList/Rows/0") != null);
+    }
+
+    public void Dispose()
+    {
+        Application.Quit();
+        EngineHost.Reset();
+        Server.Stop();
+    }
+}

@@ -1,0 +1,76 @@
+using System.Linq;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+public class LoginTests
+{
+    const string Login = ClientSession.Login;
+
+    [Fact]
+    public void ANewAccountIsCreatedThenTheServerIsListed()
+    {
+        using var session = new ClientSession();
+        session.Do("click " + Login + "Login/LoginButton");
+        Assert.True(session.Shows(Login + "Account/Message: No account is linked"));
+        session.Do("type " + Login + "Account/AccountName Alice", "click " + Login + "Account/CreateButton");
+        Assert.True(session.Shows(Login + "ServerList/Rows/0/ServerName: Stand-in server"));
+        Assert.Equal("Alice", GameObjectSingleton<ApplicationController>.Instance.AutoUserId);
+        Assert.Contains("Login.LoginCreateAccountForSteamID", session.Server.Received);
+    }
+
+    [Fact]
+    public void AKnownSteamAccountGoesStraightToTheServerList()
+    {
+        using var session = new ClientSession();
+        session.Server.AddAccount(SteamUser.GetSteamID().m_SteamID, "Bob");
+        session.Do("click " + Login + "Login/LoginButton");
+        Assert.True(session.Shows(Login + "ServerList/Rows/0/Players: LOW"));
+        Assert.Equal("Bob", GameObjectSingleton<ApplicationController>.Instance.AutoUserId);
+        Assert.DoesNotContain("Login.LoginCreateAccountForSteamID", session.Server.Received);
+    }
+
+    [Fact]
+    public void ARefusedLoginShowsTheReasonAndATryAgainConnectsAnew()
+    {
+        using var session = new ClientSession(new GameServer.ServerOptions { RefuseLogin = "Banned for testing" });
+        session.Do("click " + Login + "Login/LoginButton");
+        Assert.True(session.Shows(Login + "Login/Status: Banned for testing"));
+        session.Do("click " + Login + "Login/LoginButton");
+        Assert.True(session.Until(() => session.Server.Received.Count(r => r == "Login.LoginHandshake") == 2));
+    }
+
+    [Fact]
+    public void AFailedLinkShowsWhyAndTheAccountFormStays()
+    {
+        using var session = new ClientSession();
+        session.Do("click " + Login + "Login/LoginButton");
+        Assert.True(session.Until(() => GameObject.Find(Login + "Account") != null));
+        session.Do("type " + Login + "Account/AccountName Nobody", "click " + Login + "Account/LinkButton");
+        Assert.True(session.Shows(Login + "Account/Message: No account named Nobody"));
+    }
+
+    [Fact]
+    public void QueueAndWaitMessagesReachTheirDialogs()
+    {
+        using var session = new ClientSession(new GameServer.ServerOptions { Queue = 3 });
+        session.Do("click " + Login + "Login/LoginButton");
+        Assert.True(session.Shows(Login + "QueueDialog/Position: Position: 3 / 3"));
+        Assert.True(session.Shows(Login + "WaitDialog/Message: Waiting in the login queue"));
+        session.Do("click " + Login + "QueueDialog/LeaveButton");
+        Assert.Null(GameObject.Find(Login + "QueueDialog"));
+        Assert.NotNull(GameObject.Find(Login + "Login/LoginButton"));
+    }
+
+    [Fact]
+    public void LaunchingTheListedServerOpensTheGameplayLinkAndPicksACharacter()
+    {
+        using var session = new ClientSession();
+        session.LogIn();
+        session.Do("click " + Login + "ServerList/Rows/0", "click " + Login + "ServerList/LaunchButton");
+        Assert.True(session.Received("Login.ServerSelected"));
+        Assert.True(session.Received("SharedClient.LoginMessage"));
+        Assert.True(session.Received("SharedClient.CreateCharacter"));
+        Assert.True(session.Received("SharedClient.SelectCharacter"));
+    }
+}

@@ -1,5 +1,7 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using ZenFulcrum.EmbeddedBrowser;
 
 /// <summary>
 /// What the game's scenes and prefabs would hold, built in code: the boot objects, the Login and Loading scenes'
@@ -209,9 +211,18 @@ public static class BootScene
         Prefab(objects.ClientObjectLibrary[3]).AddComponent<ClientObject>();
         Prefab(objects.ClientObjectLibrary[4]).AddComponent<Mobile>();
 
+        // The rig follows the player; CameraRotation turns the zoom path, which places CameraPosition.
         GameObject rig = Prefab("Prefabs/CameraPrefab");
-        rig.AddComponent<InputController>();
+        InputController input = rig.AddComponent<InputController>();
+        input.ReleaseCameraPath = Add<ZoomCameraSpline>(Add<CameraRotation>(rig, "CameraRotation").gameObject, "CameraPath");
+        foreach (float distance in new[] { 4f, 16f })
+        {
+            Transform node = Child(input.ReleaseCameraPath.gameObject, "Node").transform;
+            node.localPosition = new Vector3(0f, distance, -distance);
+            node.localRotation = Quaternion.Euler(45f, 0f, 0f);
+        }
         GameObject eye = Child(Child(rig, "CameraPosition"), "Main Camera");
+        input.ReleaseCameraPath.AssignedCameraTrans = eye.transform.parent;
         eye.tag = "MainCamera";
         eye.AddComponent<Camera>();
         Add<FMODUnity.StudioListener>(eye, "FMODListener");
@@ -254,6 +265,72 @@ public static class BootScene
         ui.OverheadPanelParent = Child(root, "OverheadPanels");
         ui.VersionLabel = Label(ui.CommonUIParent, "Version");
         ui.ChatWindow = BuildChatWindow(ui.HUDParent);
+        ui.ObjectOverheadPanelPrefab = BuildOverheadPanel();
+        ui.OverheadChatElementPrefab = EngineHost.CreatePrefab("OverheadChatElement");
+        ui.OverheadChatElementPrefab.AddComponent<UILabel>();
+        ui.OverheadChatElementPrefab.AddComponent<TweenAlpha>();
+        ui.InGameStorePanel = BuildStore(ui.CommonUIParent);
+        BuildSettingsButton(ui.HUDParent);
+    }
+
+    /// <summary>
+    /// The hidden store panel: InputController asks its browser whether it takes input (only while the store is open).
+    /// </summary>
+    private static InGameStore BuildStore(GameObject parent)
+    {
+        InGameStore store = Add<InGameStore>(parent, "InGameStore");
+        PointerUIGUI browser = Add<PointerUIGUI>(store.gameObject, "Browser");
+        browser.enableInput = false;
+        typeof(InGameStore).GetField("uiGui", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(store, browser);
+        store.gameObject.SetActive(false);
+        return store;
+    }
+
+    /// <summary>
+    /// The panel over each object's head: name, title, icons, quick key and the health bars.
+    /// </summary>
+    private static GameObject BuildOverheadPanel()
+    {
+        GameObject prefab = EngineHost.CreatePrefab("OverheadPanel");
+        OverheadPanel panel = prefab.AddComponent<OverheadPanel>();
+        panel.FactionIcons = new OverheadPanel.IconEntry[0];
+        panel.StatusIcons = new OverheadPanel.IconEntry[0];
+        Label(prefab, "DisplayName").gameObject.AddComponent<TweenAlpha>();
+        Label(prefab, "Title").gameObject.AddComponent<TweenAlpha>();
+        panel.IconParent = Child(prefab, "Icons").transform;
+        panel.FactionIconSprite = Add<UISprite>(panel.IconParent.gameObject, "Faction");
+        panel.FactionIconSprite.gameObject.AddComponent<TweenAlpha>();
+        panel.StatusIconSprite = Add<UISprite>(panel.IconParent.gameObject, "Status");
+        panel.StatusIconSprite.gameObject.AddComponent<TweenAlpha>();
+        panel.QuickKeyUI = Child(prefab, "QuickKey");
+        Add<UISprite>(panel.QuickKeyUI, "Glow");
+        Label(panel.QuickKeyUI, "Key");
+        panel.QuickKeyUI.SetActive(false);
+        GameObject bars = Child(prefab, "StatusBars");
+        bars.AddComponent<MobileStatusBars>();
+        bars.AddComponent<TweenAlpha>();
+        foreach (string bar in new[] { "HealthBar", "BossHealthBar", "PartyHealthBar", "GuildHealthBar" })
+        {
+            Add<UISlider>(bars, bar);
+        }
+        return prefab;
+    }
+
+    /// <summary>
+    /// The menu button (also opened by Esc): its context menu lists Settings ... Logout, Exit.
+    /// </summary>
+    private static void BuildSettingsButton(GameObject parent)
+    {
+        GameObject button = Child(parent, "SettingsButton");
+        button.AddComponent<BoxCollider>();
+        button.AddComponent<SettingsButton>();
+        GameObject menu = Child(button, "ContextMenu");
+        Add<UISprite>(menu, "Background");
+        GameObject item = EngineHost.CreatePrefab("ContextMenuItem");
+        item.AddComponent<BoxCollider>();
+        item.AddComponent<UIButtonMessage>().functionName = "OnClick";
+        Label(item, "Label");
+        menu.AddComponent<ContextMenuPanel>().ContextMenuItemPrefab = item;
     }
 
     private static ChatWindow BuildChatWindow(GameObject parent)

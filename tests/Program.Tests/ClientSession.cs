@@ -62,6 +62,19 @@ sealed class ClientSession : IDisposable
         Until(() => GameObject.Find(Login + "ServerList/Rows/0") != null);
     }
 
+    public const string Hud = "/MapData/GameUI/HUD/";
+
+    /// <summary>
+    /// Logs in, launches the listed server and waits until the player's mobile is in the world.
+    /// </summary>
+    public LocalPlayer EnterWorld()
+    {
+        LogIn();
+        Do("click " + Login + "ServerList/Rows/0", "click " + Login + "ServerList/LaunchButton");
+        Until(() => GameObjectSingleton<ApplicationController>.Instance.Player != null, 10f);
+        return GameObjectSingleton<ApplicationController>.Instance.Player;
+    }
+
     public void Dispose()
     {
         Application.Quit();

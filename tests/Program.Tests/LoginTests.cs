@@ -73,4 +73,25 @@ public class LoginTests
         Assert.True(session.Received("SharedClient.CreateCharacter"));
         Assert.True(session.Received("SharedClient.SelectCharacter"));
     }
+
+    [Fact]
+    public void ATypedAddressWithoutAPortGetsTheDefaultPortAndARefusalShowsOnTheLoginScreen()
+    {
+        using var session = new ClientSession();
+        session.LogIn();
+        session.Do("type " + Login + "ServerList/Address 10.0.0.9", "click " + Login + "ServerList/ConnectButton");
+        Assert.True(session.Shows(Login + "Login/Status: Unknown server 10.0.0.9:3000"));
+        Assert.Equal("10.0.0.9", PlayerPrefs.GetString("customConnectStr"));
+    }
+
+    [Fact]
+    public void LabelsShowTheLocalizedTextOfTheDataFoldersTable()
+    {
+        using var session = new ClientSession();
+        System.IO.Directory.CreateDirectory(Application.dataPath);
+        System.IO.File.WriteAllText(Application.dataPath + "/Localization.csv", "KEY,English\nGreeting,Hello there\n");
+        var label = new GameObject("Label").AddComponent<UILabel>();
+        label.text = "[$Greeting]! [$Unknown]";
+        Assert.Equal("Hello there! [$Unknown]", label.processedText);
+    }
 }

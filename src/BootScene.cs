@@ -7,7 +7,7 @@ using ZenFulcrum.EmbeddedBrowser;
 /// What the game's scenes and prefabs would hold, built in code: the boot objects, the Login and Loading scenes'
 /// screens, and the prefabs the code loads by Resources path, each in its plainest working form.
 /// </summary>
-public static class BootScene
+public static partial class BootScene
 {
     public static void Build(string loginHost, int loginPort)
     {
@@ -226,9 +226,15 @@ public static class BootScene
         eye.tag = "MainCamera";
         eye.AddComponent<Camera>();
         Add<FMODUnity.StudioListener>(eye, "FMODListener");
+        BuildRig(input);
 
         BuildGameUI(Prefab("Prefabs/UI/GameUI"));
     }
+
+    /// <summary>
+    /// What the input and camera jobs add to the camera rig (BootScene.Hud.cs).
+    /// </summary>
+    static partial void BuildRig(InputController input);
 
     private static GameObject Prefab(string path)
     {
@@ -271,7 +277,16 @@ public static class BootScene
         ui.OverheadChatElementPrefab.AddComponent<TweenAlpha>();
         ui.InGameStorePanel = BuildStore(ui.CommonUIParent);
         BuildSettingsButton(ui.HUDParent);
+        BuildWindows(ui);
+        BuildHud(ui);
     }
+
+    /// <summary>
+    /// The panel manager's window prefabs (BootScene.Windows.cs) and the HUD panels (BootScene.Hud.cs).
+    /// </summary>
+    static partial void BuildWindows(GameUI ui);
+
+    static partial void BuildHud(GameUI ui);
 
     /// <summary>
     /// The hidden store panel: InputController asks its browser whether it takes input (only while the store is open).

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -93,6 +94,22 @@ public class ContainerObject : MonoBehaviour
         if (containerScene != null)
         {
             containerScene.OnEnterContainer(item);
+        }
+        if (panel != null)
+        {
+            StartCoroutine(RebuildListWhenPlaced());
+        }
+    }
+
+    /// <summary>
+    /// The open window lists the new object once the manager has recorded it here, after this frame's placement.
+    /// </summary>
+    private IEnumerator RebuildListWhenPlaced()
+    {
+        yield return null;
+        if (panel != null)
+        {
+            panel.RebuildList();
         }
     }
 

@@ -28,9 +28,11 @@ public class HueStateHandler : MonoBehaviour, IVisualStateTarget
 
     void SetVisualState(int state)
     {
-        // Only indexes below Hues.Length pass; CurrentHue is never assigned, so it stays 0 and
-        // state 0 is always skipped.
+        // Only indexes below Hues.Length pass; CurrentHue starts at 0, so a first state 0 is skipped.
         if (state != CurrentHue && HueObject != null && Hues.Length > state)
+        {
             SetHue(HueObject, Hues[state]);
+            CurrentHue = state;
+        }
     }
 }

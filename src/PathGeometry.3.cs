@@ -22,9 +22,11 @@ public partial class PathGeometry
 		pointIndexsToKeep.Add(FirstPoint);
 		pointIndexsToKeep.Add(LastPoint);
 		// Walks LastPoint back past copies of the first point so a closed outline gets a real
-		// chord to measure against.
+		// chord to measure against; that last distinct point is kept too.
 		while (LastPoint > FirstPoint && points[FirstPoint].Equals(points[LastPoint]))
 			LastPoint--;
+		if (LastPoint > FirstPoint && LastPoint < points.Count - 1)
+			pointIndexsToKeep.Add(LastPoint);
 		DouglasPeuckerReduction(points, FirstPoint, LastPoint, tolerance, ref pointIndexsToKeep);
 		// Indices are added in recursion order, so sorting restores the path order.
 		pointIndexsToKeep.Sort();

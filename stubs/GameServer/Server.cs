@@ -39,6 +39,11 @@ namespace GameServer
 
         public const uint ChestId = 2002;
 
+        // The chest's contents (object id, name), sent as objects of the item prefab when the chest is first opened.
+        internal static readonly (uint Id, string Name)[] ChestContents = { (2101, "Apple"), (2102, "Gold Coins") };
+        public const uint ItemClientId = 5;
+        public const uint BackpackClientId = 6;
+
         internal readonly object Sync = new object();
         internal readonly Dictionary<ulong, string> Accounts = new Dictionary<ulong, string>();
         internal readonly Dictionary<string, List<Character>> Characters = new Dictionary<string, List<Character>>();
@@ -148,6 +153,7 @@ namespace GameServer
     {
         public string Name;
         public uint ObjectId;
+        public uint BackpackId;
         public Vec3 Position;
         public float Facing;
     }
@@ -155,7 +161,15 @@ namespace GameServer
     // One client connection: the login link or the gameplay link, told apart by its first message.
     internal class Session
     {
-        private static readonly string[] WindowCommands = { "ToggleCharacterWindow", "toggleskillwindow", "help" };
+        // The window each toggle command opens, titled with the panel id its client action looks for.
+        private static readonly Dictionary<string, string> WindowCommands = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["ToggleCharacterWindow"] = "Character", ["toggleskillwindow"] = "SkillWindow", ["help"] = "HelpWindow", ["toggleabilitywindow"] = "PrestigeBook",
+            ["achievement"] = "PlayerAchievementWindow", ["friend"] = "FriendWindow", ["guild"] = "GuildWindow", ["allegiance"] = "Allegiance",
+            ["map"] = "MapWindow", ["profession"] = "ProfessionGuideWindow"
+        };
+        private const uint VillagerId = 2003;
+        private static readonly string[] Skills = { "Swordsmanship 50.0", "Archery 35.5", "Magery 20.0", "Healing 12.5", "Fishing 5.0" };
         private readonly Server server;
         private readonly TcpClient tcp;
         private readonly object writeLock = new object();
@@ -169,6 +183,9 @@ namespace GameServer
         private string region;
         private bool spawned;
         private ulong nextWindowId = 1;
+        // Where each of the chest's items is (its container), once the chest has been opened and filled.
+        private readonly Dictionary<ulong, ulong> itemPlaces = new Dictionary<ulong, ulong>();
+        private bool helpReportOpen;
 
         public int Id { get; }
 
@@ -399,7 +416,7 @@ namespace GameServer
                 string name = Read<CreateCharacterMessage>(body).LabelText;
                 lock (server.Sync)
                 {
-                    CharactersOfAccount().Add(new Character { Name = string.IsNullOrWhiteSpace(name) ? "Nameless" : name.Trim(), ObjectId = server.NewObjectId() });
+                    CharactersOfAccount().Add(new Character { Name = string.IsNullOrWhiteSpace(name) ? "Nameless" : name.Trim(), ObjectId = server.NewObjectId(), BackpackId = server.NewObjectId() });
                 }
                 SendCharacterList();
             }
@@ -442,7 +459,35 @@ namespace GameServer
             }
             else if (route == ItemSectionData.MessageRoute)
             {
-                openWindows.Remove(Read<ItemSectionData>(body).SectionName ?? "");
+                WindowResponse(Read<ItemSectionData>(body));
+            }
+            else if (route == KeyBindingEntry.ActionPath)
+            {
+                ulong id = Read<KeyBindingEntry>(body).EntityId;
+                Send(ContextMenuItemsMessage.MessageType, new ContextMenuItemsMessage { Id = id, Items = id == Server.ChestId ? new[] { "Open", "Look" } : id == VillagerId ? new[] { "Look", "Talk" } : new[] { "Look" } });
+            }
+            else if (route == PickUpRequest.ActionPath && character != null && IsItem(Read<PickUpRequest>(body).EntityId))
+            {
+                // Picked up: held by the player, not equipped.
+                MoveItem(Read<PickUpRequest>(body).EntityId, character.ObjectId, new Vec3(0f, 0f, 0f));
+            }
+            else if (route == DropRequest.ActionPath && IsItem(Read<DropRequest>(body).EntityId))
+            {
+                DropRequest drop = Read<DropRequest>(body);
+                MoveItem(drop.EntityId, drop.TargetId, drop.Position);
+            }
+            else if (route == ContextMenuResponse.ActionPath)
+            {
+                ContextMenuResponse answer = Read<ContextMenuResponse>(body);
+                string reply = answer.Description == "Weather" ? "Rain by nightfall." : answer.Description == "Directions" ? "The chest is by the signpost." : "Hm?";
+                Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = answer.DisplayName + ": " + reply, Value = "info" });
+            }
+            else if (route == EntityStateMessage.MessageRoute)
+            {
+                // The answer to a target request, told back as an info line.
+                EntityStateMessage target = Read<EntityStateMessage>(body);
+                string what = !target.IsActive ? "cancelled" : target.EntityId != 0 ? target.EntityId.ToString() : target.Position.X + " " + target.Position.Z;
+                Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "Target " + what, Value = "info" });
             }
             else if (!Store.Answer(route, body, Send))
             {
@@ -461,6 +506,11 @@ namespace GameServer
             {
                 changes.Add(Created(id, clientId, name, position, 0f, mobile, null));
             }
+            // The player's backpack, equipped.
+            ObjectChange backpack = Created(character.BackpackId, Server.BackpackClientId, "Backpack", new Vec3(0f, 0f, 0f), 0f, false, null);
+            ((MoveObjectMessage)backpack.Messages[1]).Timestamp = character.ObjectId;
+            ((MoveObjectMessage)backpack.Messages[1]).IsInstant = true;
+            changes.Add(backpack);
             Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = changes.ToArray() });
         }
 
@@ -476,8 +526,23 @@ namespace GameServer
             {
                 messages.Add(new ViewportMessage { Width = 1f, Height = 2f, Title = name });
                 messages.Add(new MobileStateMessage { Position = position, Speed = facing, IsGrounded = true });
+                messages.Add(Stats());
             }
             return new ObjectChange { Tag = tag, ObjectId = id, Kind = ObjectChange.ChangeKind.Created, Messages = messages.ToArray() };
+        }
+
+        // A mobile's health, mana and stamina (current of maximum), as its status bars read them.
+        private static ScriptEventsMessage Stats()
+        {
+            return new ScriptEventsMessage
+            {
+                Events = new ScriptEvent[]
+                {
+                    new RangedScriptEvent { EventName = "Health", Time = 75f, MinRange = 100f },
+                    new RangedScriptEvent { EventName = "Mana", Time = 40f, MinRange = 50f },
+                    new RangedScriptEvent { EventName = "Stamina", Time = 100f, MinRange = 100f }
+                }
+            };
         }
 
         private void Chat(string text)
@@ -502,14 +567,67 @@ namespace GameServer
 
         private void ScriptCommand(string command, string[] args)
         {
-            string window = WindowCommands.FirstOrDefault(c => string.Equals(c, command, StringComparison.OrdinalIgnoreCase));
-            if (command == "use" && args.Length > 0 && args[0] == Server.ChestId.ToString())
+            WindowCommands.TryGetValue(command, out string window);
+            if (command == "use" && args.Length > 1 && args[1] == "Look")
             {
-                Send(OpenContainerMessage.MessageType, new OpenContainerMessage { Id = Server.ChestId });
+                string seen = Server.Objects.FirstOrDefault(o => o.Id.ToString() == args[0]).Name ?? "nothing";
+                Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "You see " + seen + ".", Value = "info" });
+            }
+            else if (command == "use" && args.Length > 1 && args[0] == VillagerId.ToString() && args[1] == "Talk")
+            {
+                // The villager's topics, a menu whose choice comes back as Gameplay.CustomContextMenuResponse.
+                Send(OpenCustomContextMenuMessage.MessageType, new OpenCustomContextMenuMessage { Id = VillagerId, Title = "Villager", Items = new[] { "Weather", "Directions" } });
+            }
+            else if (command == "use" && args.Length > 0 && args[0] == Server.ChestId.ToString())
+            {
+                OpenChest();
+            }
+            else if (command == "use" && character != null && args.Length > 0 && args[0] == character.BackpackId.ToString())
+            {
+                Send(OpenContainerMessage.MessageType, new OpenContainerMessage { Id = character.BackpackId });
+            }
+            else if (command == "lootall" && character != null && args.Length > 0 && args[0] == Server.ChestId.ToString())
+            {
+                // Everything in the chest goes into the player's backpack, and the emptied chest closes.
+                foreach (ulong id in itemPlaces.Where(item => item.Value == Server.ChestId).Select(item => item.Key).ToArray())
+                {
+                    MoveItem(id, character.BackpackId, new Vec3(0f, 0f, 0f));
+                }
+                Send(CloseContainerMessage.MessageType, new CloseContainerMessage { Id = Server.ChestId });
+            }
+            else if (command == "helpreport")
+            {
+                // The help report form is a web page in an HTML window; a second request closes it.
+                helpReportOpen = !helpReportOpen;
+                if (helpReportOpen)
+                {
+                    Send(ActionEntry.MessageName, new ActionEntry { Name = "HelpReport", Weight = nextWindowId++, Category = "http://127.0.0.1:" + server.Port + "/helpreport", Width = 600, Height = 400 });
+                }
+                else
+                {
+                    Send(MessageStrings.MessageName, new MessageStrings { Title = "HelpReport" });
+                }
+            }
+            else if (command == "bugreport")
+            {
+                // A form: the text typed in goes back with the Send button's response.
+                ToggleWindow("BugReport", new TextPair { OffsetX = 20, OffsetY = 20, ScaleX = 260, ScaleY = 60, First = "Report" },
+                    new MessageRecord { OffsetX = 20, OffsetY = 100, ScaleX = 100, ScaleY = 30, Sender = "send", Title = "Send" });
             }
             else if (window != null && character != null)
             {
-                ToggleWindow(window == "ToggleCharacterWindow" ? "Character" + character.ObjectId : window == "help" ? "HelpWindow" : "SkillWindow");
+                ToggleWindow(window == "Character" ? "Character" + character.ObjectId : window);
+            }
+            else if (command == "stuck" && character != null)
+            {
+                // Back to the start: a grounded state with no waypoints, which stops a move in progress.
+                character.Position = new Vec3(0f, 0f, 0f);
+                MobileStateMessage state = new MobileStateMessage { Position = character.Position, Speed = character.Facing, IsGrounded = true };
+                Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = new[] { new ObjectChange { ObjectId = character.ObjectId, Kind = ObjectChange.ChangeKind.Updated, Messages = new NetMessage[] { state } } } });
+            }
+            else if (command == "requesttarget" && args.Length > 0 && Enum.TryParse(args[0], true, out RequestClientTargetMessage.TargetKind kind))
+            {
+                Send(RequestClientTargetMessage.MessageType, new RequestClientTargetMessage { Kind = kind });
             }
             else
             {
@@ -517,28 +635,87 @@ namespace GameServer
             }
         }
 
-        // Opens a small window (a line of text and a Close button) titled with the panel id, or closes it if open.
-        private void ToggleWindow(string title)
+        // Opens a window titled with the panel id (by default its standard contents), or closes it if open.
+        private void ToggleWindow(string title, params RecordBase[] children)
         {
             if (openWindows.Remove(title))
             {
                 Send(CloseDynamicWindowMessage.MessageType, new CloseDynamicWindowMessage { Url = title });
                 return;
             }
-            openWindows.Add(title);
-            TreeNode node = new TreeNode
+            OpenWindow(title, children.Length > 0 ? children : Contents(title));
+        }
+
+        // A line naming the window and the player; the character's stats, portrait and backpack button, or the skill
+        // list and a countdown; a Close button.
+        private RecordBase[] Contents(string title)
+        {
+            List<RecordBase> items = new List<RecordBase> { new ItemRecord { OffsetX = 20, OffsetY = 20, ScaleX = 260, Name = title + ": " + character.Name } };
+            if (title.StartsWith("Character"))
             {
-                NodeId = title,
-                NodeName = title,
-                Width = 300,
-                Height = 160,
-                Children = new RecordBase[]
-                {
-                    new ItemRecord { OffsetX = 20, OffsetY = 20, ScaleX = 260, Name = title + ": " + character.Name },
-                    new MessageRecord { OffsetX = 100, OffsetY = 100, ScaleX = 100, ScaleY = 30, Sender = "close", Title = "Close", IsPrivate = true }
-                }
-            };
+                items.Add(new ItemRecord { OffsetX = 20, OffsetY = 50, ScaleX = 260, Name = "Health: [STAT:Health]" });
+                items.Add(new ItemRecord { OffsetX = 20, OffsetY = 80, ScaleX = 260, Name = "Mana and stamina: [STAT:Mana+Stamina]" });
+                items.Add(new ObjectReference { OffsetX = 20, OffsetY = 110, ScaleX = 100, ScaleY = 100, TargetId = character.ObjectId });
+                items.Add(new MessageRecord { OffsetX = 140, OffsetY = 110, ScaleX = 100, ScaleY = 30, Suffix = "Backpack", Title = "Backpack" });
+            }
+            else if (title == "SkillWindow")
+            {
+                items.Add(new RowCollection { OffsetX = 20, OffsetY = 50, ScaleX = 260, ScaleY = 90, Height = 30, Cells = Skills.Select(skill => new RecordRow { Cells = new RecordBase[] { new ItemRecord { ScaleX = 240, Name = skill } } }).ToArray() });
+                items.Add(new ItemRecord { OffsetX = 20, OffsetY = 150, ScaleX = 260, Name = "Next gain in [CLOCK:90]" });
+            }
+            items.Add(new MessageRecord { OffsetX = 100, OffsetY = 200, ScaleX = 100, ScaleY = 30, Sender = "close", Title = "Close", IsPrivate = true });
+            return items.ToArray();
+        }
+
+        // Opens or refreshes a window titled with the panel id.
+        private void OpenWindow(string title, params RecordBase[] children)
+        {
+            openWindows.Add(title);
+            TreeNode node = new TreeNode { NodeId = title, NodeName = title, Width = 300, Height = 160, Children = children };
             Send(OpenWindowMessage.OpenDynamicWindowName, new OpenWindowMessage { WindowId = nextWindowId++, Title = title, Node = node });
+        }
+
+        // A button or close of a window: an empty response is its close; the bug report's Send answers in the window.
+        private void WindowResponse(ItemSectionData response)
+        {
+            string title = response.SectionName ?? "";
+            if (string.IsNullOrEmpty(response.SectionDescription))
+            {
+                openWindows.Remove(title);
+            }
+            else if (title == "BugReport" && response.SectionDescription == "send" && openWindows.Contains(title))
+            {
+                string report = response.Entries?.FirstOrDefault(e => e.Key == "Report")?.Value ?? "";
+                OpenWindow(title, new ItemRecord { OffsetX = 20, OffsetY = 20, ScaleX = 260, Name = "Report received: " + report },
+                    new MessageRecord { OffsetX = 100, OffsetY = 100, ScaleX = 100, ScaleY = 30, Sender = "close", Title = "Close", IsPrivate = true });
+            }
+        }
+
+        private bool IsItem(ulong id) => itemPlaces.ContainsKey(id);
+
+        // An item's new place: inside a container (0: on the ground) at a position.
+        private void MoveItem(ulong id, ulong container, Vec3 position)
+        {
+            itemPlaces[id] = container;
+            MoveObjectMessage move = new MoveObjectMessage { FromPosition = position, ToPosition = new Vec3(0f, 0f, 0f), Timestamp = container };
+            Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = new[] { new ObjectChange { ObjectId = id, Kind = ObjectChange.ChangeKind.Updated, Messages = new NetMessage[] { move } } } });
+        }
+
+        // Sends the chest's contents the first time, then opens it.
+        private void OpenChest()
+        {
+            if (itemPlaces.Count == 0)
+            {
+                List<ObjectChange> changes = new List<ObjectChange>();
+                foreach ((uint id, string name) in Server.ChestContents)
+                {
+                    ObjectChange item = Created(id, Server.ItemClientId, name, new Vec3(0f, 0f, 0f), 0f, false, null);
+                    ((MoveObjectMessage)item.Messages[1]).Timestamp = itemPlaces[id] = Server.ChestId;
+                    changes.Add(item);
+                }
+                Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = changes.ToArray() });
+            }
+            Send(OpenContainerMessage.MessageType, new OpenContainerMessage { Id = Server.ChestId });
         }
     }
 }

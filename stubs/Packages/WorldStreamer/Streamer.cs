@@ -1,4 +1,4 @@
-// Stand-in for World Streamer: there are no scene cells to stream, so an active streamer is loaded at once; it holds the player, tag and state flags the game reads and writes.
+// Stand-in for World Streamer: there are no scene cells to stream, so the world counts as loaded and an active streamer is loaded at once; it holds the player, tag and state flags the game reads and writes.
 using System;
 using UnityEngine;
 
@@ -10,7 +10,7 @@ public class SceneCollection : ScriptableObject
 
 public class Streamer : MonoBehaviour
 {
-    public static bool IsLoaded;
+    public static bool IsLoaded = true;
 
     public Transform player;
     public string playerTag;

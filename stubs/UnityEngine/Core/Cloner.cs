@@ -19,7 +19,7 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             if (srcGo == null)
             {
-                Object copy = New(original.GetType());
+                Object copy = original is Material material ? new Material(material) : New(original.GetType());
                 map[original] = copy;
                 CopyFields(original, copy, map);
                 copy.m_Name = original.name + "(Clone)";

@@ -1,0 +1,173 @@
+using System.Linq;
+using UnityEngine;
+using ZenFulcrum.EmbeddedBrowser;
+
+public static partial class BootScene
+{
+    /// <summary>
+    /// The panel manager's window prefabs, the world context menu, and what the inventory jobs need of the world
+    /// prefabs: the chest's interior, the item and backpack objects (client ids 5 and 6), the player's model.
+    /// </summary>
+    static partial void BuildWindows(GameUI ui)
+    {
+        FloatingPanelManager panels = ui.GetComponent<FloatingPanelManager>();
+        panels.DynamicWindowPrefab = BuildDynamicWindow();
+        panels.HtmlWindowPrefab = Panel<HtmlWindow>("HtmlWindow");
+        panels.HtmlWindowPrefab.gameObject.AddComponent<Browser>();
+        panels.ContainerWindowPrefab = BuildContainerWindow();
+        EngineHost.RegisterResource("UITextureMat", new Material(Shader.Find("Unlit/Texture")));
+
+        // At the cursor, in UI units from the top left; its rows are the menu button's rows.
+        ui.ContextMenuPanel = Add<ContextMenuPanel>(ui.TopLeftAnchor.gameObject, "ContextMenu");
+        ui.ContextMenuPanel.ContextMenuItemPrefab = ui.HUDParent.GetComponentInChildren<ContextMenuPanel>(true).ContextMenuItemPrefab;
+        Add<UISprite>(ui.ContextMenuPanel.gameObject, "Background");
+        ui.ContextMenuPanel.gameObject.SetActive(false);
+
+        // The menu bar: a button for each window toggle but the shop's (the HUD's), shown while its action is enabled
+        // and lit while its window is open.
+        GameObject bar = Child(ui.HUDParent, "MenuBar");
+        foreach (string name in MenuBarButton.NameMapping.Keys.Where(name => name != "ShopButton"))
+        {
+            GameObject button = Button(bar, name, name.Replace("Button", ""), null, "OnMouseClick");
+            button.AddComponent<MenuBarButton>().ButtonObj = button.GetComponent<UIImageButton>();
+        }
+
+        ((GameObject)Resources.Load("Prefabs/WorldObjects/Chest")).AddComponent<ContainerObject>().ContainerScenePrefab = BuildContainerScene("ChestScene");
+        ClientObjectManager objects = ((GameObject)Resources.Load("Prefabs/ClientObjectManager")).GetComponent<ClientObjectManager>();
+        objects.ClientObjectLibrary = objects.ClientObjectLibrary.Concat(new[] { "Prefabs/WorldObjects/Item", "Prefabs/WorldObjects/Backpack" }).ToArray();
+        objects.ClientObjectLibraryCache = new GameObject[objects.ClientObjectLibrary.Length];
+        Prefab("Prefabs/WorldObjects/Item").AddComponent<ClientObject>();
+        GameObject backpack = Prefab("Prefabs/WorldObjects/Backpack");
+        backpack.AddComponent<ClientObject>();
+        backpack.AddComponent<EquipmentObject>().EquipmentSlot = "Backpack";
+        backpack.AddComponent<ContainerObject>().ContainerScenePrefab = BuildContainerScene("BackpackScene");
+        // The paperdoll shows the mobile's "Model" (its attach point).
+        Add<Animator>((GameObject)Resources.Load("Prefabs/WorldObjects/Player"), "Model");
+    }
+
+    private static T Panel<T>(string name) where T : FloatingPanel
+    {
+        GameObject prefab = EngineHost.CreatePrefab(name);
+        prefab.AddComponent<UIPanel>();
+        return prefab.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The server-described window: the frame and buttons it picks by server-given name ("Default" when unnamed),
+    /// and the element prefabs the stand-in server's windows use.
+    /// </summary>
+    private static FloatingPanel BuildDynamicWindow()
+    {
+        DynamicWindow window = Panel<DynamicWindow>("DynamicWindow");
+        window.gameObject.AddComponent<FMODUISound>();
+        window.DefaultButtonSprites = new DynamicWindow.ButtonSpriteDefinition[0];
+        UIFont font = EngineHost.CreatePrefab("Font").AddComponent<UIFont>();
+        window.FontLibrary = new[] { font };
+
+        GameObject frame = EngineHost.CreatePrefab("Default");
+        DynamicWindowDefaultWindowFrame defaultFrame = frame.AddComponent<DynamicWindowDefaultWindowFrame>();
+        defaultFrame.Frame = Add<UISprite>(frame, "Frame").transform;
+        defaultFrame.TitleLabel = Label(frame, "Title");
+        Button(frame, "CloseButton", "X", null, "OnCloseClicked");
+        window.WindowFramePrefabs = new[] { frame };
+
+        // "Default" reports its click to the window; "Backpack" opens the pack of the mobile it names.
+        GameObject button = WindowButton("Default");
+        button.AddComponent<DynamicWindowDefaultButton>();
+        button.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        GameObject backpack = WindowButton("Backpack");
+        backpack.AddComponent<DynamicWindowBackpackButton>().ButtonObj = backpack.GetComponent<UIImageButton>();
+        window.ButtonPrefabs = new[] { button, backpack };
+
+        // Labels show live stat sums ([STAT:a+b]) and countdowns ([TIMER:s], [CLOCK:s]).
+        window.LabelPrefab = EngineHost.CreatePrefab("Label");
+        window.LabelPrefab.AddComponent<UILabel>().bitmapFont = font;
+        window.LabelPrefab.AddComponent<DynamicWindowLabelStatParser>();
+        window.LabelPrefab.AddComponent<DynamicWindowLabelTimerParser>();
+
+        window.TextFieldPrefab = EngineHost.CreatePrefab("TextField");
+        window.TextFieldPrefab.AddComponent<BoxCollider>();
+        window.TextFieldPrefab.AddComponent<DynamicWindowTextField>().textField = Input(window.TextFieldPrefab, "Input").gameObject;
+
+        window.ScrollWindowPrefab = EngineHost.CreatePrefab("ScrollWindow");
+        window.ScrollWindowPrefab.AddComponent<UIPanel>();
+        window.ScrollWindowPrefab.AddComponent<DynamicWindowScrollWindow>();
+        Child(window.ScrollWindowPrefab, "Elements");
+        UIScrollBar bar = Add<UIScrollBar>(window.ScrollWindowPrefab, "Scroll Bar");
+        bar.gameObject.AddComponent<UIWidget>();
+        bar.backgroundWidget = Add<UISprite>(bar.gameObject, "Background");
+        bar.value = 0f;
+
+        // The paperdoll: the mobile rendered in a scene of its own, with a camera that picks its equipment.
+        window.PortraitPrefab = EngineHost.CreatePrefab("Portrait");
+        window.PortraitPrefab.AddComponent<UIPanel>();
+        DynamicWindowPortraitElement portrait = window.PortraitPrefab.AddComponent<DynamicWindowPortraitElement>();
+        portrait.Silhouette = Add<UISprite>(window.PortraitPrefab, "Silhouette");
+        Add<UITexture>(window.PortraitPrefab, "CharacterTexture");
+        portrait.EquipmentScenePrefab = EngineHost.CreatePrefab("EquipmentScene");
+        portrait.EquipmentScenePrefab.AddComponent<EquipmentScene>();
+        GameObject cameras = Child(portrait.EquipmentScenePrefab, "CameraTarget");
+        Add<Camera>(cameras, "CharacterCamera");
+        Add<Camera>(cameras, "PickerCamera").gameObject.AddComponent<MouseObjectPicker>();
+        return window;
+    }
+
+    private static GameObject WindowButton(string name)
+    {
+        GameObject button = EngineHost.CreatePrefab(name);
+        button.AddComponent<BoxCollider>();
+        button.AddComponent<UIImageButton>().target = Add<UISprite>(button, "Background");
+        Label(button, "Label");
+        return button;
+    }
+
+    /// <summary>
+    /// The container window: the rendered interior, the list view of the contents with its drop area, the button
+    /// banks (the player's own containers, others' with Loot all) and Close.
+    /// </summary>
+    private static FloatingPanel BuildContainerWindow()
+    {
+        ContainerPanel panel = Panel<ContainerPanel>("ContainerWindow");
+        GameObject go = panel.gameObject;
+        Add<UITexture>(go, "Texture");
+        panel.NameLabel = Label(go, "Name");
+        panel.CloseButton = Button(go, "CloseButton", "X", go, "OnCloseButtonClicked");
+        panel.ButtonBarHandle = Add<UIWidget>(go, "ButtonBarHandle");
+        panel.MyContainerButtonBankParent = Child(go, "MyButtons");
+        panel.OtherContainerButtonBankParent = Child(go, "OtherButtons");
+        foreach (GameObject bank in new[] { panel.MyContainerButtonBankParent, panel.OtherContainerButtonBankParent })
+        {
+            bank.AddComponent<TweenAlpha>();
+            Button(bank, "ExpandButton", "List", go, "OnListViewToggleClicked");
+        }
+        Button(panel.OtherContainerButtonBankParent, "LootAllButton", "Loot all", go, "OnLootAllButtonClicked");
+        panel.ListViewParent = Child(go, "ListView");
+        panel.ListViewFrameTrans = Child(panel.ListViewParent, "Frame").transform;
+        panel.ListViewItemsParent = Child(panel.ListViewParent, "Items");
+        panel.ListViewWeightLabel = Label(panel.ListViewParent, "Weight");
+        panel.ListViewScrollBar = Add<UIScrollBar>(panel.ListViewParent, "ScrollBar");
+        Button(panel.ListViewParent, "DropArea", "", go, "HandleListViewDropAreaClick");
+
+        GameObject row = EngineHost.CreatePrefab("ListViewItem");
+        ContainerListViewElement element = row.AddComponent<ContainerListViewElement>();
+        element.ItemParent = Child(row, "Item");
+        element.ItemName = Label(element.ItemParent, "Name");
+        Child(row, "ItemButton").AddComponent<BoxCollider>();
+        panel.ListViewItemElementPrefab = row;
+        return panel;
+    }
+
+    /// <summary>
+    /// A container's interior: its camera, the container mesh, the volume items must fit in and the plane they drop on.
+    /// </summary>
+    private static GameObject BuildContainerScene(string name)
+    {
+        GameObject prefab = EngineHost.CreatePrefab(name);
+        prefab.AddComponent<ContainerScene>();
+        Add<Camera>(Child(prefab, "CameraTarget"), "ContainerCamera").gameObject.SetActive(false);
+        Add<MeshCollider>(prefab, "Container");
+        Add<BoxCollider>(prefab, "DropVolume");
+        Add<BoxCollider>(prefab, "DropPlane");
+        return prefab;
+    }
+}

@@ -1,0 +1,337 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using ZenFulcrum.EmbeddedBrowser;
+
+/// <summary>
+/// Input, camera, HUD, settings and store from the start (EngineHost holds keys and buttons where the host's
+/// `key` presses for one frame only). No test may leave an error in the log.
+/// </summary>
+public class HudTests : IDisposable
+{
+    readonly StringWriter log = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    public HudTests() => Console.SetOut(TextWriter.Synchronized(log));
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Assert.DoesNotContain("[Error]", log.ToString());
+    }
+
+    const string Hud = ClientSession.Hud;
+    const string Settings = "/MapData/GameUI/CommonUI/SettingsPanel/";
+
+    static ApplicationController App => GameObjectSingleton<ApplicationController>.Instance;
+
+    static int Count(ClientSession session, string route) => session.Server.Received.Count(r => r == route);
+
+    static void OpenSettings(ClientSession session, string tab)
+    {
+        session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Settings", "wait 0.1", "click " + Settings + "Tabs/" + tab);
+    }
+
+    // The pointer leaves the HUD (the host's clicks leave it hovering there) for a point on the screen.
+    static void MouseTo(Vector3 screen)
+    {
+        UICamera.hoveredObject = null;
+        EngineHost.MousePosition = screen;
+    }
+
+    static void Click(ClientSession session, int button)
+    {
+        EngineHost.SetMouseButton(button, true);
+        session.Do("wait 0.05");
+        EngineHost.SetMouseButton(button, false);
+        session.Do("wait 0.05");
+    }
+
+    // Enters the world and waits for the villager.
+    static LocalPlayer Enter(ClientSession session)
+    {
+        LocalPlayer player = session.EnterWorld();
+        session.Until(() => Villager != null);
+        return player;
+    }
+
+    static DynamicObject Villager => ClientObjectManager.Instance.GetDynamicObjectById(2003);
+
+    static float Flat(Vector3 position) => new Vector2(position.x, position.z).magnitude;
+
+    static Vector3 OnScreen(DynamicObject obj) => Camera.main.WorldToScreenPoint(obj.transform.position + Vector3.up * 0.5f);
+
+    [Fact]
+    public void AHeldMovementKeyMovesThePlayerAndReleasingItStops()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = Enter(session);
+        OpenSettings(session, "Mouse");
+        session.Do("click " + Settings + "MousePage/WASD");
+        Assert.Equal(KeyCode.W, InputController.Instance.GetKeyMappingById("Forward").ActiveKey);
+        Vector3 start = player.transform.position;
+        EngineHost.SetKey(KeyCode.W, true);
+        session.Do("wait 0.6");
+        Assert.True(player.transform.position.z - start.z > 0.3f);
+        Assert.True(Count(session, "Gameplay.PlayerMove") > 2);
+        EngineHost.SetKey(KeyCode.W, false);
+        session.Do("wait 0.2");
+        Vector3 stopped = player.transform.position;
+        int moves = Count(session, "Gameplay.PlayerMove");
+        session.Do("wait 0.3");
+        Assert.Equal(stopped, player.transform.position);
+        Assert.Equal(moves, Count(session, "Gameplay.PlayerMove"));
+    }
+
+    [Fact]
+    public void HoldingTheRightButtonRunsTowardTheMouse()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = Enter(session);
+        Vector3 start = player.transform.position;
+        MouseTo(new Vector3(Screen.width - 20, Screen.height / 2, 0f));
+        EngineHost.SetMouseButton(1, true);
+        session.Do("wait 0.5");
+        Assert.True(player.transform.position.x - start.x > 0.3f);
+        Assert.True(session.Received("Gameplay.PlayerMove"));
+        EngineHost.SetMouseButton(1, false);
+        session.Do("wait 0.1");
+        Vector3 stopped = player.transform.position;
+        session.Do("wait 0.3");
+        Assert.Equal(stopped, player.transform.position);
+    }
+
+    [Fact]
+    public void ClickingTheVillagerWithPathfindingOnTargetsItAndWalksThere()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = Enter(session);
+        OpenSettings(session, "Mouse");
+        session.Do("click " + Settings + "MousePage/Pathfinding", "click " + Settings + "CloseButton");
+        Assert.True(InputController.Instance.PathfindingEnabled);
+        MouseTo(OnScreen(Villager));
+        Click(session, 0);
+        Assert.Same(Villager, InputController.Instance.CurrentTarget);
+        Assert.True(session.Until(() => player.IsInInteractRange(Villager.ClientObjectProxy)));
+        Assert.True(session.Received("Gameplay.PlayerMove"));
+    }
+
+    [Fact]
+    public void TabTargetsTheVillagerAndEscapeClearsTheTarget()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        session.Do("key G", "key Tab", "wait 0.1");
+        Assert.Same(Villager, InputController.Instance.CurrentTarget);
+        session.Do("key Escape", "wait 0.1");
+        Assert.Null(InputController.Instance.CurrentTarget);
+        Assert.False(GameObject.Find(Hud + "SettingsButton/ContextMenu"));
+        session.Do("key Escape", "wait 0.1");
+        Assert.True(GameObject.Find(Hud + "SettingsButton/ContextMenu"));
+    }
+
+    [Fact]
+    public void AServerTargetRequestIsAnsweredByTargetingSelf()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = Enter(session);
+        session.Do("type " + Hud + "ChatWindow/Input /requesttarget dynobject", "key Return");
+        Assert.True(session.Shows(Hud + "TargetObjPanel: Select a target"));
+        Assert.Contains("/MapData/GameUI/OverheadPanels/OverheadPanel" + player.ObjectId + "/QuickKey/Key: G", session.Screen());
+        session.Do("key G");
+        Assert.True(session.Shows(Hud + "InfoMessages/Line2: Target " + player.ObjectId));
+        Assert.DoesNotContain("TargetObjPanel", session.Screen());
+        Assert.Equal(InputController.TargetRequestType2.None, InputController.Instance.TargetRequestType);
+    }
+
+    [Fact]
+    public void EscapeDeclinesALocationRequestAndKeepsTheTarget()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        session.Do("key Tab", "wait 0.1", "type " + Hud + "ChatWindow/Input /requesttarget loc", "key Return");
+        Assert.True(session.Shows(Hud + "TargetLocPanel: Select a location"));
+        session.Do("key Escape");
+        Assert.True(session.Shows(Hud + "InfoMessages/Line2: Target cancelled"));
+        Assert.DoesNotContain("TargetLocPanel", session.Screen());
+        Assert.Same(Villager, InputController.Instance.CurrentTarget);
+    }
+
+    [Fact]
+    public void ArrowKeysTurnTheCameraZResetsItAndTheWheelZooms()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        Transform rotation = InputController.Instance.CameraRotator2.transform;
+        float before = rotation.eulerAngles.y;
+        EngineHost.SetKey(KeyCode.LeftArrow, true);
+        session.Do("wait 0.3");
+        EngineHost.SetKey(KeyCode.LeftArrow, false);
+        Assert.NotEqual(before, rotation.eulerAngles.y);
+        session.Do("key Z", "wait 0.1");
+        Assert.Equal(315f, rotation.eulerAngles.y, 1);
+        float distance = InputController.Instance.cameraDistanceFromLook;
+        MouseTo(new Vector3(Screen.width / 2, Screen.height / 2, 0f));
+        EngineHost.SetAxis("Mouse ScrollWheel", 0.2f);
+        session.Do("wait 0.1");
+        EngineHost.SetAxis("Mouse ScrollWheel", 0f);
+        session.Do("wait 0.1");
+        Assert.True(InputController.Instance.cameraDistanceFromLook < distance - 1f);
+    }
+
+    [Fact]
+    public void StatusBarsShowTheStatsTheServerSent()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = Enter(session);
+        Assert.True(session.Shows(Hud + "StatusBars/HealthBar/Label: 75"));
+        string screen = session.Screen();
+        Assert.Contains(Hud + "StatusBars/ManaBar/Label: 40", screen);
+        Assert.Contains(Hud + "StatusBars/StaminaBar/Label: 100", screen);
+        Assert.Equal(0.75f, GameObject.Find(Hud + "StatusBars/HealthBar").GetComponent<UISlider>().value, 3);
+        UISlider overhead = GameObject.Find("/MapData/GameUI/OverheadPanels/OverheadPanel2003/StatusBars/HealthBar").GetComponent<UISlider>();
+        Assert.True(session.Until(() => overhead.value == 0.75f));
+    }
+
+    [Fact]
+    public void HudButtonsSendTheirCommandsAndShowTheirState()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = Enter(session);
+        int page = HotbarSlot.CurrentPage, chats = Count(session, "Gameplay.ChatMessage");
+        session.Do("click " + Hud + "CombatToggle", "click " + Hud + "AggressiveStance", "click " + Hud + "PetsButton",
+            "click " + Hud + "ActionPanel/PageUp", "click " + Hud + "WalkRunToggle", "key F12", "wait 0.1");
+        Assert.True(session.Until(() => Count(session, "Gameplay.ChatMessage") == chats + 3));
+        Assert.Equal((page + 1) % HotbarSlot.PageSize, HotbarSlot.CurrentPage);
+        string screen = session.Screen();
+        Assert.Contains(Hud + "ActionPanel/Page: " + (HotbarSlot.CurrentPage + 1), screen);
+        Assert.Contains(Hud + "WalkRunToggle/Walk: Walk", screen);
+        Assert.True(player.IsWalking);
+        Assert.True(App.GameUI.GetComponent<DebugUI>().enabled);
+        session.Do("key Period", "wait 0.1");
+        Assert.True(player.IsRunning);
+    }
+
+    [Fact]
+    public void HoldingControlShowsTheObjectsNames()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        EngineHost.SetKey(KeyCode.LeftControl, true);
+        Assert.True(session.Shows(Hud + "ObjectHandles/ObjectHandle2001/Label: Signpost"));
+        Assert.Contains(Hud + "ObjectHandles/ObjectHandle2002/Label: Chest", session.Screen());
+        EngineHost.SetKey(KeyCode.LeftControl, false);
+        Assert.True(session.Until(() => !session.Screen().Contains("ObjectHandle")));
+    }
+
+    [Fact]
+    public void TheMinimapLockIsSavedAndAppliedOnTheNextEntry()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        Camera map = InputController.Instance.transform.Find("MinimapCamera").GetComponent<Camera>();
+        session.Do("click " + Hud + "Minimap/ZoomIn");
+        Assert.Equal(20f, map.orthographicSize);
+        Assert.True(Minimap.Instance.RotationLocked);
+        session.Do("click " + Hud + "Minimap/LockButton");
+        Assert.Equal(0, PlayerPrefs.GetInt("MinimapLock"));
+        session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Logout");
+        session.Until(() => GameObject.Find("/MapData") == null);
+        session.EnterWorld();
+        Assert.True(session.Until(() => Minimap.Instance != null && GameObject.Find(Hud + "Minimap")));
+        session.Do("wait 0.1");
+        Assert.False(Minimap.Instance.RotationLocked);
+    }
+
+    [Fact]
+    public void TheControlSchemeAndUiScaleAreSavedAndAppliedAfterAReload()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        OpenSettings(session, "Mouse");
+        session.Do("click " + Settings + "MousePage/WASD");
+        // The host has no drag: the slider is moved as a drag would move it.
+        SettingsPanel.Instance.ScaleWidget.value = 1f;
+        Assert.Equal("WASD", PlayerPrefs.GetString("mouseControlScheme"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("uiScale"));
+        session.Do("click " + Settings + "LogoutButton");
+        session.Until(() => GameObject.Find("/MapData") == null);
+        Enter(session);
+        Assert.Equal(InputController.ControlScheme.WASD, InputController.Instance.CurControlScheme);
+        Assert.Equal(KeyCode.W, InputController.Instance.GetKeyMappingById("Forward").ActiveKey);
+        Assert.Equal(768, App.GameUI.RootPanel.manualHeight);
+    }
+
+    [Fact]
+    public void AKeyIsReboundAndEscapeWhileRebindingClearsItWithoutOpeningTheMenu()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        OpenSettings(session, "Keyboard");
+        const string Row = Settings + "KeyboardPage/List/KeyboardControlEntry";
+        session.Do("click " + Row);
+        Assert.True(GameObject.Find(Settings + "RemapDialog"));
+        session.Do("key P", "wait 0.1");
+        InputController.KeyMapping combat = InputController.Instance.GetKeyMappingById("ToggleCombatModeAction");
+        Assert.Equal(KeyCode.P, combat.ActiveKey);
+        Assert.Equal("P", PlayerPrefs.GetString("MappingToggleCombatModeAction"));
+        Assert.Contains(Row + "/Key: P", session.Screen());
+        int chats = Count(session, "Gameplay.ChatMessage");
+        session.Do("key Space", "wait 0.1", "key P");
+        Assert.True(session.Until(() => Count(session, "Gameplay.ChatMessage") == chats + 1));
+        session.Do("click " + Row, "key Escape", "wait 0.1");
+        Assert.Equal(KeyCode.None, combat.ActiveKey);
+        Assert.False(GameObject.Find(Settings + "RemapDialog"));
+        Assert.False(GameObject.Find(Hud + "SettingsButton/ContextMenu"));
+        session.Do("click " + Settings + "KeyboardPage/ResetButton");
+        Assert.Equal(KeyCode.Space, combat.ActiveKey);
+    }
+
+    [Fact]
+    public void TheStoreAsksTheServerAndAPurchaseStaysUnpaid()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        int chats = Count(session, "Gameplay.ChatMessage");
+        session.Do("click " + Hud + "ShopButton");
+        Assert.True(session.Until(() => Count(session, "Gameplay.ChatMessage") == chats + 1));
+        var replies = new List<(StoreCommand Command, string Id, string Result)>();
+        App.StoreRequestFallback += (command, id, result) => replies.Add((command, id, result));
+        // Nothing in the client opens the page (the server's answer to OpenStore has no route): the test does.
+        App.GameUI.InGameStorePanel.OpenStore("https://store.invalid/");
+        Assert.True(session.Until(() => replies.Any(r => r.Command == StoreCommand.GET_USER_DATA)));
+        Browser page = App.GameUI.InGameStorePanel.GetComponentInChildren<Browser>();
+        var functions = (Dictionary<string, Browser.JSCallback>)typeof(Browser).GetField("functions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+        functions["unityRequest"](JSONNode.Parse("[\"req1\", [\"purchase\", {\"itemId\": \"cloak\", \"currencyType\": 1}]]"));
+        Assert.True(session.Received("Gameplay.IGSPurchaseItem"));
+        Assert.True(session.Until(() => replies.Any(r => r.Command == StoreCommand.PURCHASE_ITEM)));
+        var purchase = replies.First(r => r.Command == StoreCommand.PURCHASE_ITEM);
+        Assert.Equal("req1", purchase.Id);
+        Assert.Contains("unpaid", purchase.Result);
+        session.Do("click /MapData/GameUI/CommonUI/InGameStore/CloseButton", "wait 0.1");
+        Assert.False(App.GameUI.InGameStorePanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void StuckPutsAMovedPlayerBackWhereTheServerSays()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = Enter(session);
+        MouseTo(new Vector3(Screen.width / 2, Screen.height - 20, 0f));
+        EngineHost.SetMouseButton(1, true);
+        session.Do("wait 1.5");
+        EngineHost.SetMouseButton(1, false);
+        session.Do("wait 0.1");
+        Assert.True(Flat(player.transform.position) > 1.2f);
+        int moves = Count(session, "Gameplay.PlayerMove");
+        session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Stuck");
+        Assert.True(session.Until(() => Flat(player.transform.position) < 0.1f));
+        session.Do("wait 0.3");
+        Assert.True(Flat(player.transform.position) < 0.1f);
+        Assert.Equal(moves, Count(session, "Gameplay.PlayerMove"));
+    }
+}

@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using ZenFulcrum.EmbeddedBrowser;
+
+/// <summary>
+/// Server-driven windows, HTML windows, context menus, containers and the backpack from the start.
+/// </summary>
+public class WindowTests : IDisposable
+{
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter log = new StringWriter();
+
+    public WindowTests() => Console.SetOut(TextWriter.Synchronized(log));
+
+    // None of these jobs may log an error or an exception (Debug writes to standard output).
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Assert.DoesNotContain("[Error]", log.ToString());
+    }
+
+    const string Hud = ClientSession.Hud;
+    const string Panels = "/MapData/GameUI/TopLeftAnchor/";
+    const string Chest = Panels + "ContainerWindow(Container2002)/";
+
+    static void Chat(ClientSession session, string text) => session.Do("type " + Hud + "ChatWindow/Input " + text, "key Return");
+
+    static void Menu(ClientSession session, string option) => session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/" + option);
+
+    static bool Open(string panel) => FloatingPanelManager.Instance.HasPanel(panel);
+
+    // A right-click on the object in the world (the pointer off the HUD, where the host's clicks leave it).
+    static void RightClick(ClientSession session, ulong id)
+    {
+        Assert.True(session.Until(() => ClientObjectManager.Instance.GetDynamicObjectById(id) != null));
+        UICamera.hoveredObject = null;
+        EngineHost.MousePosition = Camera.main.WorldToScreenPoint(ClientObjectManager.Instance.GetDynamicObjectById(id).transform.position + Vector3.up * 0.5f);
+        EngineHost.SetMouseButton(1, true);
+        session.Do("wait 0.05");
+        EngineHost.SetMouseButton(1, false);
+    }
+
+    // The client retries an open for ten frames (COM.TheShotInTheDarkness): a close in that time would be undone.
+    static void LetTheOpenSettle(ClientSession session)
+    {
+        int frame = EngineHost.Frame;
+        session.Until(() => EngineHost.Frame > frame + 10);
+    }
+
+    static void OpenChest(ClientSession session)
+    {
+        Chat(session, "/use 2002");
+        Assert.True(session.Shows(Chest + "ListView/Items/1/Item/Name: Gold Coins"));
+        LetTheOpenSettle(session);
+    }
+
+    [Fact]
+    public void HelpOpensAServerWindowWhoseCloseButtonTellsTheServer()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        Chat(session, "/help");
+        Assert.True(session.Shows(Panels + "DynamicWindow(HelpWindow)/Label: HelpWindow: Bob"));
+        session.Do("click " + Panels + "DynamicWindow(HelpWindow)/0");
+        Assert.False(Open("HelpWindow"));
+        Assert.True(session.Received("Gameplay.DynamicWindowResponse"));
+        // The server heard the close: the next /help opens the window again instead of closing it.
+        Chat(session, "/help");
+        Assert.True(session.Until(() => Open("HelpWindow")));
+    }
+
+    [Fact]
+    public void TheMenuBarsCharacterButtonOpensTheCharacterWindowLitAndTheCKeyClosesIt()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = session.EnterWorld();
+        UIImageButton lit = GameObject.Find(Hud + "MenuBar/CharacterButton").GetComponent<UIImageButton>();
+        session.Do("click " + Hud + "MenuBar/CharacterButton");
+        Assert.True(session.Until(() => Open("Character" + player.ObjectId) && lit.Highlight));
+        session.Do("key C");
+        Assert.True(session.Until(() => !Open("Character" + player.ObjectId) && !lit.Highlight));
+        Assert.Null(GameObject.Find(Panels + "DynamicWindow(Character" + player.ObjectId + ")"));
+    }
+
+    [Fact]
+    public void TheCharacterWindowShowsLiveStatsThePaperdollAndABackpackButton()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = session.EnterWorld();
+        session.Do("key C");
+        string window = Panels + "DynamicWindow(Character" + player.ObjectId + ")/";
+        Assert.True(session.Shows(window + "Label: Health: 75"));
+        Assert.Contains(window + "Label: Mana and stamina: 140", session.Screen());
+        Assert.True(session.Until(() => GameObject.Find("/RenderScenes/RenderSceneRoot/PortraitScene" + player.ObjectId + "/Model") != null));
+        session.Do("click " + window + "0");
+        Assert.True(session.Until(() => Open("PlayerBackpack")));
+    }
+
+    [Fact]
+    public void TheSkillWindowScrollsItsListCountsDownAndKeepsTheScrollWhenReopened()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        session.Do("key K");
+        string rows = Panels + "DynamicWindow(SkillWindow)/ScrollWindow/Elements/";
+        Assert.True(session.Shows(rows + "ScrollElement2/Label: Magery 20.0"));
+        Assert.Null(GameObject.Find(rows + "ScrollElement3"));
+        Assert.Contains(Panels + "DynamicWindow(SkillWindow)/Label: Next gain in 1m 2", session.Screen());
+        GameObject.Find(Panels + "DynamicWindow(SkillWindow)/ScrollWindow/Scroll Bar").GetComponent<UIScrollBar>().value = 1f;
+        Assert.True(session.Shows(rows + "ScrollElement4/Label: Fishing 5.0"));
+        Assert.Null(GameObject.Find(rows + "ScrollElement1"));
+        session.Do("key K");
+        Assert.True(session.Until(() => !Open("SkillWindow")));
+        session.Do("key K");
+        Assert.True(session.Shows(rows + "ScrollElement4/Label: Fishing 5.0"));
+        Assert.Null(GameObject.Find(rows + "ScrollElement0"));
+    }
+
+    [Fact]
+    public void ABugReportsTextGoesBackWithSendAndTheServerRefreshesTheWindow()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        Menu(session, "Bug Report");
+        Assert.True(session.Until(() => GameObject.Find(Panels + "DynamicWindow(BugReport)/TextFieldReport/Input") != null));
+        session.Do("type " + Panels + "DynamicWindow(BugReport)/TextFieldReport/Input the door sticks", "click " + Panels + "DynamicWindow(BugReport)/0");
+        Assert.True(session.Shows(Panels + "DynamicWindow(BugReport)/Label: Report received: the door sticks"));
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<DynamicWindow>());
+    }
+
+    [Fact]
+    public void RightClickingAnObjectOffersTheServersMenuAndAChoiceUsesIt()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        RightClick(session, 2001);
+        Assert.True(session.Shows(Panels + "ContextMenu/Look/Label: Look"));
+        session.Do("click " + Panels + "ContextMenu/Look");
+        Assert.True(session.Shows("You see Signpost."));
+        Assert.False(GameObjectSingleton<ApplicationController>.Instance.GameUI.ContextMenuPanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TalkingToTheVillagerOpensTheServersTopicMenuAndTheTopicGoesBack()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        RightClick(session, 2003);
+        Assert.True(session.Shows(Panels + "ContextMenu/Talk/Label: Talk"));
+        session.Do("click " + Panels + "ContextMenu/Talk");
+        Assert.True(session.Shows(Panels + "ContextMenu/Weather/Label: Weather"));
+        session.Do("click " + Panels + "ContextMenu/Weather");
+        Assert.True(session.Shows("Villager: Rain by nightfall."));
+        Assert.Contains("Gameplay.CustomContextMenuResponse", session.Server.Received);
+    }
+
+    [Fact]
+    public void TheChestListsWhatTheServerPutInItAndItsCloseButtonClosesIt()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        OpenChest(session);
+        Assert.Contains(Chest + "ListView/Items/0/Item/Name: Apple", session.Screen());
+        session.Do("click " + Chest + "CloseButton");
+        Assert.False(Open("Container2002"));
+        Assert.False(ClientObjectManager.Instance.GetObjectById(2002).GetComponent<ContainerObject>().IsOpen);
+    }
+
+    [Fact]
+    public void LootAllMovesTheChestsContentsIntoTheBackpackWhichTheBKeyOpens()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = session.EnterWorld();
+        OpenChest(session);
+        session.Do("click " + Chest + "OtherButtons/LootAllButton");
+        // The server moves both items and closes the emptied chest (Client.CloseContainer).
+        Assert.True(session.Until(() => !Open("Container2002")));
+        ulong backpack = player.GetEquippedObject("Backpack").ObjectId;
+        Assert.True(session.Until(() => ClientObjectManager.Instance.GetObjectsInContainer(backpack).Cast<DynamicObject>().Count() == 2));
+        session.Do("key B");
+        Assert.True(session.Shows("/MapData/GameUI/BottomRightAnchor/ContainerWindow(PlayerBackpack)/ListView/Items/1/Item/Name: Gold Coins"));
+        Assert.True(new BackpackToggleAction().IsWindowOpen);
+        LetTheOpenSettle(session);
+        session.Do("key B");
+        Assert.True(session.Until(() => !Open("PlayerBackpack")));
+    }
+
+    [Fact]
+    public void AnItemDraggedOutOfTheChestIsCarriedAndDropsIntoTheBackpacksList()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        OpenChest(session);
+        GameObject row = GameObject.Find(Chest + "ListView/Items/0/ItemButton");
+        UICamera.hoveredObject = row;
+        UIEventListener.Get(row).onDragStart(row);
+        EngineHost.SetMouseButton(0, true);
+        session.Do("wait 0");
+        EngineHost.SetMouseButton(0, false);
+        Assert.True(session.Until(() => ClientObjectManager.Instance.GetCarriedObject()?.ObjectId == 2101));
+        Assert.True(session.Shows(Chest + "ListView/Items/0/Item/Name: Gold Coins"));
+        session.Do("key B");
+        string backpack = "/MapData/GameUI/BottomRightAnchor/ContainerWindow(PlayerBackpack)/ListView/";
+        Assert.True(session.Until(() => GameObject.Find(backpack + "DropArea") != null));
+        session.Do("click " + backpack + "DropArea");
+        Assert.True(session.Shows(backpack + "Items/0/Item/Name: Apple"));
+        Assert.Null(ClientObjectManager.Instance.GetCarriedObject());
+    }
+
+    [Fact]
+    public void HelpReportOpensTheServersPageInAnHtmlWindowAndASecondRequestClosesIt()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        Menu(session, "Help Report");
+        Assert.True(session.Until(() => Open("html_HelpReport")));
+        Browser page = FloatingPanelManager.Instance.GetPanel("html_HelpReport").GetComponent<Browser>();
+        Assert.Equal("http://127.0.0.1:" + session.Server.Port + "/helpreport", page.Url);
+        Menu(session, "Help Report");
+        Assert.True(session.Until(() => !Open("html_HelpReport")));
+    }
+}

@@ -25,7 +25,7 @@ public class AlternateMeshObjectProperty : MonoBehaviour {
 	/// </summary>
 	private void NotifyObjectPropertyChanged(object[] args) {
 		string iName = (string)args[0];
-		string iValue = (string)args[1];
+		string iValue = args[1] as string;
 		
 		if(iName == propertyName) {
 			Toggle(iValue);

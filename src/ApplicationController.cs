@@ -297,8 +297,6 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
         }
         if (PlayerPrefs.HasKey("musicVolume2"))
         {
-            // Music falls back to half volume when no saved level exists, while master and
-            // ambience fall back to full volume.
             var MusicVol = 0.5f;
             // Music volume is read from "musicVolume2", not "musicVolume".
             if (PlayerPrefs.HasKey("musicVolume2"))

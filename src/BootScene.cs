@@ -229,12 +229,18 @@ public static partial class BootScene
         BuildRig(input);
 
         BuildGameUI(Prefab("Prefabs/UI/GameUI"));
+        BuildWorld(objects);
     }
 
     /// <summary>
     /// What the input and camera jobs add to the camera rig (BootScene.Hud.cs).
     /// </summary>
     static partial void BuildRig(InputController input);
+
+    /// <summary>
+    /// What the region and object-event jobs add to the prefabs (BootScene.World.cs).
+    /// </summary>
+    static partial void BuildWorld(ClientObjectManager objects);
 
     private static GameObject Prefab(string path)
     {

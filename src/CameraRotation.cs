@@ -27,7 +27,6 @@ public class CameraRotation : MonoBehaviour
 		{
 			float maxAccel=RotMaxAcceleration;
 			renderY 	+= Mathf.Clamp( input, -1*maxAccel, maxAccel);
-			renderY 	+= input;
 			renderY 	%= 360f;
 			// % keeps the sign of its operand, so -30 becomes 330.
 			if ( renderY < 0f ) renderY += 360f;

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using CoreUtil.ShardEngineMath;
 using UnityEngine;
@@ -50,6 +51,18 @@ public class ClientObject : MonoBehaviour
     public bool IsNonInteractive => NoInteract || (DynamicInst != null && DynamicInst.IsNonInteractive);
 
     public string InteractionCommand => DynamicInst != null ? DynamicInst.InteractionCommand : null;
+
+    /// <summary>
+    /// A permanent map object joins the object manager's lookup (and takes its state) once the map has a manager.
+    /// </summary>
+    private IEnumerator Start()
+    {
+        if (PermanentObject)
+        {
+            yield return new WaitUntil(() => ClientObjectManager.Instance != null);
+            ClientObjectManager.Instance.AddPermanentObject(this);
+        }
+    }
 
     public void HandleClick()
     {

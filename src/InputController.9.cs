@@ -28,7 +28,7 @@ public partial class InputController : MonoBehaviour
 	/// Entries without DefaultKey start unbound. ProfileId is the name GetCommandMapping looks up.
 	/// </summary>
 	[HideInInspector]
-	public KeyMapping[] KeyMappings = new KeyMapping[77]
+	public KeyMapping[] KeyMappings = new KeyMapping[78]
 	{
 		new KeyMapping
 		{
@@ -53,6 +53,11 @@ public partial class InputController : MonoBehaviour
 			DefaultKey = KeyCode.Y,
 			Owner = new TargetCurrentTargetCommand(),
 			ProfileId = "TargetCurrentTargetAction"
+		},
+		new KeyMapping
+		{
+			Owner = new TargetHighlightCommand(),
+			ProfileId = "TargetHighlightAction"
 		},
 		new KeyMapping
 		{
@@ -469,7 +474,7 @@ public partial class InputController : MonoBehaviour
 	/// Staff-only tool mappings, kept apart from the player mappings above.
 	/// </summary>
 	[HideInInspector]
-	public KeyMapping[] GodKeyMappings = new KeyMapping[9]
+	public KeyMapping[] GodKeyMappings = new KeyMapping[8]
 	{
 		new KeyMapping
 		{
@@ -512,11 +517,6 @@ public partial class InputController : MonoBehaviour
 			DefaultKey = KeyCode.Equals,
 			Owner = new PlayerVisibilityAction(),
 			ProfileId = "ToggleHidePlayer"
-		},
-		new KeyMapping
-		{
-			Owner = new TimeFreezeToggle(),
-			ProfileId = "ToggleFreezeTime"
 		},
 		new KeyMapping
 		{

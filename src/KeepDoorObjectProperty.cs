@@ -11,7 +11,7 @@ public class KeepDoorObjectProperty : MonoBehaviour
 	private void NotifyObjectPropertyChanged(object[] args)
 	{
 		string text = (string)args[0];
-		string state = (string)args[1];
+		string state = args[1] as string;
 		if (text == "DoorState")
 		{
 			UpdateState(state);
@@ -35,8 +35,8 @@ public class KeepDoorObjectProperty : MonoBehaviour
 		}
 		else if (state == "Impact1" || state == "Impact2")
 		{
-			doorAnimation["KeepWoodDoorOpen"].speed = 1f;
-			doorAnimation["KeepWoodDoorOpen"].time = 0f;
+			doorAnimation["KeepWoodDoorImpact"].speed = 1f;
+			doorAnimation["KeepWoodDoorImpact"].time = 0f;
 			doorAnimation.Play("KeepWoodDoorImpact");
 		}
 		else if (state == "Destroy")

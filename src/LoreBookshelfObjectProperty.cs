@@ -17,7 +17,7 @@ public class LoreBookshelfObjectProperty : MonoBehaviour
     private void NotifyObjectPropertyChanged(object[] args)
     {
         string p = (string) args[0];
-        var propertyValue = (string) args[1];
+        var propertyValue = args[1] as string;
         if (p == "Variation")
         {
             // The value passed in args is not used; the current value is read back from

@@ -19,7 +19,7 @@ public class LumberPileObjectProperty : MonoBehaviour
     {
         // args[0] is the property name and args[1] the new value.
         string b = (string)args[0];
-        string a = (string)args[1];
+        string a = args[1] as string;
         if (b == "VisualState")
         {
             SetStage(a);

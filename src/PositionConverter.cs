@@ -198,14 +198,14 @@ public static class PositionConverter
 
     /// <summary>
     /// Nearest surface the ray hits: colliders under a DynamicObject count as dynamic, the rest as static;
-    /// the player's and mouse-only layers are passed through unless the filter is All.
+    /// the player's, mouse-only and mouse-over (picking) layers are passed through unless the filter is All.
     /// </summary>
     public static SurfaceHitKind GetSurfaceHit(Ray ray, out RaycastHit hit, SurfaceFilter filter)
     {
         foreach (RaycastHit h in Physics.RaycastAll(ray))
         {
             int layer = h.collider.gameObject.layer;
-            if (filter != SurfaceFilter.All && (layer == PlayerLayer || layer == MouseOnlyLayer))
+            if (filter != SurfaceFilter.All && (layer == PlayerLayer || layer == MouseOnlyLayer || layer == MouseOverLayer))
             {
                 continue;
             }

@@ -4,9 +4,9 @@ public class SetAnimationFromObjectProperty : MonoBehaviour
 {
 	private void NotifyObjectPropertyChanged(object[] parameters)
 	{
-		// Expects at least two string parameters: the property name first, then its value.
+		// The property name first, then its value.
 		string propertyName = (string) parameters[0];
-		string propertyValue = (string) parameters[1];
+		string propertyValue = parameters[1] as string;
 		if (propertyName == "AnimationParameter")
 		{
 			//
@@ -14,8 +14,8 @@ public class SetAnimationFromObjectProperty : MonoBehaviour
 			//
 			Animation animationComponent = base.gameObject.GetComponentInChildren<Animation>();
 			// Rewinding first makes the clip restart from the beginning on every change.
-			animationComponent["value"].time = 0f;
-			animationComponent.Play("value");
+			animationComponent[propertyValue].time = 0f;
+			animationComponent.Play(propertyValue);
 		}
 	}
 }

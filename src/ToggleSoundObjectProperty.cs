@@ -25,10 +25,9 @@ public class ToggleSoundObjectProperty : MonoBehaviour
     }
     void NotifyObjectPropertyChanged(object[] parameters)
     {
-	    // Expects the property name at index 0 and a bool value at index 1; any other value type
-	    // throws on the cast.
+	    // The property name at index 0 and its value at index 1; a value other than true reads as false.
 	    var name = (string) parameters[0];
-	    var value = (bool) parameters[1];
+	    var value = parameters[1] is true;
 	    if (name == propertyName)
 	        Toggle(value);
     }

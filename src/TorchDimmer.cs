@@ -47,7 +47,7 @@ public class TorchDimmer : MonoBehaviour
                     // Each nearby torch subtracts more the closer it is: with distanceMax 5 and
                     // multiplier 1, a torch 2 units away takes off 3.
                     intensity = intensity - ((distanceMax - distance) * intensityMultiplier);
-                    if (isLocalPlayer && !shadowedTorches.Contains(other) && shadowedTorches.Count <= maxShadowedTorches)
+                    if (isLocalPlayer && !shadowedTorches.Contains(other) && shadowedTorches.Count < maxShadowedTorches)
                     {
                         shadowedTorches.Add(other);
                         other.TorchSource.shadows = LightShadows.Hard;

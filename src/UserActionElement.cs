@@ -810,7 +810,6 @@ public class UserActionElement : MonoBehaviour
 		}
 		else if (m_mouseDownTime != 0f && HasValidAction)
 		{
-			ApplicationController.Instance.PlayOnButtonClick();
 			DataAction.Execute();
 		}
 		// The pending press is cleared on every release so that a later pointer move is not taken

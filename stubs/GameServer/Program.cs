@@ -1,4 +1,4 @@
-// Stand-in game server (not the game's real server): `GameServer --port PORT [--refuse-login REASON] [--queue N]` serves 127.0.0.1:PORT until stopped.
+// Stand-in game server (not the game's real server): `GameServer --port PORT [--refuse-login REASON] [--queue N] [--start-region REGION]` serves 127.0.0.1:PORT until stopped.
 using System;
 using System.Threading;
 
@@ -25,6 +25,10 @@ namespace GameServer
                 {
                     options.Queue = n;
                 }
+                else if (value != null && args[i] == "--start-region")
+                {
+                    options.StartRegion = value;
+                }
                 else
                 {
                     port = -1;
@@ -33,7 +37,7 @@ namespace GameServer
             }
             if (port < 0)
             {
-                Console.Error.WriteLine("usage: GameServer --port PORT [--refuse-login REASON] [--queue N]   (PORT 0 picks a free port)");
+                Console.Error.WriteLine("usage: GameServer --port PORT [--refuse-login REASON] [--queue N] [--start-region REGION]   (PORT 0 picks a free port)");
                 return 2;
             }
             Server server = Server.Start(port, options);

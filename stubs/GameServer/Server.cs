@@ -23,6 +23,9 @@ namespace GameServer
 
         // When above 0, a login first reports this queue position and size, a wait text, and waits a second.
         public int Queue;
+
+        // The region a selected character enters first (default Valley); from "Login" it is moved on to the Valley once loaded.
+        public string StartRegion;
     }
 
     public class Server
@@ -47,6 +50,8 @@ namespace GameServer
         internal readonly object Sync = new object();
         internal readonly Dictionary<ulong, string> Accounts = new Dictionary<ulong, string>();
         internal readonly Dictionary<string, List<Character>> Characters = new Dictionary<string, List<Character>>();
+        // Transfers under way, by account: the character and the region its reconnecting client is put into.
+        internal readonly Dictionary<string, (Character Character, string Region)> Transfers = new Dictionary<string, (Character, string)>();
         internal readonly ServerOptions Options;
         private readonly TcpListener listener;
         private readonly List<Session> sessions = new List<Session>();
@@ -409,7 +414,20 @@ namespace GameServer
             {
                 LoginMessage login = Read<LoginMessage>(body);
                 accountId = login.PrimaryText ?? "";
-                SendCharacterList();
+                bool transferring;
+                lock (server.Sync)
+                {
+                    transferring = server.Transfers.Remove(accountId, out (Character Character, string Region) transfer);
+                    (character, region) = transfer;
+                }
+                if (transferring)
+                {
+                    SendWorldState();
+                }
+                else
+                {
+                    SendCharacterList();
+                }
             }
             else if (route == CreateCharacterMessage.CreateCharacterTypeName)
             {
@@ -433,13 +451,16 @@ namespace GameServer
                     Send(RegionLoginError.MessageTypeName, new RegionLoginError { Title = "No such character", Detail = "Character " + index + " does not exist" });
                     return;
                 }
-                region = Server.Region;
-                spawned = false;
-                Send(ActionDefinition.WorldStateName, new ActionDefinition { Name = region, Tooltip = "The Valley", Description = "Mortal", IsEnabled = false });
+                region = server.Options.StartRegion ?? Server.Region;
+                SendWorldState();
             }
             else if (route == LabelStrings.GameLoadedMessageType)
             {
-                if (region != null && !spawned)
+                if (region == "Login")
+                {
+                    Transfer(Server.Region);
+                }
+                else if (region != null && !spawned)
                 {
                     spawned = true;
                     SendWorld();
@@ -493,6 +514,23 @@ namespace GameServer
             {
                 Log("unhandled " + route);
             }
+        }
+
+        private void SendWorldState()
+        {
+            spawned = false;
+            Send(ActionDefinition.WorldStateName, new ActionDefinition { Name = region, Tooltip = "The " + region, Description = "Mortal", IsEnabled = false });
+        }
+
+        // Sends the client to a region of this server; it reconnects and is put there, at the region's arrival point.
+        private void Transfer(string target)
+        {
+            character.Position = new Vec3(5f, 0f, 5f);
+            lock (server.Sync)
+            {
+                server.Transfers[accountId] = (character, target);
+            }
+            Send(StateLabels.TransferRegionMessageName, new StateLabels { PrimaryLabel = "127.0.0.1:" + server.Port, SecondaryLabel = target, TertiaryLabel = target });
         }
 
         // The player's mobile (client id 1, tagged as this client's own) and the few world objects.
@@ -629,10 +667,68 @@ namespace GameServer
             {
                 Send(RequestClientTargetMessage.MessageType, new RequestClientTargetMessage { Kind = kind });
             }
-            else
+            else if (!WorldCommand(command, args))
             {
                 Log("script command not handled: " + string.Join(" ", args.Prepend(command)));
             }
+        }
+
+        // The world commands: transfer [REGION|fail], wander, anim/effect/stopeffect/sound/stopsound NAME [ID] (ids default
+        // to the villager; effect ID 0 plays at the player, a second id gets a projectile), music [PATH] (none stops),
+        // destroy ID, state ID [N] (id 0 resets), possess ID.
+        private bool WorldCommand(string command, string[] args)
+        {
+            string name = args.Length > 0 ? args[0] : "";
+            ulong id = args.Length > 1 && ulong.TryParse(args[1], out ulong given) ? given : VillagerId;
+            ulong other = args.Length > 2 && ulong.TryParse(args[2], out ulong second) ? second : 0;
+            if (command == "transfer" && character != null)
+            {
+                // "fail" is refused, and so is Login: the client can't go back to the Login region from the game.
+                Send(GameTextConstants.TransferInitiatedName, new GameTextConstants());
+                if (name == "fail" || name == "Login")
+                {
+                    Send(MiscConstants.TransferFailedName, new MiscConstants());
+                }
+                else
+                {
+                    Transfer(name == "" ? "Highlands" : name);
+                }
+            }
+            else if (command == "wander")
+            {
+                // Two legs from where the villager stands; TurnRate is the speed scale the client walks it at.
+                MobileStateMessage walk = new MobileStateMessage { Position = new Vec3(0f, 0f, 6f), Waypoints = new[] { new Vec3(4f, 0f, 6f), new Vec3(4f, 0f, 10f) }, IsMoving = true, IsGrounded = true, TurnRate = 3f };
+                Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = new[] { new ObjectChange { ObjectId = VillagerId, Kind = ObjectChange.ChangeKind.Updated, Messages = new NetMessage[] { walk } } } });
+            }
+            else if (command == "destroy" && ulong.TryParse(name, out ulong doomed))
+            {
+                Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = new[] { new ObjectChange { ObjectId = doomed, Kind = ObjectChange.ChangeKind.Destroyed } } });
+            }
+            else if (command == "state" && uint.TryParse(name, out uint permanentId))
+            {
+                byte state = args.Length > 1 && byte.TryParse(args[1], out byte n) ? n : (byte)0;
+                Send(SlotCollection.PermanentObjectStateUpdateName, new SlotCollection { Slots = new[] { new ItemSlot { Id = permanentId, Count = state } } });
+            }
+            else if (command == "possess" && ulong.TryParse(name, out ulong mobile))
+            {
+                Send(ClientConstants.MessageName, new ClientConstants { Revision = mobile });
+            }
+            else
+            {
+                ActorMessage happening = command == "anim" ? new ActorRemovedMessage { ActorId = id, Reason = name }
+                    : command == "effect" ? new ActorSpawnedMessage { ActorName = name, ActorId = id, OwnerId = other, Position = character?.Position ?? default, Scale = 8f, Model = "" }
+                    : command == "stopeffect" ? new ActorMovedMessage { ActorName = name, ActorId = id }
+                    : command == "sound" ? new ActorEquipmentMessage { ActorId = id, ActorName = name }
+                    : command == "stopsound" ? new ActorStatusMessage { ActorId = id, ActorName = name }
+                    : command == "music" ? new PositionRecord { Label = name }
+                    : null;
+                if (happening == null || (name == "" && command != "music"))
+                {
+                    return false;
+                }
+                Send(StringTable2.ObjectEventName, new StringTable2 { Items = new[] { happening } });
+            }
+            return true;
         }
 
         // Opens a window titled with the panel id (by default its standard contents), or closes it if open.

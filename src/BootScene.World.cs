@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static partial class BootScene
+{
+    /// <summary>
+    /// What the region and object-event jobs need: the effects the server names, the villager's animated model, the
+    /// frozen frame of a transfer, and in each world scene a permanent gate listed in the region's map file.
+    /// </summary>
+    static partial void BuildWorld(ClientObjectManager objects)
+    {
+        objects.EffectsLibrary = new[] { Effect("Sparkles"), Effect("Fireball") };
+        Add<Animator>((GameObject)Resources.Load("Prefabs/WorldObjects/Villager"), "Model");
+        GameUI ui = ((GameObject)Resources.Load("Prefabs/UI/GameUI")).GetComponent<GameUI>();
+        ui.FrozenScreenTexturePrefab = EngineHost.CreatePrefab("FrozenScreenTexture");
+        ui.FrozenScreenTexturePrefab.AddComponent<UITexture>();
+        SceneManager.sceneLoaded += OnWorldLoaded;
+    }
+
+    // Plain: gone after its lifetime unless stopped first.
+    private static GameObject Effect(string name)
+    {
+        GameObject effect = EngineHost.CreatePrefab(name);
+        effect.AddComponent<AutoDestroyParticle>().Lifetime = 5f;
+        return effect;
+    }
+
+    // A region's scene (loaded additively): gate 1, whose bars its state 1 hides, and its entry in the map file.
+    private static void OnWorldLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (mode != LoadSceneMode.Additive)
+        {
+            return;
+        }
+        EngineHost.RegisterResource("MapData/" + scene.name + "PermanentObjects", new TextAsset("<WorldTemplateObjects><StaticObject ObjectCreationParams=\"Gate\uFF801\" /></WorldTemplateObjects>"));
+        GameObject gate = new GameObject("Gate");
+        gate.transform.position = new Vector3(0f, 0f, -6f);
+        ClientObject permanent = gate.AddComponent<ClientObject>();
+        permanent.PermanentObject = true;
+        permanent.PermanentId = 1;
+        gate.AddComponent<HideMeshStateHandler>().HideMesh = Child(gate, "Bars");
+        SceneManager.MoveGameObjectToScene(gate, scene);
+    }
+}

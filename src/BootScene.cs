@@ -19,7 +19,16 @@ public static partial class BootScene
         app.AddComponent<SteamModule>();
         RegisterPrefabs();
         SceneManager.sceneLoaded += OnSceneLoaded;
-        SceneManager.LoadScene("Login");
+        // The intro plays its stages (a video, then a fade) and loads the Login scene.
+        GameObject intro = new GameObject("Intro");
+        intro.SetActive(false);
+        Intro stages = intro.AddComponent<Intro>();
+        stages.Stages = new[] { Child(intro, "Video"), Child(intro, "Logo") };
+        stages.Stages[0].AddComponent<UnityEngine.Video.VideoPlayer>();
+        TweenAlpha fade = stages.Stages[1].AddComponent<TweenAlpha>();
+        fade.enabled = false;
+        fade.duration = 0.5f;
+        intro.SetActive(true);
     }
 
     private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
@@ -125,6 +134,13 @@ public static partial class BootScene
         login.WaitDialog.WaitLabel = Label(wait, "Message");
         Button(wait, "LeaveButton", "Leave", wait, "OnLeaveQueueClicked");
         screen.SetActive(true);
+
+        GameObject eula = Child(root, "EULAPanel");
+        eula.AddComponent<EULAPanel>();
+        Button(eula, "AcceptButton", "Accept", eula, "OnAcceptClicked");
+        Button(eula, "RulesButton", "Rules of conduct", eula, "OnCommunityClicked");
+        Button(eula, "TermsButton", "Terms and conditions", eula, "OnEulaClicked");
+        Button(eula, "PrivacyButton", "Privacy policy", eula, "OnPrivacyClicked");
     }
 
     /// <summary>

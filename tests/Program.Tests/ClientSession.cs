@@ -19,7 +19,7 @@ sealed class ClientSession : IDisposable
         Server = GameServer.Server.Start(0, options);
         EngineHost.DataFolder = Directory.CreateTempSubdirectory("client").FullName;
         GameStart.Boot("127.0.0.1:" + Server.Port);
-        GameStart.RunFrames(0.1f);
+        Until(() => GameObject.Find(Login + "Login/LoginButton") != null);
     }
 
     public void Do(params string[] commands)
@@ -81,4 +81,30 @@ sealed class ClientSession : IDisposable
         EngineHost.Reset();
         Server.Stop();
     }
+}
+
+/// <summary>
+/// Standard output (where Debug writes) captured for a test, read under the writer's lock while other threads write.
+/// </summary>
+sealed class CapturedLog : IDisposable
+{
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter log = new StringWriter();
+    readonly TextWriter writer;
+
+    public CapturedLog()
+    {
+        writer = TextWriter.Synchronized(log);
+        Console.SetOut(writer);
+    }
+
+    public string Text
+    {
+        get
+        {
+            lock (writer) return log.ToString();
+        }
+    }
+
+    public void Dispose() => Console.SetOut(console);
 }

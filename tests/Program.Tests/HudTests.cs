@@ -13,15 +13,13 @@ using ZenFulcrum.EmbeddedBrowser;
 /// </summary>
 public class HudTests : IDisposable
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
+    readonly CapturedLog log = new CapturedLog();
 
-    public HudTests() => Console.SetOut(TextWriter.Synchronized(log));
 
     public void Dispose()
     {
-        Console.SetOut(console);
-        Assert.DoesNotContain("[Error]", log.ToString());
+        log.Dispose();
+        Assert.DoesNotContain("[Error]", log.Text);
     }
 
     const string Hud = ClientSession.Hud;

@@ -94,4 +94,18 @@ public class LoginTests
         label.text = "[$Greeting]! [$Unknown]";
         Assert.Equal("Hello there! [$Unknown]", label.processedText);
     }
+
+    [Fact]
+    public void TheIntroLeadsToTheLoginSceneWhoseTermsShowUntilAccepted()
+    {
+        using var session = new ClientSession();
+        Assert.Equal("Login", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.NotNull(GameObject.Find("/UI Root/EULAPanel"));
+        session.Do("click /UI Root/EULAPanel/AcceptButton");
+        Assert.Null(GameObject.Find("/UI Root/EULAPanel"));
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
+        Assert.True(session.Until(() => GameObject.Find(Login + "Login/LoginButton") != null));
+        session.Do("wait 0.1");
+        Assert.Null(GameObject.Find("/UI Root/EULAPanel"));
+    }
 }

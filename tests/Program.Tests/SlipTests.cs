@@ -9,16 +9,14 @@ using Xunit;
 /// </summary>
 public class SlipTests : IDisposable
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
+    readonly CapturedLog log = new CapturedLog();
 
     public SlipTests()
     {
         EngineHost.Reset();
-        Console.SetOut(TextWriter.Synchronized(log));
     }
 
-    public void Dispose() => Console.SetOut(console);
+    public void Dispose() => log.Dispose();
 
     [Fact]
     public void PropertyHandlersIgnoreOtherPropertiesOfAnyTypeAndPlayTheNamedClip()
@@ -42,7 +40,7 @@ public class SlipTests : IDisposable
         dynamicObject.OnObjectPropertyChanged("IsOpen", true);
         dynamicObject.OnObjectPropertyChanged("Style", "Wood");
         dynamicObject.OnObjectPropertyChanged("AnimationParameter", "Wave");
-        Assert.DoesNotContain("[Error]", log.ToString());
+        Assert.DoesNotContain("[Error]", log.Text);
         Assert.True(mesh.activeSelf);
         Assert.Contains("Wave", animation.Cast<AnimationState>().Select(s => s.name));
     }

@@ -10,16 +10,14 @@ using ZenFulcrum.EmbeddedBrowser;
 /// </summary>
 public class WindowTests : IDisposable
 {
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
+    readonly CapturedLog log = new CapturedLog();
 
-    public WindowTests() => Console.SetOut(TextWriter.Synchronized(log));
 
     // None of these jobs may log an error or an exception (Debug writes to standard output).
     public void Dispose()
     {
-        Console.SetOut(console);
-        Assert.DoesNotContain("[Error]", log.ToString());
+        log.Dispose();
+        Assert.DoesNotContain("[Error]", log.Text);
     }
 
     const string Hud = ClientSession.Hud;

@@ -12,16 +12,14 @@ using Xunit;
 /// </summary>
 public class WorldEventTests : IDisposable
 {
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter log = new StringWriter();
+    readonly CapturedLog log = new CapturedLog();
 
-    public WorldEventTests() => Console.SetOut(TextWriter.Synchronized(log));
 
     // None of these jobs may log an error or an exception (Debug writes to standard output).
     public void Dispose()
     {
-        Console.SetOut(console);
-        Assert.DoesNotContain("[Error]", log.ToString());
+        log.Dispose();
+        Assert.DoesNotContain("[Error]", log.Text);
     }
 
     const string Frozen = "/MapData/GameUI/Camera/FrozenScreenTexture";

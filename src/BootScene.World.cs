@@ -14,7 +14,6 @@ public static partial class BootScene
         GameUI ui = ((GameObject)Resources.Load("Prefabs/UI/GameUI")).GetComponent<GameUI>();
         ui.FrozenScreenTexturePrefab = EngineHost.CreatePrefab("FrozenScreenTexture");
         ui.FrozenScreenTexturePrefab.AddComponent<UITexture>();
-        SceneManager.sceneLoaded += OnWorldLoaded;
     }
 
     // Plain: gone after its lifetime unless stopped first.
@@ -26,12 +25,8 @@ public static partial class BootScene
     }
 
     // A region's scene (loaded additively): gate 1, whose bars its state 1 hides, and its entry in the map file.
-    private static void OnWorldLoaded(Scene scene, LoadSceneMode mode)
+    private static void BuildRegion(Scene scene)
     {
-        if (mode != LoadSceneMode.Additive)
-        {
-            return;
-        }
         EngineHost.RegisterResource("MapData/" + scene.name + "PermanentObjects", new TextAsset("<WorldTemplateObjects><StaticObject ObjectCreationParams=\"Gate\uFF801\" /></WorldTemplateObjects>"));
         GameObject gate = new GameObject("Gate");
         gate.transform.position = new Vector3(0f, 0f, -6f);

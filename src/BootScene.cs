@@ -41,6 +41,10 @@ public static partial class BootScene
         {
             BuildLoading();
         }
+        else if (mode == LoadSceneMode.Additive)
+        {
+            BuildRegion(scene);
+        }
     }
 
     private static GameObject Child(GameObject parent, string name)
@@ -90,13 +94,18 @@ public static partial class BootScene
     private static GameObject UIRootWithCamera(string name)
     {
         GameObject root = new GameObject(name);
+        UIRootCamera(root);
+        root.AddComponent<UIPanel>();
+        return root;
+    }
+
+    private static void UIRootCamera(GameObject root)
+    {
         root.layer = LayerMask.NameToLayer("UI");
         root.AddComponent<UIRoot>();
-        root.AddComponent<UIPanel>();
         GameObject camera = Child(root, "Camera");
         camera.AddComponent<Camera>().orthographic = true;
         camera.AddComponent<UICamera>();
-        return root;
     }
 
     /// <summary>
@@ -270,13 +279,9 @@ public static partial class BootScene
     /// </summary>
     private static void BuildGameUI(GameObject root)
     {
-        root.layer = LayerMask.NameToLayer("UI");
-        root.AddComponent<UIRoot>();
+        UIRootCamera(root);
         GameUI ui = root.AddComponent<GameUI>();
         root.AddComponent<FloatingPanelManager>();
-        GameObject camera = Child(root, "Camera");
-        camera.AddComponent<Camera>().orthographic = true;
-        camera.AddComponent<UICamera>();
         foreach (UIAnchor.AnchorPosition side in System.Enum.GetValues(typeof(UIAnchor.AnchorPosition)))
         {
             Add<UIAnchor>(root, side + "Anchor").side = side;

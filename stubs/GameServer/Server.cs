@@ -28,7 +28,7 @@ namespace GameServer
         public string StartRegion;
     }
 
-    public class Server
+    public partial class Server
     {
         public const string Region = "Valley";
 
@@ -164,7 +164,7 @@ namespace GameServer
     }
 
     // One client connection: the login link or the gameplay link, told apart by its first message.
-    internal class Session
+    internal partial class Session
     {
         // The window each toggle command opens, titled with the panel id its client action looks for.
         private static readonly Dictionary<string, string> WindowCommands = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)

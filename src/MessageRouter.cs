@@ -1,13 +1,27 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Routes the named values of incoming script messages. No part of the client handles a named script value,
-/// so each is logged with its name and value.
+/// Routes the named values of incoming script messages to the part of the client that takes each name, one line a
+/// route; a name that no part takes is logged with its value.
 /// </summary>
 public static class MessageRouter
 {
+    private static readonly Dictionary<string, Action<DynamicValue>> Routes = new Dictionary<string, Action<DynamicValue>>
+    {
+        // The store's address: the store panel opens its page.
+        ["OpenStore"] = value => GameObjectSingleton<ApplicationController>.Instance.GameUI.InGameStorePanel.OpenStore((string)value.Value),
+    };
+
     public static void HandleMessage(string name, DynamicValue value)
     {
+        if (name != null && Routes.TryGetValue(name, out Action<DynamicValue> route))
+        {
+            Debug.Log("[MessageRouter] " + name + ": " + (value != null ? value.Value : null));
+            route(value);
+            return;
+        }
         Debug.Log("[MessageRouter] Unhandled script message " + name + ": " + (value != null ? value.Value : null));
     }
 }

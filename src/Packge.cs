@@ -32,7 +32,14 @@ internal class PayloadSet
 }
 
 // Wraps values of different types so they can be serialized in the same field
+// The wire names the holder of each value type that CreateDynamic makes by its type code.
 [ProtoContract]
+[ProtoInclude(1, typeof(PayloadHolder<int>))]
+[ProtoInclude(2, typeof(PayloadHolder<ulong>))]
+[ProtoInclude(3, typeof(PayloadHolder<float>))]
+[ProtoInclude(4, typeof(PayloadHolder<bool>))]
+[ProtoInclude(5, typeof(PayloadHolder<string>))]
+[ProtoInclude(6, typeof(PayloadHolder<double>))]
 public abstract class DynamicValue
 {
     public abstract object Value { get; set; }

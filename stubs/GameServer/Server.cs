@@ -212,7 +212,8 @@ namespace GameServer
             try
             {
                 stream = tcp.GetStream();
-                while (MessageFrame.TryRead(stream, out string route, out byte[] body))
+                bool page = ServedPage();
+                while (!page && MessageFrame.TryRead(stream, out string route, out byte[] body))
                 {
                     server.Record(route);
                     if (link == "?")
@@ -667,7 +668,7 @@ namespace GameServer
             {
                 Send(RequestClientTargetMessage.MessageType, new RequestClientTargetMessage { Kind = kind });
             }
-            else if (!WorldCommand(command, args))
+            else if (!WorldCommand(command, args) && !ValueCommand(command, args))
             {
                 Log("script command not handled: " + string.Join(" ", args.Prepend(command)));
             }

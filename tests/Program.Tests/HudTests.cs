@@ -290,19 +290,18 @@ public class HudTests : IDisposable
     }
 
     [Fact]
-    public void TheStoreAsksTheServerAndAPurchaseStaysUnpaid()
+    public void TheShopButtonOpensTheServersStoreAndAPurchaseStaysUnpaid()
     {
         using var session = new ClientSession();
         Enter(session);
-        int chats = Count(session, "Gameplay.ChatMessage");
-        session.Do("click " + Hud + "ShopButton");
-        Assert.True(session.Until(() => Count(session, "Gameplay.ChatMessage") == chats + 1));
         var replies = new List<(StoreCommand Command, string Id, string Result)>();
         App.StoreRequestFallback += (command, id, result) => replies.Add((command, id, result));
-        // Nothing in the client opens the page (the server's answer to OpenStore has no route): the test does.
-        App.GameUI.InGameStorePanel.OpenStore("https://store.invalid/");
+        // The server answers OpenStore with the store's address, which the router hands to the store panel.
+        session.Do("click " + Hud + "ShopButton");
+        Browser page = App.GameUI.InGameStorePanel.GetComponentInChildren<Browser>(true);
+        Assert.True(session.Until(() => page.Url == "http://127.0.0.1:" + session.Server.Port + "/store"));
+        Assert.True(App.GameUI.InGameStorePanel.GetEnableInput());
         Assert.True(session.Until(() => replies.Any(r => r.Command == StoreCommand.GET_USER_DATA)));
-        Browser page = App.GameUI.InGameStorePanel.GetComponentInChildren<Browser>();
         var functions = (Dictionary<string, Browser.JSCallback>)typeof(Browser).GetField("functions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
         functions["unityRequest"](JSONNode.Parse("[\"req1\", [\"purchase\", {\"itemId\": \"cloak\", \"currencyType\": 1}]]"));
         Assert.True(session.Received("Gameplay.IGSPurchaseItem"));

@@ -1,4 +1,4 @@
-// Stand-in for ZenFulcrum's embedded browser: no page is rendered or run; the browser holds its URL, HTML, size, registered JS functions and handlers, and script calls answer with an empty result.
+// Stand-in for ZenFulcrum's embedded browser: no page is rendered or run; the browser fetches its page (a file or a loopback address, onLoad or onFetchError when done), holds its URL, HTML, size, registered JS functions and handlers, and script calls answer with an empty result.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,6 +38,7 @@ namespace ZenFulcrum.EmbeddedBrowser
 
         private readonly Dictionary<string, JSCallback> functions = new Dictionary<string, JSCallback>();
         private string url = "";
+        private WWW page;
 
         public event Action<JSONNode> onLoad;
         public event Action<JSONNode> onFetchError;
@@ -60,6 +61,30 @@ namespace ZenFulcrum.EmbeddedBrowser
         {
             this.url = url ?? "";
             html = null;
+            page = this.url.Length > 0 ? new WWW(this.url) : null;
+        }
+
+        private void Update()
+        {
+            if (page == null || !page.isDone)
+            {
+                return;
+            }
+            WWW done = page;
+            page = null;
+            JSONNode data = new JSONNode(JSONNode.NodeType.Object);
+            data["url"] = url;
+            if (done.error != null)
+            {
+                Debug.Log("[Browser] " + url + ": " + done.error);
+                data["error"] = done.error;
+                onFetchError?.Invoke(data);
+                return;
+            }
+            html = done.text;
+            Debug.Log("[Browser] loaded " + url + " (" + html.Length + " characters)");
+            data["status"] = 200;
+            onLoad?.Invoke(data);
         }
 
         public void LoadHTML(string html)

@@ -306,14 +306,18 @@ public static partial class BootScene
         BuildSettingsButton(ui.HUDParent);
         BuildWindows(ui);
         BuildHud(ui);
+        BuildMessagePanels(ui);
     }
 
     /// <summary>
-    /// The panel manager's window prefabs (BootScene.Windows.cs) and the HUD panels (BootScene.Hud.cs).
+    /// The panel manager's window prefabs (BootScene.Windows.cs), the HUD panels (BootScene.Hud.cs) and the message
+    /// banners (BootScene.Messages.cs).
     /// </summary>
     static partial void BuildWindows(GameUI ui);
 
     static partial void BuildHud(GameUI ui);
+
+    static partial void BuildMessagePanels(GameUI ui);
 
     /// <summary>
     /// The hidden store panel: InputController asks its browser whether it takes input (only while the store is open).

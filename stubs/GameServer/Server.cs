@@ -415,6 +415,7 @@ namespace GameServer
             {
                 LoginMessage login = Read<LoginMessage>(body);
                 accountId = login.PrimaryText ?? "";
+                SendAntiCheatChallenge();
                 bool transferring;
                 lock (server.Sync)
                 {
@@ -511,7 +512,7 @@ namespace GameServer
                 string what = !target.IsActive ? "cancelled" : target.EntityId != 0 ? target.EntityId.ToString() : target.Position.X + " " + target.Position.Z;
                 Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "Target " + what, Value = "info" });
             }
-            else if (!Store.Answer(route, body, Send))
+            else if (!Store.Answer(route, body, Send) && !AntiCheatAnswer(route, body))
             {
                 Log("unhandled " + route);
             }
@@ -668,7 +669,7 @@ namespace GameServer
             {
                 Send(RequestClientTargetMessage.MessageType, new RequestClientTargetMessage { Kind = kind });
             }
-            else if (!WorldCommand(command, args) && !ValueCommand(command, args))
+            else if (!WorldCommand(command, args) && !ValueCommand(command, args) && !MessageCommand(command, args))
             {
                 Log("script command not handled: " + string.Join(" ", args.Prepend(command)));
             }

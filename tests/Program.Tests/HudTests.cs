@@ -314,6 +314,16 @@ public class HudTests : IDisposable
     }
 
     [Fact]
+    public void AnEventFromTheServerShowsABannerAndTheNextQueuedEventAfterItFades()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        session.Do("type " + Hud + "ChatWindow/Input /event Festival", "key Return", "type " + Hud + "ChatWindow/Input /event Storm", "key Return");
+        Assert.True(session.Shows(Hud + "EventMessage/Contents/Label: Festival"));
+        Assert.True(session.Until(() => session.Screen().Contains(Hud + "EventMessage/Contents/Label: Storm"), 7f));
+    }
+
+    [Fact]
     public void StuckPutsAMovedPlayerBackWhereTheServerSays()
     {
         using var session = new ClientSession();

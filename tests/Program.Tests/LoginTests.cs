@@ -20,6 +20,16 @@ public class LoginTests
     }
 
     [Fact]
+    public void TheServersAntiCheatChallengeAtLoginIsRelayedBackByTheClientsAntiCheat()
+    {
+        using var log = new CapturedLog();
+        using var session = new ClientSession();
+        session.EnterWorld();
+        Assert.True(session.Received("Gameplay.EACMessage"));
+        Assert.True(session.Until(() => log.Text.Contains("anti-cheat answer") && log.Text.Contains("(the challenge, relayed)")));
+    }
+
+    [Fact]
     public void AKnownSteamAccountGoesStraightToTheServerList()
     {
         using var session = new ClientSession();

@@ -208,14 +208,29 @@ public class WindowTests : IDisposable
         Assert.Null(ClientObjectManager.Instance.GetCarriedObject());
     }
 
+    // Enters the world and opens the help report from the menu: the browser of its window.
+    static Browser OpenHelpReport(ClientSession session)
+    {
+        session.EnterWorld();
+        Menu(session, "Help Report");
+        Assert.True(session.Until(() => Open("html_HelpReport")));
+        return FloatingPanelManager.Instance.GetPanel("html_HelpReport").GetComponent<Browser>();
+    }
+
+    [Fact]
+    public void AScriptFromTheServerRunsInTheOpenHelpReportWindow()
+    {
+        using var session = new ClientSession();
+        Browser page = OpenHelpReport(session);
+        Chat(session, "/js fill('stuck')");
+        Assert.True(session.Until(() => page.Scripts.Contains("fill('stuck')")));
+    }
+
     [Fact]
     public void HelpReportOpensTheServersPageInAnHtmlWindowAndASecondRequestClosesIt()
     {
         using var session = new ClientSession();
-        session.EnterWorld();
-        Menu(session, "Help Report");
-        Assert.True(session.Until(() => Open("html_HelpReport")));
-        Browser page = FloatingPanelManager.Instance.GetPanel("html_HelpReport").GetComponent<Browser>();
+        Browser page = OpenHelpReport(session);
         Assert.Equal("http://127.0.0.1:" + session.Server.Port + "/helpreport", page.Url);
         Menu(session, "Help Report");
         Assert.True(session.Until(() => !Open("html_HelpReport")));

@@ -1,4 +1,4 @@
-// Stand-in for ZenFulcrum's embedded browser: no page is rendered or run; the browser fetches its page (a file or a loopback address, onLoad or onFetchError when done), holds its URL, HTML, size, registered JS functions and handlers, and script calls answer with an empty result.
+// Stand-in for ZenFulcrum's embedded browser: no page is rendered or run; the browser fetches its page (a file or a loopback address, onLoad or onFetchError when done), holds its URL, HTML, size, registered JS functions and handlers, keeps the scripts it was asked to run, and script calls answer with an empty result.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,6 +37,7 @@ namespace ZenFulcrum.EmbeddedBrowser
         }
 
         private readonly Dictionary<string, JSCallback> functions = new Dictionary<string, JSCallback>();
+        private readonly List<string> scripts = new List<string>();
         private string url = "";
         private WWW page;
 
@@ -56,6 +57,9 @@ namespace ZenFulcrum.EmbeddedBrowser
             get { return url; }
             set { LoadURL(value, false); }
         }
+
+        // The scripts run in the page so far, oldest first.
+        public IReadOnlyList<string> Scripts => scripts;
 
         public void LoadURL(string url, bool force)
         {
@@ -110,6 +114,8 @@ namespace ZenFulcrum.EmbeddedBrowser
 
         public Promise<JSONNode> EvalJS(string script, string scriptURL = "scripted command")
         {
+            scripts.Add(script);
+            Debug.Log("[Browser] " + url + " runs (" + scriptURL + "): " + script);
             return new Promise<JSONNode>();
         }
 

@@ -44,6 +44,7 @@ public static partial class BootScene
         else if (mode == LoadSceneMode.Additive)
         {
             BuildRegion(scene);
+            BuildDayNight(scene);
         }
     }
 
@@ -236,10 +237,10 @@ public static partial class BootScene
         Prefab(objects.ClientObjectLibrary[3]).AddComponent<ClientObject>();
         Prefab(objects.ClientObjectLibrary[4]).AddComponent<Mobile>();
 
-        // The rig follows the player; CameraRotation turns the zoom path, which places CameraPosition.
+        // The rig follows the player; CameraRotationPoint turns the zoom path, which places CameraPosition.
         GameObject rig = Prefab("Prefabs/CameraPrefab");
         InputController input = rig.AddComponent<InputController>();
-        input.ReleaseCameraPath = Add<ZoomCameraSpline>(Add<CameraRotation>(rig, "CameraRotation").gameObject, "CameraPath");
+        input.ReleaseCameraPath = Add<ZoomCameraSpline>(Add<CameraRotation>(rig, "CameraRotationPoint").gameObject, "CameraPath");
         foreach (float distance in new[] { 4f, 16f })
         {
             Transform node = Child(input.ReleaseCameraPath.gameObject, "Node").transform;
@@ -255,6 +256,7 @@ public static partial class BootScene
 
         BuildGameUI(Prefab("Prefabs/UI/GameUI"));
         BuildWorld(objects);
+        BuildStaff(input, objects);
     }
 
     /// <summary>
@@ -266,6 +268,14 @@ public static partial class BootScene
     /// What the region and object-event jobs add to the prefabs (BootScene.World.cs).
     /// </summary>
     static partial void BuildWorld(ClientObjectManager objects);
+
+    /// <summary>
+    /// What the staff tools find (BootScene.Staff.cs): the free and fly cameras on the rig, the transform editor, the
+    /// no-draw marker; and the day/night cycle of each region scene.
+    /// </summary>
+    static partial void BuildStaff(InputController input, ClientObjectManager objects);
+
+    static partial void BuildDayNight(Scene scene);
 
     private static GameObject Prefab(string path)
     {

@@ -24,8 +24,8 @@ internal class ContextMenuRequest
 		public CoreUtil.ShardEngineMath.Vec3 Position;
 
 		/// <summary>
-		/// The route and fields under the names ClientModule's range-override sender uses. They stand apart from the
-		/// members above, so what that sender sets is not on the wire.
+		/// The route and fields under the names ClientModule's range-override sender uses: the override's state and
+		/// point, on the wire under tags of their own beside the members above.
 		/// </summary>
 		public static string AJGMMCEMEDO
 		{
@@ -35,7 +35,9 @@ internal class ContextMenuRequest
 			}
 		}
 
+		[ProtoMember(3)]
 		public bool EAJIEGGAMLE;
 
+		[ProtoMember(4)]
 		public CoreUtil.ShardEngineMath.Vec3 MGLNECDJKHB;
 }

@@ -1,4 +1,4 @@
-// Stand-in game server (not the game's real server): `GameServer --port PORT [--refuse-login REASON] [--queue N] [--start-region REGION]` serves 127.0.0.1:PORT until stopped.
+// Stand-in game server (not the game's real server): `GameServer --port PORT [--refuse-login REASON] [--queue N] [--start-region REGION] [--class NAME] [--edit-mode]` serves 127.0.0.1:PORT until stopped.
 using System;
 using System.Threading;
 
@@ -13,7 +13,13 @@ namespace GameServer
             for (int i = 0; i < args.Length; i += 2)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
-                if (value != null && args[i] == "--port" && int.TryParse(value, out int p) && p >= 0 && p < 65536)
+                if (args[i] == "--edit-mode")
+                {
+                    // A flag: the next word is the next option.
+                    options.EditMode = true;
+                    i--;
+                }
+                else if (value != null && args[i] == "--port" && int.TryParse(value, out int p) && p >= 0 && p < 65536)
                 {
                     port = p;
                 }
@@ -29,6 +35,10 @@ namespace GameServer
                 {
                     options.StartRegion = value;
                 }
+                else if (value != null && args[i] == "--class")
+                {
+                    options.CharacterClass = value;
+                }
                 else
                 {
                     port = -1;
@@ -37,7 +47,7 @@ namespace GameServer
             }
             if (port < 0)
             {
-                Console.Error.WriteLine("usage: GameServer --port PORT [--refuse-login REASON] [--queue N] [--start-region REGION]   (PORT 0 picks a free port)");
+                Console.Error.WriteLine("usage: GameServer --port PORT [--refuse-login REASON] [--queue N] [--start-region REGION] [--class NAME] [--edit-mode]   (PORT 0 picks a free port)");
                 return 2;
             }
             Server server = Server.Start(port, options);

@@ -26,6 +26,12 @@ namespace GameServer
 
         // The region a selected character enters first (default Valley); from "Login" it is moved on to the Valley once loaded.
         public string StartRegion;
+
+        // The character class every character is given (God, Demigod, Immortal ... get the staff tools).
+        public string CharacterClass = "Mortal";
+
+        // When set, the world state turns the client's edit mode on.
+        public bool EditMode;
     }
 
     public partial class Server
@@ -37,7 +43,8 @@ namespace GameServer
         {
             (2001, 2, "Signpost", new Vec3(3f, 0f, 2f), false),
             (2002, 3, "Chest", new Vec3(-3f, 0f, 2f), false),
-            (2003, 4, "Villager", new Vec3(0f, 0f, 6f), true)
+            (2003, 4, "Villager", new Vec3(0f, 0f, 6f), true),
+            (2004, MarkerClientId, "Marker", new Vec3(6f, 0f, -2f), false)
         };
 
         public const uint ChestId = 2002;
@@ -402,7 +409,7 @@ namespace GameServer
                 worlds = CharactersOfAccount().Select(c => new WorldInfo
                 {
                     WorldName = c.Name,
-                    WorldAddress = "Mortal",
+                    WorldAddress = server.Options.CharacterClass,
                     EntityList = new EntityList { Entities = new[] { new EntityRecord { EntityId = 1, Position = new Vec3(1f, 1f, 1f) } } }
                 }).ToArray();
             }
@@ -512,6 +519,10 @@ namespace GameServer
                 string what = !target.IsActive ? "cancelled" : target.EntityId != 0 ? target.EntityId.ToString() : target.Position.X + " " + target.Position.Z;
                 Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "Target " + what, Value = "info" });
             }
+            else if (route == ContextMenuRequest.MessageRoute)
+            {
+                RangeOverride(Read<ContextMenuRequest>(body));
+            }
             else if (!Store.Answer(route, body, Send) && !AntiCheatAnswer(route, body))
             {
                 Log("unhandled " + route);
@@ -521,7 +532,7 @@ namespace GameServer
         private void SendWorldState()
         {
             spawned = false;
-            Send(ActionDefinition.WorldStateName, new ActionDefinition { Name = region, Tooltip = "The " + region, Description = "Mortal", IsEnabled = false });
+            Send(ActionDefinition.WorldStateName, new ActionDefinition { Name = region, Tooltip = "The " + region, Description = server.Options.CharacterClass, IsEnabled = server.Options.EditMode });
         }
 
         // Sends the client to a region of this server; it reconnects and is put there, at the region's arrival point.
@@ -669,7 +680,7 @@ namespace GameServer
             {
                 Send(RequestClientTargetMessage.MessageType, new RequestClientTargetMessage { Kind = kind });
             }
-            else if (!WorldCommand(command, args) && !ValueCommand(command, args) && !MessageCommand(command, args))
+            else if (!WorldCommand(command, args) && !ValueCommand(command, args) && !MessageCommand(command, args) && !StaffCommand(command, args))
             {
                 Log("script command not handled: " + string.Join(" ", args.Prepend(command)));
             }

@@ -1,4 +1,6 @@
-// Stand-in for Runtime Transform Gizmos' EditorGizmoSystem: active channel, on/off state, space, pivot; three plain gizmo objects.
+// Stand-in for Runtime Transform Gizmos' EditorGizmoSystem: active channel, on/off state, space, pivot; three gizmo
+// objects, the active one moving, turning or scaling the selection as the mouse drags.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace RTEditor
@@ -25,10 +27,11 @@ namespace RTEditor
             }
         }
 
+        // A change of type is an undoable step.
         public TransformChannel Type
         {
             get { return ActiveTransformChannel; }
-            set { ActiveTransformChannel = value; }
+            set { new GizmoStateCommand(channel, value).Execute(); }
         }
 
         public bool AreGizmosTurnedOff
@@ -86,18 +89,95 @@ namespace RTEditor
                 GameObject gizmoObject = new GameObject(name);
                 gizmoObject.transform.parent = transform;
                 gizmo = gizmoObject.AddComponent<Gizmo>();
+                gizmo.Channel = gizmoChannel;
                 gizmoObject.SetActive(!turnedOff && channel == gizmoChannel);
             }
             return gizmo;
         }
     }
 
-    // Stand-in for the package's gizmo base: a component the gizmo system shows and hides.
+    // Stand-in for the package's gizmo base: shown while its channel is active, it manipulates the selection. A left
+    // drag moves the selected objects over their ground plane, turns them about the vertical or scales them; the drag's
+    // end is one undoable step.
     public class Gizmo : MonoBehaviour
     {
+        private const float DegreesPerPixel = 0.5f;
+        private const float ScalePerPixel = 0.01f;
+
+        internal TransformChannel Channel;
+        private List<TransformSnapshot> before;
+        private Vector3 lastMouse;
+        private bool moved;
+
         public bool IsReadyForObjectManipulation()
         {
-            return enabled && gameObject.activeInHierarchy;
+            return enabled && gameObject.activeInHierarchy && EditorObjectSelection.Instance.NumberOfSelectedObjects > 0;
+        }
+
+        private void Update()
+        {
+            Vector3 mouse = Input.mousePosition;
+            if (before == null && Input.GetMouseButtonDown(0) && IsReadyForObjectManipulation())
+            {
+                before = Snapshots();
+                moved = false;
+            }
+            else if (before != null && Input.GetMouseButton(0))
+            {
+                moved |= mouse != lastMouse;
+                foreach (GameObject selected in EditorObjectSelection.Instance.SelectedGameObjects)
+                {
+                    Drag(selected.transform, lastMouse, mouse);
+                }
+            }
+            else if (before != null)
+            {
+                if (moved)
+                {
+                    new GizmoUndoCommand(before, Snapshots(), this).Execute();
+                }
+                before = null;
+            }
+            lastMouse = mouse;
+        }
+
+        private void OnDisable()
+        {
+            before = null;
+        }
+
+        private void Drag(Transform target, Vector3 from, Vector3 to)
+        {
+            Camera view = Camera.main;
+            if (Channel == TransformChannel.Translation && view != null)
+            {
+                Plane ground = new Plane(Vector3.up, target.position);
+                Ray start = view.ScreenPointToRay(from), end = view.ScreenPointToRay(to);
+                if (ground.Raycast(start, out float a) && ground.Raycast(end, out float b))
+                {
+                    target.position += end.GetPoint(b) - start.GetPoint(a);
+                }
+            }
+            else if (Channel == TransformChannel.Rotation)
+            {
+                target.Rotate(0f, (to.x - from.x) * DegreesPerPixel, 0f, Space.World);
+            }
+            else if (Channel == TransformChannel.Scale)
+            {
+                target.localScale *= Mathf.Max(0.01f, 1f + (to.y - from.y) * ScalePerPixel);
+            }
+        }
+
+        private static List<TransformSnapshot> Snapshots()
+        {
+            List<TransformSnapshot> snapshots = new List<TransformSnapshot>();
+            foreach (GameObject selected in EditorObjectSelection.Instance.SelectedGameObjects)
+            {
+                TransformSnapshot snapshot = new TransformSnapshot();
+                snapshot.TakeSnapshot(selected);
+                snapshots.Add(snapshot);
+            }
+            return snapshots;
         }
     }
 }

@@ -1,4 +1,6 @@
-// Stand-in for Runtime Transform Gizmos' EditorObjectSelection: selected set, selection mask, snapshots, selection box.
+// Stand-in for Runtime Transform Gizmos' EditorObjectSelection: selected set (each change an undoable step), selection
+// mask, snapshots, selection box.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -51,39 +53,45 @@ namespace RTEditor
             return gameObject != null && Selected.Contains(gameObject);
         }
 
-        // Each call below returns whether the selection changed.
+        // Each call below returns whether the selection changed; a change is recorded as one undoable step.
         public bool SelectGameObject(GameObject gameObject)
         {
-            return gameObject != null && !Mask.Contains(gameObject) && Selected.Add(gameObject);
+            return Record(() => Add(gameObject));
         }
 
         public bool DeselectGameObject(GameObject gameObject)
         {
-            return gameObject != null && Selected.Remove(gameObject);
+            return Record(() => gameObject != null && Selected.Remove(gameObject));
         }
 
         public bool ClearAndSelectGameObject(GameObject gameObject)
         {
-            return Replace(new[] { gameObject });
+            return Record(() => Replace(new[] { gameObject }));
         }
 
         public bool SelectGameObjectCollection(List<GameObject> gameObjects)
         {
-            bool changed = false;
-            foreach (GameObject gameObject in gameObjects) changed |= SelectGameObject(gameObject);
-            return changed;
+            return Record(() =>
+            {
+                bool changed = false;
+                foreach (GameObject gameObject in gameObjects) changed |= Add(gameObject);
+                return changed;
+            });
         }
 
         public bool DeselectGameObjectCollection(List<GameObject> gameObjects)
         {
-            bool changed = false;
-            foreach (GameObject gameObject in gameObjects) changed |= DeselectGameObject(gameObject);
-            return changed;
+            return Record(() =>
+            {
+                bool changed = false;
+                foreach (GameObject gameObject in gameObjects) changed |= gameObject != null && Selected.Remove(gameObject);
+                return changed;
+            });
         }
 
         public bool ClearAndSelectGameObjectCollection(List<GameObject> gameObjects)
         {
-            return Replace(gameObjects);
+            return Record(() => Replace(gameObjects));
         }
 
         // Masked objects leave the selection.
@@ -128,6 +136,22 @@ namespace RTEditor
                 else result = box;
             }
             return result;
+        }
+
+        private bool Add(GameObject gameObject)
+        {
+            return gameObject != null && !Mask.Contains(gameObject) && Selected.Add(gameObject);
+        }
+
+        private static bool Record(Func<bool> change)
+        {
+            SelectionSnapshot before = new SelectionSnapshot();
+            before.TakeSnapshot();
+            if (!change()) return false;
+            SelectionSnapshot after = new SelectionSnapshot();
+            after.TakeSnapshot();
+            new SelectionCommand(before, after).Execute();
+            return true;
         }
 
         private bool Replace(IEnumerable<GameObject> gameObjects)

@@ -1,5 +1,7 @@
-// Stand-in for Runtime Transform Gizmos' EditorUndoRedoSystem: undo and redo stacks of executed commands.
+// Stand-in for Runtime Transform Gizmos' EditorUndoRedoSystem: undo and redo stacks of executed commands, Ctrl+Z and
+// Ctrl+Y.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace RTEditor
 {
@@ -13,6 +15,13 @@ namespace RTEditor
         {
             undoStack.Push(action);
             redoStack.Clear();
+        }
+
+        private void Update()
+        {
+            if (!Input.GetKey(KeyCode.LeftControl) && !Input.GetKey(KeyCode.RightControl)) return;
+            if (Input.GetKeyDown(KeyCode.Z)) Undo();
+            else if (Input.GetKeyDown(KeyCode.Y)) Redo();
         }
 
         public void Undo()

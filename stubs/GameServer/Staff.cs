@@ -1,0 +1,82 @@
+// Stand-in game server (not the game's real server): the staff tools' side: range overrides of the free and fly
+// cameras, the god command window.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CoreUtil.ShardEngineMath;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        public const uint MarkerClientId = 7;
+
+        // Objects far out in the world, sent only to a camera whose range override comes within RangeOverrideRadius.
+        internal static readonly (uint Id, uint ClientId, string Name, Vec3 Position, bool Mobile)[] OutlyingObjects =
+        {
+            (2201, 2, "Far Signpost", new Vec3(40f, 0f, 0f), false),
+            (2202, 4, "Hermit", new Vec3(0f, 0f, -60f), true)
+        };
+
+        public const float RangeOverrideRadius = 30f;
+    }
+
+    internal partial class Session
+    {
+        private static readonly string[] StaffClasses = { "God", "Demigod", "Immortal" };
+        private readonly HashSet<ulong> outlyingSent = new HashSet<ulong>();
+        private Vec3? rangeOverride;
+        private bool rangeOverrideSeen;
+
+        private bool IsStaff => StaffClasses.Contains(server.Options.CharacterClass);
+
+        // The point the client's range centres on instead of the player, or none (logged as it changes): the outlying
+        // objects around it that this client has not got yet are sent.
+        private void RangeOverride(ContextMenuRequest request)
+        {
+            Vec3? point = request.EAJIEGGAMLE ? request.MGLNECDJKHB : null;
+            if (rangeOverrideSeen && Nullable.Equals(point, rangeOverride))
+            {
+                return;
+            }
+            rangeOverrideSeen = true;
+            rangeOverride = point;
+            if (point == null)
+            {
+                Log("range override off");
+                return;
+            }
+            Vec3 at = point.Value;
+            ObjectChange[] near = Server.OutlyingObjects
+                .Where(o => Math.Sqrt(Math.Pow(o.Position.X - at.X, 2) + Math.Pow(o.Position.Z - at.Z, 2)) <= Server.RangeOverrideRadius && outlyingSent.Add(o.Id))
+                .Select(o => Created(o.Id, o.ClientId, o.Name, o.Position, 0f, o.Mobile, null)).ToArray();
+            Log("range override at " + at.X + " " + at.Y + " " + at.Z + ": " + near.Length + " objects sent");
+            if (near.Length > 0)
+            {
+                Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = near });
+            }
+        }
+
+        // The staff's script commands: ToggleGodWindow opens or closes the god command window (for a God).
+        private bool StaffCommand(string command, string[] args)
+        {
+            if (command == "ToggleGodWindow" && character != null)
+            {
+                if (server.Options.CharacterClass != "God")
+                {
+                    Refuse(command);
+                    return true;
+                }
+                ToggleWindow("GodCommandWindow");
+                return true;
+            }
+            return false;
+        }
+
+        private void Refuse(string command)
+        {
+            Log("refused " + command + " to a " + server.Options.CharacterClass);
+            Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "Only staff may use " + command + ".", Value = "info" });
+        }
+    }
+}

@@ -12,7 +12,16 @@ public static class MessageRouter
     {
         // The store's address: the store panel opens its page.
         ["OpenStore"] = value => GameObjectSingleton<ApplicationController>.Instance.GameUI.InGameStorePanel.OpenStore((string)value.Value),
+        // An admin edit of a world object, "OBJECTID SCRIPT": the transform editor takes the object; its confirm or cancel
+        // goes to that script.
+        ["BeginTransform"] = value => BeginTransform(((string)value.Value).Split(' ')),
     };
+
+    private static void BeginTransform(string[] edit)
+    {
+        DynamicObject target = ClientObjectManager.Instance.GetDynamicObjectById(ulong.Parse(edit[0]));
+        ClientObjectTransformEditor.Instance.BeginTransform(target, 0, edit[1], false);
+    }
 
     public static void HandleMessage(string name, DynamicValue value)
     {

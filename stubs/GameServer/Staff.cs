@@ -1,7 +1,8 @@
 // Stand-in game server (not the game's real server): the staff tools' side: range overrides of the free and fly
-// cameras, the god command window.
+// cameras, the god command window, admin edits of world objects.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CoreUtil.ShardEngineMath;
 
@@ -19,6 +20,18 @@ namespace GameServer
         };
 
         public const float RangeOverrideRadius = 30f;
+
+        // A change to a world object, sent to every client in the world.
+        internal void Broadcast(ObjectChange change)
+        {
+            lock (sessions)
+            {
+                foreach (Session session in sessions)
+                {
+                    session.SendChange(change);
+                }
+            }
+        }
     }
 
     internal partial class Session
@@ -57,9 +70,45 @@ namespace GameServer
             }
         }
 
-        // The staff's script commands: ToggleGodWindow opens or closes the god command window (for a God).
+        internal void SendChange(ObjectChange change)
+        {
+            if (link == "gameplay" && spawned)
+            {
+                Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = new[] { change } });
+            }
+        }
+
+        // The staff's script commands: ToggleGodWindow opens or closes the god command window (for a God); edit ID SCRIPT
+        // starts the client's transform editor on a world object; transform ID SCRIPT confirm X Y Z RX RY RZ SX SY SZ
+        // moves it for everyone, transform ID SCRIPT cancel leaves it.
         private bool StaffCommand(string command, string[] args)
         {
+            if ((command == "edit" || command == "transform") && !IsStaff)
+            {
+                Refuse(command);
+                return true;
+            }
+            string name = args.Length > 1 ? Server.Objects.Concat(Server.OutlyingObjects).FirstOrDefault(o => o.Id.ToString() == args[0]).Name : null;
+            if (command == "edit" && name != null)
+            {
+                Log("edit of " + name + " by " + args[1]);
+                SendValue("BeginTransform", args[0] + " " + args[1]);
+                return true;
+            }
+            if (command == "transform" && name != null && args.Length > 2 && args[2] == "cancel")
+            {
+                Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "Edit of " + name + " cancelled.", Value = "info" });
+                return true;
+            }
+            float[] values = args.Skip(3).Select(a => float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
+            if (command == "transform" && name != null && args.Length > 2 && args[2] == "confirm" && values.Length == 9 && !values.Any(float.IsNaN))
+            {
+                Vec3 position = new Vec3(values[0], values[1], values[2]);
+                MoveObjectMessage move = new MoveObjectMessage { FromPosition = position, ToPosition = new Vec3(values[3], values[4], values[5]) };
+                server.Broadcast(new ObjectChange { ObjectId = ulong.Parse(args[0]), Kind = ObjectChange.ChangeKind.Updated, Messages = new NetMessage[] { move } });
+                Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = name + " moved to " + values[0] + " " + values[1] + " " + values[2] + ".", Value = "info" });
+                return true;
+            }
             if (command == "ToggleGodWindow" && character != null)
             {
                 if (server.Options.CharacterClass != "God")

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Text.RegularExpressions;
 using RTEditor;
 using UnityEngine;
 using Xunit;
@@ -24,12 +22,8 @@ public class EditorTests
     {
         GameObject a = new GameObject("A"), b = new GameObject("B");
         Selection.SelectGameObjectCollection(new List<GameObject> { a, b });
-        var before = new SelectionSnapshot();
-        before.TakeSnapshot();
+        // Recorded as a selection command.
         Selection.ClearAndSelectGameObject(b);
-        var after = new SelectionSnapshot();
-        after.TakeSnapshot();
-        new SelectionCommand(before, after).Execute();
         new GameObjectSelectionAction(new List<GameObject> { b }).Execute();
         Assert.Equal(0, Selection.NumberOfSelectedObjects);
         new GameObjectSelectionAction(new List<GameObject>()).Execute();
@@ -107,47 +101,64 @@ public class EditorTests
         Assert.Equal(new Vector3(3f, 3f, 3f), box.transform.localScale);
     }
 
-    [Fact]
-    public void TheAdminTransformEditorSendsConfirmOrCancelAndRestoresACancelledObject()
+    static void Drag(ClientSession session, Vector3 from, Vector3 by)
     {
-        using var session = new ClientSession();
+        UICamera.hoveredObject = null;
+        EngineHost.MousePosition = from;
+        session.Do("wait 0.05");
+        EngineHost.SetMouseButton(0, true);
+        session.Do("wait 0.05");
+        EngineHost.MousePosition = from + by;
+        session.Do("wait 0.05");
+        EngineHost.SetMouseButton(0, false);
+        session.Do("wait 0.05");
+    }
+
+    static void ControlKey(ClientSession session, string key)
+    {
+        EngineHost.SetKey(KeyCode.LeftControl, true);
+        session.Do("key " + key, "wait 0.05");
+        EngineHost.SetKey(KeyCode.LeftControl, false);
+    }
+
+    [Fact]
+    public void AnEditTheServerStartsIsDraggedUndoneRedoneAndConfirmedOrCancelled()
+    {
+        using var session = new ClientSession(new GameServer.ServerOptions { CharacterClass = "God" });
         session.EnterWorld();
-        Assert.True(session.Until(() => ClientObjectManager.Instance.GetDynamicObjectById(GameServer.Server.ChestId) != null));
-        DynamicObject chest = ClientObjectManager.Instance.GetDynamicObjectById(GameServer.Server.ChestId);
-        GameObject panel = new GameObject("TransformPanel");
-        foreach (string button in new[] { "TranslateButton", "RotateButton", "ScaleButton" })
-        {
-            new GameObject(button).AddComponent<UIImageButton>().transform.SetParent(panel.transform, false);
-        }
-        var editor = new GameObject("Editor").AddComponent<ClientObjectTransformEditor>();
-        editor.TransformPanel = panel;
-        session.Until(() => !panel.activeSelf);
+        const string Panel = "/MapData/GameUI/ClientObjectTransformEditor/TransformPanel/";
+        DynamicObject chest = null;
+        Assert.True(session.Until(() => (chest = ClientObjectManager.Instance.GetDynamicObjectById(GameServer.Server.ChestId)) != null));
+        Assert.Same(GameObjectSingleton<ApplicationController>.Instance.GameUI.ClientObjectTransformEditorParent, ClientObjectTransformEditor.Instance);
+        GameObject panel = ClientObjectTransformEditor.Instance.TransformPanel;
+        Assert.False(panel.activeSelf);
         Vector3 start = chest.transform.position;
-        editor.BeginTransform(chest, 0, "mover", false);
+        session.Do("type " + ClientSession.Hud + "ChatWindow/Input /edit 2002 mover", "key Return");
         Assert.True(session.Until(() => panel.activeSelf));
         Assert.True(Selection.IsGameObjectSelected(chest.gameObject));
-        chest.transform.position = start + new Vector3(3f, 0f, 0f);
-        var log = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        try
-        {
-            editor.OnCancelButtonClick(null);
-            Assert.Equal(start, chest.transform.position);
-            Assert.False(panel.activeSelf || Selection.IsGameObjectSelected(chest.gameObject));
-            editor.BeginTransform(chest, 0, "mover", true);
-            Assert.True(session.Until(() => panel.activeSelf));
-            chest.transform.localRotation = Quaternion.identity;
-            chest.transform.localScale = new Vector3(2f, 2f, 2f);
-            editor.OnCommitButtonClick(null);
-            Assert.True(panel.activeSelf && Selection.IsGameObjectSelected(chest.gameObject));
-            Assert.True(session.Until(() => log.ToString().Contains("not handled: transform 2002 mover confirm ")));
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        Assert.Contains("not handled: transform 2002 mover cancel", log.ToString());
-        Assert.Matches(new Regex("transform 2002 mover confirm \\S+ \\S+ \\S+ 0 0 0 2 2 2"), log.ToString());
+        Vector3 onScreen = Camera.main.WorldToScreenPoint(start);
+        Drag(session, onScreen, new Vector3(100f, 0f, 0f));
+        Vector3 moved = chest.transform.position;
+        Assert.True(moved.x > start.x + 0.5f);
+        ControlKey(session, "Z");
+        Assert.Equal(start, chest.transform.position);
+        ControlKey(session, "Y");
+        Assert.Equal(moved, chest.transform.position);
+        session.Do("click " + Panel + "CommitButton");
+        Assert.True(session.Shows("Chest moved to "));
+        Assert.False(panel.activeSelf || Selection.IsGameObjectSelected(chest.gameObject));
+        Assert.True(Vector3.Distance(moved, chest.transform.position) < 0.01f);
+
+        // Turned with the rotate gizmo, then cancelled: it goes back.
+        session.Do("type " + ClientSession.Hud + "ChatWindow/Input /edit 2002 mover", "key Return");
+        Assert.True(session.Until(() => panel.activeSelf));
+        Quaternion facing = chest.transform.rotation;
+        session.Do("click " + Panel + "RotateButton");
+        Drag(session, onScreen, new Vector3(60f, 0f, 0f));
+        Assert.NotEqual(facing, chest.transform.rotation);
+        session.Do("click " + Panel + "CancelButton");
+        Assert.True(session.Shows("Edit of Chest cancelled."));
+        Assert.Equal(facing, chest.transform.rotation);
+        Assert.True(Vector3.Distance(moved, chest.transform.position) < 0.01f);
     }
 }

@@ -59,13 +59,12 @@ public class SlipTests : IDisposable
     [Fact]
     public void FreezeTimeHasOneMappingAndTheHighlightTargetingCanBeBound()
     {
-        using var session = new ClientSession();
+        using var session = new ClientSession(new GameServer.ServerOptions { CharacterClass = "God" });
         session.EnterWorld();
         DynamicObject villager = null;
         Assert.True(session.Until(() => (villager = ClientObjectManager.Instance.GetDynamicObjectById(2003)) != null));
         PlayerPrefs.SetString("MappingTargetHighlightAction", "H");
         PlayerPrefs.SetString("MappingToggleFreezeTime", "F9");
-        GameObjectSingleton<ApplicationController>.Instance.CharacterClass = "God";
         InputController.Instance.LoadCustomKeymappings();
         UICamera.hoveredObject = null;
         EngineHost.MousePosition = Camera.main.WorldToScreenPoint(villager.transform.position + Vector3.up * 0.5f);

@@ -12,6 +12,7 @@ public static partial class BootScene
         Camera map = Add<Camera>(input.gameObject, "MinimapCamera");
         map.orthographic = true;
         map.orthographicSize = 30f;
+        map.targetTexture = new RenderTexture(256, 256, 16);
         map.gameObject.AddComponent<MinimapCamera>();
         foreach (string path in new[] { "Prefabs/WorldObjects/Signpost", "Prefabs/WorldObjects/Chest", "Prefabs/WorldObjects/Villager" })
         {
@@ -89,7 +90,7 @@ public static partial class BootScene
     // A name plate over an object (while the handle key is held): its button's sprite sets the plate's height.
     private static GameObject Handle(string name)
     {
-        GameObject prefab = EngineHost.CreatePrefab(name);
+        GameObject prefab = UIPrefab(name);
         prefab.AddComponent<ObjectHandlePanel>();
         GameObject button = Child(prefab, "Button");
         button.AddComponent<BoxCollider>();
@@ -204,7 +205,7 @@ public static partial class BootScene
         s.KeyboardControlScrollBar = Add<UIScrollBar>(keyboard, "ScrollBar");
         s.KeyboardControlScrollBar.value = 0f;
         Button(keyboard, "ResetButton", "Reset keys", go, "OnResetKeyMappingsClicked");
-        GameObject row = EngineHost.CreatePrefab("KeyboardControlEntry");
+        GameObject row = UIPrefab("KeyboardControlEntry");
         row.AddComponent<BoxCollider>();
         row.AddComponent<UIButtonMessage>().functionName = "OnMouseClick";
         KeyboardControlEntryWidget entry = row.AddComponent<KeyboardControlEntryWidget>();

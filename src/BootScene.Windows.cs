@@ -47,7 +47,7 @@ public static partial class BootScene
 
     private static T Panel<T>(string name) where T : FloatingPanel
     {
-        GameObject prefab = EngineHost.CreatePrefab(name);
+        GameObject prefab = UIPrefab(name);
         prefab.AddComponent<UIPanel>();
         return prefab.AddComponent<T>();
     }
@@ -64,7 +64,7 @@ public static partial class BootScene
         UIFont font = EngineHost.CreatePrefab("Font").AddComponent<UIFont>();
         window.FontLibrary = new[] { font };
 
-        GameObject frame = EngineHost.CreatePrefab("Default");
+        GameObject frame = UIPrefab("Default");
         DynamicWindowDefaultWindowFrame defaultFrame = frame.AddComponent<DynamicWindowDefaultWindowFrame>();
         defaultFrame.Frame = Add<UISprite>(frame, "Frame").transform;
         defaultFrame.TitleLabel = Label(frame, "Title");
@@ -80,16 +80,16 @@ public static partial class BootScene
         window.ButtonPrefabs = new[] { button, backpack };
 
         // Labels show live stat sums ([STAT:a+b]) and countdowns ([TIMER:s], [CLOCK:s]).
-        window.LabelPrefab = EngineHost.CreatePrefab("Label");
+        window.LabelPrefab = UIPrefab("Label");
         window.LabelPrefab.AddComponent<UILabel>().bitmapFont = font;
         window.LabelPrefab.AddComponent<DynamicWindowLabelStatParser>();
         window.LabelPrefab.AddComponent<DynamicWindowLabelTimerParser>();
 
-        window.TextFieldPrefab = EngineHost.CreatePrefab("TextField");
+        window.TextFieldPrefab = UIPrefab("TextField");
         window.TextFieldPrefab.AddComponent<BoxCollider>();
         window.TextFieldPrefab.AddComponent<DynamicWindowTextField>().textField = Input(window.TextFieldPrefab, "Input").gameObject;
 
-        window.ScrollWindowPrefab = EngineHost.CreatePrefab("ScrollWindow");
+        window.ScrollWindowPrefab = UIPrefab("ScrollWindow");
         window.ScrollWindowPrefab.AddComponent<UIPanel>();
         window.ScrollWindowPrefab.AddComponent<DynamicWindowScrollWindow>();
         Child(window.ScrollWindowPrefab, "Elements");
@@ -99,7 +99,7 @@ public static partial class BootScene
         bar.value = 0f;
 
         // The paperdoll: the mobile rendered in a scene of its own, with a camera that picks its equipment.
-        window.PortraitPrefab = EngineHost.CreatePrefab("Portrait");
+        window.PortraitPrefab = UIPrefab("Portrait");
         window.PortraitPrefab.AddComponent<UIPanel>();
         DynamicWindowPortraitElement portrait = window.PortraitPrefab.AddComponent<DynamicWindowPortraitElement>();
         portrait.Silhouette = Add<UISprite>(window.PortraitPrefab, "Silhouette");
@@ -114,7 +114,7 @@ public static partial class BootScene
 
     private static GameObject WindowButton(string name)
     {
-        GameObject button = EngineHost.CreatePrefab(name);
+        GameObject button = UIPrefab(name);
         button.AddComponent<BoxCollider>();
         button.AddComponent<UIImageButton>().target = Add<UISprite>(button, "Background");
         Label(button, "Label");
@@ -148,7 +148,7 @@ public static partial class BootScene
         panel.ListViewScrollBar = Add<UIScrollBar>(panel.ListViewParent, "ScrollBar");
         Button(panel.ListViewParent, "DropArea", "", go, "HandleListViewDropAreaClick");
 
-        GameObject row = EngineHost.CreatePrefab("ListViewItem");
+        GameObject row = UIPrefab("ListViewItem");
         ContainerListViewElement element = row.AddComponent<ContainerListViewElement>();
         element.ItemParent = Child(row, "Item");
         element.ItemName = Label(element.ItemParent, "Name");

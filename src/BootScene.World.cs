@@ -12,7 +12,7 @@ public static partial class BootScene
         objects.EffectsLibrary = new[] { Effect("Sparkles"), Effect("Fireball") };
         Add<Animator>((GameObject)Resources.Load("Prefabs/WorldObjects/Villager"), "Model");
         GameUI ui = ((GameObject)Resources.Load("Prefabs/UI/GameUI")).GetComponent<GameUI>();
-        ui.FrozenScreenTexturePrefab = EngineHost.CreatePrefab("FrozenScreenTexture");
+        ui.FrozenScreenTexturePrefab = UIPrefab("FrozenScreenTexture");
         ui.FrozenScreenTexturePrefab.AddComponent<UITexture>();
     }
 
@@ -24,7 +24,7 @@ public static partial class BootScene
         return effect;
     }
 
-    // A region's scene (loaded additively): gate 1, whose bars its state 1 hides, and its entry in the map file.
+    // A region's scene (loaded additively): gate 1, whose bars its state 1 hides, and its entry in the map file; the ground.
     private static void BuildRegion(Scene scene)
     {
         EngineHost.RegisterResource("MapData/" + scene.name + "PermanentObjects", new TextAsset("<WorldTemplateObjects><StaticObject ObjectCreationParams=\"Gate\uFF801\" /></WorldTemplateObjects>"));
@@ -35,5 +35,12 @@ public static partial class BootScene
         permanent.PermanentId = 1;
         gate.AddComponent<HideMeshStateHandler>().HideMesh = Child(gate, "Bars");
         SceneManager.MoveGameObjectToScene(gate, scene);
+        // The region's ground: a flat surface at height 0 that clicks walk to.
+        GameObject ground = new GameObject("Ground");
+        ground.layer = PositionConverter.GroundLayer;
+        BoxCollider surface = ground.AddComponent<BoxCollider>();
+        surface.center = new Vector3(0f, -0.5f, 0f);
+        surface.size = new Vector3(200f, 1f, 200f);
+        SceneManager.MoveGameObjectToScene(ground, scene);
     }
 }

@@ -104,9 +104,16 @@ public static partial class BootScene
     {
         root.layer = LayerMask.NameToLayer("UI");
         root.AddComponent<UIRoot>();
-        GameObject camera = Child(root, "Camera");
-        camera.AddComponent<Camera>().orthographic = true;
-        camera.AddComponent<UICamera>();
+        // NGUI's 2D camera: it draws the UI layer over the world, in the root's pixel units.
+        Camera camera = Add<Camera>(root, "Camera");
+        camera.orthographic = true;
+        camera.orthographicSize = 1f;
+        camera.nearClipPlane = -10f;
+        camera.farClipPlane = 10f;
+        camera.cullingMask = 1 << root.layer;
+        camera.clearFlags = CameraClearFlags.Depth;
+        camera.depth = 1f;
+        camera.gameObject.AddComponent<UICamera>();
     }
 
     /// <summary>
@@ -250,7 +257,7 @@ public static partial class BootScene
         GameObject eye = Child(Child(rig, "CameraPosition"), "Main Camera");
         input.ReleaseCameraPath.AssignedCameraTrans = eye.transform.parent;
         eye.tag = "MainCamera";
-        eye.AddComponent<Camera>();
+        eye.AddComponent<Camera>().cullingMask = ~(1 << LayerMask.NameToLayer("UI"));
         Add<FMODUnity.StudioListener>(eye, "FMODListener");
         BuildRig(input);
 
@@ -276,6 +283,14 @@ public static partial class BootScene
     static partial void BuildStaff(InputController input, ClientObjectManager objects);
 
     static partial void BuildDayNight(Scene scene);
+
+    // A widget prefab: on the UI layer, as the children Child builds under it are.
+    private static GameObject UIPrefab(string name)
+    {
+        GameObject prefab = EngineHost.CreatePrefab(name);
+        prefab.layer = LayerMask.NameToLayer("UI");
+        return prefab;
+    }
 
     private static GameObject Prefab(string path)
     {
@@ -309,7 +324,7 @@ public static partial class BootScene
         ui.VersionLabel = Label(ui.CommonUIParent, "Version");
         ui.ChatWindow = BuildChatWindow(ui.HUDParent);
         ui.ObjectOverheadPanelPrefab = BuildOverheadPanel();
-        ui.OverheadChatElementPrefab = EngineHost.CreatePrefab("OverheadChatElement");
+        ui.OverheadChatElementPrefab = UIPrefab("OverheadChatElement");
         ui.OverheadChatElementPrefab.AddComponent<UILabel>();
         ui.OverheadChatElementPrefab.AddComponent<TweenAlpha>();
         ui.InGameStorePanel = BuildStore(ui.CommonUIParent);
@@ -347,7 +362,7 @@ public static partial class BootScene
     /// </summary>
     private static GameObject BuildOverheadPanel()
     {
-        GameObject prefab = EngineHost.CreatePrefab("OverheadPanel");
+        GameObject prefab = UIPrefab("OverheadPanel");
         OverheadPanel panel = prefab.AddComponent<OverheadPanel>();
         panel.FactionIcons = new OverheadPanel.IconEntry[0];
         panel.StatusIcons = new OverheadPanel.IconEntry[0];
@@ -382,7 +397,7 @@ public static partial class BootScene
         button.AddComponent<SettingsButton>();
         GameObject menu = Child(button, "ContextMenu");
         Add<UISprite>(menu, "Background");
-        GameObject item = EngineHost.CreatePrefab("ContextMenuItem");
+        GameObject item = UIPrefab("ContextMenuItem");
         item.AddComponent<BoxCollider>();
         item.AddComponent<UIButtonMessage>().functionName = "OnClick";
         Label(item, "Label");

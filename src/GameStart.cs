@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -81,7 +82,8 @@ public static class GameStart
     }
 
     /// <summary>
-    /// One host command: click PATH, type PATH TEXT, key KEYCODE, wait SECONDS, screen, quit.
+    /// One host command: click PATH, type PATH TEXT, key KEYCODE, move X Y, move PATH [DX DY], hold KEYCODE,
+    /// release KEYCODE, wheel DELTA, wait SECONDS, screen, quit.
     /// </summary>
     public static bool Execute(string command, TextWriter output)
     {
@@ -97,7 +99,7 @@ public static class GameStart
             case "type":
                 // Paths may hold spaces: the longest leading part that names an active object is the path.
                 int split = rest.Length;
-                while (split > 0 && GameObject.Find(rest.Substring(0, split)) == null) split = rest.LastIndexOf(' ', split - 1);
+                while (split > 0 && Find(rest.Substring(0, split)) == null) split = rest.LastIndexOf(' ', split - 1);
                 if (Target(split > 0 ? rest.Substring(0, split) : rest, output) is GameObject typed) UICamera.HostType(typed, split > 0 && split < rest.Length ? rest.Substring(split + 1) : "");
                 break;
             case "key":
@@ -107,6 +109,18 @@ public static class GameStart
                     UICamera.HostKey(key);
                 }
                 else output.WriteLine("no such key: " + command);
+                break;
+            case "move":
+                Move(rest, output);
+                break;
+            case "hold":
+            case "release":
+                // The mouse buttons are keys too: Mouse0 (left), Mouse1 (right), Mouse2 (middle).
+                if (Enum.TryParse(rest, true, out KeyCode held)) EngineHost.SetKey(held, parts[0] == "hold");
+                else output.WriteLine("no such key: " + command);
+                break;
+            case "wheel":
+                EngineHost.Scroll(float.Parse(rest, CultureInfo.InvariantCulture));
                 break;
             case "wait":
                 RunFrames(rest.Length > 0 ? float.Parse(rest, CultureInfo.InvariantCulture) : 1f);
@@ -127,9 +141,65 @@ public static class GameStart
 
     static GameObject Target(string path, TextWriter output)
     {
-        GameObject go = path.Length > 0 ? GameObject.Find(path) : null;
+        GameObject go = path.Length > 0 ? Find(path) : null;
         if (go == null) output.WriteLine("no active object at " + path);
         return go;
+    }
+
+    /// <summary>
+    /// The active object at a hierarchy path, as GameObject.Find reads it; a part "Name[N]" is the Nth (from 0) of the
+    /// active siblings of that name.
+    /// </summary>
+    static GameObject Find(string path)
+    {
+        if (path.IndexOf('[') < 0) return GameObject.Find(path);
+        var candidates = new List<Transform>();
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+        {
+            if (path[0] != '/' || go.transform.parent == null) candidates.Add(go.transform);
+        }
+        return Find(candidates, path.Trim('/').Split('/'), 0);
+    }
+
+    static GameObject Find(IEnumerable<Transform> candidates, string[] parts, int depth)
+    {
+        string name = parts[depth];
+        int open = name.LastIndexOf('['), index = -1, seen = 0;
+        if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out index)) name = name.Substring(0, open);
+        else index = -1;
+        foreach (Transform t in candidates)
+        {
+            if (t.name != name || !t.gameObject.activeInHierarchy || (index >= 0 && seen++ != index)) continue;
+            GameObject found = depth == parts.Length - 1 ? t.gameObject : Find(t.Cast<Transform>(), parts, depth + 1);
+            if (found != null || index >= 0) return found;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Moves the pointer to screen coordinates X Y (pixels from the bottom left), or onto the object at PATH (a world
+    /// object as the main camera shows it, a widget at its centre), DX DY pixels beside it if given.
+    /// </summary>
+    static void Move(string rest, TextWriter output)
+    {
+        string[] words = rest.Split(' ');
+        string path = rest;
+        var offset = Vector3.zero;
+        if (words.Length >= 2 && Find(rest) == null && float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+            && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+        {
+            offset = new Vector3(x, y, 0f);
+            path = string.Join(" ", words, 0, words.Length - 2);
+        }
+        if (path.Length == 0)
+        {
+            EngineHost.MoveMouse(offset, null);
+        }
+        else if (Target(path, output) is GameObject go)
+        {
+            if (EngineHost.ScreenPointOf(go, out Vector3 point)) EngineHost.MoveMouse(point + offset, go);
+            else output.WriteLine("no camera shows " + path);
+        }
     }
 
     /// <summary>

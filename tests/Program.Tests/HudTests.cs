@@ -8,8 +8,7 @@ using Xunit;
 using ZenFulcrum.EmbeddedBrowser;
 
 /// <summary>
-/// Input, camera, HUD, settings and store from the start (EngineHost holds keys and buttons where the host's
-/// `key` presses for one frame only). No test may leave an error in the log.
+/// Input, camera, HUD, settings and store from the start. No test may leave an error in the log.
 /// </summary>
 public class HudTests : IDisposable
 {
@@ -34,20 +33,7 @@ public class HudTests : IDisposable
         session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Settings", "wait 0.1", "click " + Settings + "Tabs/" + tab);
     }
 
-    // The pointer leaves the HUD (the host's clicks leave it hovering there) for a point on the screen.
-    static void MouseTo(Vector3 screen)
-    {
-        UICamera.hoveredObject = null;
-        EngineHost.MousePosition = screen;
-    }
-
-    static void Click(ClientSession session, int button)
-    {
-        EngineHost.SetMouseButton(button, true);
-        session.Do("wait 0.05");
-        EngineHost.SetMouseButton(button, false);
-        session.Do("wait 0.05");
-    }
+    static void Click(ClientSession session, int button) => session.Do("hold Mouse" + button, "wait 0.05", "release Mouse" + button, "wait 0.05");
 
     // Enters the world and waits for the villager.
     static LocalPlayer Enter(ClientSession session)
@@ -61,7 +47,6 @@ public class HudTests : IDisposable
 
     static float Flat(Vector3 position) => new Vector2(position.x, position.z).magnitude;
 
-    static Vector3 OnScreen(DynamicObject obj) => Camera.main.WorldToScreenPoint(obj.transform.position + Vector3.up * 0.5f);
 
     [Fact]
     public void AHeldMovementKeyMovesThePlayerAndReleasingItStops()
@@ -72,12 +57,10 @@ public class HudTests : IDisposable
         session.Do("click " + Settings + "MousePage/WASD");
         Assert.Equal(KeyCode.W, InputController.Instance.GetKeyMappingById("Forward").ActiveKey);
         Vector3 start = player.transform.position;
-        EngineHost.SetKey(KeyCode.W, true);
-        session.Do("wait 0.6");
+        session.Do("hold W", "wait 0.6");
         Assert.True(player.transform.position.z - start.z > 0.3f);
         Assert.True(Count(session, "Gameplay.PlayerMove") > 2);
-        EngineHost.SetKey(KeyCode.W, false);
-        session.Do("wait 0.2");
+        session.Do("release W", "wait 0.2");
         Vector3 stopped = player.transform.position;
         int moves = Count(session, "Gameplay.PlayerMove");
         session.Do("wait 0.3");
@@ -91,13 +74,10 @@ public class HudTests : IDisposable
         using var session = new ClientSession();
         LocalPlayer player = Enter(session);
         Vector3 start = player.transform.position;
-        MouseTo(new Vector3(Screen.width - 20, Screen.height / 2, 0f));
-        EngineHost.SetMouseButton(1, true);
-        session.Do("wait 0.5");
+        session.Do("move 1900 540", "hold Mouse1", "wait 0.5");
         Assert.True(player.transform.position.x - start.x > 0.3f);
         Assert.True(session.Received("Gameplay.PlayerMove"));
-        EngineHost.SetMouseButton(1, false);
-        session.Do("wait 0.1");
+        session.Do("release Mouse1", "wait 0.1");
         Vector3 stopped = player.transform.position;
         session.Do("wait 0.3");
         Assert.Equal(stopped, player.transform.position);
@@ -111,7 +91,7 @@ public class HudTests : IDisposable
         OpenSettings(session, "Mouse");
         session.Do("click " + Settings + "MousePage/Pathfinding", "click " + Settings + "CloseButton");
         Assert.True(InputController.Instance.PathfindingEnabled);
-        MouseTo(OnScreen(Villager));
+        session.Do("move /Object2003-Villager");
         Click(session, 0);
         Assert.Same(Villager, InputController.Instance.CurrentTarget);
         Assert.True(session.Until(() => player.IsInInteractRange(Villager.ClientObjectProxy)));
@@ -166,18 +146,12 @@ public class HudTests : IDisposable
         Enter(session);
         Transform rotation = InputController.Instance.CameraRotator2.transform;
         float before = rotation.eulerAngles.y;
-        EngineHost.SetKey(KeyCode.LeftArrow, true);
-        session.Do("wait 0.3");
-        EngineHost.SetKey(KeyCode.LeftArrow, false);
+        session.Do("hold LeftArrow", "wait 0.3", "release LeftArrow");
         Assert.NotEqual(before, rotation.eulerAngles.y);
         session.Do("key Z", "wait 0.1");
         Assert.Equal(315f, rotation.eulerAngles.y, 1);
         float distance = InputController.Instance.cameraDistanceFromLook;
-        MouseTo(new Vector3(Screen.width / 2, Screen.height / 2, 0f));
-        EngineHost.SetAxis("Mouse ScrollWheel", 0.2f);
-        session.Do("wait 0.1");
-        EngineHost.SetAxis("Mouse ScrollWheel", 0f);
-        session.Do("wait 0.1");
+        session.Do("move 900 500", "wheel 0.2", "wait 0.1");
         Assert.True(InputController.Instance.cameraDistanceFromLook < distance - 1f);
     }
 
@@ -219,10 +193,10 @@ public class HudTests : IDisposable
     {
         using var session = new ClientSession();
         Enter(session);
-        EngineHost.SetKey(KeyCode.LeftControl, true);
+        session.Do("hold LeftControl");
         Assert.True(session.Shows(Hud + "ObjectHandles/ObjectHandle2001/Label: Signpost"));
         Assert.Contains(Hud + "ObjectHandles/ObjectHandle2002/Label: Chest", session.Screen());
-        EngineHost.SetKey(KeyCode.LeftControl, false);
+        session.Do("release LeftControl");
         Assert.True(session.Until(() => !session.Screen().Contains("ObjectHandle")));
     }
 
@@ -328,11 +302,7 @@ public class HudTests : IDisposable
     {
         using var session = new ClientSession();
         LocalPlayer player = Enter(session);
-        MouseTo(new Vector3(Screen.width / 2, Screen.height - 20, 0f));
-        EngineHost.SetMouseButton(1, true);
-        session.Do("wait 1.5");
-        EngineHost.SetMouseButton(1, false);
-        session.Do("wait 0.1");
+        session.Do("move 960 1060", "hold Mouse1", "wait 1.5", "release Mouse1", "wait 0.1");
         Assert.True(Flat(player.transform.position) > 1.2f);
         int moves = Count(session, "Gameplay.PlayerMove");
         session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Stuck");

@@ -66,12 +66,7 @@ public class SlipTests : IDisposable
         PlayerPrefs.SetString("MappingTargetHighlightAction", "H");
         PlayerPrefs.SetString("MappingToggleFreezeTime", "F9");
         InputController.Instance.LoadCustomKeymappings();
-        UICamera.hoveredObject = null;
-        EngineHost.MousePosition = Camera.main.WorldToScreenPoint(villager.transform.position + Vector3.up * 0.5f);
-        EngineHost.SetKey(KeyCode.H, true);
-        session.Do("wait 0.2");
-        EngineHost.SetKey(KeyCode.H, false);
-        session.Do("wait 0.1");
+        session.Do("move /" + villager.name, "hold H", "wait 0.2", "release H", "wait 0.1");
         Assert.Same(villager, InputController.Instance.CurrentTarget);
         session.Do("key F9", "wait 0.1");
         Assert.Equal(0f, Time.timeScale);

@@ -30,15 +30,11 @@ public class WindowTests : IDisposable
 
     static bool Open(string panel) => FloatingPanelManager.Instance.HasPanel(panel);
 
-    // A right-click on the object in the world (the pointer off the HUD, where the host's clicks leave it).
+    // A right-click on the object in the world.
     static void RightClick(ClientSession session, ulong id)
     {
         Assert.True(session.Until(() => ClientObjectManager.Instance.GetDynamicObjectById(id) != null));
-        UICamera.hoveredObject = null;
-        EngineHost.MousePosition = Camera.main.WorldToScreenPoint(ClientObjectManager.Instance.GetDynamicObjectById(id).transform.position + Vector3.up * 0.5f);
-        EngineHost.SetMouseButton(1, true);
-        session.Do("wait 0.05");
-        EngineHost.SetMouseButton(1, false);
+        session.Do("move /" + ClientObjectManager.Instance.GetDynamicObjectById(id).name, "hold Mouse1", "wait 0.05", "release Mouse1");
     }
 
     // The client retries an open for ten frames (COM.TheShotInTheDarkness): a close in that time would be undone.
@@ -192,18 +188,13 @@ public class WindowTests : IDisposable
         using var session = new ClientSession();
         session.EnterWorld();
         OpenChest(session);
-        GameObject row = GameObject.Find(Chest + "ListView/Items/0/ItemButton");
-        UICamera.hoveredObject = row;
-        UIEventListener.Get(row).onDragStart(row);
-        EngineHost.SetMouseButton(0, true);
-        session.Do("wait 0");
-        EngineHost.SetMouseButton(0, false);
-        Assert.True(session.Until(() => ClientObjectManager.Instance.GetCarriedObject()?.ObjectId == 2101));
-        Assert.True(session.Shows(Chest + "ListView/Items/0/Item/Name: Gold Coins"));
         session.Do("key B");
         string backpack = "/MapData/GameUI/BottomRightAnchor/ContainerWindow(PlayerBackpack)/ListView/";
         Assert.True(session.Until(() => GameObject.Find(backpack + "DropArea") != null));
-        session.Do("click " + backpack + "DropArea");
+        session.Do("move " + Chest + "ListView/Items/0/ItemButton", "hold Mouse0", "move " + backpack + "DropArea", "wait 0.1", "release Mouse0");
+        Assert.True(session.Until(() => ClientObjectManager.Instance.GetCarriedObject()?.ObjectId == 2101));
+        Assert.True(session.Shows(Chest + "ListView/Items/0/Item/Name: Gold Coins"));
+        session.Do("hold Mouse0", "release Mouse0");
         Assert.True(session.Shows(backpack + "Items/0/Item/Name: Apple"));
         Assert.Null(ClientObjectManager.Instance.GetCarriedObject());
     }

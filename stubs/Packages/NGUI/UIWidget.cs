@@ -190,6 +190,15 @@ public class UIRoot : MonoBehaviour
             return Mathf.Clamp(Screen.height, minimumHeight, maximumHeight);
         }
     }
+
+    // One unit is one pixel of the active height, for a camera whose orthographic size is 1.
+    void Start() { UpdateScale(); }
+    void Update() { UpdateScale(); }
+    void UpdateScale()
+    {
+        float size = 2f / activeHeight;
+        transform.localScale = new Vector3(size, size, size);
+    }
 }
 
 public class UIAnchor : MonoBehaviour

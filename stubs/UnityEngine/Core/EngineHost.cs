@@ -1,5 +1,6 @@
 // Not a Unity type: the host-facing control of the engine stand-in (data folders, resources, prefabs, frames, input feed).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine.SceneManagement;
 
@@ -67,6 +68,8 @@ namespace UnityEngine
             PlayerPrefs.Reset();
             Time.Reset();
             lock (inputGate) Input.Reset();
+            MouseEvents.Reset();
+            PointedObject = null;
             Screen.Reset();
             QuitRequested = false;
             ExitCode = 0;
@@ -82,10 +85,40 @@ namespace UnityEngine
         }
         public static Vector3 MousePosition
         {
-            set
-            {
-                lock (inputGate) Input.SetMouse(value);
-            }
+            set => MoveMouse(value, null);
+        }
+        /// <summary>
+        /// The object the host put the pointer on, null after a move to coordinates: where colliders overlap (nothing
+        /// lays the boot scene's widgets out), it is the one under the pointer.
+        /// </summary>
+        public static GameObject PointedObject { get; private set; }
+        public static void MoveMouse(Vector3 position, GameObject onto)
+        {
+            lock (inputGate) Input.SetMouse(position);
+            PointedObject = onto;
+        }
+        /// <summary>
+        /// Where the object is on the screen: the centre of its colliders (else its position) as the first camera that
+        /// draws their layer, the highest depth first, shows it. False when no camera draws it.
+        /// </summary>
+        public static bool ScreenPointOf(GameObject go, out Vector3 point)
+        {
+            Collider[] colliders = Array.FindAll(go.GetComponentsInChildren<Collider>(), c => c.enabled);
+            Bounds bounds = colliders.Length > 0 ? colliders[0].bounds : new Bounds(go.transform.position, Vector3.zero);
+            foreach (Collider c in colliders) bounds.Encapsulate(c.bounds);
+            int layer = colliders.Length > 0 ? colliders[0].gameObject.layer : go.layer;
+            List<Camera> cameras = MouseEvents.Cameras();
+            Camera camera = cameras.FindLast(c => (c.cullingMask & (1 << layer)) != 0);
+            point = camera != null ? camera.WorldToScreenPoint(bounds.center) : Vector3.zero;
+            point.z = 0f;
+            return camera != null;
+        }
+        /// <summary>
+        /// Turns the mouse wheel by delta for the next frame (positive away from the user).
+        /// </summary>
+        public static void Scroll(float delta)
+        {
+            lock (inputGate) Input.Scroll(delta);
         }
         public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
         public static void AddInputString(string text)

@@ -12,6 +12,7 @@ namespace UnityEngine
         static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>();
         static string pendingText = "", frameText = "";
         static Vector3 hostMouse, mouse, lastMouse;
+        static float pendingScroll, scroll;
 
         static Input()
         {
@@ -90,6 +91,7 @@ namespace UnityEngine
                 case "Vertical": return Pair(KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow);
                 case "Mouse X": return (mouse.x - lastMouse.x) * 0.1f;
                 case "Mouse Y": return (mouse.y - lastMouse.y) * 0.1f;
+                case "Mouse ScrollWheel": return scroll;
             }
             return 0f;
         }
@@ -104,7 +106,7 @@ namespace UnityEngine
         public static string[] GetJoystickNames() => new string[0];
 
         public static Vector3 mousePosition => mouse;
-        public static Vector2 mouseScrollDelta => new Vector2(0f, axes.TryGetValue("Mouse ScrollWheel", out float v) ? v : 0f);
+        public static Vector2 mouseScrollDelta => new Vector2(0f, GetAxisRaw("Mouse ScrollWheel"));
         public static bool mousePresent => true;
         public static string inputString => frameText;
         public static bool anyKey => held.Count > 0;
@@ -127,6 +129,7 @@ namespace UnityEngine
         internal static void SetMouse(Vector3 position) => hostMouse = position;
         internal static void AddText(string s) => pendingText += s;
         internal static void SetAxis(string name, float value) => axes[name] = value;
+        internal static void Scroll(float delta) => pendingScroll += delta;
         internal static void BeginFrame()
         {
             var now = new HashSet<KeyCode>(hostHeld);
@@ -141,6 +144,8 @@ namespace UnityEngine
             pendingText = "";
             lastMouse = mouse;
             mouse = hostMouse;
+            scroll = pendingScroll;
+            pendingScroll = 0f;
         }
         internal static void Reset()
         {
@@ -152,6 +157,7 @@ namespace UnityEngine
             axes.Clear();
             pendingText = frameText = "";
             hostMouse = mouse = lastMouse = Vector3.zero;
+            pendingScroll = scroll = 0f;
         }
     }
 }

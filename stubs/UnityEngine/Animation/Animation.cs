@@ -23,7 +23,7 @@ namespace UnityEngine
     public sealed class Animation : Behaviour, IEnumerable
     {
         readonly List<AnimationState> states = new List<AnimationState>();
-        AnimationState playing;
+        internal AnimationState playing;
         float startTime;
 
         public AnimationClip clip { get; set; }
@@ -62,6 +62,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal int shortHash, fullHash;
+        internal float time;
+        public float normalizedTime => time;
         public int shortNameHash => shortHash;
         public int fullPathHash => fullHash;
         public int nameHash => fullHash;
@@ -81,7 +83,8 @@ namespace UnityEngine
         readonly Dictionary<int, object> values = new Dictionary<int, object>();
         readonly List<AnimatorControllerParameter> known = new List<AnimatorControllerParameter>();
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
-        readonly Dictionary<int, int> current = new Dictionary<int, int>();
+        internal readonly Dictionary<int, int> current = new Dictionary<int, int>();
+        readonly Dictionary<int, float> times = new Dictionary<int, float>();
 
         static Animator()
         {
@@ -159,19 +162,16 @@ namespace UnityEngine
             {
                 return default(AnimatorStateInfo);
             }
-            string name;
-            lock (names)
-            {
-                names.TryGetValue(h, out name);
-            }
+            string name = NameOf(h);
             const string layer = "Base Layer.";
+            times.TryGetValue(layerIndex, out float t);
             if (name == null)
             {
-                return new AnimatorStateInfo { shortHash = h, fullHash = h };
+                return new AnimatorStateInfo { shortHash = h, fullHash = h, time = t };
             }
             return name.StartsWith(layer)
-                ? new AnimatorStateInfo { shortHash = StringToHash(name.Substring(layer.Length)), fullHash = h }
-                : new AnimatorStateInfo { shortHash = h, fullHash = StringToHash(layer + name) };
+                ? new AnimatorStateInfo { shortHash = StringToHash(name.Substring(layer.Length)), fullHash = h, time = t }
+                : new AnimatorStateInfo { shortHash = h, fullHash = StringToHash(layer + name), time = t };
         }
 
         public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
@@ -179,7 +179,30 @@ namespace UnityEngine
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
         public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
         public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { current[layer < 0 ? 0 : layer] = stateNameHash; }
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            current[layer < 0 ? 0 : layer] = stateNameHash;
+            times[layer < 0 ? 0 : layer] = normalizedTime;
+        }
+
+        // The name a hash was made from, where this process made it.
+        internal static string NameOf(int hash)
+        {
+            lock (names)
+            {
+                return names.TryGetValue(hash, out string name) ? name : null;
+            }
+        }
+
+        // The parameters set, by name where known.
+        internal IEnumerable<KeyValuePair<string, object>> Values()
+        {
+            foreach (AnimatorControllerParameter p in known)
+            {
+                yield return new KeyValuePair<string, object>(p.name ?? NameOf(p.nameHash) ?? p.nameHash.ToString(), values[p.nameHash]);
+            }
+        }
+
         public void CrossFade(string stateName, float transitionDuration) { Play(StringToHash(stateName), -1, 0f); }
         public void CrossFade(int stateNameHash, float transitionDuration) { Play(stateNameHash, -1, 0f); }
     }

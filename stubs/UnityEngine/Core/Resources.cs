@@ -13,6 +13,7 @@ namespace UnityEngine
         public TextAsset() : this(new byte[0]) { }
         public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
         internal TextAsset(byte[] bytes) => m_Bytes = bytes;
+        public TextAsset(ReadOnlySpan<byte> bytes) : this(bytes.ToArray()) { }
 
         public string text
         {

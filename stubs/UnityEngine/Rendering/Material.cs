@@ -38,6 +38,22 @@ namespace UnityEngine
             }
         }
 
+        // The name an id was made from.
+        internal static string NameOf(int id)
+        {
+            lock (ids)
+            {
+                foreach (var kv in ids)
+                {
+                    if (kv.Value == id)
+                    {
+                        return kv.Key;
+                    }
+                }
+                return id.ToString();
+            }
+        }
+
         public static void SetGlobalFloat(string name, float value) { globals[PropertyToID(name)] = value; }
         public static void SetGlobalFloat(int nameID, float value) { globals[nameID] = value; }
         public static void SetGlobalTexture(string name, Texture value) { globals[PropertyToID(name)] = value; }
@@ -75,7 +91,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly MaterialPropertyBlock props = new MaterialPropertyBlock();
+        internal readonly MaterialPropertyBlock props = new MaterialPropertyBlock();
         readonly HashSet<string> keywords = new HashSet<string>();
         readonly Dictionary<string, string> tags = new Dictionary<string, string>();
         int queue = -1;

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         Material[] shared = new Material[0];
         bool[] instanced = new bool[0];
-        readonly Dictionary<int, MaterialPropertyBlock> blocks = new Dictionary<int, MaterialPropertyBlock>();
+        internal readonly Dictionary<int, MaterialPropertyBlock> blocks = new Dictionary<int, MaterialPropertyBlock>();
 
         public bool enabled { get; set; } = true;
         public bool receiveShadows { get; set; } = true;

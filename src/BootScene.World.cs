@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -5,7 +7,7 @@ public static partial class BootScene
 {
     /// <summary>
     /// What the region and object-event jobs need: the effects the server names, the villager's animated model, the
-    /// frozen frame of a transfer, and in each world scene a permanent gate listed in the region's map file.
+    /// frozen frame of a transfer; in each world scene the map's permanent objects listed in the region's map file.
     /// </summary>
     static partial void BuildWorld(ClientObjectManager objects)
     {
@@ -24,17 +26,32 @@ public static partial class BootScene
         return effect;
     }
 
-    // A region's scene (loaded additively): gate 1, whose bars its state 1 hides, and its entry in the map file; the ground.
+    // A region's scene (loaded additively): the map's permanent objects (BootScene.Props.cs) and their entries in the
+    // map file (name and id; the gate's state 1 hides its bars), its static collision data, a wall; the ground.
     private static void BuildRegion(Scene scene)
     {
-        EngineHost.RegisterResource("MapData/" + scene.name + "PermanentObjects", new TextAsset("<WorldTemplateObjects><StaticObject ObjectCreationParams=\"Gate\uFF801\" /></WorldTemplateObjects>"));
-        GameObject gate = new GameObject("Gate");
-        gate.transform.position = new Vector3(0f, 0f, -6f);
-        ClientObject permanent = gate.AddComponent<ClientObject>();
-        permanent.PermanentObject = true;
-        permanent.PermanentId = 1;
-        gate.AddComponent<HideMeshStateHandler>().HideMesh = Child(gate, "Bars");
-        SceneManager.MoveGameObjectToScene(gate, scene);
+        (string Name, int Id, Vector3 Position)[] placed = { ("Gate", 1, new Vector3(0f, 0f, -6f)), ("Shrine", 3, new Vector3(0f, 0f, -12f)), ("Tree", 4, new Vector3(14f, 0f, 14f)) };
+        string entries = string.Concat(placed.Select(p => "<StaticObject ObjectCreationParams=\"" + p.Name + "\uFF80" + p.Id + "\" />"));
+        EngineHost.RegisterResource("MapData/" + scene.name + "PermanentObjects", new TextAsset("<WorldTemplateObjects>" + entries + "</WorldTemplateObjects>"));
+        foreach ((string name, int id, Vector3 position) in placed)
+        {
+            GameObject permanent = Object.Instantiate((GameObject)Resources.Load("Prefabs/WorldObjects/" + name), position, Quaternion.identity);
+            permanent.name = name;
+            permanent.GetComponent<ClientObject>().PermanentId = id;
+            SceneManager.MoveGameObjectToScene(permanent, scene);
+        }
+        using (MemoryStream data = new MemoryStream())
+        using (BinaryWriter wall = new BinaryWriter(data))
+        {
+            // One entry: height, then the corners of its footprint, x and z each.
+            wall.Write(1);
+            wall.Write(2f);
+            foreach (float value in new[] { 10f, 20f, 14f, 20f, 14f, 19f, 10f, 19f })
+            {
+                wall.Write(value);
+            }
+            EngineHost.RegisterResource("MapData/" + scene.name + "StaticCollisionData", new TextAsset(data.ToArray()));
+        }
         // The region's ground: a flat surface at height 0 that clicks walk to.
         GameObject ground = new GameObject("Ground");
         ground.layer = PositionConverter.GroundLayer;

@@ -264,6 +264,7 @@ public static partial class BootScene
         BuildGameUI(Prefab("Prefabs/UI/GameUI"));
         BuildWorld(objects);
         BuildStaff(input, objects);
+        BuildProps(objects);
     }
 
     /// <summary>
@@ -291,6 +292,11 @@ public static partial class BootScene
         prefab.layer = LayerMask.NameToLayer("UI");
         return prefab;
     }
+
+    /// <summary>
+    /// The world objects that show properties and states, and the HUD's tracking arrows (BootScene.Props.cs).
+    /// </summary>
+    static partial void BuildProps(ClientObjectManager objects);
 
     private static GameObject Prefab(string path)
     {

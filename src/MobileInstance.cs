@@ -344,6 +344,7 @@ public partial class MobileInstance : DestructibleInstance
         if (key == "CombatMode")
         {
             bool combatMode = (bool)data;
+            if (this is LocalPlayer) ApplicationController.Instance.GameUI.SetCombatIndicator(combatMode);
             if (bodyAnimator)
             {
                 AnimatorExtensions.SafeSetBool (bodyAnimator, AnimatorHashes.Combat, combatMode);
@@ -448,6 +449,7 @@ public partial class MobileInstance : DestructibleInstance
         }
         else if (key == "CombatStance")
         {
+            if (this is LocalPlayer) ApplicationController.Instance.GameUI.SetCombatStance((string)data);
             if (bodyAnimator)
             {
                 switch ((string)data)

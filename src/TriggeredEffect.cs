@@ -23,7 +23,8 @@ public class TriggeredEffect : MonoBehaviour
 						{
 							particleSystem.enableEmission = true;
 						}
-						foreach (Light light in flameObject.GetComponentsInChildren<Light>())
+						// The lights were hidden by deactivating them, so inactive children are searched too.
+						foreach (Light light in flameObject.GetComponentsInChildren<Light>(true))
 						{
 							light.gameObject.SetActive(value: true);
 						}

@@ -494,7 +494,8 @@ namespace GameServer
             else if (route == KeyBindingEntry.ActionPath)
             {
                 ulong id = Read<KeyBindingEntry>(body).EntityId;
-                Send(ContextMenuItemsMessage.MessageType, new ContextMenuItemsMessage { Id = id, Items = id == Server.ChestId ? new[] { "Open", "Look" } : id == VillagerId ? new[] { "Look", "Talk" } : new[] { "Look" } });
+                Send(ContextMenuItemsMessage.MessageType, new ContextMenuItemsMessage { Id = id, Items = id == Server.ChestId ? new[] { "Open", "Look" } : id == VillagerId ? new[] { "Look", "Talk" }
+                    : world.TryGetValue(id, out var usable) && Server.Uses.ContainsKey(usable.ClientId) ? new[] { "Use", "Look" } : new[] { "Look" } });
             }
             else if (route == PickUpRequest.ActionPath && character != null && IsItem(Read<PickUpRequest>(body).EntityId))
             {
@@ -562,17 +563,19 @@ namespace GameServer
             ((MoveObjectMessage)backpack.Messages[1]).Timestamp = character.ObjectId;
             ((MoveObjectMessage)backpack.Messages[1]).IsInstant = true;
             changes.Add(backpack);
+            changes.AddRange(Props());
             Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = changes.ToArray() });
         }
 
         // The spawn message's Position is the scale; MoveObject carries position, rotation, container (0) and equipped (false).
-        private static ObjectChange Created(ulong id, uint clientId, string name, Vec3 position, float facing, bool mobile, NamedFlag tag)
+        private ObjectChange Created(ulong id, uint clientId, string name, Vec3 position, float facing, bool mobile, NamedFlag tag)
         {
             List<NetMessage> messages = new List<NetMessage>
             {
                 new SpawnObjectMessage { ObjectId = clientId, ObjectName = name, Position = new Vec3(1f, 1f, 1f) },
                 new MoveObjectMessage { FromPosition = position, ToPosition = new Vec3(0f, facing, 0f) }
             };
+            messages.AddRange(State(id, clientId, name));
             if (mobile)
             {
                 messages.Add(new ViewportMessage { Width = 1f, Height = 2f, Title = name });
@@ -621,7 +624,7 @@ namespace GameServer
             WindowCommands.TryGetValue(command, out string window);
             if (command == "use" && args.Length > 1 && args[1] == "Look")
             {
-                string seen = Server.Objects.FirstOrDefault(o => o.Id.ToString() == args[0]).Name ?? "nothing";
+                string seen = ulong.TryParse(args[0], out ulong looked) && world.TryGetValue(looked, out var thing) ? thing.Name : "nothing";
                 Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "You see " + seen + ".", Value = "info" });
             }
             else if (command == "use" && args.Length > 1 && args[0] == VillagerId.ToString() && args[1] == "Talk")
@@ -680,7 +683,7 @@ namespace GameServer
             {
                 Send(RequestClientTargetMessage.MessageType, new RequestClientTargetMessage { Kind = kind });
             }
-            else if (!WorldCommand(command, args) && !ValueCommand(command, args) && !MessageCommand(command, args) && !StaffCommand(command, args))
+            else if (!WorldCommand(command, args) && !ValueCommand(command, args) && !MessageCommand(command, args) && !StaffCommand(command, args) && !PropCommand(command, args))
             {
                 Log("script command not handled: " + string.Join(" ", args.Prepend(command)));
             }

@@ -5,44 +5,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Mended slips (TWINS §3) the jobs rest on: property handlers, camera turning and key mappings.
+/// Mended slips (TWINS §3) the jobs rest on: camera turning and key mappings (the property handlers run from the start,
+/// ObjectUpdateTests).
 /// </summary>
-public class SlipTests : IDisposable
+public class SlipTests
 {
-    readonly CapturedLog log = new CapturedLog();
-
     public SlipTests()
     {
         EngineHost.Reset();
-    }
-
-    public void Dispose() => log.Dispose();
-
-    [Fact]
-    public void PropertyHandlersIgnoreOtherPropertiesOfAnyTypeAndPlayTheNamedClip()
-    {
-        var pile = new GameObject("Pile");
-        var dynamicObject = pile.AddComponent<DynamicObject>();
-        dynamicObject.SetObjectProperty("Style", "Iron");
-        dynamicObject.SetObjectProperty("VisualState", "Stage1");
-        var mesh = new GameObject("Wood");
-        mesh.transform.SetParent(pile.transform, false);
-        var alternate = pile.AddComponent<AlternateMeshObjectProperty>();
-        alternate.propertyName = "Style";
-        alternate.meshStates = new[] { new AlternateMeshObjectProperty.MeshState { Name = "Wood", Meshes = new[] { mesh } } };
-        pile.AddComponent<LumberPileObjectProperty>().stages = new GameObject[0];
-        pile.AddComponent<KeepDoorObjectProperty>();
-        pile.AddComponent<LoreBookshelfObjectProperty>();
-        pile.AddComponent<ToggleSoundObjectProperty>().propertyName = "IsBurning";
-        pile.AddComponent<SetAnimationFromObjectProperty>();
-        var animation = pile.AddComponent<Animation>();
-        EngineHost.Step(0.1f);
-        dynamicObject.OnObjectPropertyChanged("IsOpen", true);
-        dynamicObject.OnObjectPropertyChanged("Style", "Wood");
-        dynamicObject.OnObjectPropertyChanged("AnimationParameter", "Wave");
-        Assert.DoesNotContain("[Error]", log.Text);
-        Assert.True(mesh.activeSelf);
-        Assert.Contains("Wave", animation.Cast<AnimationState>().Select(s => s.name));
     }
 
     [Fact]

@@ -26,21 +26,21 @@ public class WorldEventTests : IDisposable
 
     static ApplicationController App => GameObjectSingleton<ApplicationController>.Instance;
 
-    static DynamicObject Object(ulong id) => ClientObjectManager.Instance.GetDynamicObjectById(id);
+    internal static DynamicObject Object(ulong id) => ClientObjectManager.Instance.GetDynamicObjectById(id);
 
-    static void Chat(ClientSession session, string text) => session.Do("type " + ClientSession.Hud + "ChatWindow/Input " + text, "key Return");
+    internal static void Chat(ClientSession session, string text) => session.Do("type " + ClientSession.Hud + "ChatWindow/Input " + text, "key Return");
 
-    static LocalPlayer Enter(ClientSession session)
+    internal static LocalPlayer Enter(ClientSession session)
     {
         LocalPlayer player = session.EnterWorld();
         Assert.True(session.Until(() => Object(2001) != null && Object(2002) != null && Object(2003) != null));
         return player;
     }
 
-    static T Field<T>(object owner, Type type, string name) => (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    internal static T Field<T>(object owner, Type type, string name) => (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
     // The event's path while it plays, else null.
-    static string Playing(EventInstance sound)
+    internal static string Playing(EventInstance sound)
     {
         sound.getPlaybackState(out PLAYBACK_STATE state);
         sound.getDescription(out EventDescription description);

@@ -109,6 +109,7 @@ public static partial class BootScene
         GameObject cameras = Child(portrait.EquipmentScenePrefab, "CameraTarget");
         Add<Camera>(cameras, "CharacterCamera");
         Add<Camera>(cameras, "PickerCamera").gameObject.AddComponent<MouseObjectPicker>();
+        BuildElements(window, font);
         return window;
     }
 
@@ -152,6 +153,7 @@ public static partial class BootScene
         ContainerListViewElement element = row.AddComponent<ContainerListViewElement>();
         element.ItemParent = Child(row, "Item");
         element.ItemName = Label(element.ItemParent, "Name");
+        element.ItemIcon = Add<UITexture>(element.ItemParent, "Icon");
         Child(row, "ItemButton").AddComponent<BoxCollider>();
         panel.ListViewItemElementPrefab = row;
         return panel;

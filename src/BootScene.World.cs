@@ -59,5 +59,6 @@ public static partial class BootScene
         surface.center = new Vector3(0f, -0.5f, 0f);
         surface.size = new Vector3(200f, 1f, 200f);
         SceneManager.MoveGameObjectToScene(ground, scene);
+        BuildRegionMap(scene);
     }
 }

@@ -338,6 +338,7 @@ public static partial class BootScene
         BuildWindows(ui);
         BuildHud(ui);
         BuildMessagePanels(ui);
+        BuildPanels(ui);
     }
 
     /// <summary>

@@ -225,12 +225,29 @@ public static class GameStart
     static void PrintScreen(TextWriter output)
     {
         var lines = new List<string>();
+        void Add(Component shown, string text)
+        {
+            string path = "";
+            for (Transform t = shown.transform; t != null; t = t.parent) path = "/" + t.name + path;
+            lines.Add(path + ": " + text);
+        }
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
         {
-            if (!label.enabled || string.IsNullOrEmpty(label.text)) continue;
-            string path = "";
-            for (Transform t = label.transform; t != null; t = t.parent) path = "/" + t.name + path;
-            lines.Add(path + ": " + label.processedText.Replace("\n", "\\n"));
+            if (label.enabled && !string.IsNullOrEmpty(label.text)) Add(label, label.processedText.Replace("\n", "\\n"));
+        }
+        // What shows without text: a bar's fill, a sprite's name, a texture's name (a rendered view's size).
+        foreach (UISlider bar in UnityEngine.Object.FindObjectsOfType<UISlider>())
+        {
+            if (bar.enabled && !(bar is UIScrollBar)) Add(bar, "[" + Mathf.RoundToInt(bar.value * 100f) + "%]");
+        }
+        foreach (UISprite sprite in UnityEngine.Object.FindObjectsOfType<UISprite>())
+        {
+            if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) Add(sprite, "[sprite " + sprite.spriteName + "]");
+        }
+        foreach (UITexture texture in UnityEngine.Object.FindObjectsOfType<UITexture>())
+        {
+            Texture shown = texture.mainTexture != null ? texture.mainTexture : texture.material != null ? texture.material.mainTexture : null;
+            if (texture.enabled && shown != null) Add(texture, "[texture " + (shown.name != "" ? shown.name : shown.width + "x" + shown.height) + "]");
         }
         lines.Sort(StringComparer.Ordinal);
         foreach (string line in lines) output.WriteLine(line);

@@ -127,6 +127,15 @@ public partial class InputController : MonoBehaviour
 
             currentTarget = target;
             UpdateTargetQuickKeys();
+            // The target panel shows a targeted mobile's name and health.
+            if (target is MobileInstance)
+            {
+                ApplicationController.Instance.GameUI.TargetPanel.Initialize((MobileInstance)target);
+            }
+            else
+            {
+                ApplicationController.Instance.GameUI.TargetPanel.Hide();
+            }
 
         }
     }

@@ -67,6 +67,8 @@ public class LocalPlayer : MobileInstance
     {
         base.Start();
         CameraFocus = this;
+        // The window layout is kept per character: loaded on entering the world, saved on leaving it.
+        FloatingPanelManager.Instance.LoadFloatingPanelLayout();
     }
 
     protected override void Update()
@@ -218,9 +220,43 @@ public class LocalPlayer : MobileInstance
         music.release();
     }
 
+    /// <summary>
+    /// The action bar the server sends, one slot a line: slot (from 1), key, category, caption, icon sprite, script
+    /// command, remaining cooldown in milliseconds, item client id (0: none). Slots not listed are empty.
+    /// </summary>
+    public void SetHotbarActions(string slots)
+    {
+        System.Array.Clear(HotbarActions, 0, HotbarActions.Length);
+        foreach (string line in slots.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] field = line.Split('|');
+            ItemDefinition action = ItemDefinition.Create(field[1]);
+            action.Key = field[1];
+            action.Category2 = field[2];
+            action.Caption = action.Parameter = field[3];
+            action.Category = field[4];
+            action.ScriptCommand = field[5];
+            action.RemainingCooldown = int.Parse(field[6]);
+            action.Priority = uint.Parse(field[7]);
+            action.RequirementCheckEnabled = true;
+            HotbarActions[int.Parse(field[0]) - 1] = action;
+        }
+    }
+
+    /// <summary>
+    /// A skill the server sends: name|value|cap|experience|experience for the next point.
+    /// </summary>
+    public void SetSkill(string skill)
+    {
+        string[] field = skill.Split('|');
+        System.Func<int, double> number = i => double.Parse(field[i], System.Globalization.CultureInfo.InvariantCulture);
+        SetSkillValue(field[0], number(1), number(2), number(3), number(4));
+    }
+
     public void OnLogout()
     {
         StopMusic();
+        FloatingPanelManager.Instance.SaveFloatingPanelLayout();
     }
 
     private void MoveInDirection(Vector3 direction, bool run)

@@ -15,12 +15,30 @@ public static class MessageRouter
         // An admin edit of a world object, "OBJECTID SCRIPT": the transform editor takes the object; its confirm or cancel
         // goes to that script.
         ["BeginTransform"] = value => BeginTransform(((string)value.Value).Split(' ')),
+        // The action bar's slots, one a line: the player's hotbar actions.
+        ["Hotbar"] = value => GameObjectSingleton<ApplicationController>.Instance.Player.SetHotbarActions((string)value.Value),
+        // One of the player's skills: its value, cap and experience.
+        ["Skill"] = value => GameObjectSingleton<ApplicationController>.Instance.Player.SetSkill((string)value.Value),
+        // A cast: the bar with its caption fills over the seconds given; a cancel hides it.
+        ["Progress"] = value => ShowCast((string)value.Value),
+        ["CancelProgress"] = value => CastBar.CancelProgress(),
+        // The window positions are forgotten: each window opens where the server places it.
+        ["ResetWindowPositions"] = value => FloatingPanelManager.Instance.ClearCachedPanelPositions(),
     };
 
     private static void BeginTransform(string[] edit)
     {
         DynamicObject target = ClientObjectManager.Instance.GetDynamicObjectById(ulong.Parse(edit[0]));
         ClientObjectTransformEditor.Instance.BeginTransform(target, 0, edit[1], false);
+    }
+
+    private static ProgressBarPanel CastBar => GameObjectSingleton<ApplicationController>.Instance.GameUI.HUDParent.GetComponentInChildren<ProgressBarPanel>(true);
+
+    // "caption|seconds"
+    private static void ShowCast(string bar)
+    {
+        string[] part = bar.Split('|');
+        CastBar.ShowProgress(part[0], float.Parse(part[1], System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public static void HandleMessage(string name, DynamicValue value)

@@ -161,7 +161,7 @@ namespace GameServer
         }
     }
 
-    internal class Character
+    internal partial class Character
     {
         public string Name;
         public uint ObjectId;
@@ -621,6 +621,7 @@ namespace GameServer
 
         private void ScriptCommand(string command, string[] args)
         {
+            Watch(command, args);
             WindowCommands.TryGetValue(command, out string window);
             if (command == "use" && args.Length > 1 && args[1] == "Look")
             {
@@ -683,7 +684,7 @@ namespace GameServer
             {
                 Send(RequestClientTargetMessage.MessageType, new RequestClientTargetMessage { Kind = kind });
             }
-            else if (!WorldCommand(command, args) && !ValueCommand(command, args) && !MessageCommand(command, args) && !StaffCommand(command, args) && !PropCommand(command, args))
+            else if (!WorldCommand(command, args) && !ValueCommand(command, args) && !MessageCommand(command, args) && !StaffCommand(command, args) && !PropCommand(command, args) && !HudCommand(command, args))
             {
                 Log("script command not handled: " + string.Join(" ", args.Prepend(command)));
             }
@@ -775,6 +776,7 @@ namespace GameServer
                 items.Add(new RowCollection { OffsetX = 20, OffsetY = 50, ScaleX = 260, ScaleY = 90, Height = 30, Cells = Skills.Select(skill => new RecordRow { Cells = new RecordBase[] { new ItemRecord { ScaleX = 240, Name = skill } } }).ToArray() });
                 items.Add(new ItemRecord { OffsetX = 20, OffsetY = 150, ScaleX = 260, Name = "Next gain in [CLOCK:90]" });
             }
+            items.AddRange(Elements(title));
             items.Add(new MessageRecord { OffsetX = 100, OffsetY = 200, ScaleX = 100, ScaleY = 30, Sender = "close", Title = "Close", IsPrivate = true });
             return items.ToArray();
         }
@@ -783,7 +785,7 @@ namespace GameServer
         private void OpenWindow(string title, params RecordBase[] children)
         {
             openWindows.Add(title);
-            TreeNode node = new TreeNode { NodeId = title, NodeName = title, Width = 300, Height = 160, Children = children };
+            TreeNode node = new TreeNode { NodeId = title, NodeName = title, Width = 300, Height = 160, Label = FrameOf(title), Children = children };
             Send(OpenWindowMessage.OpenDynamicWindowName, new OpenWindowMessage { WindowId = nextWindowId++, Title = title, Node = node });
         }
 
@@ -800,6 +802,10 @@ namespace GameServer
                 string report = response.Entries?.FirstOrDefault(e => e.Key == "Report")?.Value ?? "";
                 OpenWindow(title, new ItemRecord { OffsetX = 20, OffsetY = 20, ScaleX = 260, Name = "Report received: " + report },
                     new MessageRecord { OffsetX = 100, OffsetY = 100, ScaleX = 100, ScaleY = 30, Sender = "close", Title = "Close", IsPrivate = true });
+            }
+            else
+            {
+                WindowAnswer(title, response);
             }
         }
 

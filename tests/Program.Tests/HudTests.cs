@@ -23,6 +23,7 @@ public class HudTests : IDisposable
 
     const string Hud = ClientSession.Hud;
     const string Settings = "/MapData/GameUI/CommonUI/SettingsPanel/";
+    const string Panels = "/MapData/GameUI/TopLeftAnchor/";
 
     static ApplicationController App => GameObjectSingleton<ApplicationController>.Instance;
 
@@ -99,17 +100,85 @@ public class HudTests : IDisposable
     }
 
     [Fact]
-    public void TabTargetsTheVillagerAndEscapeClearsTheTarget()
+    public void TabTargetsTheVillagerWhichTheTargetPanelShowsAndEscapeClearsIt()
     {
         using var session = new ClientSession();
         Enter(session);
         session.Do("key G", "key Tab", "wait 0.1");
         Assert.Same(Villager, InputController.Instance.CurrentTarget);
+        Assert.Contains(Hud + "TargetPanel/Name: Villager", session.Screen());
+        Assert.Contains(Hud + "TargetPanel/HealthBar: [75%]", session.Screen());
+        // Combat with the villager targeted is an attack: its number rises over it, the line shows in the chat.
+        session.Do("key Space");
+        Assert.True(session.Shows("/MapData/GameUI/OverheadPanels/OverheadPanel2003/OverheadCombatElement(Clone): -5"));
+        Assert.True(session.Shows(Hud + "TargetPanel/HealthBar: [70%]"));
+        Assert.Contains(Hud + "ChatWindow/Lines/0/Label: [System] You hit the Villager for 5.", session.Screen());
         session.Do("key Escape", "wait 0.1");
         Assert.Null(InputController.Instance.CurrentTarget);
+        Assert.DoesNotContain("TargetPanel", session.Screen());
         Assert.False(GameObject.Find(Hud + "SettingsButton/ContextMenu"));
         session.Do("key Escape", "wait 0.1");
         Assert.True(GameObject.Find(Hud + "SettingsButton/ContextMenu"));
+    }
+
+    [Fact]
+    public void AnAbilityPutOnTheActionBarRunsByItsKeyAndCoolsDown()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        // The page is the game's static: another test of this process may have turned it.
+        HotbarSlot.CurrentPage = 0;
+        session.Do("key L");
+        Assert.True(session.Until(() => GameObject.Find(Panels + "DynamicWindow(PrestigeBook)/0") != null));
+        session.Do("click " + Panels + "DynamicWindow(PrestigeBook)/0");
+        Assert.True(session.Shows(Hud + "ActionPanel/Ability1/Icon/IconText: Fireball"));
+        Assert.Contains(Hud + "ActionPanel/Ability1/Icon/Hotkey: 1", session.Screen());
+        session.Do("key Tab", "key Alpha1");
+        Assert.True(session.Shows(Hud + "ProgressBarPanel/ProgressBar/Label: Fireball"));
+        Assert.True(session.Shows("/MapData/GameUI/OverheadPanels/OverheadPanel2003/OverheadCombatElement(Clone): -12"));
+        Assert.Contains(Hud + "ChatWindow/Lines/0/Label: [System] Your Fireball hits the Villager for 12.", session.Screen());
+        UISlider cooldown = GameObject.Find(Hud + "ActionPanel/Ability1/Icon/CooldownSlider").GetComponent<UISlider>();
+        Assert.True(session.Until(() => cooldown.value > 0.5f));
+        session.Do("key Alpha1");
+        Assert.True(session.Shows("Fireball is not ready."));
+    }
+
+    [Fact]
+    public void WindowPositionsAndUnitFramesAreKeptFromOneEntryToTheNextUntilReset()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        session.Do("key K");
+        Assert.True(session.Until(() => FloatingPanelManager.Instance.HasPanel("SkillWindow")));
+        // Moved and opened as a drag would (the unit frame by a god's drag of the villager).
+        FloatingPanelManager.Instance.UpdatePanelPos("SkillWindow", 500f, -300f, false);
+        ((UnitFramePanel)FloatingPanelManager.Instance.AddPanel(FloatingPanelManager.Instance.UnitFramePrefab, "UnitFrame2003")).Initialize(2003, true);
+        session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Logout");
+        session.Until(() => GameObject.Find("/MapData") == null);
+        Enter(session);
+        Assert.True(session.Shows("UnitFrame(UnitFrame2003)/Name: Villager"));
+        Assert.True(session.Shows("UnitFrame(UnitFrame2003)/HealthBar: [75%]"));
+        session.Do("key K");
+        Assert.True(session.Until(() => FloatingPanelManager.Instance.HasPanel("SkillWindow")));
+        Assert.Equal(new Vector3(500f, -300f, 0f), FloatingPanelManager.Instance.GetPanel("SkillWindow").transform.localPosition);
+        OpenSettings(session, "Options");
+        session.Do("click " + Settings + "ResetWindowsButton", "key K", "wait 0.2", "key K");
+        Assert.True(session.Until(() => FloatingPanelManager.Instance.HasPanel("SkillWindow")));
+        Assert.Equal(new Vector3(300f, -160f, 0f), FloatingPanelManager.Instance.GetPanel("SkillWindow").transform.localPosition);
+    }
+
+    [Fact]
+    public void PetsChallengeAndCustomActionsAreAnswered()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        session.Do("click " + Hud + "PetsButton");
+        Assert.True(session.Shows("You have no pets."));
+        session.Do("click " + Hud + "MenuBar/ChallengeButton");
+        Assert.True(session.Shows(Panels + "DynamicWindow(ChallengeWindow)/ProgressBarSeason ends/Label: Season ends"));
+        InputController.Instance.GetKeyMappingById("CustomAction3").Remap(KeyCode.P);
+        session.Do("key P");
+        Assert.True(session.Shows("Custom action 3."));
     }
 
     [Fact]

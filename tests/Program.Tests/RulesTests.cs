@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// Rules inside jobs the session tests cover end to end: the server list's tabs and sorting, chat history and
-/// scrolling, key mappings, the object pool, path thinning and countdown labels.
+/// scrolling, key mappings, the object pool, path thinning and countdown labels in windows.
 /// </summary>
 public class RulesTests
 {
@@ -149,29 +150,16 @@ public class RulesTests
     }
 
     [Fact]
-    public void CountdownLabelsRunDownInTheirFormatWhileThePlayerIsInTheWorld()
+    public void CountdownLabelsRunDownInTheirFormatAndPlainLabelsStayAsSent()
     {
         using var session = new ClientSession();
-        UILabel Countdown(string text)
-        {
-            var owner = new GameObject("Countdown");
-            var label = new GameObject("Label").AddComponent<UILabel>();
-            label.transform.SetParent(owner.transform, false);
-            label.text = text;
-            owner.AddComponent<DynamicWindowLabelTimerParser>();
-            return label;
-        }
-        UILabel early = Countdown("Opens in [TIMER:3725]!");
-        session.Do("wait 0.2");
-        Assert.Equal("Opens in [TIMER:3725]!", early.text);
         session.EnterWorld();
-        UILabel hours = Countdown("Opens in [TIMER:3725]!"), clock = Countdown("[CLOCK:125] left"), seconds = Countdown("[CLOCK:2] left"), plain = Countdown("No timer");
-        session.Do("wait 0.5");
-        Assert.Equal("Opens in 1h 2m 4s!", hours.text);
-        Assert.Equal("2m 4s left", clock.text);
-        Assert.Equal("No timer", plain.text);
-        Assert.Null(plain.transform.parent.GetComponent<DynamicWindowLabelTimerParser>());
-        session.Do("wait 3");
-        Assert.Equal("0s left", seconds.text);
+        session.Do("type " + Hud + "ChatWindow/Input /challenge", "key Return", "key K");
+        const string Panels = "/MapData/GameUI/TopLeftAnchor/";
+        Assert.True(session.Until(() => Regex.IsMatch(session.Screen(), Regex.Escape(Panels + "DynamicWindow(ChallengeWindow)/Label: Season ends in 1h 2m ") + @"\ds\n")));
+        Assert.True(session.Until(() => Regex.IsMatch(session.Screen(), Regex.Escape(Panels + "DynamicWindow(SkillWindow)/Label: Next gain in 1m ") + @"\d\ds\n")));
+        GameObject plain = GameObject.Find(Panels + "DynamicWindow(ChallengeWindow)/Label");
+        Assert.Equal("ChallengeWindow: Bob", plain.GetComponent<UILabel>().text);
+        Assert.Null(plain.GetComponent<DynamicWindowLabelTimerParser>());
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using ZenFulcrum.EmbeddedBrowser;
@@ -30,6 +31,10 @@ public class WindowTests : IDisposable
 
     static bool Open(string panel) => FloatingPanelManager.Instance.HasPanel(panel);
 
+    // The path of a window's button (buttons are named by their order) that has this caption.
+    static string Button(string window, string caption) =>
+        window + GameObject.Find(window).GetComponentsInChildren<UILabel>().First(label => label.text == caption).transform.parent.name;
+
     // A right-click on the object in the world.
     static void RightClick(ClientSession session, ulong id)
     {
@@ -58,12 +63,41 @@ public class WindowTests : IDisposable
         session.EnterWorld();
         Chat(session, "/help");
         Assert.True(session.Shows(Panels + "DynamicWindow(HelpWindow)/Label: HelpWindow: Bob"));
-        session.Do("click " + Panels + "DynamicWindow(HelpWindow)/0");
+        session.Do("click " + Button(Panels + "DynamicWindow(HelpWindow)/", "Close"));
         Assert.False(Open("HelpWindow"));
         Assert.True(session.Received("Gameplay.DynamicWindowResponse"));
         // The server heard the close: the next /help opens the window again instead of closing it.
         Chat(session, "/help");
         Assert.True(session.Until(() => Open("HelpWindow")));
+    }
+
+    [Fact]
+    public void TheHelpWindowHoldsEveryElementKindAndItsButtonsWork()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = session.EnterWorld();
+        Chat(session, "/help");
+        const string Window = Panels + "DynamicWindow(HelpWindow)/";
+        Assert.True(session.Shows(Window + "SkillSliderSwordsmanship/SkillLevelLabel: 50/100"));
+        // An ability put on the action bar by its button shows in the window's action bar slot too.
+        session.Do("click " + Button(Window, "To slot 1"));
+        Assert.True(session.Until(() => Regex.Matches(session.Screen(), Regex.Escape(Window + "Square/Icon/IconSprite: [sprite Fireball]")).Count == 2));
+        string screen = session.Screen();
+        foreach (string part in new[] { "Label: HelpWindow: Bob", "ScrollableLabel/Label: Windows hold labels", "ScrollWindow/Elements/ScrollElement0/Label: Swordsmanship 50.0",
+            "1/Label: Help", "New Game Object/2/Label1: Class", "New Game Object/2/Label2: Mortal", "New Game Object/3/Activated: [sprite ButtonActivated]",
+            "New Game Object/4/Background: [sprite ToggleOn]", "New Game Object/5/Checkmark: [sprite Checkmark]", "New Game Object: [sprite Shield]",
+            "Portrait" + player.ObjectId + "/CharacterTexture: [texture", "New Game Object/StatBarHealth/Label: 75 / 100", "Map/MapTexture: [texture Valley]",
+            "Map/Icon2: [sprite MapMarker]", "Map/PlayerIndicator: [sprite PlayerArrow]", "ProgressBarSeason ends/Label: Season ends", "ContainerView/Texture: [texture" })
+        {
+            Assert.True(screen.Contains(Window + part), part);
+        }
+        Assert.NotNull(GameObject.Find(Window + "TextFieldQuestion/Input"));
+        // The toggle steps to its next state and the server hears it; the $target button targets the villager.
+        session.Do("click " + Window + "New Game Object/4");
+        Assert.True(session.Shows("HelpWindow: Helmet hidden"));
+        Assert.Contains(Window + "New Game Object/4/Background: [sprite ToggleOff]", session.Screen());
+        session.Do("click " + Button(Window, "Target the villager"));
+        Assert.Equal(2003ul, InputController.Instance.CurrentTarget.ObjectId);
     }
 
     [Fact]

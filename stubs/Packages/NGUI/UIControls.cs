@@ -186,6 +186,9 @@ public class UIToggle : MonoBehaviour
     public bool startsActive;
     public bool optionCanBeNone;
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    // The older wiring: the state sent to a receiver's function on each change.
+    public GameObject eventReceiver;
+    public string functionName;
     public bool mIsActive;
     bool mStarted;
 
@@ -218,7 +221,11 @@ public class UIToggle : MonoBehaviour
         mIsActive = state;
         UIToggle before = current;
         current = this;
-        try { EventDelegate.Execute(onChange); }
+        try
+        {
+            EventDelegate.Execute(onChange);
+            if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
+        }
         finally { current = before; }
     }
 

@@ -1,0 +1,176 @@
+using System.Linq;
+using UnityEngine;
+
+public static partial class BootScene
+{
+    /// <summary>
+    /// The rest of what a server-described window can hold: the character frame with its two side panels, the button
+    /// kinds the windows name (simple, toggle, check, activated, two-label), the action square for abilities and
+    /// hotbar slots, the scrollable label, map, progress bar, stat bar, skill slider and container view.
+    /// </summary>
+    private static void BuildElements(DynamicWindow window, UIFont font)
+    {
+        window.WindowFramePrefabs = window.WindowFramePrefabs.Append(CharacterFrame()).ToArray();
+
+        // A simple button only shows its state: nothing hands its clicks on to the window.
+        GameObject simple = WindowButton("Simple");
+        simple.AddComponent<DynamicWindowSimpleButton>();
+        // A toggle steps through its states (a sprite each) on every click and then reports it.
+        GameObject toggle = WindowButton("Toggle");
+        DynamicWindowToggleButton states = toggle.AddComponent<DynamicWindowToggleButton>();
+        states.StateSpritesDefault = states.StateSpritesHover = new[] { "ToggleOff", "ToggleOn" };
+        toggle.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        // A check box reports its first change from the state it was opened with.
+        GameObject check = WindowButton("Check");
+        check.AddComponent<DynamicWindowCheckButton>();
+        Add<UISprite>(check, "Checkmark").spriteName = "Checkmark";
+        UIToggle checkToggle = check.AddComponent<UIToggle>();
+        checkToggle.eventReceiver = check;
+        checkToggle.functionName = "OnChecked";
+        // An activated button lights its frame when the server names it "activated".
+        GameObject activated = WindowButton("Activated");
+        activated.AddComponent<DynamicWindowActivatedButton>();
+        activated.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        Add<UISprite>(activated, "Activated").spriteName = "ButtonActivated";
+        // A two-label button splits its caption at '|' into a name and a value.
+        GameObject twoLabel = WindowButton("TwoLabel");
+        twoLabel.AddComponent<DynamicWindowTwoLabelButton>();
+        twoLabel.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        Label(twoLabel, "Label1");
+        Label(twoLabel, "Label2");
+        window.ButtonPrefabs = window.ButtonPrefabs.Concat(new[] { simple, toggle, check, activated, twoLabel }).ToArray();
+
+        window.UserActionPrefabs = new[] { ActionSquare(EngineHost.CreatePrefab("Square")) };
+
+        window.ScrollableLabelPrefab = EngineHost.CreatePrefab("ScrollableLabel");
+        window.ScrollableLabelPrefab.AddComponent<UIPanel>();
+        window.ScrollableLabelPrefab.AddComponent<DynamicWindowScrollableLabel>();
+        Add<UIScrollBar>(window.ScrollableLabelPrefab, "Scroll Bar").gameObject.AddComponent<UIWidget>();
+        UILabel text = Label(window.ScrollableLabelPrefab, "Label");
+        text.bitmapFont = font;
+        text.overflowMethod = UILabel.Overflow.ResizeHeight;
+
+        window.MapPrefab = EngineHost.CreatePrefab("Map");
+        DynamicWindowMapElement map = window.MapPrefab.AddComponent<DynamicWindowMapElement>();
+        map.MapSprite = Add<UITexture>(window.MapPrefab, "MapTexture");
+        map.MapSprite.gameObject.AddComponent<BoxCollider>();
+        map.MapSprite.gameObject.AddComponent<TweenColor>().enabled = false;
+        UIButtonMessage mapClick = map.MapSprite.gameObject.AddComponent<UIButtonMessage>();
+        mapClick.target = window.MapPrefab;
+        mapClick.functionName = "OnMapClicked";
+        map.PlayerIndicator = Add<UISprite>(window.MapPrefab, "PlayerIndicator").gameObject;
+        map.PlayerIndicator.GetComponent<UISprite>().spriteName = "PlayerArrow";
+
+        // The timed bar (hidden at its end when the server asks) and the bar of a destructible's stat.
+        window.ProgressBarPrefab = EngineHost.CreatePrefab("ProgressBar");
+        window.ProgressBarPrefab.AddComponent<UISlider>();
+        window.ProgressBarPrefab.AddComponent<DynamicWindowProgressBar>();
+        Bar(window.ProgressBarPrefab, "Frame", "Foreground");
+        window.StatBarPrefab = EngineHost.CreatePrefab("StatBar");
+        window.StatBarPrefab.AddComponent<UISlider>();
+        window.StatBarPrefab.AddComponent<DynamicWindowStatBar>().Label = Bar(window.StatBarPrefab, "BG", "Foreground");
+
+        window.SkillSliderPrefab = BuildSkillSlider();
+
+        window.ContainerScenePrefab = EngineHost.CreatePrefab("ContainerView");
+        window.ContainerScenePrefab.AddComponent<DynamicWindowContainerElement>();
+        Add<UITexture>(window.ContainerScenePrefab, "Texture");
+
+        window.UITextureMaterial = new Material(Shader.Find("Unlit/Texture"));
+        window.UISpriteTextureMaterial = new Material(Shader.Find("Unlit/Texture"));
+    }
+
+    private static UILabel Bar(GameObject bar, string back, string fill)
+    {
+        Add<UISprite>(bar, back);
+        Add<UISprite>(bar, fill);
+        return Label(bar, "Label");
+    }
+
+    /// <summary>
+    /// The character frame: the default frame's parts and a side panel left and right, each sliding out on its
+    /// expand button and holding the window's sub-windows (shown only when one was sent).
+    /// </summary>
+    private static GameObject CharacterFrame()
+    {
+        GameObject prefab = EngineHost.CreatePrefab("CharacterWindow");
+        DynamicWindowCharacterWindowFrame frame = prefab.AddComponent<DynamicWindowCharacterWindowFrame>();
+        frame.Frame = Add<UISprite>(prefab, "Frame").transform;
+        frame.TitleLabel = Label(prefab, "Title");
+        Button(prefab, "CloseButton", "X", null, "OnCloseClicked");
+        frame.LeftFrame = SidePanel(prefab, "LeftFrame", -34f, -250f);
+        frame.RightFrame = SidePanel(prefab, "RightFrame", 34f, 250f);
+        return prefab;
+    }
+
+    private static GameObject SidePanel(GameObject frame, string name, float collapsed, float expanded)
+    {
+        GameObject side = Child(frame, name);
+        TweenPosition slide = side.AddComponent<TweenPosition>();
+        slide.from = new Vector3(collapsed, 0f, 0f);
+        slide.to = new Vector3(expanded, 0f, 0f);
+        slide.enabled = false;
+        Add<UISprite>(side, name + "Sprite");
+        Child(side, "SubwindowParent");
+        Button(side, "ExpandButton", name == "LeftFrame" ? "<" : ">", frame, "OnExpandButtonClicked");
+        return side;
+    }
+
+    /// <summary>
+    /// An action square (a window's ability or hotbar action, or a hotbar slot): the icon with its sprite, item
+    /// texture, caption, cooldown, hotkey and slot number, the frame, and the empty slot's frame.
+    /// </summary>
+    private static GameObject ActionSquare(GameObject square)
+    {
+        square.AddComponent<UIWidget>();
+        square.AddComponent<BoxCollider>();
+        square.AddComponent<UserActionElement>();
+        GameObject icon = Child(square, "Icon");
+        Add<UISprite>(icon, "Background");
+        Add<UISprite>(icon, "IconSprite");
+        Add<UITexture>(icon, "IconObject");
+        Label(icon, "IconText");
+        UISlider cooldown = Add<UISlider>(icon, "CooldownSlider");
+        cooldown.value = 0f;
+        cooldown.gameObject.AddComponent<UISprite>();
+        Add<UISprite>(icon, "Disabled").gameObject.SetActive(false);
+        Add<UISprite>(icon, "FrameHover");
+        Add<UISprite>(icon, "Activated").gameObject.SetActive(false);
+        Label(icon, "Hotkey");
+        Label(icon, "SlotText");
+        GameObject frame = Add<UISprite>(icon, "Frame").gameObject;
+        frame.AddComponent<UIImageButton>();
+        Add<UISprite>(frame, "Lock").gameObject.SetActive(false);
+        Label(Child(square, "Slot"), "SlotText").transform.parent.gameObject.SetActive(false);
+        return square;
+    }
+
+    /// <summary>
+    /// The skill slider: the skill's level bar and label, the bar of what was achieved, and the cap slider whose
+    /// thumb reports a new cap when released.
+    /// </summary>
+    private static GameObject BuildSkillSlider()
+    {
+        GameObject prefab = EngineHost.CreatePrefab("SkillSlider");
+        DynamicWindowSkillSlider slider = prefab.AddComponent<DynamicWindowSkillSlider>();
+        Add<UISprite>(prefab, "BarBG").width = 350;
+        slider.SkillLevelBar = Add<UISprite>(prefab, "SkillLevelBar").transform;
+        slider.AchievedLevelBar = Add<UISprite>(prefab, "AchievedLevelBar").transform;
+        slider.SkillLevelBar.GetComponent<UISprite>().width = slider.AchievedLevelBar.GetComponent<UISprite>().width = 350;
+        slider.SkillLevelLabel = Label(prefab, "SkillLevelLabel");
+        slider.CapSlider = Add<UISlider>(prefab, "CapSlider");
+        slider.CapSlider.gameObject.AddComponent<BoxCollider>();
+        GameObject fill = Child(slider.CapSlider.gameObject, "FG");
+        fill.AddComponent<UIWidget>();
+        fill.AddComponent<BoxCollider>();
+        GameObject thumb = Child(slider.CapSlider.gameObject, "Thumb");
+        thumb.AddComponent<BoxCollider>();
+        thumb.AddComponent<UIEventListener>();
+        GameObject ticks = Child(prefab, "Ticks");
+        for (int i = 1; i < 4; i++)
+        {
+            Add<UISprite>(ticks, "Tick" + i).transform.localPosition = new Vector3(350f * i / 4, 0f, 0f);
+        }
+        return prefab;
+    }
+}

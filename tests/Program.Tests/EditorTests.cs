@@ -101,24 +101,10 @@ public class EditorTests
         Assert.Equal(new Vector3(3f, 3f, 3f), box.transform.localScale);
     }
 
-    static void Drag(ClientSession session, Vector3 from, Vector3 by)
+    // A left drag from the object's place on the screen, DX DY pixels.
+    static void Drag(ClientSession session, string path, string by)
     {
-        UICamera.hoveredObject = null;
-        EngineHost.MousePosition = from;
-        session.Do("wait 0.05");
-        EngineHost.SetMouseButton(0, true);
-        session.Do("wait 0.05");
-        EngineHost.MousePosition = from + by;
-        session.Do("wait 0.05");
-        EngineHost.SetMouseButton(0, false);
-        session.Do("wait 0.05");
-    }
-
-    static void ControlKey(ClientSession session, string key)
-    {
-        EngineHost.SetKey(KeyCode.LeftControl, true);
-        session.Do("key " + key, "wait 0.05");
-        EngineHost.SetKey(KeyCode.LeftControl, false);
+        session.Do("move " + path, "hold Mouse0", "move " + path + " " + by, "release Mouse0", "wait 0.05");
     }
 
     [Fact]
@@ -136,13 +122,12 @@ public class EditorTests
         session.Do("type " + ClientSession.Hud + "ChatWindow/Input /edit 2002 mover", "key Return");
         Assert.True(session.Until(() => panel.activeSelf));
         Assert.True(Selection.IsGameObjectSelected(chest.gameObject));
-        Vector3 onScreen = Camera.main.WorldToScreenPoint(start);
-        Drag(session, onScreen, new Vector3(100f, 0f, 0f));
+        Drag(session, "/Object2002-Chest", "100 0");
         Vector3 moved = chest.transform.position;
         Assert.True(moved.x > start.x + 0.5f);
-        ControlKey(session, "Z");
+        session.Do("hold LeftControl", "key Z", "wait 0.05");
         Assert.Equal(start, chest.transform.position);
-        ControlKey(session, "Y");
+        session.Do("key Y", "release LeftControl", "wait 0.05");
         Assert.Equal(moved, chest.transform.position);
         session.Do("click " + Panel + "CommitButton");
         Assert.True(session.Shows("Chest moved to "));
@@ -154,7 +139,7 @@ public class EditorTests
         Assert.True(session.Until(() => panel.activeSelf));
         Quaternion facing = chest.transform.rotation;
         session.Do("click " + Panel + "RotateButton");
-        Drag(session, onScreen, new Vector3(60f, 0f, 0f));
+        Drag(session, "/Object2002-Chest", "60 0");
         Assert.NotEqual(facing, chest.transform.rotation);
         session.Do("click " + Panel + "CancelButton");
         Assert.True(session.Shows("Edit of Chest cancelled."));

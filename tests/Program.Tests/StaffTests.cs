@@ -30,12 +30,6 @@ public class StaffTests : IDisposable
         return session;
     }
 
-    static void MouseTo(Vector3 screen)
-    {
-        UICamera.hoveredObject = null;
-        EngineHost.MousePosition = screen;
-    }
-
     [Fact]
     public void GodModePansTheServersRangeAndTheFlyCameraGivesInputBack()
     {
@@ -45,11 +39,10 @@ public class StaffTests : IDisposable
         Assert.True(GodModeCommand.IsFreeCameraActive);
         Assert.False(game.gameObject.activeInHierarchy);
         // At the right edge the camera pans east until the far signpost is in range.
-        MouseTo(new Vector3(Screen.width - 1, Screen.height / 2, 0f));
+        session.Do("move 1919 540");
         Assert.True(session.Until(() => ClientObjectManager.Instance.GetDynamicObjectById(2201) != null));
         Assert.Null(ClientObjectManager.Instance.GetDynamicObjectById(2202));
-        MouseTo(new Vector3(Screen.width / 2, Screen.height / 2, 0f));
-        session.Do("key Backslash", "wait 0.1");
+        session.Do("move 960 540", "key Backslash", "wait 0.1");
         Assert.True(game.gameObject.activeInHierarchy && Camera.main == game);
 
         session.Do("key RightBracket", "wait 0.1");

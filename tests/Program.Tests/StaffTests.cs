@@ -86,6 +86,9 @@ public class StaffTests : IDisposable
         session.Do("key F8", "wait 0.1");
         Assert.False(DayNightCycle.Instance.SkyDome.activeSelf);
 
+        // Staff see a destructible's id beside its name.
+        session.Do("move /Object2006-Keep Gate");
+        Assert.True(session.Shows("TooltipDefault/Text: Keep Gate (2006)"));
         session.Do("click " + Hud + "MenuBar/GodButton");
         Assert.True(session.Shows("GodCommandWindow: Bob"));
     }
@@ -109,6 +112,8 @@ public class StaffTests : IDisposable
         Assert.False(GodModeCommand.IsFreeCameraActive || FlyCameraToggle.IsFlying);
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(GameObject.Find(Hud + "MenuBar/GodButton"));
+        session.Do("move /Object2006-Keep Gate");
+        Assert.True(session.Shows("TooltipDefault/Text: Keep Gate\n"));
         session.Do("type " + Hud + "ChatWindow/Input /edit 2001 mover", "key Return");
         Assert.True(session.Shows("Only staff may use edit."));
         Assert.False(App.GameUI.ClientObjectTransformEditorParent.TransformPanel.activeSelf);

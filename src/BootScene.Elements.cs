@@ -40,9 +40,9 @@ public static partial class BootScene
         Label(twoLabel, "Label2");
         window.ButtonPrefabs = window.ButtonPrefabs.Concat(new[] { simple, toggle, check, activated, twoLabel }).ToArray();
 
-        window.UserActionPrefabs = new[] { ActionSquare(EngineHost.CreatePrefab("Square")) };
+        window.UserActionPrefabs = new[] { ActionSquare(UIPrefab("Square")) };
 
-        window.ScrollableLabelPrefab = EngineHost.CreatePrefab("ScrollableLabel");
+        window.ScrollableLabelPrefab = UIPrefab("ScrollableLabel");
         window.ScrollableLabelPrefab.AddComponent<UIPanel>();
         window.ScrollableLabelPrefab.AddComponent<DynamicWindowScrollableLabel>();
         Add<UIScrollBar>(window.ScrollableLabelPrefab, "Scroll Bar").gameObject.AddComponent<UIWidget>();
@@ -50,7 +50,7 @@ public static partial class BootScene
         text.bitmapFont = font;
         text.overflowMethod = UILabel.Overflow.ResizeHeight;
 
-        window.MapPrefab = EngineHost.CreatePrefab("Map");
+        window.MapPrefab = UIPrefab("Map");
         DynamicWindowMapElement map = window.MapPrefab.AddComponent<DynamicWindowMapElement>();
         map.MapSprite = Add<UITexture>(window.MapPrefab, "MapTexture");
         map.MapSprite.gameObject.AddComponent<BoxCollider>();
@@ -62,17 +62,17 @@ public static partial class BootScene
         map.PlayerIndicator.GetComponent<UISprite>().spriteName = "PlayerArrow";
 
         // The timed bar (hidden at its end when the server asks) and the bar of a destructible's stat.
-        window.ProgressBarPrefab = EngineHost.CreatePrefab("ProgressBar");
+        window.ProgressBarPrefab = UIPrefab("ProgressBar");
         window.ProgressBarPrefab.AddComponent<UISlider>();
         window.ProgressBarPrefab.AddComponent<DynamicWindowProgressBar>();
         Bar(window.ProgressBarPrefab, "Frame", "Foreground");
-        window.StatBarPrefab = EngineHost.CreatePrefab("StatBar");
+        window.StatBarPrefab = UIPrefab("StatBar");
         window.StatBarPrefab.AddComponent<UISlider>();
         window.StatBarPrefab.AddComponent<DynamicWindowStatBar>().Label = Bar(window.StatBarPrefab, "BG", "Foreground");
 
         window.SkillSliderPrefab = BuildSkillSlider();
 
-        window.ContainerScenePrefab = EngineHost.CreatePrefab("ContainerView");
+        window.ContainerScenePrefab = UIPrefab("ContainerView");
         window.ContainerScenePrefab.AddComponent<DynamicWindowContainerElement>();
         Add<UITexture>(window.ContainerScenePrefab, "Texture");
 
@@ -93,14 +93,28 @@ public static partial class BootScene
     /// </summary>
     private static GameObject CharacterFrame()
     {
-        GameObject prefab = EngineHost.CreatePrefab("CharacterWindow");
+        GameObject prefab = UIPrefab("CharacterWindow");
         DynamicWindowCharacterWindowFrame frame = prefab.AddComponent<DynamicWindowCharacterWindowFrame>();
         frame.Frame = Add<UISprite>(prefab, "Frame").transform;
         frame.TitleLabel = Label(prefab, "Title");
         Button(prefab, "CloseButton", "X", null, "OnCloseClicked");
+        DragHandle(prefab);
         frame.LeftFrame = SidePanel(prefab, "LeftFrame", -34f, -250f);
         frame.RightFrame = SidePanel(prefab, "RightFrame", 34f, 250f);
         return prefab;
+    }
+
+    // The title bar: a press on it starts dragging the window.
+    private static Transform DragHandle(GameObject frame)
+    {
+        GameObject handle = Child(frame, "Handle");
+        handle.transform.localPosition = new Vector3(0f, -17f, 0f);
+        handle.AddComponent<UIWidget>().height = 35;
+        handle.AddComponent<BoxCollider>().size = new Vector3(156f, 35f, 1f);
+        UIButtonMessage press = handle.AddComponent<UIButtonMessage>();
+        press.functionName = "StartDragging";
+        press.trigger = UIButtonMessage.Trigger.OnPress;
+        return handle.transform;
     }
 
     private static GameObject SidePanel(GameObject frame, string name, float collapsed, float expanded)
@@ -122,8 +136,8 @@ public static partial class BootScene
     /// </summary>
     private static GameObject ActionSquare(GameObject square)
     {
-        square.AddComponent<UIWidget>();
-        square.AddComponent<BoxCollider>();
+        square.AddComponent<UIWidget>().width = square.GetComponent<UIWidget>().height = 48;
+        square.AddComponent<BoxCollider>().size = new Vector3(48f, 48f, 1f);
         square.AddComponent<UserActionElement>();
         GameObject icon = Child(square, "Icon");
         Add<UISprite>(icon, "Background");
@@ -151,7 +165,7 @@ public static partial class BootScene
     /// </summary>
     private static GameObject BuildSkillSlider()
     {
-        GameObject prefab = EngineHost.CreatePrefab("SkillSlider");
+        GameObject prefab = UIPrefab("SkillSlider");
         DynamicWindowSkillSlider slider = prefab.AddComponent<DynamicWindowSkillSlider>();
         Add<UISprite>(prefab, "BarBG").width = 350;
         slider.SkillLevelBar = Add<UISprite>(prefab, "SkillLevelBar").transform;

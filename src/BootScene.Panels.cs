@@ -41,7 +41,7 @@ public static partial class BootScene
         panels.UnitFramePrefab = frame;
 
         // Fades out over two seconds and then removes itself.
-        GameObject combat = ui.OverheadCombatElementPrefab = EngineHost.CreatePrefab("OverheadCombatElement");
+        GameObject combat = ui.OverheadCombatElementPrefab = UIPrefab("OverheadCombatElement");
         combat.AddComponent<UILabel>();
         combat.AddComponent<CombatMessageElement>();
         TweenAlpha fade = combat.AddComponent<TweenAlpha>();

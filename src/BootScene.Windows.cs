@@ -69,6 +69,7 @@ public static partial class BootScene
         defaultFrame.Frame = Add<UISprite>(frame, "Frame").transform;
         defaultFrame.TitleLabel = Label(frame, "Title");
         Button(frame, "CloseButton", "X", null, "OnCloseClicked");
+        defaultFrame.Handle = DragHandle(frame);
         window.WindowFramePrefabs = new[] { frame };
 
         // "Default" reports its click to the window; "Backpack" opens the pack of the mobile it names.

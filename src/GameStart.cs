@@ -235,7 +235,11 @@ public static class GameStart
         {
             if (label.enabled && !string.IsNullOrEmpty(label.text)) Add(label, label.processedText.Replace("\n", "\\n"));
         }
-        // What shows without text: a bar's fill, a sprite's name, a texture's name (a rendered view's size).
+        // What shows without text: a window's place, a bar's fill, a sprite's name, a texture's name (a rendered view's size).
+        foreach (FloatingPanel panel in UnityEngine.Object.FindObjectsOfType<FloatingPanel>())
+        {
+            Add(panel, "[window at " + panel.transform.localPosition.x + "," + panel.transform.localPosition.y + "]");
+        }
         foreach (UISlider bar in UnityEngine.Object.FindObjectsOfType<UISlider>())
         {
             if (bar.enabled && !(bar is UIScrollBar)) Add(bar, "[" + Mathf.RoundToInt(bar.value * 100f) + "%]");

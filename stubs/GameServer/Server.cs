@@ -565,6 +565,8 @@ namespace GameServer
             changes.Add(backpack);
             changes.AddRange(Props());
             Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = changes.ToArray() });
+            // The player's action bar, as kept from the last entry.
+            SendHotbar();
         }
 
         // The spawn message's Position is the scale; MoveObject carries position, rotation, container (0) and equipped (false).

@@ -113,7 +113,7 @@ namespace GameServer
         private IEnumerable<RecordBase> Guide()
         {
             yield return new ItemRecord { OffsetX = 20, OffsetY = 50, ScaleX = 260, ScaleY = 60, Name = HelpText, IsStackable = true };
-            yield return new TextPair { OffsetX = 20, OffsetY = 120, ScaleX = 260, ScaleY = 30, First = "Question" };
+            yield return new TextPair { OffsetX = 20, OffsetY = 120, ScaleX = 260, ScaleY = 30, First = "Question", Second = "Where is the chest?" };
             yield return new MessageRecord { OffsetX = 20, OffsetY = 160, ScaleX = 120, ScaleY = 30, Title = "Get unstuck", Prefix = "stuck" };
             yield return new MessageRecord { OffsetX = 150, OffsetY = 160, ScaleX = 120, ScaleY = 30, Suffix = "Simple", Footer = "pressed", Title = "Help" };
             yield return new ObjectReference { OffsetX = 300, OffsetY = 50, ScaleX = 100, ScaleY = 100, TargetId = character.ObjectId };

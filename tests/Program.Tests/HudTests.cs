@@ -122,7 +122,7 @@ public class HudTests : IDisposable
     }
 
     [Fact]
-    public void AnAbilityPutOnTheActionBarRunsByItsKeyAndCoolsDown()
+    public void AbilitiesPutOrDraggedOnTheActionBarRunByKeyOrClickAndCoolDown()
     {
         using var session = new ClientSession();
         Enter(session);
@@ -133,6 +133,12 @@ public class HudTests : IDisposable
         session.Do("click " + Panels + "DynamicWindow(PrestigeBook)/0");
         Assert.True(session.Shows(Hud + "ActionPanel/Ability1/Icon/IconText: Fireball"));
         Assert.Contains(Hud + "ActionPanel/Ability1/Icon/Hotkey: 1", session.Screen());
+        // Heal dragged from the book (a press and a move of over 40 pixels on it) onto the second slot; a click runs it.
+        const string Heal = Panels + "DynamicWindow(PrestigeBook)/Square[1]";
+        session.Do("move " + Heal + " -20 0", "hold Mouse0", "move " + Heal + " 22 0", "move " + Hud + "ActionPanel/Ability2", "release Mouse0");
+        Assert.True(session.Shows(Hud + "ActionPanel/Ability2/Icon/IconText: Heal"));
+        session.Do("hold Mouse0", "release Mouse0");
+        Assert.True(session.Shows(Hud + "ProgressBarPanel/ProgressBar/Label: Heal"));
         session.Do("key Tab", "key Alpha1");
         Assert.True(session.Shows(Hud + "ProgressBarPanel/ProgressBar/Label: Fireball"));
         Assert.True(session.Shows("/MapData/GameUI/OverheadPanels/OverheadPanel2003/OverheadCombatElement(Clone): -12"));
@@ -146,25 +152,24 @@ public class HudTests : IDisposable
     [Fact]
     public void WindowPositionsAndUnitFramesAreKeptFromOneEntryToTheNextUntilReset()
     {
-        using var session = new ClientSession();
+        using var session = new ClientSession(new GameServer.ServerOptions { CharacterClass = "God" });
         Enter(session);
         session.Do("key K");
-        Assert.True(session.Until(() => FloatingPanelManager.Instance.HasPanel("SkillWindow")));
-        // Moved and opened as a drag would (the unit frame by a god's drag of the villager).
-        FloatingPanelManager.Instance.UpdatePanelPos("SkillWindow", 500f, -300f, false);
-        ((UnitFramePanel)FloatingPanelManager.Instance.AddPanel(FloatingPanelManager.Instance.UnitFramePrefab, "UnitFrame2003")).Initialize(2003, true);
+        const string Handle = Panels + "DynamicWindow(SkillWindow)/Default/Handle";
+        Assert.True(session.Until(() => GameObject.Find(Handle) != null));
+        session.Do("move " + Handle, "hold Mouse0", "move " + Handle + " 200 -100", "release Mouse0");
+        // A god drags the villager out into a unit frame.
+        session.Do("move /Object2003-Villager", "hold Mouse0", "move /Object2003-Villager 60 -40", "release Mouse0");
+        Assert.True(session.Shows("UnitFrame(UnitFrame2003)/Name: Villager"));
         session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Logout");
         session.Until(() => GameObject.Find("/MapData") == null);
         Enter(session);
-        Assert.True(session.Shows("UnitFrame(UnitFrame2003)/Name: Villager"));
         Assert.True(session.Shows("UnitFrame(UnitFrame2003)/HealthBar: [75%]"));
         session.Do("key K");
-        Assert.True(session.Until(() => FloatingPanelManager.Instance.HasPanel("SkillWindow")));
-        Assert.Equal(new Vector3(500f, -300f, 0f), FloatingPanelManager.Instance.GetPanel("SkillWindow").transform.localPosition);
+        Assert.True(session.Shows(Panels + "DynamicWindow(SkillWindow): [window at 500,-260]"));
         OpenSettings(session, "Options");
         session.Do("click " + Settings + "ResetWindowsButton", "key K", "wait 0.2", "key K");
-        Assert.True(session.Until(() => FloatingPanelManager.Instance.HasPanel("SkillWindow")));
-        Assert.Equal(new Vector3(300f, -160f, 0f), FloatingPanelManager.Instance.GetPanel("SkillWindow").transform.localPosition);
+        Assert.True(session.Shows(Panels + "DynamicWindow(SkillWindow): [window at 300,-160]"));
     }
 
     [Fact]

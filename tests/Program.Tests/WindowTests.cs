@@ -87,11 +87,11 @@ public class WindowTests : IDisposable
             "1/Label: Help", "New Game Object/2/Label1: Class", "New Game Object/2/Label2: Mortal", "New Game Object/3/Activated: [sprite ButtonActivated]",
             "New Game Object/4/Background: [sprite ToggleOn]", "New Game Object/5/Checkmark: [sprite Checkmark]", "New Game Object: [sprite Shield]",
             "Portrait" + player.ObjectId + "/CharacterTexture: [texture", "New Game Object/StatBarHealth/Label: 75 / 100", "Map/MapTexture: [texture Valley]",
-            "Map/Icon2: [sprite MapMarker]", "Map/PlayerIndicator: [sprite PlayerArrow]", "ProgressBarSeason ends/Label: Season ends", "ContainerView/Texture: [texture" })
+            "Map/Icon2: [sprite MapMarker]", "Map/PlayerIndicator: [sprite PlayerArrow]", "ProgressBarSeason ends/Label: Season ends", "ContainerView/Texture: [texture",
+            "TextFieldQuestion/Input/Label: Where is the chest?" })
         {
             Assert.True(screen.Contains(Window + part), part);
         }
-        Assert.NotNull(GameObject.Find(Window + "TextFieldQuestion/Input"));
         // The toggle steps to its next state and the server hears it; the $target button targets the villager.
         session.Do("click " + Window + "New Game Object/4");
         Assert.True(session.Shows("HelpWindow: Helmet hidden"));

@@ -2,7 +2,9 @@
 // bar, combat with the villager, and the HUD's commands that have no window of their own.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Threading;
 using CoreUtil.ShardEngineMath;
 
@@ -225,21 +227,29 @@ namespace GameServer
             casting = new Timer(_ => CastDone(ability), null, ability.Cast * 1000, Timeout.Infinite);
         }
 
+        // On the timer's thread: the connection may have closed since the cast began.
         private void CastDone((string Key, string Caption, int Cast, int Cooldown, int Damage) ability)
         {
             lock (readyAt)
             {
-                casting = null;
-                readyAt[ability.Key] = DateTime.UtcNow.AddSeconds(ability.Cooldown);
-                if (ability.Damage > 0 && targetId == VillagerId)
+                try
                 {
-                    Hit(ability.Damage, "Your " + ability.Caption + " hits the Villager for " + ability.Damage + ".");
+                    casting = null;
+                    readyAt[ability.Key] = DateTime.UtcNow.AddSeconds(ability.Cooldown);
+                    if (ability.Damage > 0 && targetId == VillagerId)
+                    {
+                        Hit(ability.Damage, "Your " + ability.Caption + " hits the Villager for " + ability.Damage + ".");
+                    }
+                    else
+                    {
+                        Info("You cast " + ability.Caption + ".");
+                    }
+                    SendHotbar();
                 }
-                else
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is SocketException)
                 {
-                    Info("You cast " + ability.Caption + ".");
+                    Log("cast ended after the connection closed");
                 }
-                SendHotbar();
             }
         }
 

@@ -139,7 +139,7 @@ public static partial class BootScene
         UIImageButton Tab(string name) => Button(tabs, name, name, go, "OnTabClicked").GetComponent<UIImageButton>();
         UISlider Slider(GameObject page, string name, string handler)
         {
-            UISlider slider = Add<UISlider>(page, name);
+            UISlider slider = Bar<UISlider>(page, name, 200, 20);
             slider.onChange.Add(new EventDelegate(s, handler));
             return slider;
         }
@@ -156,6 +156,7 @@ public static partial class BootScene
         UIPopupList Popup(GameObject page, string name, string handler, params string[] items)
         {
             UIPopupList popup = Add<UIPopupList>(page, name);
+            popup.gameObject.AddComponent<BoxCollider>();
             popup.items.AddRange(items);
             popup.onChange.Add(new EventDelegate(s, handler));
             return popup;
@@ -202,7 +203,7 @@ public static partial class BootScene
         s.AutoattackButton = Toggle(mouse, "Autoattack", "OnAutoattackPressed");
 
         s.KeyboardControlListRoot = Child(keyboard, "List");
-        s.KeyboardControlScrollBar = Add<UIScrollBar>(keyboard, "ScrollBar");
+        s.KeyboardControlScrollBar = Bar<UIScrollBar>(keyboard, "ScrollBar", 20, 200);
         s.KeyboardControlScrollBar.value = 0f;
         Button(keyboard, "ResetButton", "Reset keys", go, "OnResetKeyMappingsClicked");
         GameObject row = UIPrefab("KeyboardControlEntry");

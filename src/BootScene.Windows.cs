@@ -147,7 +147,7 @@ public static partial class BootScene
         panel.ListViewFrameTrans = Child(panel.ListViewParent, "Frame").transform;
         panel.ListViewItemsParent = Child(panel.ListViewParent, "Items");
         panel.ListViewWeightLabel = Label(panel.ListViewParent, "Weight");
-        panel.ListViewScrollBar = Add<UIScrollBar>(panel.ListViewParent, "ScrollBar");
+        panel.ListViewScrollBar = Bar<UIScrollBar>(panel.ListViewParent, "ScrollBar", 20, 156);
         Button(panel.ListViewParent, "DropArea", "", go, "HandleListViewDropAreaClick");
 
         GameObject row = UIPrefab("ListViewItem");

@@ -83,6 +83,23 @@ public static partial class BootScene
         return button;
     }
 
+    // A slider or scroll bar the pointer drives: a widget of that size with a collider over it; a tall one runs top
+    // to bottom.
+    private static T Bar<T>(GameObject parent, string name, int width, int height) where T : UIProgressBar
+    {
+        T bar = Add<T>(parent, name);
+        UIWidget extent = bar.gameObject.AddComponent<UIWidget>();
+        extent.width = width;
+        extent.height = height;
+        bar.gameObject.AddComponent<BoxCollider>();
+        extent.ResizeCollider();
+        if (height > width)
+        {
+            bar.fillDirection = UIProgressBar.FillDirection.TopToBottom;
+        }
+        return bar;
+    }
+
     private static UIInput Input(GameObject parent, string name)
     {
         GameObject go = Child(parent, name);
@@ -189,13 +206,17 @@ public static partial class BootScene
         list.CustomServerAddress = Input(panel, "Address");
         list.CustomConnectButton = Button(panel, "ConnectButton", "Connect", panel, "OnMultiplayerConnectClicked").GetComponent<UIImageButton>();
         list.LaunchButton = Button(panel, "LaunchButton", "Enter World", panel, "OnLaunchButtonClicked").GetComponent<UIImageButton>();
-        Button(panel, "OfficialTab", "Official", panel, "OnTabClicked");
-        Button(panel, "CommunityTab", "Community", panel, "OnTabClicked");
+        // Named as OnTabClicked reads them; the column buttons as OnSort reads them.
+        Button(panel, "Official", "Official", panel, "OnTabClicked");
+        Button(panel, "Community", "Community", panel, "OnTabClicked");
+        Button(panel, "ServerNameButton", "Server", panel, "OnSort");
+        Button(panel, "PlayersButton", "Players", panel, "OnSort");
+        Button(panel, "PingButton", "Ping", panel, "OnSort");
         list.NewsParent = Child(panel, "News");
         list.NewsLabel = Label(list.NewsParent, "Label");
         list.ServerDetailsLabel = Label(panel, "Details");
         list.StatusLabel = Label(panel, "StatusLabel");
-        list.ScrollBar = Add<UIScrollBar>(panel, "ScrollBar");
+        list.ScrollBar = Bar<UIScrollBar>(panel, "ScrollBar", 20, 200);
         list.OfficialSelectedSprite = Add<UISprite>(panel, "OfficialSelected");
         list.CommunitySelectedSprite = Add<UISprite>(panel, "CommunitySelected");
         return list;
@@ -428,7 +449,7 @@ public static partial class BootScene
             label.fontSize = ChatWindow.ChatFontSize;
             label.spacingY = 6;
         }
-        chat.ScrollBar = Add<UIScrollBar>(go, "ScrollBar");
+        chat.ScrollBar = Bar<UIScrollBar>(go, "ScrollBar", 20, 200);
         chat.LockSprite = Add<UISprite>(go, "Lock");
         chat.ChatEntryInput = Input(go, "Input");
         chat.ChatButton = Button(go, "ChatButton", "Chat", go, "OnChatClicked").AddComponent<UIButtonColor>();

@@ -178,7 +178,7 @@ public static class GameStart
 
     /// <summary>
     /// Moves the pointer to screen coordinates X Y (pixels from the bottom left), or onto the object at PATH (a world
-    /// object as the main camera shows it, a widget at its centre), DX DY pixels beside it if given.
+    /// object as the main camera shows it, a widget at its centre), DX DY pixels beside it if given, and prints where.
     /// </summary>
     static void Move(string rest, TextWriter output)
     {
@@ -197,7 +197,11 @@ public static class GameStart
         }
         else if (Target(path, output) is GameObject go)
         {
-            if (EngineHost.ScreenPointOf(go, out Vector3 point)) EngineHost.MoveMouse(point + offset, go);
+            if (EngineHost.ScreenPointOf(go, out Vector3 point))
+            {
+                EngineHost.MoveMouse(point + offset, go);
+                output.WriteLine(FormattableString.Invariant($"pointer {point.x + offset.x:0} {point.y + offset.y:0}"));
+            }
             else output.WriteLine("no camera shows " + path);
         }
     }

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
 /// The login screen: starts the Steam login, asks for an account name when the server knows none, shows the server
-/// list, the queue and the errors, and hands the character list to the object manager's pick.
+/// list with the servers' news, the queue and the errors, and hands the character list to the object manager's pick.
 /// </summary>
 public class LoginUI : MonoBehaviour
 {
@@ -29,7 +31,7 @@ public class LoginUI : MonoBehaviour
         app.DisconnectCallback = OnLoggedIn;
         app.LoginCreateOrLinkAccountCallback = OnCreateOrLinkAccount;
         app.SceneLoadCallback = OnCreateOrLinkAccountFailure;
-        app.ServerListUpdateCallback = ServerList.OnServerListUpdate;
+        app.ServerListUpdateCallback = OnServerListUpdate;
         app.LoginQueueCallback = QueueDialog.OnLoginQueueUpdate;
         app.LoginWaitCallback = WaitDialog.OnLoginWaitUpdate;
         app.ConnectCallback = ClientObjectManagerPrefab.OnCharSelect;
@@ -65,6 +67,15 @@ public class LoginUI : MonoBehaviour
     {
         StatusLabel.text = "Logged in as " + userName;
         ShowPanel(ServerList.gameObject);
+    }
+
+    /// <summary>
+    /// The list, and above it the news: the message of the day the servers carry (the first that has one).
+    /// </summary>
+    private void OnServerListUpdate(List<ApplicationController.ServerEntry> entries)
+    {
+        ServerList.OnServerListUpdate(entries);
+        ServerList.SetNews(entries.Select(entry => entry.Motd).FirstOrDefault(motd => !string.IsNullOrEmpty(motd)));
     }
 
     private void OnCreateOrLinkAccount()

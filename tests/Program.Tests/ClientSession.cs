@@ -13,11 +13,22 @@ sealed class ClientSession : IDisposable
     public readonly GameServer.Server Server;
     public readonly StringWriter Output = new StringWriter();
 
+    readonly string dataFolder = Directory.CreateTempSubdirectory("client").FullName;
+
     public ClientSession(GameServer.ServerOptions options = null)
     {
-        EngineHost.Reset();
         Server = GameServer.Server.Start(0, options);
-        EngineHost.DataFolder = Directory.CreateTempSubdirectory("client").FullName;
+        Restart();
+    }
+
+    /// <summary>
+    /// Starts the client (again, as a second run would: the same data folder and server).
+    /// </summary>
+    public void Restart()
+    {
+        Application.Quit();
+        EngineHost.Reset();
+        EngineHost.DataFolder = dataFolder;
         GameStart.Boot("127.0.0.1:" + Server.Port);
         Until(() => GameObject.Find(Login + "Login/LoginButton") != null);
     }

@@ -299,9 +299,8 @@ public class HudTests : IDisposable
         using var session = new ClientSession();
         Enter(session);
         OpenSettings(session, "Mouse");
-        session.Do("click " + Settings + "MousePage/WASD");
-        // The host has no drag: the slider is moved as a drag would move it.
-        SettingsPanel.Instance.ScaleWidget.value = 1f;
+        session.Do("click " + Settings + "MousePage/WASD", "click " + Settings + "Tabs/Options", "move " + Settings + "OptionsPage/Scale",
+            "hold Mouse0", "move " + Settings + "OptionsPage/Scale 150 0", "release Mouse0");
         Assert.Equal("WASD", PlayerPrefs.GetString("mouseControlScheme"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("uiScale"));
         session.Do("click " + Settings + "LogoutButton");

@@ -1,5 +1,4 @@
 using System.Linq;
-using Steamworks;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +14,7 @@ public class LoginTests
         Assert.True(session.Shows(Login + "Account/Message: No account is linked"));
         session.Do("type " + Login + "Account/AccountName Alice", "click " + Login + "Account/CreateButton");
         Assert.True(session.Shows(Login + "ServerList/Rows/0/ServerName: Stand-in server"));
+        Assert.Contains(Login + "ServerList/News/Label: Welcome to the stand-in server", session.Screen());
         Assert.Equal("Alice", GameObjectSingleton<ApplicationController>.Instance.AutoUserId);
         Assert.Contains("Login.LoginCreateAccountForSteamID", session.Server.Received);
     }
@@ -30,14 +30,15 @@ public class LoginTests
     }
 
     [Fact]
-    public void AKnownSteamAccountGoesStraightToTheServerList()
+    public void ASecondRunOnTheSameDataFolderLogsStraightIn()
     {
         using var session = new ClientSession();
-        session.Server.AddAccount(SteamUser.GetSteamID().m_SteamID, "Bob");
+        session.LogIn("Bob");
+        session.Restart();
         session.Do("click " + Login + "Login/LoginButton");
         Assert.True(session.Shows(Login + "ServerList/Rows/0/Players: LOW"));
         Assert.Equal("Bob", GameObjectSingleton<ApplicationController>.Instance.AutoUserId);
-        Assert.DoesNotContain("Login.LoginCreateAccountForSteamID", session.Server.Received);
+        Assert.Single(session.Server.Received, "Login.LoginCreateAccountForSteamID");
     }
 
     [Fact]

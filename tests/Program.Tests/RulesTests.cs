@@ -38,16 +38,17 @@ public class RulesTests
         list.OnServerListUpdate(new List<ApplicationController.ServerEntry> { Server("Bravo", true, 3, 50), Server("Alpha", true, 1, 80),
             Server("Delta", true, 2, 5, locked: true), Server("Charlie", true, 0, 20), Server("Foxtrot", true, 3, 10), Server("Echo", false, 2, 30) });
         Assert.Equal("Alpha LOW, Bravo HIGH, Charlie FULL, Foxtrot HIGH", Rows());
-        session.Do("click " + List + "Rows/1");
-        list.SendMessage("OnSort", new GameObject("PlayersButton"));
+        session.Do("click " + List + "Rows/1", "click " + List + "PlayersButton");
         Assert.Equal("Foxtrot HIGH, Bravo HIGH*, Alpha LOW, Charlie FULL", Rows());
-        list.SendMessage("OnSort", new GameObject("PlayersButton"));
+        session.Do("click " + List + "PlayersButton");
         Assert.Equal("Charlie FULL, Alpha LOW, Bravo HIGH*, Foxtrot HIGH", Rows());
-        list.SendMessage("OnSort", new GameObject("PingButton"));
+        session.Do("click " + List + "PingButton");
         Assert.Equal("Foxtrot HIGH, Charlie FULL, Bravo HIGH*, Alpha LOW", Rows());
         Assert.Equal("20", GameObject.Find(List + "Rows/1/Ping").GetComponent<UILabel>().text);
-        session.Do("click " + List + "CommunityTab");
+        session.Do("click " + List + "Community");
         Assert.Equal("Echo OPEN", Rows());
+        session.Do("click " + List + "Official");
+        Assert.Equal("Foxtrot HIGH, Charlie FULL, Bravo HIGH, Alpha LOW", Rows());
     }
 
     [Fact]

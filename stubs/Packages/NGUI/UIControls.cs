@@ -1,4 +1,4 @@
-// Stand-in for NGUI's interactive scripts (buttons, button message, event listener/trigger, toggle, popup list, colour picker, input, progress bar/slider/scroll bar, key navigation, drag bases): they hold their values and answer UICamera's messages by firing their EventDelegate lists and delegates.
+// Stand-in for NGUI's interactive scripts (buttons, button message, event listener/trigger, toggle, popup list, colour picker, input, progress bar/slider/scroll bar, key navigation, drag bases): they hold their values and answer UICamera's messages by firing their EventDelegate lists and delegates; the pointer drives sliders, scroll bars and popup lists.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,7 +24,8 @@ public class UIButtonColor : MonoBehaviour
             if (col != null) col.enabled = value;
         }
     }
-    public bool PEJNPNDKKDG { get { return isEnabled; } set { isEnabled = value; } }
+    // The state the callers set apart from isEnabled (ChatWindow's tab on show): held, the button stays clickable.
+    public bool PEJNPNDKKDG { get; set; } = true;
 }
 
 public class UIButton : UIButtonColor
@@ -73,14 +74,25 @@ public class UIImageButton : MonoBehaviour
             UpdateImage();
         }
     }
-    public bool PEJNPNDKKDG { get { return isEnabled; } set { isEnabled = value; } }
+    bool mLit;
+    // The state the callers set apart from isEnabled (the minimap's map button while the map is open): shown lit, the
+    // button stays clickable.
+    public bool PEJNPNDKKDG
+    {
+        get { return mLit; }
+        set
+        {
+            mLit = value;
+            UpdateImage();
+        }
+    }
 
     public void UpdateImage()
     {
         if (target == null) target = GetComponentInChildren<UISprite>();
         if (target == null) return;
         string name = !isEnabled ? (useDisabledSprite && !string.IsNullOrEmpty(disabledSprite) ? disabledSprite : normalSprite)
-            : (isPressed || IsActive || IsSelected || Highlight || Toggled || value) ? pressedSprite
+            : (isPressed || IsActive || IsSelected || Highlight || Toggled || value || mLit) ? pressedSprite
             : mHovered ? hoverSprite : normalSprite;
         if (!string.IsNullOrEmpty(name)) target.spriteName = name;
     }
@@ -255,6 +267,47 @@ public class UIPopupList : MonoBehaviour
 
     public void Clear() { items.Clear(); }
     public void AddItem(string text) { items.Add(text); }
+
+    GameObject mList;
+
+    // As NGUI: a click opens the list of items below the popup (a labelled row each), a click on a row picks it and
+    // closes the list, as does a selection that moves off the popup and its list.
+    protected virtual void OnClick()
+    {
+        if (mList != null)
+        {
+            Close();
+            return;
+        }
+        mList = CameraLookup.AddChild(gameObject);
+        mList.name = "Drop-down List";
+        for (int i = 0; i < items.Count; i++)
+        {
+            string item = items[i];
+            GameObject row = CameraLookup.AddChild(mList);
+            row.name = item;
+            row.transform.localPosition = new Vector3(0f, -20f * (i + 1), 0f);
+            row.AddComponent<UILabel>().text = item;
+            row.AddComponent<BoxCollider>().size = new Vector3(100f, 20f, 1f);
+            UIEventListener.Get(row).onClick = go =>
+            {
+                value = item;
+                Close();
+            };
+        }
+    }
+
+    protected virtual void OnSelect(bool selected)
+    {
+        GameObject now = UICamera.selectedObject;
+        if (!selected && (now == null || mList == null || !now.transform.IsChildOf(mList.transform))) Close();
+    }
+
+    void Close()
+    {
+        if (mList != null) Destroy(mList);
+        mList = null;
+    }
 }
 
 public class UIColorPicker : MonoBehaviour
@@ -344,8 +397,11 @@ public class UIInput : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
+    public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+
     public static UIProgressBar current;
     public UIWidget backgroundWidget;
+    public FillDirection fillDirection = FillDirection.LeftToRight;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public float mValue = 1f;
     public bool isDragging;
@@ -364,6 +420,26 @@ public class UIProgressBar : MonoBehaviour
             finally { current = before; }
         }
     }
+
+    // As NGUI: a press or a drag on the bar puts the value where the pointer is along its widget (the background's).
+    protected virtual void OnPress(bool pressed) { if (pressed) ValueFromPointer(); }
+    protected virtual void OnDrag(Vector2 delta) { ValueFromPointer(); }
+
+    void ValueFromPointer()
+    {
+        UIWidget w = backgroundWidget != null ? backgroundWidget : GetComponent<UIWidget>();
+        Camera cam = UICamera.currentCamera;
+        if (w == null || cam == null) return;
+        Vector3[] corners = w.worldCorners;
+        Vector3 min = cam.WorldToScreenPoint(corners[0]), max = cam.WorldToScreenPoint(corners[2]);
+        Vector2 p = UICamera.lastEventPosition;
+        bool vertical = fillDirection == FillDirection.BottomToTop || fillDirection == FillDirection.TopToBottom;
+        float along = vertical ? (p.y - min.y) / (max.y - min.y) : (p.x - min.x) / (max.x - min.x);
+        if (fillDirection == FillDirection.RightToLeft || fillDirection == FillDirection.TopToBottom) along = 1f - along;
+        value = PointerValue(Mathf.Clamp01(along));
+    }
+
+    protected virtual float PointerValue(float along) { return along; }
 }
 
 public class UISlider : UIProgressBar
@@ -380,6 +456,9 @@ public class UIScrollBar : UISlider
     public float Size { get { return barSize; } set { barSize = value; } }
     public float KEJLIDGLCDP { get { return value; } set { this.value = value; } }
     public float Value { get { return value; } set { this.value = value; } }
+
+    // The thumb's centre follows the pointer: the ends of the track are half a thumb in.
+    protected override float PointerValue(float along) { return mSize < 1f ? (along - mSize * 0.5f) / (1f - mSize) : 0f; }
 }
 
 public class UIKeyNavigation : MonoBehaviour

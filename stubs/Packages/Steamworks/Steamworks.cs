@@ -1,7 +1,8 @@
-// Stand-in for Steamworks.NET as a sign-in and billing stand-in: no Steam client runs; a ticket is the caller's SteamID (8 bytes, little-endian) then random bytes, callbacks are queued and delivered by RunCallbacks, and ownership, DLC and microtransactions answer "not owned / unpaid".
+// Stand-in for Steamworks.NET as a sign-in and billing stand-in: no Steam client runs; the user is one SteamID kept in the data folder; a ticket is the caller's SteamID (8 bytes, little-endian) then random bytes, callbacks are queued and delivered by RunCallbacks, and ownership, DLC and microtransactions answer "not owned / unpaid".
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -163,19 +164,25 @@ namespace Steamworks
 
     public static class SteamUser
     {
-        private static readonly CSteamID steamId = new CSteamID(76561197960265728UL + (ulong)RandomNumberGenerator.GetInt32(1, int.MaxValue));
         private static uint lastTicket;
 
+        // One machine is one Steam user: the ID drawn on the first run is kept in the data folder.
         public static CSteamID GetSteamID()
         {
-            return steamId;
+            string file = Path.Combine(UnityEngine.Application.persistentDataPath, "SteamUser.txt");
+            if (!File.Exists(file) || !ulong.TryParse(File.ReadAllText(file), out ulong id))
+            {
+                id = 76561197960265728UL + (ulong)RandomNumberGenerator.GetInt32(1, int.MaxValue);
+                File.WriteAllText(file, id.ToString());
+            }
+            return new CSteamID(id);
         }
 
         public static HAuthTicket GetAuthSessionTicket(byte[] pTicket, int cbMaxTicket, out uint pcbTicket)
         {
             int size = Math.Min(Math.Min(cbMaxTicket, pTicket.Length), 240);
             RandomNumberGenerator.Fill(new Span<byte>(pTicket, 0, size));
-            BinaryPrimitives.TryWriteUInt64LittleEndian(new Span<byte>(pTicket, 0, size), steamId.m_SteamID);
+            BinaryPrimitives.TryWriteUInt64LittleEndian(new Span<byte>(pTicket, 0, size), GetSteamID().m_SteamID);
             pcbTicket = (uint)size;
             HAuthTicket ticket = new HAuthTicket { m_HAuthTicket = ++lastTicket };
             SteamAPI.Post(new GetAuthSessionTicketResponse_t { m_hAuthTicket = ticket, m_eResult = EResult.k_EResultOK });

@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW, AssetBundle and Ping: real bytes from file:// paths and loopback http addresses, fetched in the background.
+// Stand-in for Unity's WWW, AssetBundle and Ping: real bytes from file:// paths and loopback http addresses, fetched in the background; a ping timed as a connect.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -166,19 +166,28 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
-    // A reply time is only known for the loopback address (0 ms); other hosts never answer here.
+    // The echo request is stood in for by a TCP connect to the host's echo port, timed: an accepted or a refused connect
+    // is the reply; a host that never answers leaves the ping pending.
     public sealed class Ping
     {
-        readonly int frame;
-        readonly string address;
+        readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        volatile int reply = -1;
 
         public Ping(string address)
         {
-            this.address = address;
-            frame = Time.frameCount;
+            var socket = new System.Net.Sockets.Socket(System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+            socket.ConnectAsync(IPAddress.Parse(address), 7).ContinueWith(connect =>
+            {
+                var refused = connect.Exception?.InnerException as System.Net.Sockets.SocketException;
+                if (connect.IsCompletedSuccessfully || refused?.SocketErrorCode == System.Net.Sockets.SocketError.ConnectionRefused)
+                {
+                    reply = (int)clock.ElapsedMilliseconds;
+                }
+                socket.Dispose();
+            });
         }
 
-        public bool isDone => Time.frameCount > frame;
-        public int time => isDone && Download.IsLoopback(address) ? 0 : -1;
+        public bool isDone => reply >= 0;
+        public int time => reply;
     }
 }

@@ -216,7 +216,7 @@ public static partial class BootScene
     {
         TrackingPanel panel = Add<TrackingPanel>(hud, "TrackingPanel");
         panel.gameObject.AddComponent<PlaceholderView>();
-        panel.TrackingArrow = EngineHost.CreatePrefab("TrackingArrow");
+        panel.TrackingArrow = UIPrefab("TrackingArrow");
         TrackingArrow arrow = panel.TrackingArrow.AddComponent<TrackingArrow>();
         arrow.FriendlyColor = Color.green;
         arrow.EnemyColor = Color.red;

@@ -107,6 +107,9 @@ public static class GameStart
                 {
                     EngineHost.PressKey(key);
                     UICamera.HostKey(key);
+                    // A press is down for one frame and up the next, both within the command: the game acts on
+                    // either edge (the chat sends on the release), and a later command must not land in between.
+                    RunFrames(FrameTime);
                 }
                 else output.WriteLine("no such key: " + command);
                 break;

@@ -93,15 +93,20 @@ public static partial class BootScene
     // A world prefab under the next client id, picked by the mouse like the others, its look logged by its view.
     private static T Prop<T>(ClientObjectManager objects, string name) where T : ClientObject
     {
-        string path = "Prefabs/WorldObjects/" + name;
-        objects.ClientObjectLibrary = objects.ClientObjectLibrary.Append(path).ToArray();
-        objects.ClientObjectLibraryCache = new GameObject[objects.ClientObjectLibrary.Length];
-        GameObject prefab = Prefab(path);
+        GameObject prefab = ClientPrefab(objects, "Prefabs/WorldObjects/" + name);
         GameObject pick = Child(prefab, "PickerBounds");
         pick.layer = PositionConverter.MouseOverLayer;
         pick.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
         prefab.AddComponent<PlaceholderView>();
         return prefab.AddComponent<T>();
+    }
+
+    // A world prefab registered under the next client id of the object manager's library.
+    private static GameObject ClientPrefab(ClientObjectManager objects, string path)
+    {
+        objects.ClientObjectLibrary = objects.ClientObjectLibrary.Append(path).ToArray();
+        objects.ClientObjectLibraryCache = new GameObject[objects.ClientObjectLibrary.Length];
+        return Prefab(path);
     }
 
     // A blank mesh part with a material of its own.

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -40,9 +39,7 @@ public static partial class BootScene
         Button(editor.TransformPanel, "CommitButton", "Confirm", host, "OnCommitButtonClick");
         Button(editor.TransformPanel, "CancelButton", "Cancel", host, "OnCancelButtonClick");
 
-        objects.ClientObjectLibrary = objects.ClientObjectLibrary.Concat(new[] { "Prefabs/WorldObjects/Marker" }).ToArray();
-        objects.ClientObjectLibraryCache = new GameObject[objects.ClientObjectLibrary.Length];
-        GameObject marker = Prefab("Prefabs/WorldObjects/Marker");
+        GameObject marker = ClientPrefab(objects, "Prefabs/WorldObjects/Marker");
         marker.AddComponent<ClientObject>();
         marker.AddComponent<NoDraw>().VisualTrans = Child(marker, "Visual").transform;
     }

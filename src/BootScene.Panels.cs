@@ -71,11 +71,9 @@ public static partial class BootScene
     }
 
     // A blank texture registered under the path the code loads it by, named after its last part.
-    private static Texture2D Blank(string path, int size)
+    private static void Blank(string path, int size)
     {
-        Texture2D texture = new Texture2D(size, size) { name = path.Substring(path.LastIndexOf('/') + 1) };
-        EngineHost.RegisterResource(path, texture);
-        return texture;
+        EngineHost.RegisterResource(path, new Texture2D(size, size) { name = path.Substring(path.LastIndexOf('/') + 1) });
     }
 
     // An atlas of blank sprites, 48 units square.

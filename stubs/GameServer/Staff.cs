@@ -1,7 +1,6 @@
 // Stand-in game server (not the game's real server): the staff tools' side: range overrides of the free and fly
 // cameras, the god command window, admin edits of world objects.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using CoreUtil.ShardEngineMath;
@@ -37,7 +36,6 @@ namespace GameServer
     internal partial class Session
     {
         private static readonly string[] StaffClasses = { "God", "Demigod", "Immortal" };
-        private readonly HashSet<ulong> outlyingSent = new HashSet<ulong>();
         private Vec3? rangeOverride;
         private bool rangeOverrideSeen;
 
@@ -61,7 +59,7 @@ namespace GameServer
             }
             Vec3 at = point.Value;
             ObjectChange[] near = Server.OutlyingObjects
-                .Where(o => Math.Sqrt(Math.Pow(o.Position.X - at.X, 2) + Math.Pow(o.Position.Z - at.Z, 2)) <= Server.RangeOverrideRadius && outlyingSent.Add(o.Id))
+                .Where(o => Math.Sqrt(Math.Pow(o.Position.X - at.X, 2) + Math.Pow(o.Position.Z - at.Z, 2)) <= Server.RangeOverrideRadius && !world.ContainsKey(o.Id))
                 .Select(o => Created(o.Id, o.ClientId, o.Name, o.Position, 0f, o.Mobile, null)).ToArray();
             Log("range override at " + at.X + " " + at.Y + " " + at.Z + ": " + near.Length + " objects sent");
             if (near.Length > 0)
@@ -88,7 +86,7 @@ namespace GameServer
                 Refuse(command);
                 return true;
             }
-            string name = args.Length > 1 ? Server.Objects.Concat(Server.OutlyingObjects).FirstOrDefault(o => o.Id.ToString() == args[0]).Name : null;
+            string name = args.Length > 1 && ulong.TryParse(args[0], out ulong id) && world.TryGetValue(id, out var held) ? held.Name : null;
             if (command == "edit" && name != null)
             {
                 Log("edit of " + name + " by " + args[1]);
@@ -97,7 +95,7 @@ namespace GameServer
             }
             if (command == "transform" && name != null && args.Length > 2 && args[2] == "cancel")
             {
-                Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "Edit of " + name + " cancelled.", Value = "info" });
+                Info("Edit of " + name + " cancelled.");
                 return true;
             }
             float[] values = args.Skip(3).Select(a => float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
@@ -106,7 +104,7 @@ namespace GameServer
                 Vec3 position = new Vec3(values[0], values[1], values[2]);
                 MoveObjectMessage move = new MoveObjectMessage { FromPosition = position, ToPosition = new Vec3(values[3], values[4], values[5]) };
                 server.Broadcast(new ObjectChange { ObjectId = ulong.Parse(args[0]), Kind = ObjectChange.ChangeKind.Updated, Messages = new NetMessage[] { move } });
-                Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = name + " moved to " + values[0] + " " + values[1] + " " + values[2] + ".", Value = "info" });
+                Info(name + " moved to " + values[0] + " " + values[1] + " " + values[2] + ".");
                 return true;
             }
             if (command == "ToggleGodWindow" && character != null)
@@ -125,7 +123,7 @@ namespace GameServer
         private void Refuse(string command)
         {
             Log("refused " + command + " to a " + server.Options.CharacterClass);
-            Send(ConfigEntry.SystemMessageName, new ConfigEntry { Key = "Only staff may use " + command + ".", Value = "info" });
+            Info("Only staff may use " + command + ".");
         }
     }
 }

@@ -83,10 +83,6 @@ namespace UnityEngine
         {
             lock (inputGate) Input.SetKey(key, down);
         }
-        public static Vector3 MousePosition
-        {
-            set => MoveMouse(value, null);
-        }
         /// <summary>
         /// The object the host put the pointer on, null after a move to coordinates: where colliders overlap (nothing
         /// lays the boot scene's widgets out), it is the one under the pointer.
@@ -120,14 +116,9 @@ namespace UnityEngine
         {
             lock (inputGate) Input.Scroll(delta);
         }
-        public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
         public static void AddInputString(string text)
         {
             lock (inputGate) Input.AddText(text);
-        }
-        public static void SetAxis(string axisName, float value)
-        {
-            lock (inputGate) Input.SetAxis(axisName, value);
         }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> hostHeld = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
         static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>();
         static string pendingText = "", frameText = "";
         static Vector3 hostMouse, mouse, lastMouse;
@@ -84,7 +83,6 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => GetAxisRaw(axisName);
         public static float GetAxisRaw(string axisName)
         {
-            if (axes.TryGetValue(axisName, out float v)) return v;
             switch (axisName)
             {
                 case "Horizontal": return Pair(KeyCode.D, KeyCode.RightArrow, KeyCode.A, KeyCode.LeftArrow);
@@ -128,7 +126,6 @@ namespace UnityEngine
         internal static void PressKey(KeyCode key) => pressed.Add(key);
         internal static void SetMouse(Vector3 position) => hostMouse = position;
         internal static void AddText(string s) => pendingText += s;
-        internal static void SetAxis(string name, float value) => axes[name] = value;
         internal static void Scroll(float delta) => pendingScroll += delta;
         internal static void BeginFrame()
         {
@@ -154,7 +151,6 @@ namespace UnityEngine
             held = new HashSet<KeyCode>();
             down = new HashSet<KeyCode>();
             up = new HashSet<KeyCode>();
-            axes.Clear();
             pendingText = frameText = "";
             hostMouse = mouse = lastMouse = Vector3.zero;
             pendingScroll = scroll = 0f;

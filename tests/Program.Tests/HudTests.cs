@@ -48,7 +48,6 @@ public class HudTests : IDisposable
 
     static float Flat(Vector3 position) => new Vector2(position.x, position.z).magnitude;
 
-
     [Fact]
     public void AHeldMovementKeyMovesThePlayerAndReleasingItStops()
     {

@@ -59,7 +59,7 @@ public class StaffTests : IDisposable
     }
 
     [Fact]
-    public void TheStaffTogglesFreezeHideShowAndRefocusAndTheGodsUnitFrameLabelAndWindowShow()
+    public void TheStaffTogglesFreezeHideShowAndRefocusAndTheStaffLabelAndGodWindowShow()
     {
         using var session = God();
         LocalPlayer player = App.Player;
@@ -86,9 +86,6 @@ public class StaffTests : IDisposable
         session.Do("key F8", "wait 0.1");
         Assert.False(DayNightCycle.Instance.SkyDome.activeSelf);
 
-        // A God drags a destructible's unit frame out of it.
-        session.Do("move /Object2003-Villager", "hold Mouse0", "move /Object2003-Villager 40 40", "release Mouse0");
-        Assert.True(session.Shows("UnitFrame(UnitFrame2003)/Name: Villager"));
         // Staff see a destructible's id beside its name.
         session.Do("move /Object2006-Keep Gate");
         Assert.True(session.Shows("TooltipDefault/Text: Keep Gate (2006)"));

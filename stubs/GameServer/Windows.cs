@@ -56,7 +56,7 @@ namespace GameServer
             {
                 Items = new RecordBase[]
                 {
-                    new MessageRecord { ScaleX = 160, ScaleY = 30, Suffix = "TwoLabel", Title = "Class|Mortal", Sender = "class" },
+                    new MessageRecord { ScaleX = 160, ScaleY = 30, Suffix = "TwoLabel", Title = "Class|" + server.Options.CharacterClass, Sender = "class" },
                     new MessageRecord { OffsetY = 40, ScaleX = 160, ScaleY = 30, Suffix = "Activated", Footer = "activated", Title = "Wanderer", Sender = "title" },
                     new MessageRecord { OffsetY = 80, ScaleX = 160, ScaleY = 30, Suffix = "Toggle", Footer = helmetShown ? "ToggleOn" : "ToggleOff", Title = "Helmet", Sender = "helmet" },
                     new MessageRecord { OffsetY = 120, ScaleX = 160, ScaleY = 30, Suffix = "Check", Title = "Show cloak", Sender = "cloak" }

@@ -160,8 +160,8 @@ public static partial class BootScene
     }
 
     /// <summary>
-    /// The skill slider: the skill's level bar and label, the bar of what was achieved, and the cap slider whose
-    /// thumb reports a new cap when released.
+    /// The skill slider: the skill's level bar and label, the bar of what was achieved, and the cap slider (its track
+    /// as wide as the bar) whose thumb reports a new cap when released.
     /// </summary>
     private static GameObject BuildSkillSlider()
     {
@@ -173,13 +173,19 @@ public static partial class BootScene
         slider.SkillLevelBar.GetComponent<UISprite>().width = slider.AchievedLevelBar.GetComponent<UISprite>().width = 350;
         slider.SkillLevelLabel = Label(prefab, "SkillLevelLabel");
         slider.CapSlider = Add<UISlider>(prefab, "CapSlider");
-        slider.CapSlider.gameObject.AddComponent<BoxCollider>();
-        GameObject fill = Child(slider.CapSlider.gameObject, "FG");
-        fill.AddComponent<UIWidget>();
-        fill.AddComponent<BoxCollider>();
-        GameObject thumb = Child(slider.CapSlider.gameObject, "Thumb");
-        thumb.AddComponent<BoxCollider>();
-        thumb.AddComponent<UIEventListener>();
+        slider.CapSlider.gameObject.AddComponent<BoxCollider>().size = new Vector3(350f, 20f, 1f);
+        UIWidget Area(string name, int width)
+        {
+            UIWidget area = Add<UIWidget>(slider.CapSlider.gameObject, name);
+            area.width = width;
+            area.height = 20;
+            area.gameObject.AddComponent<BoxCollider>();
+            area.ResizeCollider();
+            return area;
+        }
+        slider.CapSlider.foregroundWidget = Area("FG", 350);
+        slider.CapSlider.thumb = Area("Thumb", 12).transform;
+        slider.CapSlider.thumb.gameObject.AddComponent<UIEventListener>();
         GameObject ticks = Child(prefab, "Ticks");
         for (int i = 1; i < 4; i++)
         {

@@ -14,6 +14,8 @@ namespace GameServer
     {
         // The action bar: ability key by slot (from 1).
         public readonly Dictionary<int, string> Hotbar = new Dictionary<int, string>();
+        // The caps the player set on skills with the skill window's sliders (100 where none is set).
+        public readonly Dictionary<string, double> SkillCaps = new Dictionary<string, double>();
     }
 
     internal partial class Session
@@ -70,7 +72,7 @@ namespace GameServer
         private IEnumerable<RecordBase> SkillSliders()
         {
             SendSkills();
-            return SkillList.Select((skill, i) => (RecordBase)new DoubleRange { OffsetX = 20, OffsetY = 180 + 30 * i, ScaleX = 260, RangeName = skill.Name, Minimum = 100, Maximum = skill.Value });
+            return SkillList.Select((skill, i) => (RecordBase)new DoubleRange { OffsetX = 20, OffsetY = 180 + 30 * i, ScaleX = 530, RangeName = skill.Name, Minimum = character.SkillCaps.TryGetValue(skill.Name, out double cap) ? cap : 100, Maximum = skill.Value });
         }
 
         private static IEnumerable<(string Name, double Value)> SkillList => Skills.Select(skill => (skill.Split(' ')[0], double.Parse(skill.Split(' ')[1], System.Globalization.CultureInfo.InvariantCulture)));
@@ -126,9 +128,18 @@ namespace GameServer
             }
         }
 
-        // Any other button of a window, told back as an info line with the window's fields; the helmet toggles.
+        // Any other button of a window, told back as an info line with the window's fields; the helmet toggles; a skill
+        // slider's new cap is kept.
         private void WindowAnswer(string title, ItemSectionData response)
         {
+            string[] skillCap = response.SectionDescription.Split('|');
+            string capValue = response.Entries?.FirstOrDefault(e => e.Key == "SliderValue")?.Value;
+            if (skillCap.Length == 2 && skillCap[0] == "SkillSlider" && double.TryParse(capValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double cap))
+            {
+                character.SkillCaps[skillCap[1]] = Math.Round(cap, 1);
+                Info(skillCap[1] + " capped at " + character.SkillCaps[skillCap[1]].ToString(System.Globalization.CultureInfo.InvariantCulture) + ".");
+                return;
+            }
             if (response.SectionDescription == "helmet")
             {
                 helmetShown = !helmetShown;

@@ -98,6 +98,11 @@ public class WindowTests : IDisposable
         Assert.Contains(Window + "New Game Object/4/Background: [sprite ToggleOff]", session.Screen());
         session.Do("click " + Button(Window, "Target the villager"));
         Assert.Equal(2003ul, InputController.Instance.CurrentTarget.ObjectId);
+        // The skill slider's thumb dragged halfway down its track sets the cap, which the server keeps.
+        string thumb = Window + "SkillSliderSwordsmanship/CapSlider/Thumb";
+        session.Do("move " + thumb, "hold Mouse0", "move " + thumb + " -150 0", "release Mouse0");
+        Assert.True(session.Shows("Swordsmanship capped at 50."));
+        Assert.Contains(Window + "SkillSliderSwordsmanship/SkillLevelLabel: 50/50", session.Screen());
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's interactive scripts (buttons, button message, event listener/trigger, toggle, popup list, colour picker, input, progress bar/slider/scroll bar, key navigation, drag bases): they hold their values and answer UICamera's messages by firing their EventDelegate lists and delegates; the pointer drives sliders, scroll bars and popup lists.
+// Stand-in for NGUI's interactive scripts (buttons, button message, event listener/trigger, toggle, popup list, colour picker, input, progress bar/slider/scroll bar, key navigation, drag bases): they hold their values and answer UICamera's messages by firing their EventDelegate lists and delegates; the pointer drives sliders (by the bar or its thumb), scroll bars and popup lists.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -401,10 +401,13 @@ public class UIProgressBar : MonoBehaviour
 
     public static UIProgressBar current;
     public UIWidget backgroundWidget;
+    public UIWidget foregroundWidget;
+    public Transform thumb;
     public FillDirection fillDirection = FillDirection.LeftToRight;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public float mValue = 1f;
     public bool isDragging;
+    float mGrab;
 
     public float value
     {
@@ -414,6 +417,7 @@ public class UIProgressBar : MonoBehaviour
             float v = Mathf.Clamp01(value);
             if (mValue == v) return;
             mValue = v;
+            PlaceThumb();
             UIProgressBar before = current;
             current = this;
             try { EventDelegate.Execute(onChange); }
@@ -421,25 +425,73 @@ public class UIProgressBar : MonoBehaviour
         }
     }
 
-    // As NGUI: a press or a drag on the bar puts the value where the pointer is along its widget (the background's).
-    protected virtual void OnPress(bool pressed) { if (pressed) ValueFromPointer(); }
+    bool vertical { get { return fillDirection == FillDirection.BottomToTop || fillDirection == FillDirection.TopToBottom; } }
+    bool reversed { get { return fillDirection == FillDirection.RightToLeft || fillDirection == FillDirection.TopToBottom; } }
+
+    // The track the value runs along: the foreground's widget, else the background's, else the bar's own.
+    UIWidget track
+    {
+        get { return foregroundWidget != null ? foregroundWidget : backgroundWidget != null ? backgroundWidget : GetComponent<UIWidget>(); }
+    }
+
+    // As NGUI: the thumb, where it has a collider of its own, is grabbed where it stands and dragged by the pointer.
+    protected virtual void Start()
+    {
+        if (thumb != null && thumb != transform && thumb.GetComponent<Collider>() != null)
+        {
+            UIEventListener listener = UIEventListener.Get(thumb.gameObject);
+            listener.onPress += (go, pressed) =>
+            {
+                isDragging = pressed;
+                if (pressed && PointerAlong(out float along)) mGrab = value - PointerValue(along);
+            };
+            listener.onDrag += (go, delta) =>
+            {
+                if (PointerAlong(out float along)) value = mGrab + PointerValue(along);
+            };
+        }
+        PlaceThumb();
+    }
+
+    // As NGUI: a press or a drag on the bar puts the value where the pointer is along its track.
+    protected virtual void OnPress(bool pressed)
+    {
+        isDragging = pressed;
+        if (pressed) ValueFromPointer();
+    }
     protected virtual void OnDrag(Vector2 delta) { ValueFromPointer(); }
 
     void ValueFromPointer()
     {
-        UIWidget w = backgroundWidget != null ? backgroundWidget : GetComponent<UIWidget>();
+        if (PointerAlong(out float along)) value = PointerValue(Mathf.Clamp01(along));
+    }
+
+    // How far along the track the pointer is, 0 at the start of the fill and 1 at its end.
+    bool PointerAlong(out float along)
+    {
+        UIWidget w = track;
         Camera cam = UICamera.currentCamera;
-        if (w == null || cam == null) return;
+        along = 0f;
+        if (w == null || cam == null) return false;
         Vector3[] corners = w.worldCorners;
         Vector3 min = cam.WorldToScreenPoint(corners[0]), max = cam.WorldToScreenPoint(corners[2]);
         Vector2 p = UICamera.lastEventPosition;
-        bool vertical = fillDirection == FillDirection.BottomToTop || fillDirection == FillDirection.TopToBottom;
-        float along = vertical ? (p.y - min.y) / (max.y - min.y) : (p.x - min.x) / (max.x - min.x);
-        if (fillDirection == FillDirection.RightToLeft || fillDirection == FillDirection.TopToBottom) along = 1f - along;
-        value = PointerValue(Mathf.Clamp01(along));
+        along = vertical ? (p.y - min.y) / (max.y - min.y) : (p.x - min.x) / (max.x - min.x);
+        if (reversed) along = 1f - along;
+        return true;
     }
 
     protected virtual float PointerValue(float along) { return along; }
+
+    // The thumb stands at the value's place along the track.
+    void PlaceThumb()
+    {
+        UIWidget w = track;
+        if (thumb == null || w == null) return;
+        Vector3[] c = w.worldCorners;
+        Vector3 start = vertical ? (c[0] + c[3]) * 0.5f : (c[0] + c[1]) * 0.5f, end = vertical ? (c[1] + c[2]) * 0.5f : (c[3] + c[2]) * 0.5f;
+        thumb.position = Vector3.Lerp(start, end, reversed ? 1f - mValue : mValue);
+    }
 }
 
 public class UISlider : UIProgressBar

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// The client run from its start (GameStart.Boot, the host's commands) against the stand-in server on a free
@@ -118,4 +119,18 @@ sealed class CapturedLog : IDisposable
     }
 
     public void Dispose() => Console.SetOut(console);
+}
+
+/// <summary>
+/// Tests whose jobs may log no error or exception (Debug writes to standard output, captured for each test).
+/// </summary>
+public abstract class ErrorFreeTests : IDisposable
+{
+    internal readonly CapturedLog log = new CapturedLog();
+
+    public void Dispose()
+    {
+        log.Dispose();
+        Assert.DoesNotContain("[Error]", log.Text);
+    }
 }

@@ -10,17 +10,8 @@ using ZenFulcrum.EmbeddedBrowser;
 /// <summary>
 /// Input, camera, HUD, settings and store from the start. No test may leave an error in the log.
 /// </summary>
-public class HudTests : IDisposable
+public class HudTests : ErrorFreeTests
 {
-    readonly CapturedLog log = new CapturedLog();
-
-
-    public void Dispose()
-    {
-        log.Dispose();
-        Assert.DoesNotContain("[Error]", log.Text);
-    }
-
     const string Hud = ClientSession.Hud;
     const string Settings = "/MapData/GameUI/CommonUI/SettingsPanel/";
     const string Panels = "/MapData/GameUI/TopLeftAnchor/";

@@ -11,17 +11,8 @@ using static WorldEventTests;
 /// viewport, and the arrow that tracks the other player. What the engine would draw is read as the host's view
 /// (EngineHost.Describe) shows it.
 /// </summary>
-public class ObjectUpdateTests : IDisposable
+public class ObjectUpdateTests : ErrorFreeTests
 {
-    readonly CapturedLog log = new CapturedLog();
-
-    // None of these jobs may log an error or an exception: each handler also gets the other properties of its object.
-    public void Dispose()
-    {
-        log.Dispose();
-        Assert.DoesNotContain("[Error]", log.Text);
-    }
-
     const string Hud = ClientSession.Hud;
 
     static LocalPlayer EnterAll(ClientSession session)

@@ -7,16 +7,8 @@ using Xunit;
 /// The staff tools (§13, the staff rows of §4 and §5) from the start, with the class the stand-in server gives. No test
 /// may leave an error in the log.
 /// </summary>
-public class StaffTests : IDisposable
+public class StaffTests : ErrorFreeTests
 {
-    readonly CapturedLog log = new CapturedLog();
-
-    public void Dispose()
-    {
-        log.Dispose();
-        Assert.DoesNotContain("[Error]", log.Text);
-    }
-
     const string Hud = ClientSession.Hud;
 
     static ApplicationController App => GameObjectSingleton<ApplicationController>.Instance;

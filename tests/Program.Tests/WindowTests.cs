@@ -9,18 +9,8 @@ using ZenFulcrum.EmbeddedBrowser;
 /// <summary>
 /// Server-driven windows, HTML windows, context menus, containers and the backpack from the start.
 /// </summary>
-public class WindowTests : IDisposable
+public class WindowTests : ErrorFreeTests
 {
-    readonly CapturedLog log = new CapturedLog();
-
-
-    // None of these jobs may log an error or an exception (Debug writes to standard output).
-    public void Dispose()
-    {
-        log.Dispose();
-        Assert.DoesNotContain("[Error]", log.Text);
-    }
-
     const string Hud = ClientSession.Hud;
     const string Panels = "/MapData/GameUI/TopLeftAnchor/";
     const string Chest = Panels + "ContainerWindow(Container2002)/";

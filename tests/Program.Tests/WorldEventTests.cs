@@ -10,18 +10,8 @@ using Xunit;
 /// Region transfers, the Login region and the server's object events from the start, driven by the stand-in server's
 /// world commands.
 /// </summary>
-public class WorldEventTests : IDisposable
+public class WorldEventTests : ErrorFreeTests
 {
-    readonly CapturedLog log = new CapturedLog();
-
-
-    // None of these jobs may log an error or an exception (Debug writes to standard output).
-    public void Dispose()
-    {
-        log.Dispose();
-        Assert.DoesNotContain("[Error]", log.Text);
-    }
-
     const string Frozen = "/MapData/GameUI/Camera/FrozenScreenTexture";
 
     static ApplicationController App => GameObjectSingleton<ApplicationController>.Instance;

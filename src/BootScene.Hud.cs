@@ -109,7 +109,8 @@ public static partial class BootScene
     }
 
     /// <summary>
-    /// The minimap: player arrow, compass, map and zoom buttons, marker layer and the rotation lock.
+    /// The minimap: player arrow, compass, map and zoom buttons, marker layer with the edge arrow of a marker off the map
+    /// (its sprite at the map's rim, 60 units out, turned toward the marker), and the rotation lock.
     /// </summary>
     private static void BuildMinimap(GameObject parent)
     {
@@ -118,6 +119,11 @@ public static partial class BootScene
         map.PlayerIndicator = Add<UISprite>(go, "PlayerIndicator").gameObject;
         map.CompassFrame = Add<UISprite>(go, "Compass").transform;
         map.MarkerParent = Child(go, "Markers");
+        map.TrackingIconPrefab = UIPrefab("MarkerArrow");
+        UISprite arrow = Add<UISprite>(map.TrackingIconPrefab, "Sprite");
+        arrow.spriteName = "MarkerArrow";
+        arrow.transform.localPosition = new Vector3(0f, 60f, 0f);
+        arrow.gameObject.AddComponent<BoxCollider>().size = new Vector3(20f, 20f, 0.1f);
         map.MapButton = Button(go, "MapButton", "Map", go, "OnMapButtonClicked").GetComponent<UIImageButton>();
         Button(go, "ZoomIn", "+", go, "OnZoomInButtonClicked");
         Button(go, "ZoomOut", "-", go, "OnZoomOutButtonClicked");

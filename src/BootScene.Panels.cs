@@ -59,7 +59,7 @@ public static partial class BootScene
         {
             Blank("Cursors/Point" + side + "Cursor", 32);
         }
-        ui.AtlasLibrary = new[] { Atlas("Icons", "SpellBackground", "Fireball", "Heal", "Shield", "MapMarker"), Atlas("Icons2") };
+        ui.AtlasLibrary = new[] { Atlas("Icons", "SpellBackground", "Fireball", "Heal", "Shield", "MapMarker", "Camp"), Atlas("Icons2") };
         ui.MapLibrary = new GameUI.MapInfo[0];
         // The icons of the things that are carried and kept in containers: items and backpacks.
         string[] library = ((GameObject)Resources.Load("Prefabs/ClientObjectManager")).GetComponent<ClientObjectManager>().ClientObjectLibrary;

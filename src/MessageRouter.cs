@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -24,6 +25,8 @@ public static class MessageRouter
         ["CancelProgress"] = value => CastBar.CancelProgress(),
         // The window positions are forgotten: each window opens where the server places it.
         ["ResetWindowPositions"] = value => FloatingPanelManager.Instance.ClearCachedPanelPositions(),
+        // The map's markers, one a line: the minimap shows them, and each open map window its dynamic markers.
+        ["MapMarkers"] = value => ShowMarkers((string)value.Value),
     };
 
     private static void BeginTransform(string[] edit)
@@ -39,6 +42,21 @@ public static class MessageRouter
     {
         string[] part = bar.Split('|');
         CastBar.ShowProgress(part[0], float.Parse(part[1], System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    // "label|sprite|x|z|tooltip" a line, at server x and z.
+    private static void ShowMarkers(string lines)
+    {
+        MenuOption[] markers = lines.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line => line.Split('|')).Select(field => new MenuOption
+        {
+            Label = field[0],
+            Tooltip = field[1],
+            Offset = new Vector2(float.Parse(field[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(field[3], System.Globalization.CultureInfo.InvariantCulture)),
+            Command = field[4]
+        }).ToArray();
+        GameObjectSingleton<ApplicationController>.Instance.GameUI.MapBundles = markers;
+        Minimap.Instance.UpdateMarkers(markers);
+        DynamicWindowMapElement.Instances.ForEach(map => map.UpdateDynamicMarkers(markers));
     }
 
     public static void HandleMessage(string name, DynamicValue value)

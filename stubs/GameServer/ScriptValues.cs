@@ -10,12 +10,18 @@ namespace GameServer
             Send(PayloadSet.IncomingMessageName, new PayloadSet { Items = new[] { new PayloadItem { Name = name, Node = DynamicValue.CreateDynamic(value) } } });
         }
 
-        // The script commands answered with a named value: OpenStore (the HUD's Shop button) with the store page's address.
+        // The script commands answered with a named value: OpenStore (the HUD's Shop button) with the store page's address;
+        // markers with the map's markers (label|sprite|x|z|tooltip a line): by the well, at the camp, the tower far off.
         private bool ValueCommand(string command, string[] args)
         {
             if (command == "OpenStore")
             {
                 SendValue("OpenStore", PageAddress("store"));
+                return true;
+            }
+            if (command == "markers")
+            {
+                SendValue("MapMarkers", "well|MapMarker|4|-3|The well\ncamp|Camp|-6|8|The camp\ntower|MapMarker|60|40|The old tower");
                 return true;
             }
             return false;

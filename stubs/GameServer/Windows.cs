@@ -97,11 +97,12 @@ namespace GameServer
             }
         }
 
-        // The region around the player with markers at the world's objects, and a button that targets the villager.
+        // The region around the player with markers at the world's objects (and the dynamic ones the client was sent),
+        // and a button that targets the villager.
         private IEnumerable<RecordBase> RegionMap()
         {
             MapMarker[] markers = Server.Objects.Select(o => new MapMarker { Id = o.Name.ToLowerInvariant(), Name = "MapMarker", Icon = o.Name, Position = new Vec2(o.Position.X, o.Position.Z), X = 16, Y = 16 }).ToArray();
-            yield return new ChannelGroup { OffsetX = 20, OffsetY = 50, ScaleX = 256, ScaleY = 256, IsVisible = true, Markers = markers };
+            yield return new ChannelGroup { OffsetX = 20, OffsetY = 50, ScaleX = 256, ScaleY = 256, IsVisible = true, IsLocked = true, Markers = markers };
             yield return new MessageRecord { OffsetX = 20, OffsetY = 320, ScaleX = 200, ScaleY = 30, Title = "Target the villager", Prefix = "$target " + VillagerId };
         }
 

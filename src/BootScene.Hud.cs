@@ -110,7 +110,7 @@ public static partial class BootScene
 
     /// <summary>
     /// The minimap: player arrow, compass, map and zoom buttons, marker layer with the edge arrow of a marker off the map
-    /// (its sprite at the map's rim, 60 units out, turned toward the marker), and the rotation lock.
+    /// (its sprite at the map's rim, 60 units out, turned toward the marker), the rotation lock and the karma button.
     /// </summary>
     private static void BuildMinimap(GameObject parent)
     {
@@ -129,6 +129,24 @@ public static partial class BootScene
         Button(go, "ZoomOut", "-", go, "OnZoomOutButtonClicked");
         GameObject lockButton = Button(go, "LockButton", "Lock", null, "OnMouseClick");
         lockButton.AddComponent<MinimapLockButton>().ButtonObj = lockButton.GetComponent<UIImageButton>();
+
+        // The karma button: an option for each karma state, the current one shown; a click cycles them, a hover shows
+        // the option's tooltip (each message carries the option's object, named as its state).
+        GameObject karma = Child(go, "KarmaButton");
+        KarmaToggleButton toggle = karma.AddComponent<KarmaToggleButton>();
+        (string State, string Tooltip)[] states = { ("Peaceful", "Peaceful: you can't harm other players"), ("Chaotic", "Chaotic: you may attack other players") };
+        toggle.KarmaOptionRefs = new KarmaToggleButton.KarmaOption[states.Length];
+        for (int i = 0; i < states.Length; i++)
+        {
+            GameObject option = Button(karma, states[i].State, states[i].State, karma, "OnClicked");
+            foreach ((UIButtonMessage.Trigger trigger, string function) in new[] { (UIButtonMessage.Trigger.OnMouseOver, "OnMouseOver"), (UIButtonMessage.Trigger.OnMouseOut, "OnMouseOut") })
+            {
+                UIButtonMessage hover = option.AddComponent<UIButtonMessage>();
+                (hover.target, hover.trigger, hover.functionName) = (karma, trigger, function);
+            }
+            option.SetActive(i == 0);
+            toggle.KarmaOptionRefs[i] = new KarmaToggleButton.KarmaOption { KarmaState = states[i].State, KarmaButton = option, Tooltip = states[i].Tooltip };
+        }
     }
 
     /// <summary>

@@ -7,8 +7,8 @@ public static partial class BootScene
     /// <summary>
     /// The world objects whose property and state handlers show what the server sets, with blank placeholder parts
     /// under the names the handlers look up: the server's door, keep gate, lever, trap, bookshelf, lumber pile,
-    /// pendulum, windmill, automaton, area marker and monolith (client ids 8 to 18, after the staff tools' marker), the signpost's sign; the region's
-    /// gate, shrine and tree; the HUD's tracking arrows.
+    /// pendulum, windmill, automaton, area marker, monolith and golem (client ids 8 to 19, after the staff tools' marker),
+    /// the signpost's sign; the region's gate, shrine and tree; the HUD's tracking arrows.
     /// </summary>
     static partial void BuildProps(ClientObjectManager objects)
     {
@@ -80,6 +80,21 @@ public static partial class BootScene
         GameObject monolith = Prop<Mobile>(objects, "Monolith").gameObject;
         Mesh(Add<Animator>(monolith, "Model").gameObject, "Obelisk", "Stone");
         monolith.AddComponent<MonolithIncorporealHandler>();
+
+        // The golem: its living model, and the rubble whose animator plays both clips; the gathering clip's end event
+        // brings the living model back.
+        Mobile golem = Prop<Mobile>(objects, "Golem");
+        golem.HasCustomAnimations = true;
+        GolemCustomAnimations golemModels = golem.gameObject.AddComponent<GolemCustomAnimations>();
+        GameObject golemModel = Child(golem.gameObject, "Model");
+        golemModels.LivingTrans = Mesh(golemModel, "Living", "Stone").transform;
+        Animator rubble = Add<Animator>(golemModel, "Rubble");
+        Mesh(rubble.gameObject, "Pieces", "Stone");
+        rubble.gameObject.AddComponent<GolemCustomAnimationEvent>();
+        AnimationClip gather = new AnimationClip { name = "gatherIntoGolem", length = 2f, events = new[] { new AnimationEvent { functionName = "AnimComplete", time = 2f } } };
+        rubble.runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { gather, new AnimationClip { name = "fallIntoPieces", length = 2f } } };
+        rubble.gameObject.SetActive(false);
+        golemModels.DeadTrans = rubble.transform;
 
         BuildSign((GameObject)Resources.Load(objects.ClientObjectLibrary[2]));
         foreach (string mobile in new[] { objects.ClientObjectLibrary[1], objects.ClientObjectLibrary[4] })

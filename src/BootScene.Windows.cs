@@ -31,6 +31,15 @@ public static partial class BootScene
             GameObject button = Button(bar, name, name.Replace("Button", ""), null, "OnMouseClick");
             button.AddComponent<MenuBarButton>().ButtonObj = button.GetComponent<UIImageButton>();
         }
+        // Its collapse button slides the bar aside and back (ButtonBar's tween, with its sound), kept in PlayerPrefs.
+        ButtonBar buttons = bar.AddComponent<ButtonBar>();
+        bar.AddComponent<FMODUISound>();
+        buttons.ExpandTween = bar.AddComponent<TweenPosition>();
+        buttons.ExpandTween.to = new Vector3(buttons.CollapsedX, 0f, 0f);
+        buttons.ExpandTween.enabled = false;
+        buttons.ExpandTween.onFinished.Add(new EventDelegate(buttons, "TweenFinished"));
+        buttons.AchievementButton = bar.transform.Find("AchievementButton").GetComponent<MenuBarButton>();
+        Button(bar, "CollapseButton", "<", bar, "CollapseButtonClicked");
 
         ((GameObject)Resources.Load("Prefabs/WorldObjects/Chest")).AddComponent<ContainerObject>().ContainerScenePrefab = BuildContainerScene("ChestScene");
         ClientObjectManager objects = ((GameObject)Resources.Load("Prefabs/ClientObjectManager")).GetComponent<ClientObjectManager>();

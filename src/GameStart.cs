@@ -242,10 +242,14 @@ public static class GameStart
         {
             if (label.enabled && !string.IsNullOrEmpty(label.text)) Add(label, label.processedText.Replace("\n", "\\n"));
         }
-        // What shows without text: a window's place, a bar's fill, a sprite's name, a texture's name (a rendered view's size).
+        // What shows without text: a window's or the menu bar's place, a bar's fill, a sprite's name, a texture's name (a rendered view's size).
         foreach (FloatingPanel panel in UnityEngine.Object.FindObjectsOfType<FloatingPanel>())
         {
             Add(panel, "[window at " + panel.transform.localPosition.x + "," + panel.transform.localPosition.y + "]");
+        }
+        foreach (ButtonBar bar in UnityEngine.Object.FindObjectsOfType<ButtonBar>())
+        {
+            Add(bar, "[bar at " + bar.transform.localPosition.x + "," + bar.transform.localPosition.y + "]");
         }
         foreach (UISlider bar in UnityEngine.Object.FindObjectsOfType<UISlider>())
         {

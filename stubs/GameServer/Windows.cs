@@ -12,10 +12,12 @@ namespace GameServer
 {
     internal partial class Character
     {
-        // The action bar: ability key by slot (from 1).
+        // The action bar: ability key, or an item's id, by slot (from 1).
         public readonly Dictionary<int, string> Hotbar = new Dictionary<int, string>();
         // The caps the player set on skills with the skill window's sliders (100 where none is set).
         public readonly Dictionary<string, double> SkillCaps = new Dictionary<string, double>();
+        // The karma state the player chose with the HUD's karma button.
+        public string KarmaState = "Peaceful";
     }
 
     internal partial class Session
@@ -150,8 +152,8 @@ namespace GameServer
             Info(title + ": " + said);
         }
 
-        // The HUD's commands: the action bar (pickupAction, dropAction), abilities (cast, cancelspellcast), the custom
-        // actions, pets, the challenge window and the window positions.
+        // The HUD's commands: the action bar (pickupAction, dropAction, dropItemToHotbar; an item's use), abilities (cast,
+        // cancelspellcast), the custom actions, the karma state, pets, the challenge window and the window positions.
         private bool HudCommand(string command, string[] args)
         {
             if (character == null)
@@ -185,6 +187,21 @@ namespace GameServer
                 }
                 SendHotbar();
             }
+            else if (command == "dropItemToHotbar" && args.Length > 0 && int.TryParse(args[0], out int target))
+            {
+                // The item carried from a container goes on the slot and into the backpack, where its action finds it.
+                ulong item = itemPlaces.FirstOrDefault(p => p.Value == character.ObjectId).Key;
+                if (item != 0)
+                {
+                    character.Hotbar[target] = item.ToString();
+                    MoveItem(item, character.BackpackId, new Vec3(0f, 0f, 0f));
+                }
+                SendHotbar();
+            }
+            else if (command == "use" && args.Length > 0 && ulong.TryParse(args[0], out ulong used) && IsItem(used))
+            {
+                Info("You use the " + ItemName(used) + ".");
+            }
             else if (command == "cast" && args.Length > 0 && Abilities.Any(a => a.Key == args[0]))
             {
                 Cast(Abilities.First(a => a.Key == args[0]));
@@ -207,6 +224,11 @@ namespace GameServer
             else if (command.StartsWith("customAction"))
             {
                 Info("Custom action " + command.Substring("customAction".Length) + ".");
+            }
+            else if (command == "karmastate" && args.Length > 0)
+            {
+                character.KarmaState = args[0];
+                Info("Your karma is now " + character.KarmaState + ".");
             }
             else if (command == "pets")
             {
@@ -302,11 +324,18 @@ namespace GameServer
             Update(VillagerId, new ScriptEventsMessage { Events = new ScriptEvent[] { new RangedScriptEvent { EventName = "Health", Time = villagerHealth, MinRange = 100f } } });
         }
 
-        // The action bar as a named value, one slot a line: slot|key|category|caption|icon|command|cooldown ms|item id.
+        private static string ItemName(ulong id) => Server.ChestContents.First(c => c.Id == id).Name;
+
+        // The action bar as a named value, one slot a line: slot|key|category|caption|icon|command|cooldown ms|item id;
+        // an item's key is Object, its category the item's id.
         private void SendHotbar()
         {
             IEnumerable<string> slots = character.Hotbar.OrderBy(s => s.Key).Select(s =>
             {
+                if (ulong.TryParse(s.Value, out ulong item))
+                {
+                    return s.Key + "|Object|" + item + "|" + ItemName(item) + "|" + ItemName(item) + "|use " + item + "|0|" + item;
+                }
                 int cooldown = readyAt.TryGetValue(s.Value, out DateTime ready) ? Math.Max(0, (int)(ready - DateTime.UtcNow).TotalMilliseconds) : 0;
                 return s.Key + "|" + s.Value + "|" + AbilityCategory + "|" + s.Value + "|" + s.Value + "|cast " + s.Value + "|" + cooldown + "|0";
             });

@@ -29,7 +29,8 @@ namespace GameServer
             (2012, 15, "Windmill", new Vec3(-8f, 0f, -6f), false),
             (2013, 16, "Automaton", new Vec3(3f, 0f, -6f), false),
             (2014, 17, "Area Marker", new Vec3(-3f, 0f, -6f), false),
-            (MonolithId, 18, "Monolith", new Vec3(0f, 0f, 10f), true)
+            (MonolithId, 18, "Monolith", new Vec3(0f, 0f, 10f), true),
+            (2016, 19, "Golem", new Vec3(-4f, 0f, 10f), true)
         };
 
         // The properties of an object of each client id (bool, int, double or string), all sent in its spawn: the

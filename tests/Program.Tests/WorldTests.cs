@@ -12,7 +12,7 @@ public class WorldTests
         using var session = new ClientSession();
         LocalPlayer player = session.EnterWorld();
         Assert.NotNull(player);
-        Assert.True(session.Until(() => ClientObjectManager.Instance.AllDynamicObjects.Count(o => o != player && o.ContainerId == 0) == 16));
+        Assert.True(session.Until(() => ClientObjectManager.Instance.AllDynamicObjects.Count(o => o != player && o.ContainerId == 0) == 17));
         Assert.NotNull(ClientObjectManager.Instance.GetDynamicObjectById(GameServer.Server.ChestId));
         Assert.NotNull(GameObject.Find(Hud + "ChatWindow"));
         Assert.Null(GameObject.Find("/UI Root/LoginUI"));

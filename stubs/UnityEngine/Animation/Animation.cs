@@ -1,4 +1,5 @@
-// Stand-in for Unity's Animator and legacy Animation: parameters, states and weights are held; nothing is played back.
+// Stand-in for Unity's Animator and legacy Animation: parameters, states and weights are held; nothing is played back,
+// but the events of the clip an Animator's state plays are sent to its object as their time passes.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -9,6 +10,20 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+    }
+
+    // A method the clip calls on the animator's object at a time in the clip.
+    public class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+    }
+
+    // The clips of an animator's states, each state named as its clip.
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
     }
 
     public class AnimationState
@@ -85,6 +100,12 @@ namespace UnityEngine
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
         internal readonly Dictionary<int, int> current = new Dictionary<int, int>();
         readonly Dictionary<int, float> times = new Dictionary<int, float>();
+        static readonly List<Animator> playingEvents = new List<Animator>();
+        AnimationClip clip;
+        float clipStart;
+        int eventsSent;
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         static Animator()
         {
@@ -183,6 +204,30 @@ namespace UnityEngine
         {
             current[layer < 0 ? 0 : layer] = stateNameHash;
             times[layer < 0 ? 0 : layer] = normalizedTime;
+            clip = runtimeAnimatorController == null ? null : System.Array.Find(runtimeAnimatorController.animationClips, c => StringToHash(c.name) == stateNameHash);
+            clipStart = Time.time - normalizedTime * (clip == null ? 0f : clip.length);
+            eventsSent = 0;
+            if (clip != null && !playingEvents.Contains(this))
+            {
+                playingEvents.Add(this);
+            }
+        }
+
+        // Each frame after Update, as Unity's animation update: the events whose time has passed in the clip each
+        // active animator plays, sent by name to its object.
+        internal static void SendClipEvents()
+        {
+            foreach (Animator a in playingEvents.ToArray())
+            {
+                while (!a.m_Destroyed && a.clip != null && a.eventsSent < a.clip.events.Length && a.isActiveAndEnabled && Time.time - a.clipStart >= a.clip.events[a.eventsSent].time)
+                {
+                    a.gameObject.SendMessage(a.clip.events[a.eventsSent++].functionName);
+                }
+                if (a.m_Destroyed || a.clip == null || a.eventsSent == a.clip.events.Length)
+                {
+                    playingEvents.Remove(a);
+                }
+            }
         }
 
         // The name a hash was made from, where this process made it.

@@ -38,7 +38,6 @@ public static partial class BootScene
         buttons.ExpandTween.to = new Vector3(buttons.CollapsedX, 0f, 0f);
         buttons.ExpandTween.enabled = false;
         buttons.ExpandTween.onFinished.Add(new EventDelegate(buttons, "TweenFinished"));
-        buttons.AchievementButton = bar.transform.Find("AchievementButton").GetComponent<MenuBarButton>();
         Button(bar, "CollapseButton", "<", bar, "CollapseButtonClicked");
 
         ((GameObject)Resources.Load("Prefabs/WorldObjects/Chest")).AddComponent<ContainerObject>().ContainerScenePrefab = BuildContainerScene("ChestScene");

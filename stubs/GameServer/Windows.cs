@@ -191,7 +191,7 @@ namespace GameServer
             {
                 // The item carried from a container goes on the slot and into the backpack, where its action finds it.
                 ulong item = itemPlaces.FirstOrDefault(p => p.Value == character.ObjectId).Key;
-                if (item != 0)
+                if (item != 0 && target > 0)
                 {
                     character.Hotbar[target] = item.ToString();
                     MoveItem(item, character.BackpackId, new Vec3(0f, 0f, 0f));

@@ -126,7 +126,9 @@ public static partial class BootScene
         slide.enabled = false;
         Add<UISprite>(side, name + "Sprite");
         Child(side, "SubwindowParent");
-        Button(side, "ExpandButton", name == "LeftFrame" ? "<" : ">", frame, "OnExpandButtonClicked");
+        GameObject expand = Button(side, "ExpandButton", name == "LeftFrame" ? "<" : ">", frame, "OnExpandButtonClicked");
+        Message(expand, frame, "OnExpandButtonMouseOver", UIButtonMessage.Trigger.OnMouseOver);
+        Message(expand, frame, "OnExpandButtonMouseOut", UIButtonMessage.Trigger.OnMouseOut);
         return side;
     }
 

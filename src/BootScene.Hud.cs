@@ -20,6 +20,12 @@ public static partial class BootScene
             pick.layer = PositionConverter.MouseOverLayer;
             pick.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
         }
+        // Fades the scenery between the camera and the local player, whose collider it reads (a possessed villager's too).
+        input.gameObject.AddComponent<ObjectTransparencyController>();
+        foreach (string path in new[] { "Prefabs/WorldObjects/Player", "Prefabs/WorldObjects/Villager" })
+        {
+            Add<BoxCollider>((GameObject)Resources.Load(path), "Collider");
+        }
     }
 
     /// <summary>
@@ -225,10 +231,18 @@ public static partial class BootScene
         s.DefaultControlsRoot = Child(mouse, "DefaultControls");
         s.PathfindingButton = Toggle(mouse, "Pathfinding", "OnPathfindingPressed");
         s.AutoattackButton = Toggle(mouse, "Autoattack", "OnAutoattackPressed");
+        // The options that explain themselves in the tooltip while the pointer is on them.
+        foreach (UIToggle option in new[] { s.PathfindingButton, s.AutoattackButton, s.AutotargetButton })
+        {
+            Message(option.gameObject, go, "OnTooltipMouseOver", UIButtonMessage.Trigger.OnMouseOver);
+            Message(option.gameObject, go, "OnTooltipMouseOut", UIButtonMessage.Trigger.OnMouseOut);
+        }
 
         s.KeyboardControlListRoot = Child(keyboard, "List");
         s.KeyboardControlScrollBar = Bar<UIScrollBar>(keyboard, "ScrollBar", 20, 200);
         s.KeyboardControlScrollBar.value = 0f;
+        // Its thumb: a quarter of the track, so a drag along it reaches the list's end.
+        s.KeyboardControlScrollBar.barSize = 0.25f;
         Button(keyboard, "ResetButton", "Reset keys", go, "OnResetKeyMappingsClicked");
         GameObject row = UIPrefab("KeyboardControlEntry");
         row.AddComponent<BoxCollider>();
@@ -250,6 +264,11 @@ public static partial class BootScene
         Button(go, "ResetWindowsButton", "Reset window positions", go, "OnResetWindowPositionsClicked");
         Button(go, "LogoutButton", "Logout", go, "OnLogoutClicked");
         Button(go, "ExitButton", "Exit", go, "OnExitClicked");
+        // The panel's buttons (tabs included) sound as the pointer comes onto them.
+        foreach (UIImageButton button in go.GetComponentsInChildren<UIImageButton>(true))
+        {
+            Message(button.gameObject, go, "OnButtonHover", UIButtonMessage.Trigger.OnMouseOver);
+        }
         return s;
     }
 }

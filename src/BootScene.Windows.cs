@@ -149,6 +149,8 @@ public static partial class BootScene
         {
             bank.AddComponent<TweenAlpha>();
             Button(bank, "ExpandButton", "List", go, "OnListViewToggleClicked");
+            Button(bank, "PlusButton", "+", go, "OnPlusButtonClicked");
+            Button(bank, "MinusButton", "-", go, "OnMinusButtonClicked");
         }
         Button(panel.OtherContainerButtonBankParent, "LootAllButton", "Loot all", go, "OnLootAllButtonClicked");
         panel.ListViewParent = Child(go, "ListView");

@@ -59,6 +59,17 @@ public static partial class BootScene
         surface.center = new Vector3(0f, -0.5f, 0f);
         surface.size = new Vector3(200f, 1f, 200f);
         SceneManager.MoveGameObjectToScene(ground, scene);
+        // A ruined wall behind the start, on the layer the camera rig's fading casts at: it fades while it stands between
+        // the camera and the player (the camera turned a little to the right).
+        GameObject ruin = new GameObject("Ruin");
+        ruin.transform.position = new Vector3(1.2f, 0f, -1.6f);
+        ruin.AddComponent<PlaceholderView>();
+        BoxCollider body = Add<BoxCollider>(ruin, "Collider");
+        body.gameObject.layer = PositionConverter.CKEFELFMFIL;
+        body.center = new Vector3(0f, 1f, 0f);
+        body.size = new Vector3(1.6f, 2f, 0.4f);
+        Mesh(ruin, "Wall", "Stone");
+        SceneManager.MoveGameObjectToScene(ruin, scene);
         BuildRegionMap(scene);
     }
 }

@@ -83,6 +83,15 @@ public static partial class BootScene
         return button;
     }
 
+    // Another of NGUI's messages on a button: the function sent to the target on that event (the pointer onto it, off it).
+    private static void Message(GameObject button, GameObject target, string function, UIButtonMessage.Trigger trigger)
+    {
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = function;
+        message.trigger = trigger;
+    }
+
     // A slider or scroll bar the pointer drives: a widget of that size with a collider over it; a tall one runs top
     // to bottom.
     private static T Bar<T>(GameObject parent, string name, int width, int height) where T : UIProgressBar
@@ -451,6 +460,10 @@ public static partial class BootScene
         }
         chat.ScrollBar = Bar<UIScrollBar>(go, "ScrollBar", 20, 200);
         chat.LockSprite = Add<UISprite>(go, "Lock");
+        chat.LockSprite.gameObject.AddComponent<BoxCollider>();
+        Message(chat.LockSprite.gameObject, go, "OnLockClicked", UIButtonMessage.Trigger.OnClick);
+        Button(go, "ScrollUpButton", "Up", go, "OnScrollUpClicked");
+        Button(go, "ScrollDownButton", "Down", go, "OnScrollDownClicked");
         chat.ChatEntryInput = Input(go, "Input");
         chat.ChatButton = Button(go, "ChatButton", "Chat", go, "OnChatClicked").AddComponent<UIButtonColor>();
         chat.ChatButton.gameObject.AddComponent<UIWidget>();

@@ -139,6 +139,7 @@ public partial class ClientObjectManager : MonoBehaviour
 						{
 							LocalPlayer localPlayer = instance.AddComponent<LocalPlayer>();
 							GameObjectSingleton<ApplicationController>.Instance.Player = localPlayer;
+							InputController.Instance.GetComponent<ObjectTransparencyController>().Initialize(localPlayer);
 							mobile = localPlayer;
 							manager.mobileInstances.Add(mobile);
 						}

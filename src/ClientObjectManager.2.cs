@@ -93,6 +93,7 @@ public partial class ClientObjectManager : MonoBehaviour
                     {
                         LocalPlayer local = gameObject.AddComponent<LocalPlayer>();
                         ApplicationController.Instance.Player = local;
+                        InputController.Instance.GetComponent<ObjectTransparencyController>().Initialize(local);
                         instance = local;
 
                         mobileInstances.Add(instance);

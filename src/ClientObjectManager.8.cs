@@ -75,6 +75,7 @@ public partial class ClientObjectManager : MonoBehaviour
             UnityEngine.Object.Destroy(localPlayer);
 
             GameObjectSingleton<ApplicationController>.Instance.Player = newLocalPlayer;
+            InputController.Instance.GetComponent<ObjectTransparencyController>().Initialize(newLocalPlayer);
 
             // The day-night center follows the new player unless a free or flying camera is in
             // use.

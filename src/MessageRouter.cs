@@ -20,14 +20,23 @@ public static class MessageRouter
         ["Hotbar"] = value => GameObjectSingleton<ApplicationController>.Instance.Player.SetHotbarActions((string)value.Value),
         // One of the player's skills: its value, cap and experience.
         ["Skill"] = value => GameObjectSingleton<ApplicationController>.Instance.Player.SetSkill((string)value.Value),
-        // A cast: the bar with its caption fills over the seconds given; a cancel hides it.
+        // A cast: the bar with its caption fills over the seconds given, the action lock held as long; a cancel hides it.
         ["Progress"] = value => ShowCast((string)value.Value),
         ["CancelProgress"] = value => CastBar.CancelProgress(),
         // The window positions are forgotten: each window opens where the server places it.
         ["ResetWindowPositions"] = value => FloatingPanelManager.Instance.ClearCachedPanelPositions(),
         // The map's markers, one a line: the minimap shows them, and each open map window its dynamic markers.
         ["MapMarkers"] = value => ShowMarkers((string)value.Value),
+        // A key binding, "PROFILEID|KEY", and a custom action's caption, "PROFILEID|CAPTION": the settings show them.
+        ["KeyMapping"] = value => KeyBinding((string)value.Value, InputController.Instance.SetKeyMappingFromServer),
+        ["KeyBindName"] = value => KeyBinding((string)value.Value, InputController.Instance.SetKeyBindNameFromServer),
     };
+
+    private static void KeyBinding(string binding, Action<string, string> set)
+    {
+        string[] part = binding.Split('|');
+        set(part[0], part[1]);
+    }
 
     private static void BeginTransform(string[] edit)
     {
@@ -37,11 +46,13 @@ public static class MessageRouter
 
     private static ProgressBarPanel CastBar => GameObjectSingleton<ApplicationController>.Instance.GameUI.HUDParent.GetComponentInChildren<ProgressBarPanel>(true);
 
-    // "caption|seconds"
+    // "caption|seconds": the action lock holds while the cast lasts.
     private static void ShowCast(string bar)
     {
         string[] part = bar.Split('|');
-        CastBar.ShowProgress(part[0], float.Parse(part[1], System.Globalization.CultureInfo.InvariantCulture));
+        float seconds = float.Parse(part[1], System.Globalization.CultureInfo.InvariantCulture);
+        CastBar.ShowProgress(part[0], seconds);
+        InputController.Instance.StartCasting(seconds);
     }
 
     // "label|sprite|x|z|tooltip" a line, at server x and z.

@@ -1,4 +1,6 @@
 // Stand-in game server (not the game's real server): named values for the client's MessageRouter, and the commands answered with one.
+using System.Linq;
+
 namespace GameServer
 {
     internal partial class Session
@@ -11,7 +13,8 @@ namespace GameServer
         }
 
         // The script commands answered with a named value: OpenStore (the HUD's Shop button) with the store page's address;
-        // markers with the map's markers (label|sprite|x|z|tooltip a line): by the well, at the camp, the tower far off.
+        // markers with the map's markers (label|sprite|x|z|tooltip a line): by the well, at the camp, the tower far off;
+        // keybind PROFILEID KEY and keybindname PROFILEID CAPTION, a key binding and a custom action's caption set by the server.
         private bool ValueCommand(string command, string[] args)
         {
             if (command == "OpenStore")
@@ -22,6 +25,11 @@ namespace GameServer
             if (command == "markers")
             {
                 SendValue("MapMarkers", "well|MapMarker|4|-3|The well\ncamp|Camp|-6|8|The camp\ntower|MapMarker|60|40|The old tower");
+                return true;
+            }
+            if ((command == "keybind" || command == "keybindname") && args.Length > 1)
+            {
+                SendValue(command == "keybind" ? "KeyMapping" : "KeyBindName", args[0] + "|" + string.Join(" ", args.Skip(1)));
                 return true;
             }
             return false;

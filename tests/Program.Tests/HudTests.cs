@@ -129,12 +129,13 @@ public class HudTests : ErrorFreeTests
         Assert.True(session.Shows(Hud + "ActionPanel/Ability2/Icon/IconText: Heal"));
         session.Do("hold Mouse0", "release Mouse0");
         Assert.True(session.Shows(Hud + "ProgressBarPanel/ProgressBar/Label: Heal"));
-        session.Do("key Tab", "key Alpha1");
+        // The next cast waits for Heal's, which holds the action lock.
+        session.Do("key Tab", "wait 1.2", "key Alpha1");
         Assert.True(session.Shows(Hud + "ProgressBarPanel/ProgressBar/Label: Fireball"));
         Assert.True(session.Shows("/MapData/GameUI/OverheadPanels/OverheadPanel2003/OverheadCombatElement(Clone): -12"));
         Assert.Contains(Hud + "ChatWindow/Lines/0/Label: [System] Your Fireball hits the Villager for 12.", session.Screen());
         UISlider cooldown = GameObject.Find(Hud + "ActionPanel/Ability1/Icon/CooldownSlider").GetComponent<UISlider>();
-        Assert.True(session.Until(() => cooldown.value > 0.5f));
+        Assert.True(session.Until(() => cooldown.value > 0.5f && !InputController.Instance.IsCasting));
         session.Do("key Alpha1");
         Assert.True(session.Shows("Fireball is not ready."));
     }

@@ -1,0 +1,89 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Key bindings from the server, the cast lock, scenery fading and the panels' handlers from the start. No test may
+/// leave an error in the log.
+/// </summary>
+public class InputTests : ErrorFreeTests
+{
+    const string Hud = ClientSession.Hud;
+    const string Settings = "/MapData/GameUI/CommonUI/SettingsPanel/";
+
+    static void Chat(ClientSession session, string text) => WorldEventTests.Chat(session, text);
+
+    static void OpenSettings(ClientSession session, string tab) => session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Settings", "wait 0.1", "click " + Settings + "Tabs/" + tab);
+
+    [Fact]
+    public void TheServersKeyBindingAndCaptionShowInTheSettingsAndTheKeyRunsTheAction()
+    {
+        using var session = new ClientSession();
+        WorldEventTests.Enter(session);
+        Chat(session, "/keybind CustomAction1 N");
+        Chat(session, "/keybindname CustomAction1 Gather Herbs");
+        session.Do("wait 0.3");
+        OpenSettings(session, "Keyboard");
+        session.Do("move " + Settings + "KeyboardPage/ScrollBar 0 90", "hold Mouse0", "move " + Settings + "KeyboardPage/ScrollBar 0 -100", "release Mouse0");
+        Assert.True(session.Shows("KeyboardControlEntry/Name: Use Custom Action Gather Herbs"));
+        Assert.Contains("KeyboardControlEntry/Key: N", session.Screen());
+        session.Do("click " + Settings + "CloseButton", "key N");
+        Assert.True(session.Shows("InfoMessages/Line2: Custom action 1."));
+    }
+
+    [Fact]
+    public void ACastHoldsTheActionLockSoTheCancelKeyStopsItAndKeepsTheTarget()
+    {
+        using var session = new ClientSession();
+        WorldEventTests.Enter(session);
+        session.Do("key Tab", "wait 0.3");
+        Chat(session, "/cast Fireball");
+        Assert.True(session.Until(() => InputController.Instance.IsCasting));
+        session.Do("key Escape");
+        Assert.False(InputController.Instance.IsCasting);
+        session.Do("wait 1.5");
+        string screen = session.Screen();
+        Assert.Contains("TargetPanel/Name: Villager", screen);
+        Assert.DoesNotContain("hits the Villager", screen);
+    }
+
+    [Fact]
+    public void SceneryBetweenTheCameraAndThePlayerFadesAndComesBack()
+    {
+        using var session = new ClientSession();
+        WorldEventTests.Enter(session);
+        session.Do("hold RightArrow", "wait 0.5", "release RightArrow", "wait 1");
+        Assert.EndsWith("Wall(Stone (Instance) _Alpha=0.2)", log.Text.Split("[View] Ruin: ")[^1].Split('\n')[0]);
+        session.Do("hold LeftArrow", "wait 0.5", "release LeftArrow", "wait 1");
+        Assert.EndsWith("Wall(Stone (Instance) _Alpha=1)", log.Text.Split("[View] Ruin: ")[^1].Split('\n')[0]);
+    }
+
+    [Fact]
+    public void ThePanelsAnswerTheirScrollLockZoomAndHoverEvents()
+    {
+        using var session = new ClientSession();
+        WorldEventTests.Enter(session);
+        foreach (string line in new[] { "first", "second", "third" }) Chat(session, line + " line, long enough to wrap");
+        session.Do("wait 0.3", "click " + Hud + "ChatWindow/ScrollUpButton", "click " + Hud + "ChatWindow/Lock");
+        Assert.True(session.Shows("ChatWindow/Lines/8/Label: Bob: first line, long enough to wrap"));
+        Assert.Contains("ChatWindow/Lock: [sprite lock]", session.Screen());
+
+        Chat(session, "/use 2002");
+        const string Chest = "/MapData/GameUI/TopLeftAnchor/ContainerWindow(Container2002)/";
+        Assert.True(session.Until(() => GameObject.Find(Chest + "OtherButtons/PlusButton") != null));
+        UITexture view = GameObject.Find(Chest + "Texture").GetComponent<UITexture>();
+        int width = view.width;
+        session.Do("click " + Chest + "OtherButtons/PlusButton");
+        Assert.Equal(width * 1.25f, view.width, 0);
+
+        OpenSettings(session, "Mouse");
+        session.Do("move " + Settings + "MousePage/Pathfinding", "wait 0.1");
+        Assert.True(session.Shows("TooltipDefault/Text: [0099FF]Enable Click to Move[-]"));
+        const string Side = "/MapData/GameUI/TopLeftAnchor/DynamicWindow(Character1001)/CharacterWindow/LeftFrame";
+        session.Do("click " + Settings + "CloseButton", "key C", "wait 0.5", "click " + Side + "/ExpandButton", "wait 1.2");
+        Transform side = GameObject.Find(Side).transform;
+        session.Do("move " + Side + "/ExpandButton", "wait 0.1");
+        Assert.Equal(-37f, side.localPosition.x);
+        session.Do("move 100 100", "wait 0.1");
+        Assert.Equal(-34f, side.localPosition.x);
+    }
+}

@@ -1,6 +1,9 @@
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using HighlightingSystem;
 using UnityEngine;
+using UnityEngine.PostProcessing;
 
 public static partial class BootScene
 {
@@ -246,7 +249,8 @@ public static partial class BootScene
 
 /// <summary>
 /// The boot scene's eye on an object: the host draws nothing and its `screen` shows labels only, so what a renderer
-/// would show of the object (EngineHost.Describe) is logged each time it changes.
+/// would show of the object (EngineHost.Describe, then the packages' glow and colour grading) is logged each time it
+/// changes.
 /// </summary>
 public class PlaceholderView : MonoBehaviour
 {
@@ -255,6 +259,16 @@ public class PlaceholderView : MonoBehaviour
     private void LateUpdate()
     {
         string now = EngineHost.Describe(gameObject);
+        Highlighter glow = GetComponent<Highlighter>();
+        if (glow != null)
+        {
+            now += ", glow #" + ColorUtility.ToHtmlStringRGBA(glow.HighlightColor) + (glow.FlashingActive ? " flashing" : "");
+        }
+        string saturation = GetComponent<PostProcessingBehaviour>()?.profile.colorGrading.settings.basic.saturation.ToString("0.#", CultureInfo.InvariantCulture);
+        if (saturation != null && saturation != "1")
+        {
+            now += ", saturation " + saturation;
+        }
         if (now != shown)
         {
             shown = now;

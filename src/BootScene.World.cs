@@ -1,29 +1,66 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.PostProcessing;
 using UnityEngine.SceneManagement;
 
 public static partial class BootScene
 {
     /// <summary>
-    /// What the region and object-event jobs need: the effects the server names, the villager's animated model, the
-    /// frozen frame of a transfer; in each world scene the map's permanent objects listed in the region's map file.
+    /// What the region and object-event jobs need: the effects the server names, each with the script that reads its
+    /// arguments, and the wisp's slots; the main camera's post-processing; the villager's animated model, the frozen
+    /// frame of a transfer; in each world scene the map's permanent objects listed in the region's map file.
     /// </summary>
     static partial void BuildWorld(ClientObjectManager objects)
     {
-        objects.EffectsLibrary = new[] { Effect("Sparkles"), Effect("Fireball") };
+        GameObject ring = Effect("Ring");
+        ShaderStateHandler shader = ring.AddComponent<ShaderStateHandler>();
+        shader.renderers = new[] { "Circle", "Square" }.Select(shape => Mesh(ring, shape, "Ring")).ToArray();
+        shader.shapes = shader.renderers.Select(shape => shape.gameObject).ToArray();
+        shader.shapes[1].SetActive(false);
+        GameObject burst = Effect("Burst");
+        Add<ParticleSystem>(burst, "Particles");
+        GameObject heal = Effect<PotionHealEffectArgs>("PotionHeal").gameObject;
+        heal.AddComponent<ParticleSystem>();
+        WispBeamEffect beam = Effect<WispBeamEffect>("WispBeam");
+        LineRenderer line = Add<LineRenderer>(beam.gameObject, "Beam");
+        line.positionCount = 2;
+        Set(beam, "beamRenderer", line);
+        Set(beam, "beamEnd", Child(beam.gameObject, "End").transform);
+        Set(beam, "lightningEffect", Add<ParticleSystem>(beam.gameObject, "Lightning"));
+        objects.EffectsLibrary = new[] { Effect("Sparkles"), Effect("Fireball"), Effect<EffectSettings>("Bolt").gameObject,
+            Effect<CameraShakeEffect>("CameraShake").gameObject, Effect<ObjectGlowEffect>("ObjectGlow").gameObject, heal,
+            beam.gameObject, ring, burst, Effect<DrunkEffect>("Drunk").gameObject, Effect<ClubDrugEffect>("ClubDrug").gameObject,
+            Effect<SacredCactusEffect>("SacredCactus").gameObject, Effect<GrayScreenEffect>("GrayScreen").gameObject,
+            Effect<ScreenOverlayEffect>("ScreenOverlay").gameObject };
+        WispEffect wisp = Prefab("Prefabs/Effects/WispBaseEffect").AddComponent<WispEffect>();
+        Set(wisp, "wispEffectRoots", Enumerable.Range(1, 3).Select(slot => Child(wisp.gameObject, "Slot" + slot).transform).ToArray());
+        for (int slot = 0; slot < 3; slot++)
+        {
+            wisp.transform.GetChild(slot).localPosition = new Vector3(slot - 1f, 2f, 0f);
+        }
+        GameObject eye = ((GameObject)Resources.Load("Prefabs/CameraPrefab")).transform.Find("CameraPosition/Main Camera").gameObject;
+        eye.AddComponent<PostProcessingBehaviour>();
+        eye.AddComponent<PlaceholderView>();
         Add<Animator>((GameObject)Resources.Load("Prefabs/WorldObjects/Villager"), "Model");
         GameUI ui = ((GameObject)Resources.Load("Prefabs/UI/GameUI")).GetComponent<GameUI>();
         ui.FrozenScreenTexturePrefab = UIPrefab("FrozenScreenTexture");
         ui.FrozenScreenTexturePrefab.AddComponent<UITexture>();
     }
 
-    // Plain: gone after its lifetime unless stopped first.
+    // Plain: gone after its lifetime unless stopped first; its look logged by its view.
     private static GameObject Effect(string name)
     {
         GameObject effect = EngineHost.CreatePrefab(name);
         effect.AddComponent<AutoDestroyParticle>().Lifetime = 5f;
+        effect.AddComponent<PlaceholderView>();
         return effect;
+    }
+
+    // A plain effect carrying its script.
+    private static T Effect<T>(string name) where T : Component
+    {
+        return Effect(name).AddComponent<T>();
     }
 
     // A region's scene (loaded additively): the map's permanent objects (BootScene.Props.cs) and their entries in the

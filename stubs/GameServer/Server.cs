@@ -693,8 +693,8 @@ namespace GameServer
         }
 
         // The world commands: transfer [REGION|fail], wander, anim/effect/stopeffect/sound/stopsound NAME [ID] (ids default
-        // to the villager; effect ID 0 plays at the player, a second id gets a projectile), music [PATH] (none stops),
-        // destroy ID, state ID [N] (id 0 resets), possess ID.
+        // to the villager; effect ID 0 plays at the player, a second id gets a projectile, and its key=value words are the
+        // effect's arguments), music [PATH] (none stops), destroy ID, state ID [N] (id 0 resets), possess ID.
         private bool WorldCommand(string command, string[] args)
         {
             string name = args.Length > 0 ? args[0] : "";
@@ -735,7 +735,7 @@ namespace GameServer
             else
             {
                 ActorMessage happening = command == "anim" ? new ActorRemovedMessage { ActorId = id, Reason = name }
-                    : command == "effect" ? new ActorSpawnedMessage { ActorName = name, ActorId = id, OwnerId = other, Position = character?.Position ?? default, Scale = 8f, Model = "" }
+                    : command == "effect" ? new ActorSpawnedMessage { ActorName = name, ActorId = id, OwnerId = other, Position = character?.Position ?? default, Scale = 8f, Model = string.Join(";", args.Where(arg => arg.Contains('='))) }
                     : command == "stopeffect" ? new ActorMovedMessage { ActorName = name, ActorId = id }
                     : command == "sound" ? new ActorEquipmentMessage { ActorId = id, ActorName = name }
                     : command == "stopsound" ? new ActorStatusMessage { ActorId = id, ActorName = name }

@@ -1,4 +1,4 @@
-// Stand-in for the Standard Assets image effects (UnityStandardAssets.ImageEffects, the older global-namespace ones and Magica's blur): camera components that hold their settings; nothing is drawn.
+// Stand-in for the Standard Assets image effects (UnityStandardAssets.ImageEffects, the older global-namespace ones and Magica's blur): camera components that hold their settings; each effect's OnRenderImage, which marks it as one the camera renders through, copies the image unchanged.
 using UnityEngine;
 
 namespace UnityStandardAssets.ImageEffects
@@ -24,6 +24,8 @@ namespace UnityStandardAssets.ImageEffects
         public float intensity;
         public Texture2D texture;
         public Shader overlayShader;
+
+        private void OnRenderImage(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination);
     }
 }
 
@@ -34,6 +36,8 @@ namespace Magica
         public int iterations;
         public float blurSpread;
         public Shader blurShader;
+
+        private void OnRenderImage(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination);
     }
 }
 
@@ -41,6 +45,8 @@ public class MotionBlur : MonoBehaviour
 {
     public float blurAmount;
     public Shader shader;
+
+    private void OnRenderImage(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination);
 }
 
 public class GlowEffect : MonoBehaviour
@@ -50,6 +56,8 @@ public class GlowEffect : MonoBehaviour
     public Shader blurShader;
     public Shader downsampleShader;
     public Shader compositeShader;
+
+    private void OnRenderImage(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination);
 }
 
 public class NoiseEffect : MonoBehaviour
@@ -60,6 +68,8 @@ public class NoiseEffect : MonoBehaviour
     public Texture scratchTexture;
     public Shader shaderRGB;
     public Shader shaderYUV;
+
+    private void OnRenderImage(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination);
 }
 
 public class VortexEffect : MonoBehaviour
@@ -67,4 +77,6 @@ public class VortexEffect : MonoBehaviour
     public Vector2 radius;
     public float angle;
     public Shader shader;
+
+    private void OnRenderImage(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination);
 }

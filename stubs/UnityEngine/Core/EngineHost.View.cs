@@ -2,14 +2,16 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
     public static partial class EngineHost
     {
         // What a renderer would show of the object: its active parts by path, each with what is drawn of it (material
-        // names and the values set on them, then after a bar those of its property blocks; the clip or animator state it
-        // plays and the animator's parameters; its text; particles that emit; a light).
+        // names and the values set on them, then after a bar those of its property blocks; a line's length; the clip or
+        // animator state it plays and the animator's parameters; its text; particles that emit, with a colour or
+        // lifetime of their own; a light; a camera's image effects and how far it is moved off its mount; a scale).
         public static string Describe(GameObject root)
         {
             var parts = new List<string>();
@@ -26,6 +28,10 @@ namespace UnityEngine
                 {
                     drawn.AddRange(r.sharedMaterials.Where(m => m != null).Select(m => (m.name + " " + Values(m.props)).Trim()));
                     drawn.AddRange(r.blocks.Values.Select(b => "| " + Values(b)));
+                    if (r is LineRenderer line && line.points.Length > 1)
+                    {
+                        drawn.Add("line " + Format(Vector3.Distance(line.points[0], line.points[line.points.Length - 1])));
+                    }
                 }
                 else if (c is Animation a && a.playing != null)
                 {
@@ -46,12 +52,25 @@ namespace UnityEngine
                 }
                 else if (c is ParticleSystem particles && particles.enableEmission)
                 {
-                    drawn.Add("emitting");
+                    Color color = particles.main.startColor.color;
+                    drawn.Add("emitting" + (color != Color.white ? " " + Format(color) : "") + (particles.startLifetime != 5f ? " " + Format(particles.startLifetime) + "s" : ""));
                 }
                 else if (c is Light light && light.enabled)
                 {
                     drawn.Add("light");
                 }
+                else if (c is Camera && Format(t.localPosition.magnitude) != "0")
+                {
+                    drawn.Add("moved " + Format(t.localPosition.magnitude));
+                }
+                else if (c is Behaviour effect && effect.enabled && c.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+                {
+                    drawn.Add(c.GetType().Name);
+                }
+            }
+            if (t.localScale != Vector3.one)
+            {
+                drawn.Add("scale " + Format(t.localScale.x) + " " + Format(t.localScale.y) + " " + Format(t.localScale.z));
             }
             drawn.RemoveAll(string.IsNullOrEmpty);
             if (path.Length > 0 || drawn.Count > 0)

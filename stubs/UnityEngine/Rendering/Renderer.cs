@@ -139,7 +139,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        Vector3[] points = new Vector3[0];
+        internal Vector3[] points = new Vector3[0];
 
         public int positionCount
         {

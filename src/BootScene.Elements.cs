@@ -88,14 +88,19 @@ public static partial class BootScene
     }
 
     /// <summary>
-    /// The character frame: the default frame's parts and a side panel left and right, each sliding out on its
-    /// expand button and holding the window's sub-windows (shown only when one was sent).
+    /// The character frame: the default frame's parts (the sheet 300 by 370, where the pointer is over the window) and a
+    /// side panel left and right, each sliding out on its expand button and holding the window's sub-windows (shown
+    /// only when one was sent).
     /// </summary>
     private static GameObject CharacterFrame()
     {
         GameObject prefab = UIPrefab("CharacterWindow");
         DynamicWindowCharacterWindowFrame frame = prefab.AddComponent<DynamicWindowCharacterWindowFrame>();
-        frame.Frame = Add<UISprite>(prefab, "Frame").transform;
+        UISprite sheet = Add<UISprite>(prefab, "Frame");
+        sheet.transform.localPosition = new Vector3(150f, 0f, 0f);
+        sheet.width = 300;
+        sheet.height = 370;
+        frame.Frame = sheet.transform;
         frame.TitleLabel = Label(prefab, "Title");
         Button(prefab, "CloseButton", "X", null, "OnCloseClicked");
         DragHandle(prefab);

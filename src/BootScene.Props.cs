@@ -106,6 +106,7 @@ public static partial class BootScene
         }
         BuildPermanentProps();
         BuildTrackingPanel(((GameObject)Resources.Load("Prefabs/UI/GameUI")).GetComponent<GameUI>().HUDParent);
+        BuildHat(objects);
     }
 
     // A world prefab under the next client id, picked by the mouse like the others, its look logged by its view.

@@ -49,8 +49,21 @@ public static partial class BootScene
         backpack.AddComponent<ClientObject>();
         backpack.AddComponent<EquipmentObject>().EquipmentSlot = "Backpack";
         backpack.AddComponent<ContainerObject>().ContainerScenePrefab = BuildContainerScene("BackpackScene");
-        // The paperdoll shows the mobile's "Model" (its attach point).
-        Add<Animator>((GameObject)Resources.Load("Prefabs/WorldObjects/Player"), "Model");
+        // The paperdoll shows the mobile's "Model" (its attach point); its equipment controller fits what the player wears.
+        Add<Animator>((GameObject)Resources.Load("Prefabs/WorldObjects/Player"), "Model").gameObject.AddComponent<EquipmentController>();
+    }
+
+    // The hat (client id 20, after the props): an item worn on the head, its worn model (a brim) for the player's body.
+    private static void BuildHat(ClientObjectManager objects)
+    {
+        GameObject hat = ClientPrefab(objects, "Prefabs/WorldObjects/Hat");
+        hat.AddComponent<ClientObject>();
+        EquipmentObject wearable = hat.AddComponent<EquipmentObject>();
+        wearable.EquipmentSlot = "Head";
+        GameObject worn = EngineHost.CreatePrefab("WornHat");
+        Mesh(worn, "Brim", "Felt").gameObject.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.5f, 0.5f, 0.2f)) };
+        wearable.WearerPrefabs = new[] { new EquipmentObject.WearerPrefab { ClientId = 1, Prefab = worn } };
+        Blank("UI/Items/Object" + (objects.ClientObjectLibrary.Length - 1), 64);
     }
 
     private static T Panel<T>(string name) where T : FloatingPanel
@@ -112,9 +125,13 @@ public static partial class BootScene
         window.PortraitPrefab.AddComponent<UIPanel>();
         DynamicWindowPortraitElement portrait = window.PortraitPrefab.AddComponent<DynamicWindowPortraitElement>();
         portrait.Silhouette = Add<UISprite>(window.PortraitPrefab, "Silhouette");
-        Add<UITexture>(window.PortraitPrefab, "CharacterTexture");
+        UITexture character = Add<UITexture>(window.PortraitPrefab, "CharacterTexture");
+        character.pivot = UIWidget.PivotPoint.TopLeft;
+        character.gameObject.AddComponent<BoxCollider>();
+        character.autoResizeBoxCollider = true;
         portrait.EquipmentScenePrefab = EngineHost.CreatePrefab("EquipmentScene");
         portrait.EquipmentScenePrefab.AddComponent<EquipmentScene>();
+        portrait.EquipmentScenePrefab.AddComponent<PlaceholderView>();
         GameObject cameras = Child(portrait.EquipmentScenePrefab, "CameraTarget");
         Add<Camera>(cameras, "CharacterCamera");
         Add<Camera>(cameras, "PickerCamera").gameObject.AddComponent<MouseObjectPicker>();

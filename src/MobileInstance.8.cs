@@ -134,18 +134,16 @@ public partial class MobileInstance : DestructibleInstance
     }
 
     /// <summary>
-    /// Tints the item's worn meshes (EquipmentMeshTrans) with the item's colour and hue, cloaked with the wearer.
+    /// Tints the item's worn meshes (EquipmentMeshTrans) and its paperdoll copies (EquipmentWindowMeshTrans) with the
+    /// item's colour, hue and picker colour (the paperdoll picks the item itself), cloaked with the wearer.
     /// </summary>
     protected void RefreshEquipmentObjectShaderProperties(EquipmentObject equipment)
     {
-        if (equipment.EquipmentMeshTrans == null)
-        {
-            return;
-        }
         DynamicObject item = equipment.GetComponent<DynamicObject>();
         Color tint = TintColor;
         Color color = item != null ? new Color(item.BaseColor.r, item.BaseColor.g, item.BaseColor.b, tint.a) : tint;
-        ProcessChildMaterials(equipment.EquipmentMeshTrans.GetComponentsInChildren<Renderer>(true), color, PickerColor, item != null ? item.HueIndex : 0, CloakActive || tint.a < 1f);
+        IEnumerable<Transform> copies = equipment.EquipmentWindowMeshTrans.Append(equipment.EquipmentMeshTrans).Where(copy => copy != null);
+        ProcessChildMaterials(copies.SelectMany(copy => copy.GetComponentsInChildren<Renderer>(true)), color, item != null ? item.PickerColor : PickerColor, item != null ? item.HueIndex : 0, CloakActive || tint.a < 1f);
     }
 
     /// <summary>

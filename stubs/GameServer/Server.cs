@@ -49,10 +49,12 @@ namespace GameServer
 
         public const uint ChestId = 2002;
 
-        // The chest's contents (object id, name), sent as objects of the item prefab when the chest is first opened.
-        internal static readonly (uint Id, string Name)[] ChestContents = { (2101, "Apple"), (2102, "Gold Coins") };
+        // The chest's contents (object id, name, client id), sent when the chest is first opened: two items and a hat to wear.
+        internal static readonly (uint Id, string Name, uint ClientId)[] ChestContents = { (2101, "Apple", ItemClientId), (2102, "Gold Coins", ItemClientId), (HatId, "Hat", HatClientId) };
         public const uint ItemClientId = 5;
         public const uint BackpackClientId = 6;
+        public const uint HatId = 2103;
+        public const uint HatClientId = 20;
 
         internal readonly object Sync = new object();
         internal readonly Dictionary<ulong, string> Accounts = new Dictionary<ulong, string>();
@@ -507,6 +509,11 @@ namespace GameServer
                 DropRequest drop = Read<DropRequest>(body);
                 MoveItem(drop.EntityId, drop.TargetId, drop.Position);
             }
+            else if (route == EquipRequest.ActionPath && Read<EquipRequest>(body).EntityId == Server.HatId && IsItem(Server.HatId))
+            {
+                // Worn: the hat goes onto the mobile it was dropped on, equipped.
+                MoveItem(Server.HatId, Read<EquipRequest>(body).SourceId, new Vec3(0f, 0f, 0f), true);
+            }
             else if (route == ContextMenuResponse.ActionPath)
             {
                 ContextMenuResponse answer = Read<ContextMenuResponse>(body);
@@ -761,7 +768,7 @@ namespace GameServer
             OpenWindow(title, children.Length > 0 ? children : Contents(title));
         }
 
-        // A line naming the window and the player; the character's stats, portrait and backpack button, or the skill
+        // A line naming the window and the player; the character's stats, paperdoll (the body with what it wears) and backpack button, or the skill
         // list and a countdown; a Close button.
         private RecordBase[] Contents(string title)
         {
@@ -770,7 +777,7 @@ namespace GameServer
             {
                 items.Add(new ItemRecord { OffsetX = 20, OffsetY = 50, ScaleX = 260, Name = "Health: [STAT:Health]" });
                 items.Add(new ItemRecord { OffsetX = 20, OffsetY = 80, ScaleX = 260, Name = "Mana and stamina: [STAT:Mana+Stamina]" });
-                items.Add(new ObjectReference { OffsetX = 20, OffsetY = 110, ScaleX = 100, ScaleY = 100, TargetId = character.ObjectId });
+                items.Add(new ObjectReference { OffsetX = 20, OffsetY = 110, ScaleX = 100, ScaleY = 150, TargetId = character.ObjectId, TargetName = "body", IsActive = true });
                 items.Add(new MessageRecord { OffsetX = 140, OffsetY = 110, ScaleX = 100, ScaleY = 30, Suffix = "Backpack", Title = "Backpack" });
             }
             else if (title == "SkillWindow")
@@ -813,11 +820,11 @@ namespace GameServer
 
         private bool IsItem(ulong id) => itemPlaces.ContainsKey(id);
 
-        // An item's new place: inside a container (0: on the ground) at a position.
-        private void MoveItem(ulong id, ulong container, Vec3 position)
+        // An item's new place: inside a container (0: on the ground) at a position, or worn by the mobile it is equipped on.
+        private void MoveItem(ulong id, ulong container, Vec3 position, bool equipped = false)
         {
             itemPlaces[id] = container;
-            MoveObjectMessage move = new MoveObjectMessage { FromPosition = position, ToPosition = new Vec3(0f, 0f, 0f), Timestamp = container };
+            MoveObjectMessage move = new MoveObjectMessage { FromPosition = position, ToPosition = new Vec3(0f, 0f, 0f), Timestamp = container, IsInstant = equipped };
             Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = new[] { new ObjectChange { ObjectId = id, Kind = ObjectChange.ChangeKind.Updated, Messages = new NetMessage[] { move } } } });
         }
 
@@ -827,9 +834,9 @@ namespace GameServer
             if (itemPlaces.Count == 0)
             {
                 List<ObjectChange> changes = new List<ObjectChange>();
-                foreach ((uint id, string name) in Server.ChestContents)
+                foreach ((uint id, string name, uint clientId) in Server.ChestContents)
                 {
-                    ObjectChange item = Created(id, Server.ItemClientId, name, new Vec3(0f, 0f, 0f), 0f, false, null);
+                    ObjectChange item = Created(id, clientId, name, new Vec3(0f, 0f, 0f), 0f, false, null);
                     ((MoveObjectMessage)item.Messages[1]).Timestamp = itemPlaces[id] = Server.ChestId;
                     changes.Add(item);
                 }

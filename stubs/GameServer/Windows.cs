@@ -67,7 +67,7 @@ namespace GameServer
                 }
             };
             yield return new SkillRecord { OffsetX = 250, OffsetY = 20, ScaleX = 32, ScaleY = 32, SkillName = "Sliced", SkillId = "Shield" };
-            yield return new ObjectId2 { OffsetX = 140, OffsetY = 150, ScaleX = 120, ScaleY = 120, ObjectId = character.BackpackId };
+            yield return new ObjectId2 { OffsetX = 140, OffsetY = 240, ScaleX = 120, ScaleY = 120, ObjectId = character.BackpackId };
         }
 
         // A cap slider for each skill (the skills' values go ahead of the window, as named values).

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -6,6 +7,28 @@ using Xunit;
 public class EquipmentTests : ErrorFreeTests
 {
     const string Markers = ClientSession.Hud + "Minimap/Markers/";
+    const string Panels = "/MapData/GameUI/TopLeftAnchor/";
+
+    [Fact]
+    public void TheHatDroppedOnThePaperdollIsWornAndDraggedOffItOntoTheBackpackIsTakenOff()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = WorldEventTests.Enter(session);
+        WorldEventTests.Chat(session, "/use 2002");
+        session.Do("key C", "key B");
+        string paperdoll = Panels + "DynamicWindow(Character1001)/Portrait1001/CharacterTexture";
+        Assert.True(session.Shows(Panels + "ContainerWindow(Container2002)/ListView/Items/2/Item/Name: Hat"));
+        Transform Worn(string root) => GameObject.Find(root)?.transform.Find("Model/Equipment2103/Brim");
+        Assert.True(session.Until(() => GameObject.Find("PortraitScene1001") != null));
+        session.Do("move " + Panels + "ContainerWindow(Container2002)/ListView/Items/2/ItemButton", "hold Mouse0", "move " + paperdoll, "wait 0.2", "release Mouse0");
+        Assert.True(session.Until(() => Worn("PortraitScene1001") != null && Worn(player.name) != null));
+        Assert.Equal(2103ul, player.GetEquippedObject("Head").ObjectId);
+        session.Do("move " + paperdoll, "hold Mouse0", "move " + paperdoll + " 10 0", "wait 0.2", "move /MapData/GameUI/BottomRightAnchor/ContainerWindow(PlayerBackpack)/ListView/DropArea",
+            "wait 0.2", "release Mouse0", "hold Mouse0", "release Mouse0");
+        Assert.True(session.Shows("ContainerWindow(PlayerBackpack)/ListView/Items/0/Item/Name: Hat"));
+        Assert.Null(player.GetEquippedObject("Head"));
+        Assert.True(Worn("PortraitScene1001") == null && Worn(player.name) == null);
+    }
 
     [Fact]
     public void TheServersMarkersShowOnTheMinimapWithAnEdgeArrowAndTooltipAndInTheMapWindow()

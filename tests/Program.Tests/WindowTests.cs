@@ -90,7 +90,7 @@ public class WindowTests : ErrorFreeTests
         Assert.Equal(2003ul, InputController.Instance.CurrentTarget.ObjectId);
         // The skill slider's thumb dragged halfway down its track sets the cap, which the server keeps.
         string thumb = Window + "SkillSliderSwordsmanship/CapSlider/Thumb";
-        session.Do("move " + thumb, "hold Mouse0", "move " + thumb + " -150 0", "release Mouse0");
+        session.Do("move " + thumb, "hold Mouse0", "move " + thumb + " -148 0", "release Mouse0");
         Assert.True(session.Shows("Swordsmanship capped at 50."));
         Assert.Contains(Window + "SkillSliderSwordsmanship/SkillLevelLabel: 50/50", session.Screen());
     }
@@ -199,10 +199,10 @@ public class WindowTests : ErrorFreeTests
         LocalPlayer player = session.EnterWorld();
         OpenChest(session);
         session.Do("click " + Chest + "OtherButtons/LootAllButton");
-        // The server moves both items and closes the emptied chest (Client.CloseContainer).
+        // The server moves the three items and closes the emptied chest (Client.CloseContainer).
         Assert.True(session.Until(() => !Open("Container2002")));
         ulong backpack = player.GetEquippedObject("Backpack").ObjectId;
-        Assert.True(session.Until(() => ClientObjectManager.Instance.GetObjectsInContainer(backpack).Cast<DynamicObject>().Count() == 2));
+        Assert.True(session.Until(() => ClientObjectManager.Instance.GetObjectsInContainer(backpack).Cast<DynamicObject>().Count() == 3));
         session.Do("key B");
         Assert.True(session.Shows("/MapData/GameUI/BottomRightAnchor/ContainerWindow(PlayerBackpack)/ListView/Items/1/Item/Name: Gold Coins"));
         Assert.True(new BackpackToggleAction().IsWindowOpen);

@@ -24,8 +24,9 @@ public class UIWidget : UIRect
     public void SetColor(Color c) { color = c; }
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
     public float MINADNNCHAI { get { return alpha; } set { alpha = value; } }
-    public virtual int width { get { return mWidth; } set { mWidth = value; } }
-    public virtual int height { get { return mHeight; } set { mHeight = value; } }
+    public bool autoResizeBoxCollider;
+    public virtual int width { get { return mWidth; } set { mWidth = value; if (autoResizeBoxCollider) ResizeCollider(); } }
+    public virtual int height { get { return mHeight; } set { mHeight = value; if (autoResizeBoxCollider) ResizeCollider(); } }
     public int AJFFKOGEENE { get { return width; } set { width = value; } }
     public int NJNOBHMINPM { get { return height; } set { height = value; } }
     public int displayWidth { get { return width; } set { width = value; } }
@@ -206,4 +207,17 @@ public class UIAnchor : MonoBehaviour
     public enum AnchorPosition { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
     public AnchorPosition side = AnchorPosition.Center;
+
+    // Each frame the object stands at its side of the screen, as its UI root's camera shows it.
+    void Update()
+    {
+        UIRoot root = CameraLookup.FindInParents<UIRoot>(gameObject);
+        Camera camera = root != null ? root.GetComponentInChildren<Camera>() : null;
+        if (camera != null)
+        {
+            int s = (int)side;
+            Vector3 point = camera.ViewportToWorldPoint(new Vector3((s % 3) * 0.5f, 1f - (s / 3) * 0.5f, 0f));
+            transform.position = new Vector3(point.x, point.y, transform.position.z);
+        }
+    }
 }

@@ -156,6 +156,25 @@ namespace UnityEngine
             transform.rotation = other.transform.rotation;
         }
 
+        // What the camera shows at a pixel of its target, for the picking that reads it back: the _PickerColor of the nearest
+        // renderer under it on its culling mask (the colour the picking shader draws), else the background.
+        internal Color PickedColor(float x, float y)
+        {
+            Ray ray = ViewportPointToRay(new Vector3(x / pixelWidth, y / pixelHeight, 0f));
+            Color color = backgroundColor;
+            float nearest = float.MaxValue;
+            foreach (Renderer r in FindObjectsOfType<Renderer>())
+            {
+                if (r.enabled && (cullingMask & (1 << r.gameObject.layer)) != 0 && r.blocks.TryGetValue(0, out MaterialPropertyBlock block)
+                    && r.bounds.IntersectRay(ray, out float distance) && distance < nearest)
+                {
+                    nearest = distance;
+                    color = block.Get(Shader.PropertyToID("_PickerColor"), backgroundColor);
+                }
+            }
+            return color;
+        }
+
         public void SetReplacementShader(Shader shader, string replacementTag) { }
         public void SetTargetBuffers(RenderBuffer colorBuffer, RenderBuffer depthBuffer) { }
         public void Render() { }

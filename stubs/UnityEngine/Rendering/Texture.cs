@@ -60,8 +60,20 @@ namespace UnityEngine
 
         public void Apply() { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
+        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
+
+        // Reads the active render texture back: what the camera that draws into it shows at each pixel (for picking).
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        {
+            Camera camera = Array.Find(FindObjectsOfType<Camera>(), c => c.targetTexture != null && c.targetTexture == RenderTexture.active);
+            for (int y = 0; camera != null && y < (int)source.height && destY + y < height; y++)
+            {
+                for (int x = 0; x < (int)source.width && destX + x < width; x++)
+                {
+                    pixels[(destY + y) * width + destX + x] = camera.PickedColor(source.x + x, source.y + y);
+                }
+            }
+        }
 
         // No image codec: the pixels as RGBA bytes.
         public byte[] EncodeToPNG()

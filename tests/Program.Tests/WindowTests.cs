@@ -130,7 +130,7 @@ public class WindowTests : ErrorFreeTests
         session.Do("key K");
         string rows = Panels + "DynamicWindow(SkillWindow)/ScrollWindow/Elements/";
         Assert.True(session.Shows(rows + "ScrollElement2/Label: Magery 20.0"));
-        Assert.Null(GameObject.Find(rows + "ScrollElement3"));
+        Assert.True(session.Until(() => GameObject.Find(rows + "ScrollElement3") == null));
         Assert.Contains(Panels + "DynamicWindow(SkillWindow)/Label: Next gain in 1m 2", session.Screen());
         GameObject.Find(Panels + "DynamicWindow(SkillWindow)/ScrollWindow/Scroll Bar").GetComponent<UIScrollBar>().value = 1f;
         Assert.True(session.Shows(rows + "ScrollElement4/Label: Fishing 5.0"));

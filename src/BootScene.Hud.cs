@@ -145,11 +145,8 @@ public static partial class BootScene
         for (int i = 0; i < states.Length; i++)
         {
             GameObject option = Button(karma, states[i].State, states[i].State, karma, "OnClicked");
-            foreach ((UIButtonMessage.Trigger trigger, string function) in new[] { (UIButtonMessage.Trigger.OnMouseOver, "OnMouseOver"), (UIButtonMessage.Trigger.OnMouseOut, "OnMouseOut") })
-            {
-                UIButtonMessage hover = option.AddComponent<UIButtonMessage>();
-                (hover.target, hover.trigger, hover.functionName) = (karma, trigger, function);
-            }
+            Message(option, karma, "OnMouseOver", UIButtonMessage.Trigger.OnMouseOver);
+            Message(option, karma, "OnMouseOut", UIButtonMessage.Trigger.OnMouseOut);
             option.SetActive(i == 0);
             toggle.KarmaOptionRefs[i] = new KarmaToggleButton.KarmaOption { KarmaState = states[i].State, KarmaButton = option, Tooltip = states[i].Tooltip };
         }

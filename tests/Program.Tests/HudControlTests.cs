@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static WorldEventTests;
 
 /// <summary>
 /// The golem's models, the karma button, the menu bar's collapse and an item on the action bar, from the start. No
@@ -8,8 +9,6 @@ using Xunit;
 public class HudControlTests : ErrorFreeTests
 {
     const string Hud = ClientSession.Hud;
-
-    static void Chat(ClientSession session, string text) => session.Do("type " + Hud + "ChatWindow/Input " + text, "key Return");
 
     [Fact]
     public void TheGolemFallsIntoRubbleAndTheEndOfItsSpawnClipBringsTheLivingModelBack()

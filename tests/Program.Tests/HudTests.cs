@@ -20,7 +20,7 @@ public class HudTests : ErrorFreeTests
 
     static int Count(ClientSession session, string route) => session.Server.Received.Count(r => r == route);
 
-    static void OpenSettings(ClientSession session, string tab)
+    internal static void OpenSettings(ClientSession session, string tab)
     {
         session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Settings", "wait 0.1", "click " + Settings + "Tabs/" + tab);
     }
@@ -130,7 +130,9 @@ public class HudTests : ErrorFreeTests
         session.Do("hold Mouse0", "release Mouse0");
         Assert.True(session.Shows(Hud + "ProgressBarPanel/ProgressBar/Label: Heal"));
         // The next cast waits for Heal's, which holds the action lock.
-        session.Do("key Tab", "wait 1.2", "key Alpha1");
+        session.Do("key Tab");
+        Assert.True(session.Until(() => !InputController.Instance.IsCasting));
+        session.Do("key Alpha1");
         Assert.True(session.Shows(Hud + "ProgressBarPanel/ProgressBar/Label: Fireball"));
         Assert.True(session.Shows("/MapData/GameUI/OverheadPanels/OverheadPanel2003/OverheadCombatElement(Clone): -12"));
         Assert.Contains(Hud + "ChatWindow/Lines/0/Label: [System] Your Fireball hits the Villager for 12.", session.Screen());

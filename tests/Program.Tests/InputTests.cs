@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static WorldEventTests;
 
 /// <summary>
 /// Key bindings from the server, the cast lock, scenery fading and the panels' handlers from the start. No test may
@@ -10,10 +11,6 @@ public class InputTests : ErrorFreeTests
     const string Hud = ClientSession.Hud;
     const string Settings = "/MapData/GameUI/CommonUI/SettingsPanel/";
 
-    static void Chat(ClientSession session, string text) => WorldEventTests.Chat(session, text);
-
-    static void OpenSettings(ClientSession session, string tab) => session.Do("click " + Hud + "SettingsButton", "click " + Hud + "SettingsButton/ContextMenu/Settings", "wait 0.1", "click " + Settings + "Tabs/" + tab);
-
     [Fact]
     public void TheServersKeyBindingAndCaptionShowInTheSettingsAndTheKeyRunsTheAction()
     {
@@ -21,8 +18,8 @@ public class InputTests : ErrorFreeTests
         WorldEventTests.Enter(session);
         Chat(session, "/keybind CustomAction1 N");
         Chat(session, "/keybindname CustomAction1 Gather Herbs");
-        session.Do("wait 0.3");
-        OpenSettings(session, "Keyboard");
+        Assert.True(session.Until(() => log.Text.Contains("KeyBindName: CustomAction1")));
+        HudTests.OpenSettings(session, "Keyboard");
         session.Do("move " + Settings + "KeyboardPage/ScrollBar 0 90", "hold Mouse0", "move " + Settings + "KeyboardPage/ScrollBar 0 -100", "release Mouse0");
         Assert.True(session.Shows("KeyboardControlEntry/Name: Use Custom Action Gather Herbs"));
         Assert.Contains("KeyboardControlEntry/Key: N", session.Screen());
@@ -51,10 +48,11 @@ public class InputTests : ErrorFreeTests
     {
         using var session = new ClientSession();
         WorldEventTests.Enter(session);
-        session.Do("hold RightArrow", "wait 0.5", "release RightArrow", "wait 1");
-        Assert.EndsWith("Wall(Stone (Instance) _Alpha=0.2)", log.Text.Split("[View] Ruin: ")[^1].Split('\n')[0]);
-        session.Do("hold LeftArrow", "wait 0.5", "release LeftArrow", "wait 1");
-        Assert.EndsWith("Wall(Stone (Instance) _Alpha=1)", log.Text.Split("[View] Ruin: ")[^1].Split('\n')[0]);
+        bool Ruin(string alpha) => session.Until(() => log.Text.Split("[View] Ruin: ")[^1].Split('\n')[0].EndsWith("Wall(Stone (Instance) _Alpha=" + alpha + ")"));
+        session.Do("hold RightArrow", "wait 0.5", "release RightArrow");
+        Assert.True(Ruin("0.2"));
+        session.Do("hold LeftArrow", "wait 0.5", "release LeftArrow");
+        Assert.True(Ruin("1"));
     }
 
     [Fact]
@@ -63,7 +61,8 @@ public class InputTests : ErrorFreeTests
         using var session = new ClientSession();
         WorldEventTests.Enter(session);
         foreach (string line in new[] { "first", "second", "third" }) Chat(session, line + " line, long enough to wrap");
-        session.Do("wait 0.3", "click " + Hud + "ChatWindow/ScrollUpButton", "click " + Hud + "ChatWindow/Lock");
+        Assert.True(session.Shows("Bob: third line"));
+        session.Do("click " + Hud + "ChatWindow/ScrollUpButton", "click " + Hud + "ChatWindow/Lock");
         Assert.True(session.Shows("ChatWindow/Lines/8/Label: Bob: first line, long enough to wrap"));
         Assert.Contains("ChatWindow/Lock: [sprite lock]", session.Screen());
 
@@ -75,12 +74,15 @@ public class InputTests : ErrorFreeTests
         session.Do("click " + Chest + "OtherButtons/PlusButton");
         Assert.Equal(width * 1.25f, view.width, 0);
 
-        OpenSettings(session, "Mouse");
+        HudTests.OpenSettings(session, "Mouse");
         session.Do("move " + Settings + "MousePage/Pathfinding", "wait 0.1");
         Assert.True(session.Shows("TooltipDefault/Text: [0099FF]Enable Click to Move[-]"));
         const string Side = "/MapData/GameUI/TopLeftAnchor/DynamicWindow(Character1001)/CharacterWindow/LeftFrame";
-        session.Do("click " + Settings + "CloseButton", "key C", "wait 0.5", "click " + Side + "/ExpandButton", "wait 1.2");
+        session.Do("click " + Settings + "CloseButton", "key C");
+        Assert.True(session.Until(() => GameObject.Find(Side) != null));
+        session.Do("click " + Side + "/ExpandButton");
         Transform side = GameObject.Find(Side).transform;
+        Assert.True(session.Until(() => side.GetComponent<TweenPosition>().tweenFactor == 0f));
         session.Do("move " + Side + "/ExpandButton", "wait 0.1");
         Assert.Equal(-37f, side.localPosition.x);
         session.Do("move 100 100", "wait 0.1");

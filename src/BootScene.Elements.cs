@@ -55,9 +55,7 @@ public static partial class BootScene
         map.MapSprite = Add<UITexture>(window.MapPrefab, "MapTexture");
         map.MapSprite.gameObject.AddComponent<BoxCollider>();
         map.MapSprite.gameObject.AddComponent<TweenColor>().enabled = false;
-        UIButtonMessage mapClick = map.MapSprite.gameObject.AddComponent<UIButtonMessage>();
-        mapClick.target = window.MapPrefab;
-        mapClick.functionName = "OnMapClicked";
+        Message(map.MapSprite.gameObject, window.MapPrefab, "OnMapClicked", UIButtonMessage.Trigger.OnClick);
         map.PlayerIndicator = Add<UISprite>(window.MapPrefab, "PlayerIndicator").gameObject;
         map.PlayerIndicator.GetComponent<UISprite>().spriteName = "PlayerArrow";
 
@@ -116,9 +114,7 @@ public static partial class BootScene
         handle.transform.localPosition = new Vector3(0f, -17f, 0f);
         handle.AddComponent<UIWidget>().height = 35;
         handle.AddComponent<BoxCollider>().size = new Vector3(156f, 35f, 1f);
-        UIButtonMessage press = handle.AddComponent<UIButtonMessage>();
-        press.functionName = "StartDragging";
-        press.trigger = UIButtonMessage.Trigger.OnPress;
+        Message(handle, null, "StartDragging", UIButtonMessage.Trigger.OnPress);
         return handle.transform;
     }
 

@@ -76,14 +76,12 @@ public static partial class BootScene
         GameObject button = Child(parent, name);
         button.AddComponent<BoxCollider>();
         button.AddComponent<UIImageButton>();
-        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-        message.target = target;
-        message.functionName = function;
+        Message(button, target, function, UIButtonMessage.Trigger.OnClick);
         Label(button, "Label", caption);
         return button;
     }
 
-    // Another of NGUI's messages on a button: the function sent to the target on that event (the pointer onto it, off it).
+    // One of NGUI's messages on a button: the function sent to the target on that event (a click, the pointer onto it, off it ...).
     private static void Message(GameObject button, GameObject target, string function, UIButtonMessage.Trigger trigger)
     {
         UIButtonMessage message = button.AddComponent<UIButtonMessage>();
@@ -200,9 +198,7 @@ public static partial class BootScene
             GameObject row = Child(rows, "Row" + i);
             row.AddComponent<BoxCollider>();
             list.ServerEntries[i] = row.AddComponent<ServerEntryWidget>();
-            UIButtonMessage click = row.AddComponent<UIButtonMessage>();
-            click.target = panel;
-            click.functionName = "OnServerListEntryClicked";
+            Message(row, panel, "OnServerListEntryClicked", UIButtonMessage.Trigger.OnClick);
             foreach (string column in new[] { "ServerName", "Players", "Ping" })
             {
                 Label(row, column);

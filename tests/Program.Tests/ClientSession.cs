@@ -82,6 +82,14 @@ sealed class ClientSession : IDisposable
     public LocalPlayer EnterWorld()
     {
         LogIn();
+        return Launch();
+    }
+
+    /// <summary>
+    /// Launches the listed server and waits until the player's mobile is in the world.
+    /// </summary>
+    public LocalPlayer Launch()
+    {
         Do("click " + Login + "ServerList/Rows/0", "click " + Login + "ServerList/LaunchButton");
         Until(() => GameObjectSingleton<ApplicationController>.Instance.Player != null, 10f);
         return GameObjectSingleton<ApplicationController>.Instance.Player;

@@ -49,8 +49,7 @@ public class HudControlTests : ErrorFreeTests
         session.Restart();
         session.Do("click " + ClientSession.Login + "Login/LoginButton");
         session.Until(() => GameObject.Find(ClientSession.Login + "ServerList/Rows/0") != null);
-        session.Do("click " + ClientSession.Login + "ServerList/Rows/0", "click " + ClientSession.Login + "ServerList/LaunchButton");
-        Assert.True(session.Until(() => GameObjectSingleton<ApplicationController>.Instance.Player != null, 10f));
+        Assert.NotNull(session.Launch());
         Assert.True(session.Shows(Hud + "MenuBar: [bar at 348,0]"));
         session.Do("click " + Hud + "MenuBar/CollapseButton");
         Assert.True(session.Shows(Hud + "MenuBar: [bar at 0,0]"));

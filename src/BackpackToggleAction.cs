@@ -59,11 +59,12 @@ public class BackpackToggleAction : ToggleAction
 			if (component.IsOpen)
 			{
 				component.SetOpen(false);
+				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendCloseContainerMessage(component.OwnerObjectId);
 			}
 			else
 			{
 				// Opening asks the server to use the backpack instead of opening it locally, so
-				// the open state comes back from the server; closing is done only on the client.
+				// the open state comes back from the server; closing is done on the client and told to the server.
 				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("use " + GameObjectSingleton<ApplicationController>.Instance.Player.GetEquippedObject("Backpack").ObjectId, 0uL);
 			}
 		}

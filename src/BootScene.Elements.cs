@@ -19,7 +19,7 @@ public static partial class BootScene
         GameObject toggle = WindowButton("Toggle");
         DynamicWindowToggleButton states = toggle.AddComponent<DynamicWindowToggleButton>();
         states.StateSpritesDefault = states.StateSpritesHover = new[] { "ToggleOff", "ToggleOn" };
-        toggle.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        WindowMessages(toggle);
         // A check box reports its first change from the state it was opened with.
         GameObject check = WindowButton("Check");
         check.AddComponent<DynamicWindowCheckButton>();
@@ -30,12 +30,12 @@ public static partial class BootScene
         // An activated button lights its frame when the server names it "activated".
         GameObject activated = WindowButton("Activated");
         activated.AddComponent<DynamicWindowActivatedButton>();
-        activated.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        WindowMessages(activated);
         Add<UISprite>(activated, "Activated").spriteName = "ButtonActivated";
         // A two-label button splits its caption at '|' into a name and a value.
         GameObject twoLabel = WindowButton("TwoLabel");
         twoLabel.AddComponent<DynamicWindowTwoLabelButton>();
-        twoLabel.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        WindowMessages(twoLabel);
         Label(twoLabel, "Label1");
         Label(twoLabel, "Label2");
         window.ButtonPrefabs = window.ButtonPrefabs.Concat(new[] { simple, toggle, check, activated, twoLabel }).ToArray();

@@ -93,12 +93,17 @@ public static partial class BootScene
         defaultFrame.Handle = DragHandle(frame);
         window.WindowFramePrefabs = new[] { frame };
 
-        // "Default" reports its click to the window; "Backpack" opens the pack of the mobile it names.
+        // "Default" reports its click and the pointer onto and off it to the window; "Backpack" opens the pack of the
+        // mobile it names and shows the pack's tooltip itself.
         GameObject button = WindowButton("Default");
         button.AddComponent<DynamicWindowDefaultButton>();
-        button.AddComponent<UIButtonMessage>().functionName = "OnButtonClicked";
+        WindowMessages(button);
         GameObject backpack = WindowButton("Backpack");
-        backpack.AddComponent<DynamicWindowBackpackButton>().ButtonObj = backpack.GetComponent<UIImageButton>();
+        DynamicWindowBackpackButton pack = backpack.AddComponent<DynamicWindowBackpackButton>();
+        pack.ButtonObj = backpack.GetComponent<UIImageButton>();
+        UIEventTrigger hover = backpack.AddComponent<UIEventTrigger>();
+        hover.onHoverOver.Add(new EventDelegate(pack, "OnButtonMouseOver"));
+        hover.onHoverOut.Add(new EventDelegate(pack, "OnButtonMouseOut"));
         window.ButtonPrefabs = new[] { button, backpack };
 
         // Labels show live stat sums ([STAT:a+b]) and countdowns ([TIMER:s], [CLOCK:s]).
@@ -139,6 +144,15 @@ public static partial class BootScene
         return window;
     }
 
+    // A window's button messages, which DynamicWindowDefaultButton.Initialize points at the window: its click and the
+    // pointer onto and off it.
+    private static void WindowMessages(GameObject button)
+    {
+        Message(button, null, "OnButtonClicked", UIButtonMessage.Trigger.OnClick);
+        Message(button, null, "OnButtonMouseOver", UIButtonMessage.Trigger.OnMouseOver);
+        Message(button, null, "OnButtonMouseOut", UIButtonMessage.Trigger.OnMouseOut);
+    }
+
     private static GameObject WindowButton(string name)
     {
         GameObject button = UIPrefab(name);
@@ -159,7 +173,14 @@ public static partial class BootScene
         Add<UITexture>(go, "Texture");
         panel.NameLabel = Label(go, "Name");
         panel.CloseButton = Button(go, "CloseButton", "X", go, "OnCloseButtonClicked");
+        // The bar along the window's top: the pointer on it shows the button bank, a press on it drags the window.
         panel.ButtonBarHandle = Add<UIWidget>(go, "ButtonBarHandle");
+        panel.ButtonBarHandle.gameObject.AddComponent<BoxCollider>();
+        panel.ButtonBarHandle.autoResizeBoxCollider = true;
+        panel.ButtonBarHandle.pivot = UIWidget.PivotPoint.TopLeft;
+        panel.ButtonBarHandle.width = 280;
+        panel.ButtonBarHandle.height = 20;
+        Message(panel.ButtonBarHandle.gameObject, go, "OnHandlePressed", UIButtonMessage.Trigger.OnPress);
         panel.MyContainerButtonBankParent = Child(go, "MyButtons");
         panel.OtherContainerButtonBankParent = Child(go, "OtherButtons");
         foreach (GameObject bank in new[] { panel.MyContainerButtonBankParent, panel.OtherContainerButtonBankParent })
@@ -169,7 +190,9 @@ public static partial class BootScene
             Button(bank, "PlusButton", "+", go, "OnPlusButtonClicked");
             Button(bank, "MinusButton", "-", go, "OnMinusButtonClicked");
         }
-        Button(panel.OtherContainerButtonBankParent, "LootAllButton", "Loot all", go, "OnLootAllButtonClicked");
+        GameObject lootAll = Button(panel.OtherContainerButtonBankParent, "LootAllButton", "Loot all", go, "OnLootAllButtonClicked");
+        Message(lootAll, go, "OnLootAllEnter", UIButtonMessage.Trigger.OnMouseOver);
+        Message(lootAll, go, "OnLootAllExit", UIButtonMessage.Trigger.OnMouseOut);
         panel.ListViewParent = Child(go, "ListView");
         panel.ListViewFrameTrans = Child(panel.ListViewParent, "Frame").transform;
         panel.ListViewItemsParent = Child(panel.ListViewParent, "Items");

@@ -199,12 +199,15 @@ public static partial class BootScene
             row.AddComponent<BoxCollider>();
             list.ServerEntries[i] = row.AddComponent<ServerEntryWidget>();
             Message(row, panel, "OnServerListEntryClicked", UIButtonMessage.Trigger.OnClick);
+            Message(row, null, "OnEntryMouseOver", UIButtonMessage.Trigger.OnMouseOver);
+            Message(row, null, "OnEntryMouseOut", UIButtonMessage.Trigger.OnMouseOut);
             foreach (string column in new[] { "ServerName", "Players", "Ping" })
             {
                 Label(row, column);
             }
             Child(row, "Lock");
-            Child(row, "Hover");
+            // Shown while the pointer is on the row, and while it is selected.
+            Add<UISprite>(row, "Hover").spriteName = "RowHighlight";
             row.SetActive(false);
         }
         list.RetrievingEntry = Label(panel, "Retrieving", "Retrieving servers...").gameObject;

@@ -289,6 +289,7 @@ public class ContainerPanel : FloatingPanel {
             Category = currentFilterType,
         };
         inventoryContainer.SetOpen(false);        
+        GameObjectSingleton<ApplicationController>.Instance.GameClient.SendCloseContainerMessage(inventoryContainer.OwnerObjectId);
     }
 
     public Vector3 WorldToScreenPoint(Vector3 worldPos)

@@ -30,7 +30,18 @@ public static class MessageRouter
         // A key binding, "PROFILEID|KEY", and a custom action's caption, "PROFILEID|CAPTION": the settings show them.
         ["KeyMapping"] = value => KeyBinding((string)value.Value, InputController.Instance.SetKeyMappingFromServer),
         ["KeyBindName"] = value => KeyBinding((string)value.Value, InputController.Instance.SetKeyBindNameFromServer),
+        // The karma state the server keeps: the minimap's karma button takes it as it starts, or shows it at once.
+        ["KarmaState"] = value => KarmaState((string)value.Value),
     };
+
+    private static void KarmaState(string state)
+    {
+        KarmaToggleButton.InitialValue = state;
+        if (KarmaToggleButton.Instance != null)
+        {
+            KarmaToggleButton.Instance.SetKarmaState(state);
+        }
+    }
 
     private static void KeyBinding(string binding, Action<string, string> set)
     {

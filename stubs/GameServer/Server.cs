@@ -531,6 +531,10 @@ namespace GameServer
             {
                 RangeOverride(Read<ContextMenuRequest>(body));
             }
+            else if (route == ObjectIdMessage.MessageRoute)
+            {
+                Log("container " + Read<ObjectIdMessage>(body).Id + " closed by the client");
+            }
             else if (!Store.Answer(route, body, Send) && !AntiCheatAnswer(route, body))
             {
                 Log("unhandled " + route);
@@ -572,8 +576,9 @@ namespace GameServer
             changes.Add(backpack);
             changes.AddRange(Props());
             Send(ChangeBatch.ObjectUpdateEventName, new ChangeBatch { Changes = changes.ToArray() });
-            // The player's action bar, as kept from the last entry.
+            // The player's action bar and karma state, as kept from the last entry.
             SendHotbar();
+            SendValue("KarmaState", character.KarmaState);
         }
 
         // The spawn message's Position is the scale; MoveObject carries position, rotation, container (0) and equipped (false).

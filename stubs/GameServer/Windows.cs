@@ -115,13 +115,13 @@ namespace GameServer
             yield return new FloatParameter { OffsetX = 20, OffsetY = 50, ScaleX = 260, ScaleY = 20, ParameterName = "Season ends", Value = 600 };
         }
 
-        // A guide to what windows hold: the help text, a question field, buttons that get the player unstuck or target
-        // the villager, a button that only shows, the skill list, and a part of every other window.
+        // A guide to what windows hold: the help text, a question field, buttons that get the player unstuck (with a tooltip)
+        // or target the villager, a button that only shows, the skill list, and a part of every other window.
         private IEnumerable<RecordBase> Guide()
         {
             yield return new ItemRecord { OffsetX = 20, OffsetY = 50, ScaleX = 260, ScaleY = 60, Name = HelpText, IsStackable = true };
             yield return new TextPair { OffsetX = 20, OffsetY = 120, ScaleX = 260, ScaleY = 30, First = "Question", Second = "Where is the chest?" };
-            yield return new MessageRecord { OffsetX = 20, OffsetY = 160, ScaleX = 120, ScaleY = 30, Title = "Get unstuck", Prefix = "stuck" };
+            yield return new MessageRecord { OffsetX = 20, OffsetY = 160, ScaleX = 120, ScaleY = 30, Title = "Get unstuck", Prefix = "stuck", Channel = "Puts you back on safe ground. Ready for [TIMER:300]" };
             yield return new MessageRecord { OffsetX = 150, OffsetY = 160, ScaleX = 120, ScaleY = 30, Suffix = "Simple", Footer = "pressed", Title = "Help" };
             yield return new ObjectReference { OffsetX = 300, OffsetY = 50, ScaleX = 100, ScaleY = 100, TargetId = character.ObjectId };
             yield return new RowCollection { OffsetX = 300, OffsetY = 160, ScaleX = 200, ScaleY = 60, Height = 30, Cells = Skills.Select(skill => new RecordRow { Cells = new RecordBase[] { new ItemRecord { ScaleX = 180, Name = skill } } }).ToArray() };

@@ -40,6 +40,7 @@ namespace GameServer
             [1] = new (string, object)[] { ("CombatMode", false), ("CombatStance", "Passive"), ("Autotarget", false) },
             [2] = new (string, object)[] { ("Variation", "Oak"), ("Text", "Valley"), ("Style", "Post"), ("EmissionColor", "#000000"), ("IsLit", false) },
             [4] = new (string, object)[] { ("Title", "Farmer") },
+            [6] = new (string, object)[] { ("TooltipString", "Holds what you carry") },
             [8] = new (string, object)[] { ("IsOpen", false), ("IsLocked", false) },
             [9] = new (string, object)[] { ("IsDestroyed", false), ("DoorState", "Default"), ("VisualState", "Intact") },
             [10] = new (string, object)[] { ("IsActivated", false) },

@@ -40,6 +40,21 @@ public class HudControlTests : ErrorFreeTests
     }
 
     [Fact]
+    public void TheKarmaStateChosenAtOneEntryShowsAtTheNext()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        session.Do("click " + Hud + "Minimap/KarmaButton/Peaceful");
+        Assert.True(session.Shows("Your karma is now Chaotic."));
+        session.Restart();
+        session.Do("click " + ClientSession.Login + "Login/LoginButton");
+        session.Until(() => GameObject.Find(ClientSession.Login + "ServerList/Rows/0") != null);
+        Assert.NotNull(session.Launch());
+        Assert.True(session.Shows(Hud + "Minimap/KarmaButton/Chaotic/Label: Chaotic"));
+        Assert.Null(GameObject.Find(Hud + "Minimap/KarmaButton/Peaceful"));
+    }
+
+    [Fact]
     public void TheMenuBarCollapsesAndComesBackCollapsedAtTheNextEntry()
     {
         using var session = new ClientSession();

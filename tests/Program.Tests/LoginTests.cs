@@ -30,6 +30,20 @@ public class LoginTests
     }
 
     [Fact]
+    public void AServerRowIsHighlightedWhileThePointerIsOnItAndWhileItIsSelected()
+    {
+        using var session = new ClientSession();
+        session.LogIn();
+        Assert.Null(GameObject.Find(Login + "ServerList/Rows/0/Hover"));
+        session.Do("move " + Login + "ServerList/Rows/0");
+        Assert.True(session.Shows(Login + "ServerList/Rows/0/Hover: [sprite RowHighlight]"));
+        session.Do("move 100 100");
+        Assert.True(session.Until(() => GameObject.Find(Login + "ServerList/Rows/0/Hover") == null));
+        session.Do("click " + Login + "ServerList/Rows/0");
+        Assert.True(session.Shows(Login + "ServerList/Rows/0/Hover: [sprite RowHighlight]"));
+    }
+
+    [Fact]
     public void ASecondRunOnTheSameDataFolderLogsStraightIn()
     {
         using var session = new ClientSession();

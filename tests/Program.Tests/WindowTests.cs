@@ -122,6 +122,35 @@ public class WindowTests : ErrorFreeTests
         Assert.True(session.Until(() => Open("PlayerBackpack")));
     }
 
+    const string TooltipText = "/MapData/GameUI/TooltipDefault/Text: ";
+
+    [Fact]
+    public void AWindowsButtonShowsItsTooltipWithItsCountdownWhileThePointerIsOnIt()
+    {
+        using var session = new ClientSession();
+        session.EnterWorld();
+        Chat(session, "/help");
+        Assert.True(session.Until(() => Open("HelpWindow")));
+        session.Do("move " + Button(Panels + "DynamicWindow(HelpWindow)/", "Get unstuck"));
+        Assert.True(session.Shows(TooltipText + "Puts you back on safe ground. Ready for 0h 4m 5"));
+        Assert.True(session.Until(() => Tooltip.mDefaultTooltip.text.alpha == 1f));
+        session.Do("move 100 100");
+        Assert.True(session.Until(() => Tooltip.mDefaultTooltip.text.alpha == 0f));
+    }
+
+    [Fact]
+    public void TheCharacterWindowsBackpackButtonShowsThePacksTooltip()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = session.EnterWorld();
+        session.Do("key C");
+        string window = Panels + "DynamicWindow(Character" + player.ObjectId + ")/";
+        Assert.True(session.Until(() => GameObject.Find(window + "0") != null));
+        session.Do("move " + window + "0");
+        Assert.True(session.Shows(TooltipText + "Holds what you carry"));
+        Assert.Contains("/MapData/GameUI/TooltipDefault/Title: Backpack", session.Screen());
+    }
+
     [Fact]
     public void TheSkillWindowScrollsItsListCountsDownAndKeepsTheScrollWhenReopened()
     {
@@ -190,6 +219,27 @@ public class WindowTests : ErrorFreeTests
         session.Do("click " + Chest + "CloseButton");
         Assert.False(Open("Container2002"));
         Assert.False(ClientObjectManager.Instance.GetObjectById(2002).GetComponent<ContainerObject>().IsOpen);
+    }
+
+    [Fact]
+    public void TheChestsLootAllShowsItsTooltipItsHandleDragsItAndTheServerHearsEachClose()
+    {
+        using var session = new ClientSession();
+        LocalPlayer player = session.EnterWorld();
+        OpenChest(session);
+        session.Do("move " + Chest + "OtherButtons/LootAllButton");
+        Assert.True(session.Shows(TooltipText + "Loot All"));
+        Transform window = GameObject.Find(Chest).transform;
+        Vector3 before = window.localPosition;
+        session.Do("move " + Chest + "ButtonBarHandle", "hold Mouse0", "move " + Chest + "ButtonBarHandle 100 -50", "wait 0.1", "release Mouse0");
+        Assert.Equal(before + new Vector3(100f, -50f, 0f), window.localPosition);
+        session.Do("click " + Chest + "CloseButton");
+        Assert.True(session.Until(() => log.Text.Contains("container 2002 closed by the client")));
+        session.Do("key B");
+        Assert.True(session.Until(() => Open("PlayerBackpack")));
+        LetTheOpenSettle(session);
+        session.Do("key B");
+        Assert.True(session.Until(() => log.Text.Contains("container " + player.GetEquippedObject("Backpack").ObjectId + " closed by the client")));
     }
 
     [Fact]

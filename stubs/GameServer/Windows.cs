@@ -115,8 +115,8 @@ namespace GameServer
             yield return new FloatParameter { OffsetX = 20, OffsetY = 50, ScaleX = 260, ScaleY = 20, ParameterName = "Season ends", Value = 600 };
         }
 
-        // A guide to what windows hold: the help text, a question field, buttons that get the player unstuck (with a tooltip)
-        // or target the villager, a button that only shows, the skill list, and a part of every other window.
+        // A guide to what windows hold: the help text, a question field, buttons that get the player unstuck (with a
+        // tooltip) or target the villager, a button that only shows, the skill list, and a part of every other window.
         private IEnumerable<RecordBase> Guide()
         {
             yield return new ItemRecord { OffsetX = 20, OffsetY = 50, ScaleX = 260, ScaleY = 60, Name = HelpText, IsStackable = true };

@@ -64,7 +64,8 @@ public class BackpackToggleAction : ToggleAction
 			else
 			{
 				// Opening asks the server to use the backpack instead of opening it locally, so
-				// the open state comes back from the server; closing is done on the client and told to the server.
+				// the open state comes back from the server; closing is done on the client and
+				// told to the server.
 				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("use " + GameObjectSingleton<ApplicationController>.Instance.Player.GetEquippedObject("Backpack").ObjectId, 0uL);
 			}
 		}

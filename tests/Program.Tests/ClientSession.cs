@@ -95,6 +95,17 @@ sealed class ClientSession : IDisposable
         return GameObjectSingleton<ApplicationController>.Instance.Player;
     }
 
+    /// <summary>
+    /// Starts the client again (a second run logs straight in), launches the listed server and waits for the player.
+    /// </summary>
+    public LocalPlayer EnterAgain()
+    {
+        Restart();
+        Do("click " + Login + "Login/LoginButton");
+        Until(() => GameObject.Find(Login + "ServerList/Rows/0") != null);
+        return Launch();
+    }
+
     public void Dispose()
     {
         Application.Quit();

@@ -46,10 +46,7 @@ public class HudControlTests : ErrorFreeTests
         session.EnterWorld();
         session.Do("click " + Hud + "Minimap/KarmaButton/Peaceful");
         Assert.True(session.Shows("Your karma is now Chaotic."));
-        session.Restart();
-        session.Do("click " + ClientSession.Login + "Login/LoginButton");
-        session.Until(() => GameObject.Find(ClientSession.Login + "ServerList/Rows/0") != null);
-        Assert.NotNull(session.Launch());
+        Assert.NotNull(session.EnterAgain());
         Assert.True(session.Shows(Hud + "Minimap/KarmaButton/Chaotic/Label: Chaotic"));
         Assert.Null(GameObject.Find(Hud + "Minimap/KarmaButton/Peaceful"));
     }
@@ -61,10 +58,7 @@ public class HudControlTests : ErrorFreeTests
         session.EnterWorld();
         session.Do("click " + Hud + "MenuBar/CollapseButton");
         Assert.True(session.Shows(Hud + "MenuBar: [bar at 348,0]"));
-        session.Restart();
-        session.Do("click " + ClientSession.Login + "Login/LoginButton");
-        session.Until(() => GameObject.Find(ClientSession.Login + "ServerList/Rows/0") != null);
-        Assert.NotNull(session.Launch());
+        Assert.NotNull(session.EnterAgain());
         Assert.True(session.Shows(Hud + "MenuBar: [bar at 348,0]"));
         session.Do("click " + Hud + "MenuBar/CollapseButton");
         Assert.True(session.Shows(Hud + "MenuBar: [bar at 0,0]"));

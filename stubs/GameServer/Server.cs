@@ -773,8 +773,8 @@ namespace GameServer
             OpenWindow(title, children.Length > 0 ? children : Contents(title));
         }
 
-        // A line naming the window and the player; the character's stats, paperdoll (the body with what it wears) and backpack button, or the skill
-        // list and a countdown; a Close button.
+        // A line naming the window and the player; the character's stats, paperdoll (the body with what it wears) and
+        // backpack button, or the skill list and a countdown; a Close button.
         private RecordBase[] Contents(string title)
         {
             List<RecordBase> items = new List<RecordBase> { new ItemRecord { OffsetX = 20, OffsetY = 20, ScaleX = 260, Name = title + ": " + character.Name } };

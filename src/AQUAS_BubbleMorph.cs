@@ -29,20 +29,20 @@ public class AQUAS_BubbleMorph : MonoBehaviour
         }
         if (this.cycleTime >= this.tTarget / 2f && this.cycleTime < this.tTarget)
         {
-            this.skinnedMeshRenderer.SetBlendShapeWeight(0, Mathf.Lerp(50f, 100f, this.cycleTime / this.tTarget));
-            this.skinnedMeshRenderer.SetBlendShapeWeight(1, Mathf.Lerp(0f, 50f, this.cycleTime / this.tTarget));
+            this.skinnedMeshRenderer.SetBlendShapeWeight(0, Mathf.Lerp(50f, 100f, (this.cycleTime - this.tTarget / 2f) / (this.tTarget / 2f)));
+            this.skinnedMeshRenderer.SetBlendShapeWeight(1, Mathf.Lerp(0f, 50f, (this.cycleTime - this.tTarget / 2f) / (this.tTarget / 2f)));
             return;
         }
         if (this.cycleTime >= this.tTarget && this.cycleTime < this.tTarget * 1.5f)
         {
-            this.skinnedMeshRenderer.SetBlendShapeWeight(0, Mathf.Lerp(100f, 50f, this.cycleTime / (this.tTarget * 1.5f)));
-            this.skinnedMeshRenderer.SetBlendShapeWeight(1, Mathf.Lerp(50f, 100f, this.cycleTime / (this.tTarget * 1.5f)));
+            this.skinnedMeshRenderer.SetBlendShapeWeight(0, Mathf.Lerp(100f, 50f, (this.cycleTime - this.tTarget) / (this.tTarget / 2f)));
+            this.skinnedMeshRenderer.SetBlendShapeWeight(1, Mathf.Lerp(50f, 100f, (this.cycleTime - this.tTarget) / (this.tTarget / 2f)));
             return;
         }
         if (this.cycleTime >= this.tTarget * 1.5f && this.cycleTime < this.tTarget * 2f)
         {
-            this.skinnedMeshRenderer.SetBlendShapeWeight(0, Mathf.Lerp(50f, 0f, this.cycleTime / (this.tTarget * 2f)));
-            this.skinnedMeshRenderer.SetBlendShapeWeight(1, Mathf.Lerp(100f, 50f, this.cycleTime / (this.tTarget * 2f)));
+            this.skinnedMeshRenderer.SetBlendShapeWeight(0, Mathf.Lerp(50f, 0f, (this.cycleTime - this.tTarget * 1.5f) / (this.tTarget / 2f)));
+            this.skinnedMeshRenderer.SetBlendShapeWeight(1, Mathf.Lerp(100f, 50f, (this.cycleTime - this.tTarget * 1.5f) / (this.tTarget / 2f)));
             return;
         }
         // Past twice tTarget the cycle restarts. Any overshoot is dropped, so the next frame

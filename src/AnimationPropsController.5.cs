@@ -63,6 +63,7 @@ public partial class AnimationPropsController : MonoBehaviour {
         // Trail and smoke effects are turned off by the coroutine; other effects are only
         // activated.
         if (trail != null || smoke != null) {
+          eft.SetActive(true);
           if (trail != null) {
             trail.Emit = true;
           }

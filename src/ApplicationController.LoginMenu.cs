@@ -131,9 +131,9 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 
         LoadingUI.LoadingProgress = 1786f;
 
-        // Bundle scenes were loaded by full path, so they must be found by path; built-in scenes
-        // are found by name.
-        Scene bootScene = useFileBundles ? SceneManager.GetSceneByPath(loadPath) : SceneManager.GetSceneByName(loadPath);
+        // Bundle scenes loaded by full path must be found by path; scenes loaded by name are
+        // found by name.
+        Scene bootScene = useFileBundles && loadPath != currentRegion ? SceneManager.GetSceneByPath(loadPath) : SceneManager.GetSceneByName(loadPath);
         SceneManager.SetActiveScene(bootScene);
 
         // Ensures a MapData exists, because the object manager and game UI created below are
@@ -167,9 +167,9 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
                         sceneCamera = go;
                 }
 
-                // If no scene camera was found, sceneCamera is null and its transform is read
-                // below.
-                if (mainCamera != null && sceneCamera != mainCamera)
+                // Setup runs only when both a main camera and a distinct scene camera were
+                // found.
+                if (mainCamera != null && sceneCamera != null && sceneCamera != mainCamera)
                 {
                     // The main camera takes over the scene camera's parent, position and rotation
                     // before the scene camera is destroyed.

@@ -7,6 +7,11 @@ namespace AwesomeTechnologies.Common.Interfaces
 	[Serializable]
 	public class RockShaderInterface : VegetationItemShaderInterface
 	{
+		public RockShaderInterface()
+		{
+			this.Awake();
+		}
+
 		private void Awake()
 		{
 			this.ShaderName = "RockCompany/DiffuseRockShader";

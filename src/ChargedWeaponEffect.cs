@@ -16,7 +16,7 @@ public class ChargedWeaponEffect : MonoBehaviour
          _originalMaterial = _renderer.material;
          Material newMat = new Material(Shader.Find("Custom/weapon_outline"));
          // Carries over the original main texture so only the outline changes.
-         newMat.SetTexture("_Diffuse", _originalMaterial.GetTexture(0));
+         newMat.SetTexture("_Diffuse", _originalMaterial.mainTexture);
          newMat.SetColor("_OutlineColor", weaponColor);
          newMat.SetFloat("_MinOutline", 0.01f);
          newMat.SetFloat("_MaxOutline", 0.05f);

@@ -151,9 +151,13 @@ public partial class ClientObjectManager : MonoBehaviour
 						else
 						{
 							// A setting with this name whose value is true adds no behaviour here,
-							// so dm stays unset for this object.
+							// so this object gets a plain DynamicObject as well.
 							bool flag18 = !flag14;
 							if (flag18)
+							{
+								dm = gameObject.AddComponent<DynamicObject>();
+							}
+							else
 							{
 								dm = gameObject.AddComponent<DynamicObject>();
 							}

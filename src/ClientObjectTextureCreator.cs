@@ -167,9 +167,9 @@ public class ClientObjectTextureCreator : MonoBehaviour {
                     boundsCollider.enabled = true;
                     cameraContainer.localPosition = PositionConverter.GetColliderLocalVertexPosition(objectBounds, new Bounds(boundsCollider.center, boundsCollider.size));
 
-                    // Widens the orthographic view by 0.1 per pass until none of the eight probe
-                    // rays near the frame edges hits a collider and the camera is outside the
-                    // scaled bounds; the step cap only stops a runaway loop.
+                    // Each pass pulls the camera back 0.1 while it is inside the scaled bounds, else
+                    // widens the orthographic view by 0.1 until none of the eight probe rays near
+                    // the frame edges hits a collider; the step cap only stops a runaway loop.
                     for (float step = 0; step < 1000000; step += 1f) {
 
                         bool needsZoomOut = false;
@@ -179,10 +179,11 @@ public class ClientObjectTextureCreator : MonoBehaviour {
                         // of (1, 2, 2).
                         Bounds scaledBounds = new Bounds(cameraContainer.localPosition, new Vector3(boundsCollider.size.x * objectBounds.localScale.x, boundsCollider.size.y * objectBounds.localScale.y, boundsCollider.size.z * objectBounds.localScale.z));
                         // A camera inside the object's scaled bounds cannot see its outline, so
-                        // this counts as needing more room before any ray is cast.
+                        // it is pulled back along its view axis before any ray is cast.
                         if (scaledBounds.Contains(renderCamera.transform.localPosition)) {
 
-                            needsZoomOut = true;
+                            renderCamera.transform.localPosition -= renderCamera.transform.localRotation * Vector3.forward * 0.1f;
+                            continue;
 
                         } else {
 

@@ -12,6 +12,7 @@ public class ContainerListViewElement : MonoBehaviour
   private GameObject currentTooltip;
   private DynamicObject currentObject;
   private Color lastColorSet;
+  private UIDrawCall.MaterialDrawCallback materialHandler;
 
   public void Initialize(int inIndex, GameObject inTooltipObject, DynamicObject inObject)
   {
@@ -58,9 +59,12 @@ public class ContainerListViewElement : MonoBehaviour
       this.ItemIcon.SetAtlasReplacementMode(1);
       Texture2D newMask = GameUI.GetSpriteTextureForClientId((uint) inClientId, true);
       UITexture itemIcon = this.ItemIcon;
-      // Each refresh adds a handler to SetMaterialChange, so the icon is only re-applied when id,
+      // Each refresh replaces the handler on SetMaterialChange, so the icon is only re-applied when id,
       // color or hue change; the captured mask, icon and hue are fixed when the handler is added.
-      itemIcon.SetMaterialChange += (UIDrawCall.MaterialDrawCallback) (inMat => ContainerListViewElement.setHue(inMat, newMask, iconTex, inHue));
+      if (this.materialHandler != null)
+        itemIcon.SetMaterialChange -= this.materialHandler;
+      this.materialHandler = (UIDrawCall.MaterialDrawCallback) (inMat => ContainerListViewElement.setHue(inMat, newMask, iconTex, inHue));
+      itemIcon.SetMaterialChange += this.materialHandler;
     }
   }
 

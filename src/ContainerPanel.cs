@@ -641,11 +641,11 @@ public class ContainerPanel : FloatingPanel {
             }
         }
 
-        // The scroll index runs from 0 to Count - 6: with 10 rows and the bar at 0.5 it is
-        // floor(0.5 * 4) = 2, so rows 2 to 7 show.
+        // The scroll index runs from 0 to numElemsInList - 6: with 10 items and the bar at 0.5 it
+        // is floor(0.5 * 4) = 2, so rows 2 to 7 show.
         if (numElemsInList > 0)
         {
-            int newStart = Math.Max(0, listViewItems.Count - numListItemsToDisplay);
+            int newStart = Math.Max(0, numElemsInList - numListItemsToDisplay);
             int scrollOffset = (int)Math.Floor((double)(ListViewScrollBar.Value * newStart));
             if (scrollOffset != listViewScrollIndex)
             {

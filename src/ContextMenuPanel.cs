@@ -81,9 +81,9 @@ public class ContextMenuPanel : MonoBehaviour
 
     public void Initialize(string[] items, Action<string> callback, bool autoDestroyButtonMessage, bool needPositionOnMouseClick)
     {
+        this.needPositionOnMouseClick = needPositionOnMouseClick;
         if (needPositionOnMouseClick)
         {
-            this.needPositionOnMouseClick = true;
             float screenRatio = GameObjectSingleton<ApplicationController>.Instance.GameUI.ELJOJNKBAGO;
             // The reverse of the conversion in MouseIsInside: it places the panel 10 pixels right
             // of and below the cursor, in UI units.

@@ -1770,6 +1770,7 @@ public class DynamicObject : MonoBehaviour
 		}
 
 		// Refresh all our shaders and such
+		this.RefreshRendererCache();
 		this.RefreshShaderProperties();
 		
 		// Delete newly created object - only copied over the needed attachments..

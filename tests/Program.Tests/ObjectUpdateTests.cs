@@ -142,6 +142,11 @@ public class ObjectUpdateTests : ErrorFreeTests
         Assert.True(session.Until(() => villager.transform.Find("Model/Obelisk") != null && villager.transform.Find("Model").GetComponent<Animator>() != null));
         Assert.Equal(18, villager.ClientObjectProxy.ClientId);
         Assert.Equal("Villager", villager.DisplayName);
+        // A plain object's new model joins the renderers that take its hue, tint and picker colour.
+        DynamicObject door = Object(2005);
+        Chat(session, "/appearance 2005 18");
+        Assert.True(session.Until(() => door.transform.Find("Model/Obelisk") != null));
+        Assert.Contains(door.transform.Find("Model/Obelisk").GetComponent<Renderer>(), door.GetRenderCompCache());
     }
 
     [Fact]

@@ -88,6 +88,8 @@ public class DynamicObjectVisualStateHandler : MonoBehaviour
                 return;
         }
         // Default state
+        for (int i = 0; i < VisualStates.Length; i++)
+            VisualStates[i].GameObject.SetActive(VisualStates[i] == defaultState);
         defaultState.GameObject.SetActive(true);
     }
 }

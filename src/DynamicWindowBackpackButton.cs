@@ -97,7 +97,7 @@ public class DynamicWindowBackpackButton : DynamicWindowDefaultButton
 		{
 			backpack.GetComponent<DynamicObject>().HandleMouseEnter();
 		}
-		else
+		else if (targetObj != null)
 		{
 			// With no equipped backpack, only the owner's name is shown, with color symbols
 			// stripped.

@@ -20,8 +20,7 @@ public static partial class BootScene
         DynamicWindowToggleButton states = toggle.AddComponent<DynamicWindowToggleButton>();
         states.StateSpritesDefault = states.StateSpritesHover = new[] { "ToggleOff", "ToggleOn" };
         WindowMessages(toggle);
-        // A check box reports its first change from the state it was opened with; the pointer onto and off it goes to
-        // the window.
+        // A check box reports each change of its state; the pointer onto and off it goes to the window.
         GameObject check = WindowButton("Check");
         check.AddComponent<DynamicWindowCheckButton>();
         Message(check, null, "OnButtonMouseOver", UIButtonMessage.Trigger.OnMouseOver);

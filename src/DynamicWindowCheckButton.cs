@@ -76,10 +76,11 @@ public class DynamicWindowCheckButton : MonoBehaviour
     }
     public void OnChecked(bool state)
     {
-        // Compares against the state set in Initialize, so the window is told only on a change
+        // Compares against the last known state, so the window is told only on a change
         // from that state.
         if (state != mToggled)
         {
+            mToggled = state;
             mHostWindow.OnButtonClicked(gameObject);
         }
     }

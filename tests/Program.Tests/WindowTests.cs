@@ -86,6 +86,9 @@ public class WindowTests : ErrorFreeTests
         session.Do("click " + Window + "New Game Object/4");
         Assert.True(session.Shows("HelpWindow: Helmet hidden"));
         Assert.Contains(Window + "New Game Object/4/Background: [sprite ToggleOff]", session.Screen());
+        // The check box is checked and unchecked again, and the server hears both changes.
+        session.Do("click " + Window + "New Game Object/5", "click " + Window + "New Game Object/5");
+        Assert.True(session.Until(() => Regex.Matches(session.Screen(), "HelpWindow: cloak").Count == 2));
         session.Do("click " + Button(Window, "Target the villager"));
         Assert.Equal(2003ul, InputController.Instance.CurrentTarget.ObjectId);
         // The skill slider's thumb dragged halfway down its track sets the cap, which the server keeps.

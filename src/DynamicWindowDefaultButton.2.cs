@@ -227,7 +227,7 @@ public partial class DynamicWindowDefaultButton : MonoBehaviour
                 bgwidget.width = (int)rheight;
             }
         }
-        else if (ResizeSprite)
+        else if (ResizeSprite && background != null)
         {
             var bgwidget = ((Component)background).gameObject.GetComponent<UIWidget>();
             if (bgwidget == null)

@@ -37,7 +37,7 @@ internal class DynamicWindowLabelTimerParser : MonoBehaviour
         {
             return;
         }
-        this.RemainingSeconds -= (double)UnityEngine.Time.deltaTime;
+        this.RemainingSeconds = Math.Max(0.0, this.RemainingSeconds - (double)UnityEngine.Time.deltaTime);
         TimeSpan timeSpan = TimeSpan.FromSeconds(this.RemainingSeconds);
         // When Clock is false, the hours format is always used. For example, 3725 seconds shows as
         // "1h 2m 5s".

@@ -209,7 +209,7 @@ public class DynamicWindowMapElement : MonoBehaviour
 
 	public void Update()
 	{
-		// Looked up by the full MapName here, unlike Initialize, which strips "_full".
+		// Looked up by the same name as in Initialize, which strips "_full".
 		MapInfo = GameObjectSingleton<ApplicationController>.Instance.GameUI.MapLibrary.FirstOrDefault(MatchesMapName);
 		if (IsPlayerIndicatorActive)
 		{
@@ -225,7 +225,7 @@ public class DynamicWindowMapElement : MonoBehaviour
 		}
 		// Mouse position relative to the window's lower-left corner, scaled below into each
 		// hit-map's pixel grid. Abs folds negative offsets into positive ones.
-		Vector3 vector3 = UserInterface.GetRelativePos(UnityEngine.Input.mousePosition) - new Vector3(transform.localPosition.x, transform.localPosition.y + WindowHeight);
+		Vector3 vector3 = UserInterface.GetRelativePos(UnityEngine.Input.mousePosition) - new Vector3(transform.localPosition.x, WindowHeight - transform.localPosition.y);
 		foreach (Texture2D texture2D in HitMaps)
 		{
 			int x = Mathf.Abs(Mathf.RoundToInt(vector3.x / WindowWidth * (float)texture2D.width));
@@ -260,7 +260,7 @@ public class DynamicWindowMapElement : MonoBehaviour
 
 	private bool MatchesMapName(GameUI.MapInfo mapInfo)
 	{
-		return mapInfo.MapName == MapName;
+		return mapInfo.MapName == (MapName.Contains("_full") ? MapName.Split('_')[0] : MapName);
 	}
 
 	public void OnMarkerEnter(GameObject button)
@@ -288,11 +288,11 @@ public class DynamicWindowMapElement : MonoBehaviour
 
 	public void OnMapClicked(GameObject button)
 	{
-		Vector3 vector = UserInterface.GetRelativePos(UnityEngine.Input.mousePosition) - transform.localPosition;
+		Vector3 vector = UserInterface.GetRelativePos(UnityEngine.Input.mousePosition) - new Vector3(transform.localPosition.x, 0f - transform.localPosition.y);
 		// Inverse of the marker placement: removes the origin and both scales and flips Y back
 		// into map coordinates.
 		Vector2 vector2 = new Vector2((vector.x - MapOriginCenter.x) / FloatMapScale / MapInfo.MapScale, (0f - (vector.y - MapOriginCenter.y)) / FloatMapScale / MapInfo.MapScale);
-		Vector3 relativePos = UserInterface.GetRelativePos(UnityEngine.Input.mousePosition) - new Vector3(transform.localPosition.x, transform.localPosition.y + WindowHeight);
+		Vector3 relativePos = UserInterface.GetRelativePos(UnityEngine.Input.mousePosition) - new Vector3(transform.localPosition.x, WindowHeight - transform.localPosition.y);
 		// Sub-area buttons react only to touch ID -1, the left mouse button in NGUI. Any other
 		// input falls through and reports MapClick.
 		if (UICamera.currentTouchID == -1)

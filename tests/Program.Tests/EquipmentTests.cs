@@ -44,5 +44,8 @@ public class EquipmentTests : ErrorFreeTests
         Assert.Contains("/MapData/GameUI/TooltipDefault/Text: The old tower", screen);
         session.Do("key M");
         Assert.True(session.Shows("/DynamicWindow(MapWindow)/Map/DynamicIcon1: [sprite Camp]"));
+        // A click 30 pixels right of the villager's marker (0,6) is 15 units east of it on the map.
+        session.Do("move " + Panels + "DynamicWindow(MapWindow)/Map/Icon2 30 0", "hold Mouse0", "release Mouse0");
+        Assert.True(session.Shows("MapWindow: MapClick Location=15,6"));
     }
 }

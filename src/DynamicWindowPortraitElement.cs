@@ -30,6 +30,8 @@ public class DynamicWindowPortraitElement : MonoBehaviour
     private bool showEquipment;
     private string attachPoint;
     private bool sceneActive = true;
+    private bool switchingOff;
+    private Material characterMaterial;
 
     private void Update()
 	{
@@ -54,7 +56,9 @@ public class DynamicWindowPortraitElement : MonoBehaviour
             sceneActive = false;
             // Called directly to tear down the scene without destroying this component, so the
             // element can rebuild it when the mobile reappears.
+            switchingOff = true;
             OnDestroy();
+            switchingOff = false;
             Debug.Log("Switched off portrait scene.");
             return;
         }
@@ -65,12 +69,15 @@ public class DynamicWindowPortraitElement : MonoBehaviour
         {
             Silhouette.gameObject.SetActive(false);
             panel.enabled = true;
-            CreateEquipmentScene(mobile);
+            if (equipmentScene == null)
+            {
+                CreateEquipmentScene(mobile);
+            }
             Debug.Log("Switched on portrait scene.");
             sceneActive = true;
         }
 
-        if (initialized && parentWindow != null && parentWindow.IsVisible)
+        if (initialized && sceneActive && parentWindow != null && parentWindow.IsVisible)
         {
             Vector3 getPosInWindow = parentWindow.GetPosInWindow(Input.mousePosition);
             DynamicObject previousHovered = hoveredObject;
@@ -154,7 +161,7 @@ public class DynamicWindowPortraitElement : MonoBehaviour
             }
         }
 
-        if (isRotating)
+        if (isRotating && sceneActive)
         {
             if (Input.GetMouseButton(1))
             {
@@ -201,7 +208,7 @@ public class DynamicWindowPortraitElement : MonoBehaviour
             if (mobile.AttachPointTransform != null)
             {
                 characterTexture = transform.Find("CharacterTexture").GetComponent<UITexture>();
-                characterTexture.material = (UnityEngine.Object.Instantiate(Resources.Load("UITextureMat")) as Material);
+                characterTexture.material = characterMaterial = (UnityEngine.Object.Instantiate(Resources.Load("UITextureMat")) as Material);
                 // Pushes the texture toward the camera by sortOrder hundredths, e.g. sort order 5
                 // gives z = -0.05, so later windows layer above.
                 characterTexture.transform.localPosition = new Vector3(characterTexture.transform.localPosition.x, characterTexture.transform.localPosition.y, ((float)sortOrder) * -0.01f);
@@ -320,7 +327,7 @@ public class DynamicWindowPortraitElement : MonoBehaviour
     }
 
     /// <summary>
-    /// Safe to call more than once: only the scene is destroyed, and equipmentScene stays non-null,
+    /// Safe to call more than once: the direct call destroys only the scene, and equipmentScene stays non-null,
     /// so a repeat call shuts it down again.
     /// </summary>
     public void OnDestroy()
@@ -334,6 +341,20 @@ public class DynamicWindowPortraitElement : MonoBehaviour
             }
 
             UnityEngine.Object.Destroy(equipmentScene.gameObject);
+        }
+
+        if (!switchingOff)
+        {
+            if (renderTexture != null)
+            {
+                renderTexture.Release();
+                UnityEngine.Object.Destroy(renderTexture);
+            }
+
+            if (characterMaterial != null)
+            {
+                UnityEngine.Object.Destroy(characterMaterial);
+            }
         }
     }
 }

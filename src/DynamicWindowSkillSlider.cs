@@ -48,10 +48,6 @@ public class DynamicWindowSkillSlider : MonoBehaviour
             sliderCollider = foreground.GetComponent<BoxCollider>();
             sliderCollider.size = new Vector3(sliderCollider.size.x + widthDelta, sliderCollider.size.y, sliderCollider.size.z);
 
-            // The thumb press handler is attached only here, inside the width-changed branch; at
-            // exactly 580 wide, OnThumb is never hooked up and no cap is reported.
-            thumb.GetComponent<UIEventListener>().onPress += OnThumb;
-
             Transform levelLabel = transform.Find("SkillLevelLabel");
             levelLabel.localPosition = new Vector3(levelLabel.localPosition.x + widthDelta, levelLabel.localPosition.y, levelLabel.localPosition.z);
 
@@ -69,6 +65,9 @@ public class DynamicWindowSkillSlider : MonoBehaviour
             }
             barWidth += widthDelta;
         }
+
+        // The thumb press handler is attached for every width, so the cap is reported on release.
+        transform.Find("CapSlider/Thumb").GetComponent<UIEventListener>().onPress += OnThumb;
         
         skillname = skillName;
         gameObject.SetActive(true);

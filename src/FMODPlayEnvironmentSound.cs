@@ -22,6 +22,10 @@ public class FMODPlayEnvironmentSound : MonoBehaviour
 	{
 		if (this.hasEvent)
 		{
+			if (this.soundInstance.isValid())
+			{
+				this.StopSound();
+			}
 			this.soundInstance = FMODUnity.RuntimeManager.CreateInstance(this.FMODPath);
 			FMODUnity.RuntimeManager.AttachInstanceToGameObject(this.soundInstance, base.gameObject.transform, base.gameObject.GetComponent<Rigidbody>());
 			this.soundInstance.start();
@@ -54,6 +58,10 @@ public class FMODPlayEnvironmentSound : MonoBehaviour
 	{
 		if (this.hasEvent)
 		{
+			if (this.soundInstance.isValid())
+			{
+				this.StopSound();
+			}
 			this.soundInstance = FMODUnity.RuntimeManager.CreateInstance(this.FMODPath);
 			FMODUnity.RuntimeManager.AttachInstanceToGameObject(this.soundInstance, base.gameObject.transform, base.gameObject.GetComponent<Rigidbody>());
 			this.soundInstance.start();

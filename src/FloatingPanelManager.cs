@@ -186,7 +186,7 @@ public class FloatingPanelManager : MonoBehaviour
 	{
 		// The player's backpack container is stored under the fixed id "PlayerBackpack" so its
 		// placement survives a change of container id.
-		if (panelId == GetPlayerBackpackPanelId())
+		if (panelId != "" && panelId == GetPlayerBackpackPanelId())
 		{
 			panelId = "PlayerBackpack";
 		}

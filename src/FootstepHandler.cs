@@ -254,8 +254,8 @@ public class FootstepHandler : MonoBehaviour
                 soundEventPath = this._clientObject.OptionalFMODFootstepPath;
                 MobileInstance c = !this._clientObject.PHHHFPFIFMI ? this._clientObject.DynamicInst as MobileInstance : (MobileInstance)null;
                 // c is null when PHHHFPFIFMI is set or DynamicInst is not a MobileInstance, and
-                // this dereference then throws.
-                if (soundEventPath.Equals("event:/character/footsteps") && !c.InteractionBlocked)
+                // the suffix is then not added.
+                if (soundEventPath.Equals("event:/character/footsteps") && (UnityEngine.Object)c != (UnityEngine.Object)null && !c.InteractionBlocked)
                     soundEventPath += "_npc";
             }
             else if (_clientObject.FMODAudioPath != "")
@@ -299,9 +299,8 @@ public class FootstepHandler : MonoBehaviour
                 this.bClosed = (double)this._animator.GetFloat("WalkCycle") <= 0.0;
             this.curLayer1 = currentAnimatorStateInfo;
         }
-        // This dereferences mobileInstance without a null check; it is only reached with jTurn
-        // set, which requires a non-null instance, unless the instance changes between frames.
-        if (this.jTurn && (double)mobileInstance.MoveSpeedScale2 > 0.0)
+        // jTurn is cleared only once a non-null instance reports a positive speed scale.
+        if (this.jTurn && (UnityEngine.Object)mobileInstance != (UnityEngine.Object)null && (double)mobileInstance.MoveSpeedScale2 > 0.0)
             this.jTurn = false;
         // Mounted characters make no footstep sounds of their own.
         if ((UnityEngine.Object)mobileInstance != (UnityEngine.Object)null && (UnityEngine.Object)mobileInstance.MountObj == (UnityEngine.Object)null)

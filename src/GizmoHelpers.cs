@@ -8,7 +8,9 @@ public static class GizmoHelpers {
     /// </summary>
     public static void GizmosDrawCircle(Vector3 center, Vector3 normal, float radius, int segments) {
         //starting point on our circle
-        Vector3 lastPoint = (Quaternion.Euler(90, 0, 0) * (normal * radius));
+        Vector3 startDir = Vector3.Cross(normal, Vector3.up);
+        if (startDir.sqrMagnitude < 1e-6f) startDir = Vector3.Cross(normal, Vector3.right);
+        Vector3 lastPoint = startDir.normalized * radius;
         for (int i = 0; i < segments; i++) {
             //get the next point on our circle
             Vector3 nextPoint = (Quaternion.AngleAxis(360f / segments, normal) * lastPoint);

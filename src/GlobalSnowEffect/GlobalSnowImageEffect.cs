@@ -35,7 +35,7 @@ namespace GlobalSnowEffect
 
 			if (globalSnow.addDistanceSnowLayer && !globalSnow.disableDistanceShading && globalSnow.distantSnowMat!=null) {
 				RenderTexture tempRT = RenderTexture.GetTemporary (cam.pixelWidth, cam.pixelHeight, 24, RenderTextureFormat.ARGB32);
-				globalSnow.distantSnowMat.SetMatrix ("_ClipToWorld", cam.cameraToWorldMatrix);
+				globalSnow.distantSnowMat.SetMatrix ("_ClipToWorld", cam.cameraToWorldMatrix * cam.projectionMatrix.inverse);
 				globalSnow.distantSnowMat.SetMatrix ("_CamToWorld", cam.cameraToWorldMatrix);
 				Graphics.Blit (source, tempRT, globalSnow.distantSnowMat);
 				composeMat.SetTexture ("_DistantSnow", tempRT);

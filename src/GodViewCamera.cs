@@ -59,25 +59,25 @@ public class GodViewCamera : MonoBehaviour {
 		
 		if(Input.GetAxisRaw("Vertical") != 0.0f)
 		{
-			// flySpeed is applied per frame, not scaled by Time.deltaTime, so travel distance
-			// depends on frame rate.
-			transform.Translate(Vector3.forward * flySpeed * Input.GetAxisRaw("Vertical"), Space.World);
+			// flySpeed is scaled by Time.deltaTime, so travel distance does not depend on
+			// frame rate.
+			transform.Translate(Vector3.forward * flySpeed * Input.GetAxisRaw("Vertical") * Time.deltaTime, Space.World);
 		}
 		
 		if(Input.GetAxisRaw("Horizontal") != 0.0f)
 		{
-			transform.Translate(Vector3.right * flySpeed * Input.GetAxisRaw("Horizontal"), Space.World);
+			transform.Translate(Vector3.right * flySpeed * Input.GetAxisRaw("Horizontal") * Time.deltaTime, Space.World);
 		}
 		
 		if(Input.GetKey(KeyCode.E))
 		{
 			// Unlike the axis moves, this translates in local space, so "up" follows the camera's
 			// current rotation.
-			transform.Translate(Vector3.up * flySpeed);
+			transform.Translate(Vector3.up * flySpeed * Time.deltaTime);
 		}
 		else if(Input.GetKey(KeyCode.Q))
 		{
-			transform.Translate(Vector3.down * flySpeed);
+			transform.Translate(Vector3.down * flySpeed * Time.deltaTime);
 		}
 		
 		if(Input.GetKeyDown(KeyCode.M))

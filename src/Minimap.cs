@@ -262,7 +262,9 @@ public class Minimap : MonoBehaviour {
 			using ( List<MarkerEntry>.Enumerator enumerator = this.markers.GetEnumerator() ) {
 				while ( enumerator.MoveNext() ) {
 					MarkerEntry current = enumerator.Current;
-					current.IconObject.SetActive( false );
+					if ( current.IconObject != null ) {
+						current.IconObject.SetActive( false );
+					}
 					current.ArrowObject.SetActive( false );
 				}
 				return;
@@ -289,7 +291,9 @@ public class Minimap : MonoBehaviour {
 					// so a marker 15 units away shows an icon at size 20 (75 px would not) but an
 					// icon at size 50 (30 px).
 					if ( vector.magnitude > num2 ) {
-						current2.IconObject.SetActive( false );
+						if ( current2.IconObject != null ) {
+							current2.IconObject.SetActive( false );
+						}
 						current2.ArrowObject.SetActive( true );
 						float num4;
 						// Vector2.Angle is unsigned (0..180), so the side of the marker decides
@@ -306,11 +310,13 @@ public class Minimap : MonoBehaviour {
 						// stays upright while its parent turns.
 						current2.ArrowObject.transform.Find( "Sprite" ).eulerAngles = Vector3.zero;
 					} else {
-						current2.IconObject.SetActive( true );
 						current2.ArrowObject.SetActive( false );
-						// Icon offset is turned by the same map rotation as the compass, keeping
-						// icons aligned with the rotated map.
-						current2.IconObject.transform.localPosition = Quaternion.Euler( 0f, 0f, num3 ) * vector;
+						if ( current2.IconObject != null ) {
+							current2.IconObject.SetActive( true );
+							// Icon offset is turned by the same map rotation as the compass, keeping
+							// icons aligned with the rotated map.
+							current2.IconObject.transform.localPosition = Quaternion.Euler( 0f, 0f, num3 ) * vector;
+						}
 					}
 				}
 				return;

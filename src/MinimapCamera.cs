@@ -62,6 +62,11 @@ public class MinimapCamera : MonoBehaviour {
 
         if (!bSkipRenderCull) {
             if (ClientObjectManager.Instance == null) {
+                foreach (var terrain in ActiveTerrains) {
+                    if (terrain != null) {
+                        terrain.drawTreesAndFoliage = true;
+                    }
+                }
                 return;
             }
             

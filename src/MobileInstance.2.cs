@@ -17,14 +17,13 @@ public partial class MobileInstance : DestructibleInstance
     context.Owner = this;
     if (this.StatValues.ContainsKey(context.SkillName))
       return this.StatValues[context.SkillName].CurrentValue;
-    // The suffix checks assume names of at least three characters; shorter names make Substring
-    // throw.
-    bool flag1 = context.SkillName.Substring(context.SkillName.Length - 3) == "Max";
+    // The suffix checks treat names shorter than a suffix as not carrying it.
+    bool flag1 = context.SkillName.EndsWith("Max", StringComparison.Ordinal);
     if (flag1)
       context.SkillName = context.SkillName.Substring(0, context.SkillName.Length - 3);
     // Both suffixes may be stripped; for "FooXPMax" the name becomes "Foo" with both flags set,
     // which selects Stamina.
-    bool flag2 = context.SkillName.Substring(context.SkillName.Length - 2) == "XP";
+    bool flag2 = context.SkillName.EndsWith("XP", StringComparison.Ordinal);
     if (flag2)
       context.SkillName = context.SkillName.Substring(0, context.SkillName.Length - 2);
     // The four fields select by suffix: none gives Strength, Max gives Agility, XP gives

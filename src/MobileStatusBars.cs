@@ -36,6 +36,7 @@ public class MobileStatusBars : MonoBehaviour {
 			if (barsVisible) {
 				fadeTween.duration	= 1f;
 				fadeTween.enabled		= false;
+				fadeTween.value			= 1f;
 			} else {
 				fadeTween.duration	= 1f;
 				fadeTween.enabled		= true;fadeTween.Reset();

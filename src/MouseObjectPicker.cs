@@ -16,6 +16,7 @@ public class MouseObjectPicker : MonoBehaviour {
 	protected Camera pickCamera;
 
 	Texture2D m_decodeTexture;
+	bool m_previousFog;
 
 	protected RenderTexture pickRenderTexture;
 
@@ -39,15 +40,16 @@ public class MouseObjectPicker : MonoBehaviour {
 
 	/// <summary>
 	/// Fog is turned off only for this camera's render so it cannot tint the id colours;
-	/// OnPostRender turns it back on.
+	/// OnPostRender restores the previous setting.
 	/// </summary>
 	protected virtual void OnPreRender() {
+		m_previousFog = RenderSettings.fog;
 		RenderSettings.fog = false;
 		pickCamera.targetTexture = pickRenderTexture;
 	}
 
 	protected virtual void OnPostRender() {
-		RenderSettings.fog = true;
+		RenderSettings.fog = m_previousFog;
 	}
 
 	public static void SetObjectPickerColor(GameObject targetObject, Color pickerColor) 

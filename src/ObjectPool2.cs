@@ -161,7 +161,7 @@ public class ObjectPool2
                 while (i < assetQueue.Count)
                 {
                     GameObject asset = assetQueue[i];
-                    PoolGroupData data = asset.GetComponent<PoolGroupData>();
+                    PoolGroupData data = asset != null ? asset.GetComponent<PoolGroupData>() : null;
                     if (data != null)
                     {
                         ulong assetGroupID = data.groupID;

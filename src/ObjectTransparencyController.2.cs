@@ -31,19 +31,20 @@ public partial class ObjectTransparencyController : MonoBehaviour
 			Ray ray = default(Ray);
 			ray.origin = targetTransform.position;
 			ray.direction = cameraTransform.position - targetTransform.position;
+			float rayDistance = Vector3.Distance(cameraTransform.position, targetTransform.position);
 
 			// Rays are cast both ways because Physics.RaycastAll does not report a collider whose
 			// surface the ray starts inside, and reports each collider only on its entering face;
-			// the reverse ray catches those. The range is fixed at 100, so occluders farther than
-			// that from the origin go undetected.
-			array = Physics.RaycastAll(ray.origin, ray.direction, 100f, fadeLayerMask);
+			// the reverse ray catches those. The range is the distance between target and camera,
+			// so only colliders between them are hit.
+			array = Physics.RaycastAll(ray.origin, ray.direction, rayDistance, fadeLayerMask);
 
 			RaycastHit[] array2 = new RaycastHit[0];
 			Ray ray2 = default(Ray);
 			ray2.origin = cameraTransform.position;
 			ray2.direction = targetTransform.position - cameraTransform.position;
 
-			array2 = Physics.RaycastAll(ray2.origin, ray2.direction, 100f, fadeLayerMask);
+			array2 = Physics.RaycastAll(ray2.origin, ray2.direction, rayDistance, fadeLayerMask);
 
 			// Union merges duplicates only when two hits compare equal field by field, so one
 			// collider hit from both sides can appear twice.

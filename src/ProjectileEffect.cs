@@ -94,7 +94,7 @@ public class ProjectileEffect : MonoBehaviour
 				// Fallback hit point; it is replaced when EffectArgs names a target bone that
 				// resolves.
 				targetHitPoint = component2.GetEffectHitPoint(base.transform, null);
-				Transform effectHitPoint2 = component2.GetEffectHitPoint(SourceObject.transform, PositionConverter.ExtractEffectArg(EffectArgs, "Target"));
+				Transform effectHitPoint2 = component2.GetEffectHitPoint(TargetObject.transform, PositionConverter.ExtractEffectArg(EffectArgs, "Target"));
 				if ((bool)effectHitPoint2)
 				{
 					targetHitPoint = effectHitPoint2;

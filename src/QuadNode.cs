@@ -23,9 +23,8 @@ public class QuadNode<T> where T : IBoundsProvider {
     }
     public bool IsEmpty {
         get {
-            // A node with no children is treated as empty even if it holds items, so Query skips
-            // leaf nodes that only store items directly.
-            return this.bounds.width == 0f || this.bounds.height == 0f || this.subNodes.Count == 0;
+            // A node with no children and no items of its own is treated as empty, so Query skips it.
+            return this.bounds.width == 0f || this.bounds.height == 0f || (this.subNodes.Count == 0 && this.items.Count == 0);
         }
     }
     public System.Collections.Generic.List<T> Query(UnityEngine.Rect queryArea) {

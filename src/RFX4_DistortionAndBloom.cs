@@ -176,7 +176,8 @@ public class RFX4_DistortionAndBloom : MonoBehaviour
     {
         // Targets are rebuilt only when the screen size changes or the factor moves by more than
         // 0.01. Small slider jitter therefore does not reallocate every frame.
-        if (screenWidth != Screen.width || screenHeight != Screen.height || Mathf.Abs(renderTextureResolutoinFactorCached - RenderTextureResolutoinFactor) > 0.01f)
+        if (screenWidth != Screen.width || screenHeight != Screen.height || Mathf.Abs(renderTextureResolutoinFactorCached - RenderTextureResolutoinFactor) > 0.01f
+            || (UseBloom && computeShaderSupported && buf3 == null))
         {
             InitializeRenderTarget();
             // The cached values are updated only after InitializeRenderTarget, so the first frame
@@ -206,6 +207,10 @@ public class RFX4_DistortionAndBloom : MonoBehaviour
 
     void InitializeRenderTarget()
     {
+        if (buf1 != null) buf1.Release();
+        if (buf2 != null) buf2.Release();
+        if (buf3 != null) buf3.Release();
+        buf3 = null;
         int renderTargetWidth = (int)(Screen.width * RenderTextureResolutoinFactor);
         int renderTargetHeight = (int)(Screen.height * RenderTextureResolutoinFactor);
         RenderTextureFormat format = RenderTextureFormat.RGB111110Float;

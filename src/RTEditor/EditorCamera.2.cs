@@ -100,10 +100,11 @@ namespace RTEditor
 
                 // If there isn't any more movement required, stop
                 {
-                    // This check measures full 3D distance, including Y. Because the loop above
-                    // never changes Y, a focus position at a different height can keep this false,
-                    // and the coroutine keeps running.
-                    bool posEpsilonReached     = Vector3.Distance(mainCamera.transform.position, focusInfo.FocusPosition) <= 0.01f;
+                    // This check measures distance on the XZ plane only, matching the lerp above,
+                    // which never changes Y.
+                    Vector3 focusPosOnPlane    = focusInfo.FocusPosition;
+                    focusPosOnPlane.y          = mainCamera.transform.position.y;
+                    bool posEpsilonReached     = Vector3.Distance(mainCamera.transform.position, focusPosOnPlane) <= 0.01f;
                     bool orthoThresholdReached = Mathf.Abs(mainCamera.orthographicSize - focusInfo.OrthographicSize) <= 0.01f;
 
                     if(posEpsilonReached && orthoThresholdReached)

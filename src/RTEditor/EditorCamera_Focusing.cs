@@ -23,9 +23,10 @@ namespace RTEditor
                         this.focusInfo = FocusCalculator.GetFocusOperationInfo(owner.mainCamera, owner._focusSettings);
                         this.targetPosition = this.focusInfo.FocusPosition;
                         this.cameraTransform = owner.mainCamera.transform;
-                        // Already at the target, so the transition ends before marking the look
-                        // active or touching the zoom.
-                        if ((this.targetPosition - this.cameraTransform.position).magnitude < 0.0001f)
+                        // Already at the target and, for an orthographic camera, at the focus size, so
+                        // the transition ends before marking the look active or touching the zoom.
+                        if ((this.targetPosition - this.cameraTransform.position).magnitude < 0.0001f &&
+                            (!owner.mainCamera.orthographic || Mathf.Abs(owner.mainCamera.orthographicSize - this.focusInfo.OrthographicSize) < 0.0001f))
                         {
                             return false;
                         }

@@ -112,7 +112,7 @@ namespace SCPSLBBO.MapGeneration
 
             for (int s = 0; s < grayTex.mipmapCount; ++s)
             {
-                int mipPixels = size * size;
+                int mipPixels = Mathf.Max(1, size >> s) * Mathf.Max(1, size >> s);
                 Color[] cols = new Color[mipPixels];
                 // f ramps from 0 at level 0 to 1 at the last level. For 64 it is s / 6.
                 float f = (1f * s) / (grayTex.mipmapCount - 1);

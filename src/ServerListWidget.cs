@@ -152,6 +152,11 @@ public class ServerListWidget : MonoBehaviour
             }
             Debug.Log("Found: " + found.ToString() + ", " + foundIdx.ToString() + ", " + (foundIdx - scrollIndex).ToString());
 
+            foreach (var e in entries)
+            {
+                e.Widget = null;
+            }
+
             int i = 0;
             var skippedUnderScroll = displayedEntries.Where(x => VisibleOnCurrentTable(x)).Skip(scrollIndex);
             foreach (ApplicationController.ServerEntry entry in skippedUnderScroll)
@@ -203,8 +208,8 @@ public class ServerListWidget : MonoBehaviour
                 serverEntry.name = (scrollIndex + i).ToString();
 
                 // The entry keeps a link to its widget so that Update can write ping results
-                // straight into the label. The link stays on the entry after the widget is reused
-                // for another row.
+                // straight into the label. All links are cleared before the rows are filled, so an
+                // entry scrolled out of view writes to no widget.
                 entry.Widget = serverEntry;
                 UIButtonMessage[] onClicks = serverEntry.GetComponentsInChildren<UIButtonMessage>();
                 foreach (UIButtonMessage onClick in onClicks)
@@ -243,7 +248,8 @@ public class ServerListWidget : MonoBehaviour
                 else
                 {
                     ScrollBar.barSize = Mathf.Min(1.0f, Mathf.Max(0.0f, (float)ServerEntries.Length / (float)displayedEntries.Count));
-                    ScrollBar.value = (float)scrollIndex / (float)displayedEntries.Count;
+                    int catchDifference = Math.Max(0, displayedEntries.Count - ServerEntries.Length);
+                    ScrollBar.value = catchDifference == 0 ? 0.0f : Mathf.Min(1.0f, ((float)scrollIndex + 0.5f) / (float)catchDifference);
                 }
             }
         }

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Rules inside jobs the session tests cover end to end: the server list's tabs and sorting, chat history and
+/// Rules inside jobs the session tests cover end to end: the server list's tabs, sorting and scrolling, chat history and
 /// scrolling, key mappings, the object pool, path thinning and countdown labels in windows.
 /// </summary>
 public class RulesTests
@@ -49,6 +49,24 @@ public class RulesTests
         Assert.Equal("Echo OPEN", Rows());
         session.Do("click " + List + "Official");
         Assert.Equal("Foxtrot HIGH, Charlie FULL, Bravo HIGH, Alpha LOW", Rows());
+    }
+
+    [Fact]
+    public void AScrolledServerListKeepsItsRowsWhenSentAgainAndAnEntryOutOfViewPingsNoRow()
+    {
+        using var session = new ClientSession();
+        session.LogIn();
+        var list = GameObject.Find(List).GetComponent<ServerListWidget>();
+        List<ApplicationController.ServerEntry> entries = Enumerable.Range(0, 8).Select(i => Server("S" + i, true, 1, 100 + i)).ToList();
+        list.OnServerListUpdate(entries);
+        list.ScrollBar.value = 1f;
+        session.Do("wait 0.1");
+        list.OnServerListUpdate(entries);
+        session.Do("wait 0.1");
+        Assert.Equal("S7", GameObject.Find(List + "Rows/7/ServerName")?.GetComponent<UILabel>().text);
+        entries[0].Ping = new Ping("127.0.0.1");
+        session.Do("wait 0.5");
+        Assert.Equal("104", GameObject.Find(List + "Rows/4/Ping").GetComponent<UILabel>().text);
     }
 
     [Fact]

@@ -328,6 +328,7 @@ public class SettingsPanel : MonoBehaviour
         }
 
         bool fullscreen = Screen.fullScreen;
+        _fullScreenAtStartup = fullscreen;
         FullscreenWidget.value = fullscreen;
         
         //Set current resolution.
@@ -494,8 +495,8 @@ public class SettingsPanel : MonoBehaviour
         }
 
         bool fullscreen = FullscreenWidget.value;
-        // _fullScreenAtStartup is never set in Start, so it starts false and a game that started
-        // fullscreen always counts as changed on the first Apply.
+        // _fullScreenAtStartup is set in Start from Screen.fullScreen, so only a real toggle of
+        // fullscreen counts as changed.
         if( fullscreen != _fullScreenAtStartup )
         {
             PlayerPrefs.SetInt("isFullscreen", Convert.ToInt32(fullscreen));

@@ -305,6 +305,19 @@ public class HudTests : ErrorFreeTests
     }
 
     [Fact]
+    public void AnApplyThatLeavesFullscreenAloneKeepsTheWindowedSizeForALaterUntick()
+    {
+        using var session = new ClientSession();
+        Enter(session);
+        Assert.True(Screen.fullScreen);
+        OpenSettings(session, "Graphics");
+        session.Do("click " + Settings + "GraphicsPage/ApplyButton", "wait 0.1", "click " + Settings + "GraphicsPage/Fullscreen",
+            "click " + Settings + "GraphicsPage/ApplyButton", "wait 0.1");
+        Assert.False(Screen.fullScreen);
+        Assert.Equal(1024, Screen.width);
+    }
+
+    [Fact]
     public void AKeyIsReboundAndEscapeWhileRebindingClearsItWithoutOpeningTheMenu()
     {
         using var session = new ClientSession();

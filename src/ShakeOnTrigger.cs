@@ -24,6 +24,6 @@ public class ShakeOnTrigger : MonoBehaviour
         // Fading out over zero seconds silences the shake at once, so the level loads still until
         // the player enters.
         shaker.StartFadeOut(0);
-        shaker.DeleteOnInactive = true;
+        shaker.DeleteOnInactive = false;
     }
 }

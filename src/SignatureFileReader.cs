@@ -15,6 +15,8 @@ public class SignatureFileReader : ISignatureReader
 
 	public ChunkContainer ReadSignature()
 	{
+		try
+		{
 		Progress();
 		byte[] header = reader.ReadBytes(RecordTags.SignatureBytes.Length);
 
@@ -71,6 +73,11 @@ public class SignatureFileReader : ISignatureReader
 		}
 
 		return signature;
+		}
+		finally
+		{
+			reader.Dispose();
+		}
 	}
 
 	/// <summary>

@@ -103,9 +103,8 @@ public class SteamModule: MonoBehaviour
         uint ticketSize;
         HAuthTicket t = SteamUser.GetAuthSessionTicket(ticketArray, 1024, out ticketSize);
 
-        // The whole 1024-byte buffer is hex-encoded, not just the ticketSize bytes Steam filled,
-        // so the string is always 2048 characters with trailing zero pairs after the real ticket.
-        return BitConverter.ToString(ticketArray, 0, ticketArray.Length).Replace("-", string.Empty);
+        // Only the ticketSize bytes Steam filled are hex-encoded, so the string holds just the real ticket.
+        return BitConverter.ToString(ticketArray, 0, (int)ticketSize).Replace("-", string.Empty);
     }
 
     public void GetAuthenticatedSteamAuthTicket(AuthResultHandler OnAuthenticatedCb)
@@ -114,7 +113,7 @@ public class SteamModule: MonoBehaviour
         uint ticketSize;
         HAuthTicket t = SteamUser.GetAuthSessionTicket(ticketArray, 1024, out ticketSize);
 
-        AuthTicket = BitConverter.ToString(ticketArray, 0, ticketArray.Length).Replace("-", string.Empty);
+        AuthTicket = BitConverter.ToString(ticketArray, 0, (int)ticketSize).Replace("-", string.Empty);
 
         OnAuthenticated += OnAuthenticatedCb;
         // The response handler is created only after the ticket request, and each call replaces it

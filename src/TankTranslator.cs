@@ -24,7 +24,7 @@ public class TankTranslator : MonoBehaviour
         // idle frames.
         if (translate != Vector3.zero)
         {
-            transform.Translate(translate);
+            transform.Translate(translate, Space.World);
             if (TrailTranslationEnabled)
             {
                 var trails = GetComponentsInChildren<TrailRenderer_Base>();

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using ProtoBuf;
 
 [ProtoContract]
@@ -26,6 +27,7 @@ class TreeNode
     /// leaves it off the wire and restores it on read.
     /// </summary>
     [ProtoMember(10)]
+    [DefaultValue(-1)]
     public int ParentIndex = -1;
 }
 /// <summary>

@@ -106,11 +106,12 @@ public class TreeStateHandler : MonoBehaviour, IVisualStateTarget, IFadeListener
             case 1:
                 // The fall only plays if no fade is running and some mobile is within 5 units.
                 // Otherwise the tree switches to the stump at once.
-                if (!isFading && ClientObjectManager.Instance.MobileInstances.FirstOrDefault((MobileInstance mobile) => Vector3.Distance(mobile.transform.position, transform.position) < 5d) != null)
+                // The mesh that falls depends on the previous state: FullMesh after state 0,
+                // HQFullMesh after any other state. Without that mesh the tree switches at once.
+                GameObject fallMesh = ((currentState == 0) ? FullMesh : HQFullMesh);
+                if (!isFading && fallMesh != null && ClientObjectManager.Instance.MobileInstances.FirstOrDefault((MobileInstance mobile) => Vector3.Distance(mobile.transform.position, transform.position) < 5d) != null)
                 {
-                    // The mesh that falls depends on the previous state: FullMesh after state 0,
-                    // HQFullMesh after any other state.
-                    GameObject gameObject = ((currentState == 0) ? FullMesh : HQFullMesh);
+                    GameObject gameObject = fallMesh;
                     // Saved because the fall animation moves the mesh. The fade-complete handler
                     // puts it back so the mesh can be shown standing again later.
                     savedPosition = gameObject.transform.position;

@@ -138,7 +138,7 @@ public class WaterSoundSpline : MonoBehaviour
             {
                 return;
             }
-            Vector3 closestTargetPosition = player.transform.position;
+            Vector3 closestTargetPosition = UseLocalSpace ? transform.InverseTransformPoint(player.transform.position) : player.transform.position;
             float closestDistance = 0f;
             Vector3 TargetPosition = Vector3.zero;
             while (pathPositionTracker.MoveNext())

@@ -97,9 +97,9 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 			yield return null;
 		}
 		LoadingUI.LoadingProgress = 0.9f;
-		// Bundle scenes are looked up by the full path chosen above, while build scenes are looked
-		// up by name, which is what was passed to the loader.
-		Scene newLevel = ((!isPrefabLevel) ? SceneManager.GetSceneByName(scenePathToLoad) : SceneManager.GetSceneByPath(scenePathToLoad));
+		// Bundle scenes are looked up by the full path chosen above, while build scenes and a bundle
+		// scene that no path matched are looked up by name, which is what was passed to the loader.
+		Scene newLevel = ((!isPrefabLevel || scenePathToLoad == currentRegion) ? SceneManager.GetSceneByName(scenePathToLoad) : SceneManager.GetSceneByPath(scenePathToLoad));
 		// The new scene is made active before any objects are created, so everything instantiated
 		// below is placed in the world scene.
 		SceneManager.SetActiveScene(newLevel);
@@ -133,9 +133,9 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 					}
 				}
 				// A camera with no parent is moved to where the CameraPosition camera was, and it
-				// takes that camera's highlighting, audio listener and shake. cameraPositionCamera
-				// is dereferenced without a check, so a CameraPosition camera must exist.
-				if (standardCamera != null && cameraPositionCamera != standardCamera)
+				// takes that camera's highlighting, audio listener and shake; without a
+				// CameraPosition camera nothing is moved.
+				if (standardCamera != null && cameraPositionCamera != null && cameraPositionCamera != standardCamera)
 				{
 					standardCamera.transform.parent = cameraPositionCamera.transform.parent;
 					standardCamera.transform.position = cameraPositionCamera.transform.position;

@@ -95,6 +95,7 @@ class SkillRecord : RecordBase
     /// Multiplier starts at 1, so a record missing this field scales by 1, not 0.
     /// </summary>
     [ProtoMember(304)]
+    [System.ComponentModel.DefaultValue(1d)]
     public double Multiplier = 1;
 }
 /// <summary>

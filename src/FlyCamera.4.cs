@@ -56,24 +56,24 @@ public partial class FlyCamera : MonoBehaviour
 		{
 			FlyCamera.Instance.GetComponent<Camera>().fieldOfView += 1f;
 		}
-		// Moves by flySpeed per frame, with no Time.deltaTime scaling. Translate uses local space,
+		// Moves by flySpeed per second (scaled by Time.deltaTime). Translate uses local space,
 		// so forward follows the camera's facing.
 		if (Input.GetAxisRaw("Vertical") != 0f)
 		{
-			base.transform.Translate(Vector3.forward * this.flySpeed * Input.GetAxisRaw("Vertical"));
+			base.transform.Translate(Vector3.forward * this.flySpeed * Input.GetAxisRaw("Vertical") * Time.deltaTime);
 		}
 		if (Input.GetAxisRaw("Horizontal") != 0f)
 		{
-			base.transform.Translate(Vector3.right * this.flySpeed * Input.GetAxisRaw("Horizontal"));
+			base.transform.Translate(Vector3.right * this.flySpeed * Input.GetAxisRaw("Horizontal") * Time.deltaTime);
 		}
 		// If both keys are held, E wins and Q is ignored.
 		if (Input.GetKey(KeyCode.E))
 		{
-			base.transform.Translate(Vector3.up * this.flySpeed);
+			base.transform.Translate(Vector3.up * this.flySpeed * Time.deltaTime);
 		}
 		else if (Input.GetKey(KeyCode.Q))
 		{
-			base.transform.Translate(Vector3.down * this.flySpeed);
+			base.transform.Translate(Vector3.down * this.flySpeed * Time.deltaTime);
 		}
 		// Applied after this frame's movement, so the view stays on the target while flying or
 		// riding a spline.

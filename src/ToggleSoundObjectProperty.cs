@@ -39,6 +39,11 @@ public class ToggleSoundObjectProperty : MonoBehaviour
 	        // Uses an FMOD Studio event when soundName resolves to one; otherwise falls back to
 	        // the object's own sound playback.
 	        if (RuntimeManager.StudioSystem.getEvent(soundName,out eventDescription) == FMOD.RESULT.OK) {
+		        if (eventInstance.isValid()) {
+			        eventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+			        RuntimeManager.DetachInstanceFromGameObject(eventInstance);
+			        eventInstance.release();
+		        }
 				eventInstance = RuntimeManager.CreateInstance(soundName);
 				RuntimeManager.AttachInstanceToGameObject(eventInstance, gameObject.transform, gameObject.GetComponent<Rigidbody>());
 				eventInstance.start();

@@ -252,9 +252,8 @@ public class DestructibleInstance : DynamicObject
 		{
 			return StatValues[statName].CurrentValue;
 		}
-		// Throws when statName is shorter than three characters, since Substring gets a negative
-		// start.
-		bool isMax = statName.Substring(statName.Length - 3) == "Max";
+		// Names shorter than the suffix do not carry it.
+		bool isMax = statName.EndsWith("Max", StringComparison.Ordinal);
 		if (isMax)
 		{
 			statName = statName.Substring(0, statName.Length - 3);

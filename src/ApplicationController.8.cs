@@ -112,9 +112,10 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 			yield return null;
 		}
 		LoadingUI.__BB_OBFUSCATOR_14(0.8966031f);
-		// Build scenes are found by name, bundle scenes by the path chosen above. SetActiveScene
-		// makes objects created below land in the loaded scene.
-		Scene scene = (!useScenePath) ? SceneManager.GetSceneByName(scenePath) : SceneManager.GetSceneByPath(scenePath);
+		// Build scenes and a bundle scene that no path matched are found by name, other bundle
+		// scenes by the path chosen above. SetActiveScene makes objects created below land in the
+		// loaded scene.
+		Scene scene = (!useScenePath || scenePath == this.currentRegion) ? SceneManager.GetSceneByName(scenePath) : SceneManager.GetSceneByPath(scenePath);
 		SceneManager.SetActiveScene(scene);
 		MapData mapData = UnityEngine.Object.FindObjectOfType<MapData>();
 		// A MapData object is created when the scene lacks one, because the object manager and
@@ -150,10 +151,8 @@ public partial class ApplicationController : GameObjectSingleton<ApplicationCont
 						rigCamera = candidate;
 					}
 				}
-				if (sceneCamera != null && rigCamera != sceneCamera)
+				if (sceneCamera != null && rigCamera != null && rigCamera != sceneCamera)
 				{
-					// rigCamera is dereferenced without a null check, so this needs a matching
-					// object under a "(Clone)" parent.
 					sceneCamera.transform.parent = rigCamera.transform.parent;
 					sceneCamera.transform.position = rigCamera.transform.position;
 					sceneCamera.transform.rotation = rigCamera.transform.rotation;

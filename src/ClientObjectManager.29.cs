@@ -162,6 +162,10 @@ public partial class ClientObjectManager : MonoBehaviour
                     {
                         dynamicObject = i.AddComponent<DynamicObject>();
                     }
+                    else
+                    {
+                        dynamicObject = i.AddComponent<DynamicObject>();
+                    }
                 }
                 else
                 {

@@ -23,9 +23,12 @@ namespace RTEditor
             Vector3 direction = targetPosition - cameraTransform.position;
             float distance = direction.magnitude;
             // Stopping here also keeps Normalize and the traveled / distance ratio away from a
-            // zero length.
+            // zero length; the size then takes the focus size at once.
             if (distance < 0.0001f)
+            {
+                this.mainCamera.orthographicSize = focusInfo.OrthographicSize;
                 yield break;
+            }
 
             direction.Normalize();
             Vector3 startPosition = cameraTransform.position;
@@ -71,7 +74,8 @@ namespace RTEditor
             FocusInfo focusInfo = CameraFocusUtility.GetFocusOperationInfo(this.mainCamera, this._focusSettings);
             Vector3 targetPosition = focusInfo.FocusPosition;
             Transform cameraTransform = this.mainCamera.transform;
-            if ((targetPosition - cameraTransform.position).magnitude < Constants.EPSILON)
+            if ((targetPosition - cameraTransform.position).magnitude < Constants.EPSILON &&
+                (!this.mainCamera.orthographic || Mathf.Abs(this.mainCamera.orthographicSize - focusInfo.OrthographicSize) < 0.001f))
                 yield break;
 
             Vector3 positionVelocity = Vector3.zero;

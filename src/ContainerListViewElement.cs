@@ -63,7 +63,7 @@ public class ContainerListViewElement : MonoBehaviour
       // color or hue change; the captured mask, icon and hue are fixed when the handler is added.
       if (this.materialHandler != null)
         itemIcon.SetMaterialChange -= this.materialHandler;
-      this.materialHandler = (UIDrawCall.MaterialDrawCallback) (inMat => ContainerListViewElement.setHue(inMat, newMask, iconTex, inHue));
+      this.materialHandler = inMat => ContainerListViewElement.setHue(inMat, newMask, iconTex, inHue);
       itemIcon.SetMaterialChange += this.materialHandler;
     }
   }

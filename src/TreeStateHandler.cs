@@ -108,10 +108,9 @@ public class TreeStateHandler : MonoBehaviour, IVisualStateTarget, IFadeListener
                 // Otherwise the tree switches to the stump at once.
                 // The mesh that falls depends on the previous state: FullMesh after state 0,
                 // HQFullMesh after any other state. Without that mesh the tree switches at once.
-                GameObject fallMesh = ((currentState == 0) ? FullMesh : HQFullMesh);
-                if (!isFading && fallMesh != null && ClientObjectManager.Instance.MobileInstances.FirstOrDefault((MobileInstance mobile) => Vector3.Distance(mobile.transform.position, transform.position) < 5d) != null)
+                GameObject gameObject = ((currentState == 0) ? FullMesh : HQFullMesh);
+                if (!isFading && gameObject != null && ClientObjectManager.Instance.MobileInstances.FirstOrDefault((MobileInstance mobile) => Vector3.Distance(mobile.transform.position, transform.position) < 5d) != null)
                 {
-                    GameObject gameObject = fallMesh;
                     // Saved because the fall animation moves the mesh. The fade-complete handler
                     // puts it back so the mesh can be shown standing again later.
                     savedPosition = gameObject.transform.position;

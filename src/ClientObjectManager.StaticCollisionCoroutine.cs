@@ -10,7 +10,7 @@ using C = CoreUtil.ShardEngineMath;
 public partial class ClientObjectManager : MonoBehaviour
 {
 	/// <summary>
-	/// Started as a coroutine by Start (ClientObjectManager.6.cs).
+	/// Started as a coroutine by Start (ClientObjectManager.StartupAndLookups.cs).
 	/// </summary>
 	private IEnumerator InitializeLocalStaticCollisionDataCoroutine()
     {

@@ -130,6 +130,8 @@ public static partial class BootScene
         Add<UISprite>(side, name + "Sprite");
         Child(side, "SubwindowParent");
         GameObject expand = Button(side, "ExpandButton", name == "LeftFrame" ? "<" : ">", frame, "OnExpandButtonClicked");
+        // A button's size, so the pointer stays on it when the hover nudges the panel 3 units.
+        expand.GetComponent<BoxCollider>().size = new Vector3(20f, 40f, 1f);
         Message(expand, frame, "OnExpandButtonMouseOver", UIButtonMessage.Trigger.OnMouseOver);
         Message(expand, frame, "OnExpandButtonMouseOut", UIButtonMessage.Trigger.OnMouseOut);
         return side;

@@ -215,17 +215,18 @@ public class ChatWindow : MonoBehaviour
 	private void UpdateChat(bool setReturnPoint)
 	{
 		// Trims only one message per call. Each insert is followed by one call, so neither list
-		// grows past MaxMessages, and its lines leave the running total.
+		// grows past MaxMessages, and its lines leave the running total (a message never shown
+		// was never measured and counts no lines).
 		if (this.systemMessages.Count > ChatWindow.MaxMessages)
 		{
 			ChatMessage chatMessage = this.systemMessages.Last<ChatMessage>();
-			this.systemLineCount -= chatMessage.LineCount;
+			this.systemLineCount -= Math.Max(0, chatMessage.LineCount);
 			this.systemMessages.RemoveAt(this.systemMessages.Count - 1);
 		}
 		if (this.chatMessages.Count > ChatWindow.MaxMessages)
 		{
 			ChatMessage chatMessage2 = this.chatMessages.Last<ChatMessage>();
-			this.chatLineCount -= chatMessage2.LineCount;
+			this.chatLineCount -= Math.Max(0, chatMessage2.LineCount);
 			this.chatMessages.RemoveAt(this.chatMessages.Count - 1);
 		}
 		// Trimming still runs before this return, so the lists stay bounded even without a UI.

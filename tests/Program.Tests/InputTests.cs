@@ -1,3 +1,6 @@
+using System;
+using System.Collections;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static WorldEventTests;
@@ -87,5 +90,20 @@ public class InputTests : ErrorFreeTests
         Assert.Equal(-37f, side.localPosition.x);
         session.Do("move 100 100", "wait 0.1");
         Assert.Equal(-34f, side.localPosition.x);
+    }
+
+    [Fact]
+    public void SystemLinesTrimmedUnreadLeaveTheSystemTabsLineTotalTrue()
+    {
+        using var session = new ClientSession();
+        WorldEventTests.Enter(session);
+        ChatWindow chat = GameObjectSingleton<ApplicationController>.Instance.GameUI.ChatWindow;
+        IList system = Field<IList>(chat, typeof(ChatWindow), "systemMessages");
+        static object Of(object message, string field) => message.GetType().GetField(field).GetValue(message);
+        // As ClientModule hands on each "info" line from the server, while the Chat tab is shown.
+        for (int i = 0; i < 210; i++) chat.SystemMessage("Line " + i, "info");
+        Assert.Equal(200, system.Count);
+        int lines = system.Cast<object>().Sum(message => Math.Max(0, (int)Of(message, "LineCount")));
+        Assert.Equal(lines, Field<int>(chat, typeof(ChatWindow), "systemLineCount"));
     }
 }

@@ -312,7 +312,7 @@ public partial class ClientObjectManager : MonoBehaviour
     }
 
     /// <summary>
-    /// CreateEffect can return null, and the name assignment below would then throw. EffectSettings
+    /// CreateEffect returns null for a name the library lacks, and then nothing plays. EffectSettings
     /// effects are aimed at the target's hit point. Other effects run as projectiles that are
     /// created on demand.
     /// </summary>
@@ -329,6 +329,10 @@ public partial class ClientObjectManager : MonoBehaviour
     {
         //  Create effect
         GameObject gameObject = this.CreateEffect(effectName);
+        if (gameObject == null)
+        {
+            return;
+        }
         gameObject.name = effectName;
         EffectSettings component1 = gameObject.GetComponent<EffectSettings>();
         if (component1 != null)

@@ -148,6 +148,10 @@ public partial class ClientObjectManager : MonoBehaviour
     public void PlayProjectileEffect(string effectName, GameObject source, GameObject target, float speed, float lifetime, string effectArgs, float extraLifetime, string flightSound)
     {
         GameObject gameObject = InstantiateEffect(effectName);
+        if (gameObject == null)
+        {
+            return;
+        }
         gameObject.name = effectName;
         EffectSettings component = gameObject.GetComponent<EffectSettings>();
         if (component != null)

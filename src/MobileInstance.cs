@@ -521,6 +521,10 @@ public partial class MobileInstance : DestructibleInstance
         if (obj != null && obj.EquipmentMeshTrans != null)
         {
             GameObject gObj = ClientObjectManager.Instance.InstantiateEffect(effectName);
+            if (gObj == null)
+            {
+                return;
+            }
             AutoDestroyParticle particle = gObj.GetComponent<AutoDestroyParticle>();
             if (particle == null)
             {

@@ -35,6 +35,7 @@ public class EffectTests : ErrorFreeTests
         Chat(session, "/effect Sparkles 2003 Bone=Model;EffectId=Glitter;Scale=2");
         Chat(session, "/effect Sparkles 1001 WispIndex=2;Radius=3");
         Chat(session, "/effect Fireball 1001 2003 WispIndex=2;Orient=2Loc");
+        Chat(session, "/effect Nope 1001 2003");
         Chat(session, "/effect Bolt 1001 2003 Bone=Model");
         Assert.True(session.Until(() => GameObject.Find("/Bolt") != null));
         Assert.Contains("[View] Ring: (scale 3 2 3), Square(Ring (Instance) _Color=#FF0000FF)", log.Text);

@@ -23,6 +23,7 @@ public class EquipmentTests : ErrorFreeTests
         session.Do("move " + Panels + "ContainerWindow(Container2002)/ListView/Items/2/ItemButton", "hold Mouse0", "move " + paperdoll, "wait 0.2", "release Mouse0");
         Assert.True(session.Until(() => Worn("PortraitScene1001") != null && Worn(player.name) != null));
         Assert.Equal(2103ul, player.GetEquippedObject("Head").ObjectId);
+        WorldEventTests.Chat(session, "/effect Nope 2103");
         session.Do("move " + paperdoll, "hold Mouse0", "move " + paperdoll + " 10 0", "wait 0.2", "move /MapData/GameUI/BottomRightAnchor/ContainerWindow(PlayerBackpack)/ListView/DropArea",
             "wait 0.2", "release Mouse0", "hold Mouse0", "release Mouse0");
         Assert.True(session.Shows("ContainerWindow(PlayerBackpack)/ListView/Items/0/Item/Name: Hat"));

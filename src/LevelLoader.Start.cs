@@ -4,7 +4,7 @@ public partial class LevelLoader : MonoBehaviour
 {
 	/// <summary>
 	/// Runs once before the first frame; the loading camera is shown only when no main camera
-	/// exists, and the fade state is entered only if a fader was found.
+	/// exists, and the fade out runs only if a fader was found (without one it counts as done).
 	/// </summary>
 	void Start()
 	{
@@ -22,11 +22,9 @@ public partial class LevelLoader : MonoBehaviour
 		else LoaderCamera.gameObject.SetActive(true);
 		
 		// fade out the current scene
+		CurState = LoaderState.EnterFadeOut;
 		if(cameraFade != null)
 		{
-			// If the main camera has no CameraFade, the state stays unchanged and no fade starts.
-			CurState = LoaderState.EnterFadeOut;
-
 			// set the post camera instantly fading out ( starting the cutscene camera fade in )
 			cameraFade.ScreenOverlayColor = new Color(1, 1, 1, 0);
 			

@@ -31,9 +31,9 @@ public partial class LevelLoader : MonoBehaviour {
     {
 		if(CurState == LoaderState.EnterFadeOut)
 		{
-			// A false value here is taken as the fade having finished; only then is the camera
-			// swapped.
-			if(cameraFade.KGAFDBFJLIC==false)
+			// A false value here, or no fader on the old camera, is taken as the fade having
+			// finished; only then is the camera swapped.
+			if(cameraFade == null || cameraFade.KGAFDBFJLIC==false)
 			{
 				Debug.Log("CurState = LoadState.EnterFadeIn");
 				CurState = LoaderState.EnterFadeIn;

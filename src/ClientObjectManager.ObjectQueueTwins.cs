@@ -275,11 +275,11 @@ public partial class ClientObjectManager : MonoBehaviour
             }
             else
             {
-                // Deferred removal keeps the object active and lets ProcessObjectQueues destroy or
+                // Deferred removal marks and hides the object and lets ProcessObjectQueues destroy or
                 // pool it in a later frame batch; its audio zone is stopped now so sound does not
                 // continue meanwhile.
-                dynamicObject.PendingDestroy = false;
-                dynamicObject.gameObject.SetActive(true);
+                dynamicObject.PendingDestroy = true;
+                dynamicObject.gameObject.SetActive(false);
 
                 var fmodAudioZone = dynamicObject.gameObject.GetComponent<FMODAudioZone>();
 

@@ -65,7 +65,7 @@ public partial class ClientObjectManager : MonoBehaviour
             {
                 dynObj.PendingDestroy = true;
 
-                dynObj.gameObject.SetActive(true);
+                dynObj.gameObject.SetActive(false);
 
                 var fmodAudioZone = dynObj.gameObject.GetComponent<FMODAudioZone>();
                 if (fmodAudioZone != null)

@@ -153,10 +153,10 @@ public partial class ClientObjectManager : MonoBehaviour {
         }
         else {
             // Delayed removal flags the object so GetDynamicObjectById already returns null for
-            // it, stops its audio zone and leaves the GameObject to the destroy queue.
+            // it, hides it, stops its audio zone and leaves the GameObject to the destroy queue.
             dynamicObject.PendingDestroy = true;
 
-            dynamicObject.gameObject.SetActive(true);
+            dynamicObject.gameObject.SetActive(false);
             FMODAudioZone audioZone = dynamicObject.gameObject.GetComponent<FMODAudioZone>();
             if (audioZone != null) { audioZone.StopAudio(); }
 

@@ -102,7 +102,7 @@ public partial class ClientObjectManager : MonoBehaviour
       }
       else if (definition != null)
       {
-        bool destructible = true;
+        bool destructible = false;
         bool staticObject = false;
         foreach (SettingEntry setting in definition.Settings)
         {
@@ -120,6 +120,10 @@ public partial class ClientObjectManager : MonoBehaviour
           dynamicObject = spawned.AddComponent<DestructibleInstance>();
         }
         else if (!staticObject)
+        {
+          dynamicObject = spawned.AddComponent<DynamicObject>();
+        }
+        else
         {
           dynamicObject = spawned.AddComponent<DynamicObject>();
         }

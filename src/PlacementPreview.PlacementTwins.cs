@@ -170,12 +170,12 @@ public partial class PlacementPreview : MonoBehaviour
 			return;
 		}
 		bool flag = false;
-		// default(Bounds) has center and size zero. Encapsulate only grows a box, so a box built
-		// from this start also contains the origin.
+		// default(Bounds) has center and size zero, and Encapsulate only grows a box, so the first
+		// collider's bounds replace it rather than pull the origin in.
 		Bounds val = default(Bounds);
 		for (int i = 0; i < bounds.Length; i++)
 		{
-			if (flag)
+			if (!flag)
 			{
 				val = ((Collider)bounds[i]).bounds;
 				flag = true;

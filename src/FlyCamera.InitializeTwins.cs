@@ -26,10 +26,9 @@ public partial class FlyCamera : MonoBehaviour
 		GameObject gameObject = GameObject.Find("OnPress");
 		if (gameObject != null)
 		{
-			// Starts at 1 so the array gets one slot more than there are splines. Slot 0 is never
-			// filled here. For example, 3 spline children give a length of 4, with the splines at
-			// 1, 2 and 3.
-			int num = 1;
+			// One slot per spline child: 3 spline children give a length of 3, with the splines at
+			// 0, 1 and 2.
+			int num = 0;
 			foreach (Transform child in gameObject.transform)
 			{
 				if (child.GetComponent<FlyOverCameraSpline>())
@@ -38,8 +37,8 @@ public partial class FlyCamera : MonoBehaviour
 				}
 			}
 			this.CameraFlyOvers = new CameraSpline[num];
-			// Filling starts at index 1, in the same child order that was counted above.
-			int num2 = 1;
+			// Filling starts at index 0, in the same child order that was counted above.
+			int num2 = 0;
 			foreach (Transform child2 in gameObject.transform)
 			{
 				FlyOverCameraSpline component = child2.GetComponent<FlyOverCameraSpline>();

@@ -464,6 +464,12 @@ public class UserActionElement : MonoBehaviour
 				m_activatedFrame = transform3.gameObject;
 			}
 		}
+		// An element whose object name appears in NameMapping, for example "Ability3", binds its
+		// fixed action here, before the slot number below reads it. Any other element needs Action assigned from outside.
+		if (NameMapping.ContainsKey(base.gameObject.name))
+		{
+			DataAction = NameMapping[base.gameObject.name];
+		}
 		string text = "";
 		if (IsHotbarSlot)
 		{
@@ -558,12 +564,6 @@ public class UserActionElement : MonoBehaviour
 			{
 				m_hotbarSlotText.text = text;
 			}
-		}
-		// An element whose object name appears in NameMapping, for example "Ability3", binds its
-		// fixed action here. Any other element needs Action assigned from outside.
-		if (NameMapping.ContainsKey(base.gameObject.name))
-		{
-			DataAction = NameMapping[base.gameObject.name];
 		}
 		ItemDefinition itemDefinition = ResolvedItem;
 		if (itemDefinition != null && itemDefinition is EquipmentTooltipProvider)

@@ -140,6 +140,10 @@ public class HudTests : ErrorFreeTests
         Assert.True(session.Until(() => cooldown.value > 0.5f && !InputController.Instance.IsCasting));
         session.Do("key Alpha1");
         Assert.True(session.Shows("Fireball is not ready."));
+        // With the settings open the slots show their numbers, filled or empty.
+        OpenSettings(session, "Options");
+        Assert.True(session.Shows(Hud + "ActionPanel/Ability1/Icon/SlotText: 1"));
+        Assert.Contains(Hud + "ActionPanel/Ability3/Slot/SlotText: 3", session.Screen());
     }
 
     [Fact]

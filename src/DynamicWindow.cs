@@ -1469,7 +1469,9 @@ public class DynamicWindow : FloatingPanel
             return null;
         }
 
-        UIPanel[] panels = uaPrefab.GetComponentsInChildren<UIPanel>();
+        GameObject go = CameraLookup.AddChild(parent, uaPrefab);
+        go.name = uaPrefab.name;
+        UIPanel[] panels = go.GetComponentsInChildren<UIPanel>();
         if (panels.Length > 0)
         {
             int current_depth = GetComponent<UIPanel>().depth;
@@ -1478,8 +1480,6 @@ public class DynamicWindow : FloatingPanel
                 panel.depth = current_depth + panel.depth;
             }
         }
-        GameObject go = CameraLookup.AddChild(parent, uaPrefab);
-        go.name = uaPrefab.name;
 
         int actionId = (int)uae.Duration - 1;
 

@@ -132,11 +132,12 @@ public class FogZone : EffectZone
             if (maxWeight1 != null)
             {
                 // Time-of-day settings are refreshed right before use, so they follow the cycle
-                // only while the zone is one of the two chosen.
+                // only while the zone is one of the two chosen. Until a cycle has set them, the
+                // zone counts as the defaults.
                 if (maxWeight1.Zone.UseTimeOfDay)
                 {
                     maxWeight1.Zone.UpdateTimeOfDayFogSettings();
-                    zoneTarget1 = maxWeight1.Zone.CurrentSettings;
+                    zoneTarget1 = maxWeight1.Zone.CurrentSettings ?? defaultSettings;
                 }
                 else
                 {
@@ -152,7 +153,7 @@ public class FogZone : EffectZone
                 if (maxWeight2.Zone.UseTimeOfDay)
                 {
                     maxWeight2.Zone.UpdateTimeOfDayFogSettings();
-                    zoneTarget2 = maxWeight2.Zone.CurrentSettings;
+                    zoneTarget2 = maxWeight2.Zone.CurrentSettings ?? defaultSettings;
                 }
                 else
                 {

@@ -184,7 +184,7 @@ public partial class FlyCamera : MonoBehaviour
 					if (flag12)
 					{
 						CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-						for (int i = 1; i < cameraFlyOvers.Length; i++)
+						for (int i = 0; i < cameraFlyOvers.Length; i++)
 						{
 							CameraSpline cameraSpline3 = cameraFlyOvers[i];
 							bool flag13 = cameraSpline3 != null;
@@ -228,7 +228,7 @@ public partial class FlyCamera : MonoBehaviour
 							if (flag18)
 							{
 								CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-								for (int i = 1; i < cameraFlyOvers.Length; i++)
+								for (int i = 0; i < cameraFlyOvers.Length; i++)
 								{
 									CameraSpline cameraSpline5 = cameraFlyOvers[i];
 									bool flag19 = cameraSpline5 != null;
@@ -251,7 +251,7 @@ public partial class FlyCamera : MonoBehaviour
 								if (flag21)
 								{
 									CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-									for (int i = 1; i < cameraFlyOvers.Length; i++)
+									for (int i = 0; i < cameraFlyOvers.Length; i++)
 									{
 										CameraSpline cameraSpline6 = cameraFlyOvers[i];
 										bool flag22 = cameraSpline6 != null;
@@ -274,7 +274,7 @@ public partial class FlyCamera : MonoBehaviour
 									if (flag24)
 									{
 										CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-										for (int i = 1; i < cameraFlyOvers.Length; i++)
+										for (int i = 0; i < cameraFlyOvers.Length; i++)
 										{
 											CameraSpline cameraSpline7 = cameraFlyOvers[i];
 											bool flag25 = cameraSpline7 != null;
@@ -297,7 +297,7 @@ public partial class FlyCamera : MonoBehaviour
 										if (flag27)
 										{
 											CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-											for (int i = 1; i < cameraFlyOvers.Length; i++)
+											for (int i = 0; i < cameraFlyOvers.Length; i++)
 											{
 												CameraSpline cameraSpline8 = cameraFlyOvers[i];
 												bool flag28 = cameraSpline8 != null;
@@ -343,7 +343,7 @@ public partial class FlyCamera : MonoBehaviour
 												if (flag33)
 												{
 													CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-													for (int i = 1; i < cameraFlyOvers.Length; i++)
+													for (int i = 0; i < cameraFlyOvers.Length; i++)
 													{
 														CameraSpline cameraSpline10 = cameraFlyOvers[i];
 														bool flag34 = cameraSpline10 != null;
@@ -408,7 +408,7 @@ public partial class FlyCamera : MonoBehaviour
 															if (flag42)
 															{
 																CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																for (int i = 1; i < cameraFlyOvers.Length; i++)
+																for (int i = 0; i < cameraFlyOvers.Length; i++)
 																{
 																	CameraSpline cameraSpline13 = cameraFlyOvers[i];
 																	bool flag43 = cameraSpline13 != null;
@@ -431,7 +431,7 @@ public partial class FlyCamera : MonoBehaviour
 																if (flag45)
 																{
 																	CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																	for (int i = 1; i < cameraFlyOvers.Length; i++)
+																	for (int i = 0; i < cameraFlyOvers.Length; i++)
 																	{
 																		CameraSpline cameraSpline14 = cameraFlyOvers[i];
 																		bool flag46 = cameraSpline14 != null;
@@ -454,7 +454,7 @@ public partial class FlyCamera : MonoBehaviour
 																	if (flag48)
 																	{
 																		CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																		for (int i = 1; i < cameraFlyOvers.Length; i++)
+																		for (int i = 0; i < cameraFlyOvers.Length; i++)
 																		{
 																			CameraSpline cameraSpline15 = cameraFlyOvers[i];
 																			bool flag49 = cameraSpline15 != null;
@@ -477,7 +477,7 @@ public partial class FlyCamera : MonoBehaviour
 																		if (flag51)
 																		{
 																			CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																			for (int i = 1; i < cameraFlyOvers.Length; i++)
+																			for (int i = 0; i < cameraFlyOvers.Length; i++)
 																			{
 																				CameraSpline cameraSpline16 = cameraFlyOvers[i];
 																				bool flag52 = cameraSpline16 != null;
@@ -500,7 +500,7 @@ public partial class FlyCamera : MonoBehaviour
 																			if (flag54)
 																			{
 																				CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																				for (int i = 1; i < cameraFlyOvers.Length; i++)
+																				for (int i = 0; i < cameraFlyOvers.Length; i++)
 																				{
 																					CameraSpline cameraSpline17 = cameraFlyOvers[i];
 																					bool flag55 = cameraSpline17 != null;
@@ -544,7 +544,7 @@ public partial class FlyCamera : MonoBehaviour
 																					if (flag60)
 																					{
 																						CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																						for (int i = 1; i < cameraFlyOvers.Length; i++)
+																						for (int i = 0; i < cameraFlyOvers.Length; i++)
 																						{
 																							CameraSpline cameraSpline19 = cameraFlyOvers[i];
 																							bool flag61 = cameraSpline19 != null;
@@ -567,7 +567,7 @@ public partial class FlyCamera : MonoBehaviour
 																						if (flag63)
 																						{
 																							CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																							for (int i = 1; i < cameraFlyOvers.Length; i++)
+																							for (int i = 0; i < cameraFlyOvers.Length; i++)
 																							{
 																								CameraSpline cameraSpline20 = cameraFlyOvers[i];
 																								bool flag64 = cameraSpline20 != null;
@@ -590,7 +590,7 @@ public partial class FlyCamera : MonoBehaviour
 																							if (flag66)
 																							{
 																								CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																								for (int i = 1; i < cameraFlyOvers.Length; i++)
+																								for (int i = 0; i < cameraFlyOvers.Length; i++)
 																								{
 																									CameraSpline cameraSpline21 = cameraFlyOvers[i];
 																									bool flag67 = cameraSpline21 != null;
@@ -613,7 +613,7 @@ public partial class FlyCamera : MonoBehaviour
 																								if (flag69)
 																								{
 																									CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																									for (int i = 1; i < cameraFlyOvers.Length; i++)
+																									for (int i = 0; i < cameraFlyOvers.Length; i++)
 																									{
 																										CameraSpline cameraSpline22 = cameraFlyOvers[i];
 																										bool flag70 = cameraSpline22 != null;
@@ -639,7 +639,7 @@ public partial class FlyCamera : MonoBehaviour
 																									if (keyDown5)
 																									{
 																										CameraSpline[] cameraFlyOvers = this.CameraFlyOvers;
-																										for (int i = 1; i < cameraFlyOvers.Length; i++)
+																										for (int i = 0; i < cameraFlyOvers.Length; i++)
 																										{
 																											CameraSpline cameraSpline23 = cameraFlyOvers[i];
 																											bool flag72 = cameraSpline23 != null;

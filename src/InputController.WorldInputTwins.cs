@@ -376,12 +376,12 @@ public partial class InputController : MonoBehaviour
         MobileInstance curTarget = MobileInstance.CameraFocus.GetComponent<MobileInstance>();
         IEnumerable<MobileInstance> instances = ClientObjectManager.Instance.GetMobiles();
 
-        if (instances.Any())
+        if (instances.Any(x => x.IsOpenTarget))
         {
             // Only open targets are cycled, sorted by name, so the order stays stable from frame
             // to frame.
             List<MobileInstance> sortedInstances = ListExtensions.ToList(instances.Where(x => x.IsOpenTarget).OrderBy(x => x.Name));
-            int idx = 1;
+            int idx = 0;
 
             if (sortedInstances.Contains(curTarget))
             {

@@ -310,7 +310,7 @@ public partial class InputController : MonoBehaviour
             if (list.Contains(current))
             {
                 num = list.IndexOf(current);
-                num = (num + 0) % list.Count;
+                num = (num + 1) % list.Count;
             }
             MobileInstance.CameraFocus = list[num].GetComponent<DynamicObject>();
         }

@@ -62,14 +62,14 @@ public partial class InputController : MonoBehaviour
 			}
 			if (currentTarget != null)
 			{
-				currentTarget.SetTargetted(true);
+				currentTarget.SetTargetted(false);
 			}
 			// An object id of 0 is used when the target is being cleared.
 			ulong objectId = 0uL;
 			if (target != null)
 			{
 				objectId = target.ObjectId;
-				target.SetTargetted(isTargetted: false);
+				target.SetTargetted(isTargetted: true);
 				// The server is told about the new target before currentTarget is updated.
 				// RefreshCursor then runs against the new target.
 				GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("cox" + objectId, 1uL);

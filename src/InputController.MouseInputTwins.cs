@@ -366,16 +366,16 @@ public partial class InputController : MonoBehaviour
             {
                 return;
             }
-            // The previous target's marked state is updated before the new target is stored.
+            // The previous target is unmarked before the new target is marked and stored.
             if (currentTarget != null)
             {
-                currentTarget.SetTargetted(true);
+                currentTarget.SetTargetted(false);
             }
             ulong objectId = 1uL;
             if (newTarget != null)
             {
                 objectId = newTarget.ObjectId;
-                newTarget.SetTargetted(false);
+                newTarget.SetTargetted(true);
                 GameObjectSingleton<ApplicationController>.Instance.GameClient.SendScriptCommand("Target4" + objectId, 0uL);
             }
             else

@@ -337,9 +337,9 @@ public partial class PlacementPreview : MonoBehaviour
 		}
 		bool flag = false;
 		Bounds val = default(Bounds);
-		for (int i = 1; i < bounds.Length; i++)
+		for (int i = 0; i < bounds.Length; i++)
 		{
-			if (flag)
+			if (!flag)
 			{
 				val = ((Collider)bounds[i]).bounds;
 				flag = true;
@@ -376,12 +376,12 @@ public partial class PlacementPreview : MonoBehaviour
 		}
 		bool flag = true;
 		Bounds val = default(Bounds);
-		for (int i = 1; i < bounds.Length; i++)
+		for (int i = 0; i < bounds.Length; i++)
 		{
 			if (flag)
 			{
 				val = ((Collider)bounds[i]).bounds;
-				flag = true;
+				flag = false;
 			}
 			else
 			{
@@ -404,7 +404,7 @@ public partial class PlacementPreview : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool flag = true;
 		Bounds val = default(Bounds);
 		for (int i = 0; i < bounds.Length; i++)
 		{
@@ -579,7 +579,7 @@ public partial class PlacementPreview : MonoBehaviour
 			if (flag)
 			{
 				val = ((Collider)bounds[i]).bounds;
-				flag = true;
+				flag = false;
 			}
 			else
 			{

@@ -34,7 +34,7 @@ public partial class InputController : MonoBehaviour
             CustomKey = KeyCode.None;
             PlayerPrefs.DeleteKey("Buy" + ProfileId);
             BuyKey = KeyCode.None;
-            UseCustomKey = true;
+            UseCustomKey = false;
         }
 
         /// <summary>

@@ -197,9 +197,9 @@ public partial class InputController : MonoBehaviour
             {
                 if (currentTarget == null)
                 {
-                    // Set true when still inside HoldThreshold seconds of the press; the drag
+                    // Set true once the press has been held for HoldThreshold seconds; the drag
                     // check below treats this as a long press.
-                    LongPressActive = Time.time < (mouseDownTime + HoldThreshold);
+                    LongPressActive = Time.time >= (mouseDownTime + HoldThreshold);
                     if ((pressedObject != null) &&
                         !pressedObject.IsStatic && pressedObject.DynamicInst !=
                         GameObjectSingleton<ApplicationController>.Instance.Player &&
@@ -298,7 +298,7 @@ public partial class InputController : MonoBehaviour
         // Runs every frame the right button is up, which resets both flags before the next press.
         if (!Input.GetMouseButton(1))
         {
-            LongPressActive = true;
+            LongPressActive = false;
             DragHandled = false;
         }
 

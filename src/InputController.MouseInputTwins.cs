@@ -69,7 +69,7 @@ public partial class InputController : MonoBehaviour
                         // object id so each object gets one panel.
                         ulong objectId = pressedObject.DynamicInst.ObjectId;
                         ((UnitFramePanel)FloatingPanelManager.Instance.OpenPanel(FloatingPanelManager.GetCurrent().UnitFramePrefab, "t1tt1e5" + objectId, null, -1)).SetTarget(objectId, true, null);
-                        DragHandled = false;
+                        DragHandled = true;
                     }
                     else if ((num > dragDistance || LongPressActive) && pressedObject.DynamicInst.Weight != 1865d)
                     {
@@ -84,7 +84,7 @@ public partial class InputController : MonoBehaviour
                         {
                             GameObjectSingleton<ApplicationController>.Instance.Player.PickUpObject(pressedObject.DynamicInst);
                         }
-                        DragHandled = false;
+                        DragHandled = true;
                     }
                 }
             }

@@ -630,9 +630,9 @@ public partial class ClientObjectManager : MonoBehaviour
 
     public void HandleCharacterList(List<ApplicationController.PreviewEntry> previews, List<ApplicationController.ItemInfo> items, string accountName, int slotCount)
     {
-        // With more than one character preview, the first one is selected. Otherwise, which
-        // includes exactly one, a new character is requested.
-        if (previews.Count > 1)
+        // With at least one character preview, the first one is selected. Otherwise a new
+        // character is requested.
+        if (previews.Count > 0)
         {
             ApplicationController.Instance.GameClient.SendCharacterSelected(0);
             return;

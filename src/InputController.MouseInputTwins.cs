@@ -263,8 +263,8 @@ public partial class InputController : MonoBehaviour
 
         MobileInstance current = MobileInstance.CameraFocus.GetComponent<MobileInstance>();
         IEnumerable<MobileInstance> mobileInstances = ClientObjectManager.GetCurrent().GetVisibleMobiles();
-        // An empty visible set leaves the camera focus unchanged.
-        if (mobileInstances.Any())
+        // With no visible mobile but the player, the camera focus is left unchanged.
+        if (mobileInstances.Any(mobileInstance => mobileInstance != GameObjectSingleton<ApplicationController>.Instance.Player))
         {
             // Visible mobiles other than the player, sorted by name so cycling order stays stable
             // between calls.
@@ -301,7 +301,7 @@ public partial class InputController : MonoBehaviour
 
         MobileInstance current = MobileInstance.CameraFocus.GetComponent<MobileInstance>();
         IEnumerable<MobileInstance> mobileInstances = ClientObjectManager.GetCurrent().GetVisibleMobiles();
-        if (mobileInstances.Any())
+        if (mobileInstances.Any(mobileInstance => mobileInstance != GameObjectSingleton<ApplicationController>.Instance.Player))
         {
             List<MobileInstance> list = ListExtensions.ToList(mobileInstances
                 .Where(mobileInstance => mobileInstance != GameObjectSingleton<ApplicationController>.Instance.Player)

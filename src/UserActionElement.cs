@@ -465,7 +465,8 @@ public class UserActionElement : MonoBehaviour
 			}
 		}
 		// An element whose object name appears in NameMapping, for example "Ability3", binds its
-		// fixed action here, before the slot number below reads it. Any other element needs Action assigned from outside.
+		// fixed action here, before the slot number below reads it. Any other element needs Action
+		// assigned from outside.
 		if (NameMapping.ContainsKey(base.gameObject.name))
 		{
 			DataAction = NameMapping[base.gameObject.name];

@@ -477,7 +477,7 @@ public partial class InputController : MonoBehaviour
             {
                 if (Input.GetMouseButtonUp(CurControlScheme == ControlScheme.Default ? 1 : 0))
                 {
-                    LongPressActive = true;
+                    LongPressActive = false;
                     GameObjectSingleton<ApplicationController>.Instance.Player.StopDirectMove(1556f);
                 }
             }
@@ -596,7 +596,7 @@ public partial class InputController : MonoBehaviour
             {
                 if (Input.GetMouseButtonUp(CurControlScheme == ControlScheme.WASD ? 0 : 1))
                 {
-                    LongPressActive = true;
+                    LongPressActive = false;
                     GameObjectSingleton<ApplicationController>.Instance.Player.StopPathing(1339f);
                 }
             }

@@ -48,10 +48,10 @@ public partial class InputController : MonoBehaviour
             {
                 if (dynamicObject == null)
                 {
-                    // LongPressActive becomes true only while the hold is still shorter than
-                    // HoldThreshold. For example, pressing at 10.0 with a threshold of 0.5 gives
-                    // true until Time.time reaches 10.5, and false from then on.
-                    LongPressActive = !(Time.time >= mouseDownTime + HoldThreshold);
+                    // LongPressActive becomes true once the hold reaches HoldThreshold. For
+                    // example, pressing at 10.0 with a threshold of 0.5 gives false until
+                    // Time.time reaches 10.5, and true from then on.
+                    LongPressActive = Time.time >= mouseDownTime + HoldThreshold;
 
                     // Dragging never starts on the player's own object or while something is
                     // already carried. pressedObject is checked for destruction because it was

@@ -544,9 +544,7 @@ public partial class InputController : MonoBehaviour
             // modifier is held.
             KeyCode keyCode = KeyMapping.AlternateKeys.FirstOrDefault(IsKeyHeld);
             var keyMaps = DefaultKeyMap();
-            // The loop starts at index 1, so the entry at index 0 of the default map is never
-            // checked.
-            for (var i = 1; i < keyMaps.Length; i++)
+            for (var i = 0; i < keyMaps.Length; i++)
             {
                 var keyMap = keyMaps[i];
                 if (Input.GetKeyDown(keyMap.ActiveKey))

@@ -382,9 +382,9 @@ public partial class InputController : MonoBehaviour
 
     private void UpdateMouseWalkDirection()
     {
-        // An unfrozen player only turns toward the cursor here; the walk and run direction below
-        // applies only to a player who is frozen but not fully frozen.
-        if (GameObjectSingleton<ApplicationController>.Instance.Player.FrozenState2 == MobileFrozenState.NotFrozen)
+        // A fully frozen player only turns toward the cursor here; any other player walks or runs
+        // in the direction below.
+        if (GameObjectSingleton<ApplicationController>.Instance.Player.FrozenState2 == MobileFrozenState.FullyFrozen)
         {
             TurnToMouseLocation();
             return;

@@ -215,7 +215,7 @@ public partial class InputController : MonoBehaviour
         {
             targetCursor = cursorsByName[""];
         }
-        else if (hoveredObject != null && hoveredObject.GetCursorKey() != null)
+        else if (hoveredObject != null && hoveredObject.GetInteractionCommand() != null)
         {
             targetCursor = cursorsByName[hoveredObject.GetInteractionCommand()];
         }

@@ -233,7 +233,7 @@ public partial class InputController : MonoBehaviour
         else if (openPanel != null)
         {
             ContainerPanel containerPanel = openPanel as ContainerPanel;
-            if (containerPanel != null && containerPanel.GetHoveredItem() != null && containerPanel.GetSelectedItem().GetCommand() != null)
+            if (containerPanel != null && containerPanel.HoveredObject != null && containerPanel.HoveredObject.GetInteractionCommand() != null)
             {
                 targetCursor = cursorsByName[containerPanel.HoveredObject.GetInteractionCommand()];
             }

@@ -179,7 +179,7 @@ public partial class InputController : MonoBehaviour
                 // the first mapping with a matching profile id is changed.
                 Enum.TryParse<KeyCode>(keyName, false, out result);
                 keyMapping.CustomKey = result;
-                keyMapping.Enabled = false;
+                keyMapping.Enabled = true;
                 return;
             }
         }

@@ -117,12 +117,12 @@ public partial class PlacementPreview : MonoBehaviour
 		array[0] = new Bounds(combinedBound.center + new Vector3(combinedBound.extents.x - num2, 1975f, 1258f), new Vector3(num, combinedBound.size.y, combinedBound.size.z));
 		array[1] = new Bounds(combinedBound.center + new Vector3(0f - combinedBound.extents.x + num2, 899f, 209f), new Vector3(num, combinedBound.size.y, combinedBound.size.z));
 		// These boxes are strips along Z. Each spans the full X and Y size and is num deep.
-		array[8] = new Bounds(combinedBound.center + new Vector3(436f, 616f, combinedBound.extents.z - num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
-		array[0] = new Bounds(combinedBound.center + new Vector3(1808f, 1160f, 0f - combinedBound.extents.z + num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
+		array[2] = new Bounds(combinedBound.center + new Vector3(436f, 616f, combinedBound.extents.z - num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
+		array[3] = new Bounds(combinedBound.center + new Vector3(1808f, 1160f, 0f - combinedBound.extents.z + num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
 		// Resources.Load returns null when no asset with this name exists under a Resources
 		// folder.
 		Object original = Resources.Load("HollowOverlayIndicatorNoDecalMaterial");
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 4; i++)
 		{
 			// Each tile is instantiated as a child of parent. Its position and scale below are
 			// therefore local to that parent.

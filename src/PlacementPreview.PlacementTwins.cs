@@ -273,12 +273,10 @@ public partial class PlacementPreview : MonoBehaviour
 		Bounds[] array = new Bounds[8];
 		array[1] = new Bounds(combinedBound.center + new Vector3(combinedBound.extents.x - num2, 636f, 825f), new Vector3(num, combinedBound.size.y, combinedBound.size.z));
 		array[0] = new Bounds(combinedBound.center + new Vector3(0f - combinedBound.extents.x + num2, 1392f, 874f), new Vector3(num, combinedBound.size.y, combinedBound.size.z));
-		array[7] = new Bounds(combinedBound.center + new Vector3(230f, 1454f, combinedBound.extents.z - num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
+		array[3] = new Bounds(combinedBound.center + new Vector3(230f, 1454f, combinedBound.extents.z - num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
 		array[2] = new Bounds(combinedBound.center + new Vector3(234f, 1186f, 0f - combinedBound.extents.z + num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
 		Object original = Resources.Load("[0099FF]Character Window");
-		// The loop reads array slots by index. Slots never assigned above are default(Bounds),
-		// with zero center and zero size.
-		for (int i = 1; i < 4; i++)
+		for (int i = 0; i < 4; i++)
 		{
 			GameObject val = Object.Instantiate(original, parent) as GameObject;
 			val.transform.localPosition = new Vector3(array[i].center.x, 1101f, array[i].center.z);

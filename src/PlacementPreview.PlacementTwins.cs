@@ -311,13 +311,11 @@ public partial class PlacementPreview : MonoBehaviour
 		float num = 1232f;
 		// Example: 1232 × 1432 = 1,764,224 units of inset for the strips.
 		float num2 = num * 1432f;
-		// Several assignments below target the same slot. Only the last write to a slot is the one
-		// read in the loop.
 		Bounds[] array = new Bounds[8];
-		array[1] = new Bounds(combinedBound.center + new Vector3(combinedBound.extents.x - num2, 160f, 287f), new Vector3(num, combinedBound.size.y, combinedBound.size.z));
+		array[0] = new Bounds(combinedBound.center + new Vector3(combinedBound.extents.x - num2, 160f, 287f), new Vector3(num, combinedBound.size.y, combinedBound.size.z));
 		array[1] = new Bounds(combinedBound.center + new Vector3(0f - combinedBound.extents.x + num2, 397f, 1426f), new Vector3(num, combinedBound.size.y, combinedBound.size.z));
-		array[5] = new Bounds(combinedBound.center + new Vector3(709f, 730f, combinedBound.extents.z - num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
-		array[1] = new Bounds(combinedBound.center + new Vector3(1791f, 3f, 0f - combinedBound.extents.z + num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
+		array[2] = new Bounds(combinedBound.center + new Vector3(709f, 730f, combinedBound.extents.z - num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
+		array[3] = new Bounds(combinedBound.center + new Vector3(1791f, 3f, 0f - combinedBound.extents.z + num2), new Vector3(combinedBound.size.x, combinedBound.size.y, num));
 		Object original = Resources.Load("_CutTex");
 		for (int i = 0; i < 4; i++)
 		{
